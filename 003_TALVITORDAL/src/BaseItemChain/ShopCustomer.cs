@@ -1,0 +1,112 @@
+using System;
+using System.Data;
+
+using TALVITOR.Entity.BaseItemChain;
+using TALVITOR.DBUtility;
+
+namespace TALVITOR.DAL.BaseItemChain
+{
+    public class ShopCustomer : TableData
+    {
+        private string _SelectCommandFilterField = "where Shop_CusCode=?";
+        private DataExchangeTask _dalChange = null;
+
+        private void _Init()
+        {
+            this._tableName = "bi_shop_customer";
+            dataAdapter = CreateDataAdapter(_tableName, _SelectCommandFilterField, true);
+
+            // The select has one "?" placeholder. Filling with an empty code here builds the table
+            // schema so callers can bind before any load.
+            dataAdapter.SelectCommand.Parameters[0].Value = string.Empty;
+            dataSet = new DataSet();
+            FillDataSet(); //预先填充一个空的表
+
+            //用于记录交换数据的
+            if (DataExchangeTask.CheckHadUploadItem())
+            {
+                // Stays null when no upload item is configured, so later changes are saved without
+                // queuing an exchange.
+                _dalChange = new DataExchangeTask(_conn, _tableName);
+            }
+        }
+
+        /// <summary>
+        /// 加载客户对应的门店列表
+        /// </summary>
+        /// <param name="cusCode"></param>
+        public void LoadCustomerShopList(string cusCode)
+        {
+            // The single positional parameter is only set correctly when the filter text matches
+            // this exact clause, compared ignoring case. Any other filter throws before the query
+            // runs.
+            if (!this._SelectCommandFilterField.Equals("where BI_Customer.Cus_Code=? order by bi_shop.Shop_Code", StringComparison.OrdinalIgnoreCase))
+            {
+                throw new Exception("SQl 语句发生变化，请同步修改参数的设置");
+            }
+            dataAdapter.SelectCommand.Parameters[0].Value = cusCode;
+            this.FillDataSet();
+        }
+
+        /// <summary>
+        /// 加载门店服务的客户列表
+        /// </summary>
+        /// <param name="shopCode"></param>
+        public void LoadShopCustomerList(string shopCode)
+        {
+            if (!this._SelectCommandFilterField.Equals("where BI_Shop.Shop_Code=? order by bi_customer.Cus_Code", StringComparison.OrdinalIgnoreCase))
+            {
+                throw new Exception("SQl 语句发生变化，请同步修改参数的设置");
+            }
+            dataAdapter.SelectCommand.Parameters[0].Value = shopCode;
+            this.FillDataSet();
+        }
+        public override void UpdateDataSet(DataTable dataTable)
+        {
+            // GetChanges returns null when no rows were added, changed or deleted. In that case
+            // nothing is opened or written.
+            DataTable tblupdate = dataTable.GetChanges();
+
+            //有没有变化
+            if (tblupdate != null)
+            {
+                BeginTran();
+
+                try
+                {
+                    // The exchange task is queued inside the same transaction as the table update,
+                    // so a failure in either rolls back both.
+                    CreateNewExchangeTask(tblupdate);
+
+                    base.UpdateDataSet(tblupdate);
+
+                    CommitTran();
+                }
+                catch
+                {
+                    // The rollback runs before the rethrow so the connection is not left
+                    // mid-transaction. The original exception still reaches the caller.
+                    RollbackTran();
+
+                    throw;
+                }
+            }
+
+            return;
+        }
+
+
+        protected void CreateNewExchangeTask(DataTable tblchange)
+        {
+            if (_dalChange != null)
+            {
+                if (_dalChange.NeedExchange)
+                {
+                    _dalChange.CreateNewExchangeTask(tblchange);
+                }
+            }
+
+            return;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using TALVITOR.DBUtility;
+using TALVITOR.Utility.SysInformation;
+using TALVITOR.Utility.Message;
+using TALVITOR.Utility.SQLHelper;
+using TALVITOR.Entity;
+using TALVITOR.DAL.BaseItem;
+
+namespace TALVITOR.DAL.BaseItemChain
+{
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Data-access class for shop display stands; all behaviour comes from CommonBaseItem.
+    /// </summary>
+    public class ShopDisplaystand : CommonBaseItem
+    {
+        /// <summary>
+        /// NoInlining keeps this empty method as its own call.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void _Init()
+        {
+        }
+    }
+}

@@ -1,0 +1,232 @@
+using System;
+using System.Data;
+using System.Text;
+using TALVITOR.DBUtility;
+using TALVITOR.Entity;
+using TALVITOR.DAL.User;
+using TALVITOR.Utility;
+
+namespace TALVITOR.DAL.Designer
+{
+    public class WorkFlowApply : BaseData
+    {
+        private WorkFlowType _flowType;
+
+        private DataTable _tblmain;
+
+        private DataTable _tblitem;
+
+        private Grant dalGrant;
+
+        private BaseItemChain.POSMenuItem dalPOSGrant;
+
+        private void _Init()
+        {
+        }
+
+
+        public WorkFlowType FlowType
+        {
+            get { return _flowType; }
+        }
+
+        public DataTable tblMain
+        {
+            get { return _tblmain; }
+        }
+
+        public DataTable tblItem
+        {
+            get { return _tblitem; }
+        }
+
+
+
+        /// <summary>
+        /// 装载工作流
+        /// </summary>
+        public void LoadWorkFlow(int flowId)
+        {
+            _tblmain = base.ExecuteTable("SELECT * FROM CL_WORK_FLOW WHERE  FLOW_ID =" + flowId.ToString());
+            _tblitem = base.ExecuteTable("SELECT * FROM CL_WORK_FLOW_ITEM WHERE  FLOW_ID =" + flowId.ToString());
+
+            // The key on ITEM_ID is what lets FindItemRow use Rows.Find; without it Find throws.
+            // Duplicate ITEM_ID values in the loaded rows would make setting the key throw.
+            _tblitem.PrimaryKey = new DataColumn[] { _tblitem.Columns["ITEM_ID"] };
+
+        }
+
+        /// <summary>
+        /// 用ITEM_ID查询TABLE，获取ROW对象
+        /// </summary>
+        public DataRow FindItemRow(int itemId)
+        {
+            // LoadWorkFlow must run first so that the item table and its key exist. The result is
+            // null when no item has this id.
+            return _tblitem.Rows.Find(new object[] { itemId });
+        }
+
+        /// <summary>
+        /// 检查当前用户是否添加"0#"桌面
+        /// </summary>
+        public bool CheckhHadMyDestop(int userId)
+        {
+            // A flow of type 10 for this user counts as having the desktop, and a null scalar
+            // result is taken as none.
+            return null != ExecuteScalar("SELECT FLOW_ID FROM CL_WORK_FLOW WHERE  USER_ID=" + userId.ToString() + " AND FLOW_TYPE=10");
+        }
+
+        /// <summary>
+        /// 加入0#桌号
+        /// </summary>
+        public int AddMyWorkFlow(int userId)
+        {
+            // A positive result is returned as it is and nothing is inserted; any other result
+            // falls through to create the desktop flow.
+            int code = TypeConvert.ToInt(ExecuteScalar("SELECT MIN(FLOW_CODE-1) FROM CL_WORK_FLOW WHERE  USER_ID=" + userId.ToString() + " AND FLOW_TYPE=10"));
+            if (code > 0)
+            {
+                return code;
+            }
+
+            StringBuilder stb = new StringBuilder();
+            stb.Append("INSERT INTO CL_WORK_FLOW (FLOW_CODE,FLOW_NAME,FLOW_TYPE,USER_ID)");
+            stb.Append(" VALUES(");
+            stb.Append("'0#',");//工作流编号
+            stb.Append("'0#',");//工作流名称
+            stb.Append(((int)_flowType).ToString() + ",");
+            // A userId of zero or less is stored as NULL rather than as the number.
+            stb.Append((userId > 0 ? userId.ToString() : "null") + ")");
+
+            return TypeConvert.ToInt(ExecuteScalar(stb.ToString()));
+        }
+
+        /// <summary>
+        /// 读取桌号列表，除去已停用
+        /// </summary>
+        public DataTable LoadWorkFlowList(int userId, bool includeStop)
+        {
+            string strinlist = string.Empty;
+
+            DataTable dtbData = null;
+
+            // Only the desktop type widens the filter to the user's roles; other types match on
+            // USER_ID alone.
+            if (_flowType == WorkFlowType.MY_DESKTOP)
+            {
+                if (dalGrant == null)
+                {
+                    dalGrant = new Grant();
+                }
+                dtbData = dalGrant.LoadUserRoleList(userId);
+
+                if (dtbData.Rows.Count > 0)
+                {
+                    // One role uses an equality test and several use an IN list, so roles 3 and 5
+                    // give "WF.ROLE_ID in ('3','5')". With no roles the string stays empty and no
+                    // role condition is added.
+                    if (dtbData.Rows.Count == 1)
+                    {
+                        strinlist = "WF.ROLE_ID = '" + dtbData.Rows[0]["ROLE_ID"].ToString() + "'";
+                    }
+                    else
+                    {
+                        foreach (DataRow dr in dtbData.Rows)
+                        {
+                            if (strinlist.Length > 0)
+                            {
+                                strinlist += ",";
+                            }
+                            strinlist += "'" + dr["ROLE_ID"].ToString() + "'";
+                        }
+                        strinlist = "WF.ROLE_ID in (" + strinlist + ")";
+                    }
+                }
+            }
+
+            return base.ExecuteTable("SELECT WF.FLOW_CODE,WF.FLOW_NAME,  WF.FLOW_TYPE,WF.WHETHER_FTP_RESOURCE,WF.ROLE_ID,WF.USER_ID,WF.WORK_ORDER_STYLE,WF.USE_INDEX_MODE,WF.FLOW_ID , WF.SOURCE_MENU" +
+                " FROM CL_WORK_FLOW WF" +
+                " WHERE WF.FLOW_TYPE = " + ((int)_flowType).ToString() +
+                " and (WF.USER_ID = " + userId.ToString() +
+                (strinlist.Length > 0 ? " or " + strinlist : "") +
+                ")" +
+                (includeStop ? "" : " AND ENDED=1") +
+                " order by FLOW_CODE");
+
+        }
+
+        /// <summary>
+        /// 读取菜单的图片名称
+        /// </summary>
+        public string GetMenuImageName(string menuId)
+        {
+            // The desktop type reads image names through Grant and every other type through
+            // POSMenuItem; each helper is created once and then reused.
+            if (_flowType == WorkFlowType.MY_DESKTOP)
+            {
+                if (dalGrant == null)
+                {
+                    dalGrant = new Grant();
+                }
+                return dalGrant.GetMenuImageName(menuId);
+            }
+
+            if (dalPOSGrant == null)
+            {
+                dalPOSGrant = new BaseItemChain.POSMenuItem();
+            }
+            return dalPOSGrant.GetMenuImageName(menuId);
+        }
+
+
+        /// <summary>
+        /// 取做单界面需要的ICON
+        /// </summary>
+        public byte[] GetOrderImage(int imageIndex)
+        {
+            object oimage = null;
+            oimage = ExecuteScalar("SELECT PIC_DATA FROM SYS_PICTURE WHERE PIC_INDEX=" + imageIndex.ToString());
+
+            // Both a missing row and a database NULL give null, because casting DBNull to byte[]
+            // would throw.
+            if (oimage == null)
+            {
+                return null;
+            }
+
+            if (oimage == System.DBNull.Value)
+            {
+                return null;
+            }
+
+            return ((byte[])oimage);
+        }
+
+        /// <summary>
+        /// 取资源标识行
+        /// </summary>
+        public DataRow GetFTPResouceItem(int resourceIndex)
+        {
+            DataTable dtbData = base.ExecuteTable("SELECT * FROM CL_FTP_RESOURCE WHERE RESOURCE_INDEX=" + resourceIndex.ToString());
+
+            // Returns null when nothing matches; otherwise only the first matching row is
+            // returned.
+            if (dtbData.Rows.Count == 0)
+            {
+                return null;
+            }
+
+            return dtbData.Rows[0];
+        }
+
+        /// <summary>
+        /// 控制资源下载
+        /// </summary>
+        public void UpdateFTPResouceNeedDownloadFlag(int resourceIndex, bool needDownload)
+        {
+            // True writes 1 and false writes 0 into NEED_UDATE.
+            base.ExecuteNonQuery("UPDATE CL_FTP_RESOURCE SET NEED_UDATE=" + (needDownload ? "1" : "0") + " WHERE RESOURCE_INDEX=" + resourceIndex.ToString());
+        }
+
+    }
+}
