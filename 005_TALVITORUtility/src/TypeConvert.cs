@@ -201,6 +201,21 @@ namespace TALVITOR.Utility
         }
         #endregion
         /// <summary>
+        /// 二进制数组转换为"0x"开头的16进制字符串，HexToByte的逆操作
+        /// </summary>
+        /// <param name="value">二进制数组</param>
+        /// <returns>16进制字符串</returns>
+        public static string ByteToHex(byte[] value)
+        {
+            StringBuilder sb = new StringBuilder("0x", value.Length * 2 + 2);
+            foreach (byte b in value)
+            {
+                sb.Append(b.ToString("X2"));
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
         /// 16进制字符串转换为二进制数组（跳过前两个字符）
         /// </summary>
         /// <param name="value">16进制字符串</param>

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Runtime.CompilerServices;
 using Microsoft.Win32;
-using FSLib.IPMessager;
 
 namespace TALVITOR.Utility.DEncrypt
 {
