@@ -43,7 +43,7 @@ namespace TALVITOR.Updater
 			for (int i = 0; i < processes.Length; i++)
 			{
 				Process process = processes[i];
-				if (process.ProcessName.Equals(ResourceHelper.MessageResources.x18ZyIKtY(1884), StringComparison.OrdinalIgnoreCase))
+				if (ResourceHelper.MessageResources.x18ZyIKtY(1884).Length > 0 && process.ProcessName.Equals(ResourceHelper.MessageResources.x18ZyIKtY(1884), StringComparison.OrdinalIgnoreCase))
 				{
 					process.Kill();
 					// Finding and closing a running instance also counts as an update, even when

@@ -200,9 +200,9 @@ namespace TALVITOR.Updater
                 }
             } else {
                 if (url.Substring(url.Length - 1, 1) == @"/") {
-                    url = url + subpath;
+                    url = url + subpath.Substring(1) + @"/";
                 } else {
-                    url = url + @"/" + subpath;
+                    url = url + subpath + @"/";
                 }
             }
 
