@@ -52,6 +52,14 @@ namespace TALVITOR.DAL
         }
 
         /// <summary>
+        /// 构造函数(业务数据库)
+        /// </summary>
+        public BaseData()
+            : this(DatabaseType.OperationDB)
+        {
+        }
+
+        /// <summary>
         /// 构造函数
         /// </summary>
         /// <param name="dbType">数据库类型</param>
@@ -1027,7 +1035,7 @@ namespace TALVITOR.DAL
                 // are read from the Original version.
                 InsertLog(voucherName, rowMain[primaryFieldName, DataRowVersion.Original].ToString(), "删除【" + rowMain[showFieldName, DataRowVersion.Original].ToString());
             }
-            else if (state == DataState.Modified)
+            else if (state == DataState.Update)
                 InsertLog(voucherName, rowMain[primaryFieldName].ToString(), "原" + rowMain[showFieldName, DataRowVersion.Original].ToString() + (rowMain[showFieldName, DataRowVersion.Original].ToString() != rowMain[showFieldName].ToString() ? ("改为" + rowMain[showFieldName].ToString()) : ""));
             else if (state == DataState.Insert)
                 InsertLog(voucherName, rowMain[primaryFieldName].ToString(), ":" + rowMain[showFieldName].ToString());

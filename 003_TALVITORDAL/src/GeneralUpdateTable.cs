@@ -13,6 +13,16 @@ namespace TALVITOR.DAL
     {
         #region Init
         /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="tableName">表名</param>
+        public GeneralUpdateTable(string tableName)
+        {
+            _tableName = tableName;
+            _Init();
+        }
+
+        /// <summary>
         /// 初始化
         /// </summary>
         private void _Init()

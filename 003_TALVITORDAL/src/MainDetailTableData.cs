@@ -39,6 +39,17 @@ namespace TALVITOR.DAL {
         public string PrmaryKey { get { return _primarykey; } }
 
         /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="mainTableName">主表名</param>
+        /// <param name="detailTableName">明细表名，没有明细时为空</param>
+        public MainDetailTableData(string mainTableName, string detailTableName) {
+            _tableName = _mainTableName = mainTableName;
+            _detailTableName = detailTableName;
+            _Init();
+        }
+
+        /// <summary>
         /// 初始化
         /// </summary>
         private void _Init() {
@@ -201,7 +212,7 @@ namespace TALVITOR.DAL {
         /// <returns></returns>
         public bool MovetoFirst() {
             // A null target means there is nowhere to move, and the current voucher stays loaded.
-            object target = MoveTo(MoveTypeEnum.First);
+            object target = MoveTo(MoveTypeEnum.MoveFirst);
             if (target == null) {
                 return false;
             }
@@ -214,7 +225,7 @@ namespace TALVITOR.DAL {
         /// </summary>
         /// <returns></returns>
         public bool MovetoPrevious() {
-            object target = MoveTo(MoveTypeEnum.Previous);
+            object target = MoveTo(MoveTypeEnum.MovePrevious);
             if (target == null) {
                 return false;
             }
@@ -227,7 +238,7 @@ namespace TALVITOR.DAL {
         /// </summary>
         /// <returns></returns>
         public bool MovetoNext() {
-            object target = MoveTo(MoveTypeEnum.Next);
+            object target = MoveTo(MoveTypeEnum.MoveNext);
             if (target == null) {
                 return false;
             }
@@ -240,7 +251,7 @@ namespace TALVITOR.DAL {
         /// </summary>
         /// <returns></returns>
         public bool MovetoLast() {
-            object target = MoveTo(MoveTypeEnum.Last);
+            object target = MoveTo(MoveTypeEnum.MoveLast);
             if (target == null) {
                 return false;
             }

@@ -71,7 +71,7 @@ namespace TALVITOR.DAL
             // still sent.
             switch (dbType)
             {
-                case DatabaseType.Main:
+                case DatabaseType.OperationDB:
                     command = "NewestPath";
                     break;
                 case DatabaseType.Log:

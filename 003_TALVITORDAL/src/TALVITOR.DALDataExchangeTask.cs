@@ -83,6 +83,30 @@ namespace TALVITOR.DAL
             }
         }
 
+        /// <summary>
+        /// 構造函數
+        /// </summary>
+        /// <param name="connection">連接(與調用者共享事務)</param>
+        /// <param name="tableName">主表的名稱</param>
+        public DataExchangeTask(CLConnection connection, string tableName)
+            : this(connection, tableName, string.Empty)
+        {
+        }
+
+        /// <summary>
+        /// 構造函數
+        /// </summary>
+        /// <param name="connection">連接(與調用者共享事務)</param>
+        /// <param name="tableName">主表的名稱</param>
+        /// <param name="voucherName">憑證表的名稱</param>
+        public DataExchangeTask(CLConnection connection, string tableName, string voucherName)
+            : base(connection)
+        {
+            _tableName = tableName;
+            _voucherName = voucherName;
+            _init();
+        }
+
         private void _init()
         {
             // Without the task table nothing is configured, and NeedExchange stays false.
@@ -227,11 +251,11 @@ namespace TALVITOR.DAL
             // Added rows only hold Current values.
             if (rowState == DataRowState.Added)
             {
-                return this.CreateNewExchangeTask(GetPrimaryValues(rowUpdate, DataRowVersion.Current), DataActionEnum.Add);
+                return this.CreateNewExchangeTask(GetPrimaryValues(rowUpdate, DataRowVersion.Current), DataActionEnum.Insert);
             }
             else if (rowState == DataRowState.Deleted)
             {
-                return this.CreateNewExchangeTask(GetPrimaryValues(rowUpdate, DataRowVersion.Original), DataActionEnum.Del);
+                return this.CreateNewExchangeTask(GetPrimaryValues(rowUpdate, DataRowVersion.Original), DataActionEnum.Delete);
             }
             else if (rowState == DataRowState.Modified)
             {
@@ -241,10 +265,10 @@ namespace TALVITOR.DAL
                 // the new key. The result of the delete is not returned; only the add's result is.
                 if (primaryValue != primaryValue2)
                 {
-                    this.CreateNewExchangeTask(primaryValue, DataActionEnum.Del);
-                    return this.CreateNewExchangeTask(primaryValue2, DataActionEnum.Add);
+                    this.CreateNewExchangeTask(primaryValue, DataActionEnum.Delete);
+                    return this.CreateNewExchangeTask(primaryValue2, DataActionEnum.Insert);
                 }
-                return this.CreateNewExchangeTask(primaryValue2, DataActionEnum.Mod);
+                return this.CreateNewExchangeTask(primaryValue2, DataActionEnum.Update);
             }
             return false;
 
@@ -259,7 +283,7 @@ namespace TALVITOR.DAL
         {
             // A delete must use the Original version, because a deleted DataRow has no Current
             // version to read.
-            if (action == DataActionEnum.Del)
+            if (action == DataActionEnum.Delete)
             {
                 return CreateNewExchangeTask(GetPrimaryValues(rowUpdate, DataRowVersion.Original), action);
             }
@@ -290,7 +314,7 @@ namespace TALVITOR.DAL
             // instead.
             if (PubConstant.IsPOS)
             {
-                return this.CreateNewExchangeTask(baseItemPrimaryValue, DataActionEnum.Del);
+                return this.CreateNewExchangeTask(baseItemPrimaryValue, DataActionEnum.Delete);
             }
             if (string.IsNullOrEmpty(this._itemName))
             {
@@ -578,7 +602,7 @@ namespace TALVITOR.DAL
             // table created later is not seen until restart.
             if (needManageUploadItem < 0)
             {
-                DBProviderEnum provider = PubConstant.GetDBProvider(DatabaseType.Local);
+                DBProviderEnum provider = PubConstant.GetDBProvider(DatabaseType.OperationDB);
                 if (provider == DBProviderEnum.SqlServer)
                 {
                     // SQL Server check: the task table counts as present when a user table (xtype
@@ -594,7 +618,7 @@ namespace TALVITOR.DAL
                 }
                 else if (provider == DBProviderEnum.OleDb)
                 {
-                    if (OleDbHelper.ExistsTableName(DatabaseType.Local, string.Concat("GNDataExchangeTaskInfo", PubConstant.IsPOS ? "_" + PubConstant.BusinessType : string.Empty, "_Auto")))
+                    if (OleDbHelper.ExistsTableName(DatabaseType.OperationDB, string.Concat("GNDataExchangeTaskInfo", PubConstant.IsPOS ? "_" + PubConstant.BusinessType : string.Empty, "_Auto")))
                     {
                         needManageUploadItem = 1;
                     }

@@ -37,6 +37,23 @@ namespace TALVITOR.DAL
         }
         #endregion
 
+        #region 构造函数
+        /// <summary>
+        /// 使用业务数据库
+        /// </summary>
+        protected TableData()
+        {
+        }
+
+        /// <summary>
+        /// 使用指定连接(可共享事务)
+        /// </summary>
+        protected TableData(CLConnection connection)
+            : base(connection)
+        {
+        }
+        #endregion
+
         #region 表数据生成基础功能
         /// <summary>
         /// 创建新行

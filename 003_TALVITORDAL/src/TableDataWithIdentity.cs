@@ -29,6 +29,16 @@ namespace TALVITOR.DAL
 
         #endregion
 
+        #region Constructors
+
+        public TableDataWithIdentity(string tableName)
+        {
+            _tableName = tableName;
+            _Init();
+        }
+
+        #endregion
+
         #region Methods
 
         /// <SUMMARY>

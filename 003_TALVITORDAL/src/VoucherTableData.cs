@@ -669,7 +669,7 @@ namespace TALVITOR.DAL
         /// <returns></returns>
         public virtual string NewCode(string prefixCode, int codeLength, int startId)
         {
-            if (_conn.DBProvider == DBProviderEnum.SqlClient)
+            if (_conn.DBProvider == DBProviderEnum.SqlServer)
             {
                 System.Data.SqlClient.SqlParameter[] p = new System.Data.SqlClient.SqlParameter[5];
                 p[0] = new System.Data.SqlClient.SqlParameter("@TableName", System.Data.SqlDbType.NVarChar, 30);
@@ -854,7 +854,7 @@ namespace TALVITOR.DAL
         /// <returns></returns>
         public long NewVoucherID(int count)
         {
-            if (_conn.DBProvider == DBProviderEnum.SqlClient)
+            if (_conn.DBProvider == DBProviderEnum.SqlServer)
             {
                 System.Data.SqlClient.SqlParameter[] p = new System.Data.SqlClient.SqlParameter[4];
                 p[0] = new System.Data.SqlClient.SqlParameter("@TableName", System.Data.SqlDbType.NVarChar, 30);
@@ -976,7 +976,7 @@ namespace TALVITOR.DAL
         /// <returns></returns>
         public virtual bool MonthIsEnd(DateTime date, string subId)
         {
-            if (_conn.DBProvider == DBProviderEnum.SqlClient)
+            if (_conn.DBProvider == DBProviderEnum.SqlServer)
             {
                 System.Data.SqlClient.SqlParameter[] p = new System.Data.SqlClient.SqlParameter[3];
                 p[0] = new System.Data.SqlClient.SqlParameter("@SubID", System.Data.SqlDbType.NVarChar, 2);
@@ -1012,7 +1012,7 @@ namespace TALVITOR.DAL
         /// <param name="autoFinishType"></param>
         public virtual void PrejudgeOrderIsFinished(string orderCode, int autoFinishType)
         {
-            if (_conn.DBProvider == DBProviderEnum.SqlClient)
+            if (_conn.DBProvider == DBProviderEnum.SqlServer)
             {
                 this.ExecuteNonQuery("exec p_PrejudgeOrderIsFinished '" + EscapeSqlValue(orderCode) + "'," + autoFinishType.ToString());
             }

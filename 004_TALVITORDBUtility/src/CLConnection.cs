@@ -39,7 +39,7 @@ namespace TALVITOR.DBUtility
             this._tran = new CLTransaction();
             this._dbProvider = dbProvider;
 
-            if (dbProvider == DBProviderEnum.SQL)
+            if (dbProvider == DBProviderEnum.SqlServer)
             {
                 //SQL Server
                 _connect = new System.Data.SqlClient.SqlConnection(this._connectionstring);

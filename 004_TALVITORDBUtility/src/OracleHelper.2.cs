@@ -147,7 +147,7 @@ namespace TALVITOR.DBUtility
 
         internal static void AttachParametersToCommand(object command, object commandParameters)
         {
-            AttachParameters(command, commandParameters);
+            AttachParameters((OracleCommand)command, (OracleParameter[])commandParameters);
         }
 
         internal static void DisposeResource(object resource)
@@ -163,14 +163,6 @@ namespace TALVITOR.DBUtility
         internal static object GetCachedSpParameters(object connectionString, object spName)
         {
             return OracleHelperParameterCache.GetSpParameterSet((string)connectionString, (string)spName);
-        }
-
-        /// <summary>
-        /// Forwards to af with the same two arguments unchanged.
-        /// </summary>
-        internal static void RunDeferredAction(object first, object second)
-        {
-            af(first, second);
         }
 
         internal static int ExecuteNonQueryByText(object connectionString, CommandType commandType, object commandText)
@@ -208,7 +200,7 @@ namespace TALVITOR.DBUtility
 
         internal static object GetSpParameterSetFromObjects(object first, object second)
         {
-            return OracleHelperParameterCache.GetSpParameterSet(first, second);
+            return OracleHelperParameterCache.GetSpParameterSet((string)first, (string)second);
         }
 
         internal static int ExecuteNonQueryOnConnection(object connection, CommandType commandType, object commandText)
@@ -300,7 +292,7 @@ namespace TALVITOR.DBUtility
         /// </summary>
         private static object ExecuteReaderInternal(object connection, object transaction, CommandType commandType, object commandText, object commandParameters, OracleConnectionOwnership connectionOwnership)
         {
-            return ExecuteReader(connection, transaction, commandType, commandText, commandParameters, connectionOwnership);
+            return ExecuteReader((OracleConnection)connection, (OracleTransaction)transaction, commandType, (string)commandText, (OracleParameter[])commandParameters, connectionOwnership);
         }
 
         internal static object ExecuteReaderByText(object connectionString, CommandType commandType, object commandText)
@@ -559,12 +551,12 @@ namespace TALVITOR.DBUtility
         }
 
         /// <summary>
-        /// fillIdentityCol and allowUpdatePrimaryKey are passed unchanged to CreateAdapter, which
-        /// decides how generated commands treat identity and key columns.
+        /// first is the schema table and second the filter field; fillIdentityCol and
+        /// allowUpdatePrimaryKey are passed unchanged to the typed CreateDataAdapter.
         /// </summary>
         internal static object CreateDataAdapter(object first, object second, bool fillIdentityCol, bool allowUpdatePrimaryKey)
         {
-            return CreateAdapter(first, second, fillIdentityCol, allowUpdatePrimaryKey);
+            return CreateDataAdapter((DataTable)first, (string)second, fillIdentityCol, allowUpdatePrimaryKey);
         }
 
         internal static void StoreCachedDataAdapter(object first, object second, object adapter)
@@ -681,12 +673,12 @@ namespace TALVITOR.DBUtility
         }
 
         /// <summary>
-        /// Values are assigned to parameters in order, so the value order must match the parameter
-        /// order of the procedure.
+        /// Values are taken from the row's columns by parameter name, so the row needs a column
+        /// for each parameter it should fill.
         /// </summary>
         internal static void ApplyParameterValues(object commandParameters, object values)
         {
-            AssignParameterValues(commandParameters, values);
+            AssignParameterValues((OracleParameter[])commandParameters, (DataRow)values);
         }
 
         /// <summary>

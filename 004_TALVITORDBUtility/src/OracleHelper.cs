@@ -246,5 +246,291 @@ namespace TALVITOR.DBUtility
             // than the parameter name.
             throw new ArgumentNullException("Check Connection String，points to Default.aspx tips");
         }
+
+        /// <summary>
+        /// create adapter on a connection without a transaction; a closed connection is opened
+        /// while the table schema is read
+        /// </summary>
+        public static OracleDataAdapter CreateAdapter(OracleConnection connection, string tableName, string selectCommandFilterField, bool allowUpdatePrimaryKey)
+        {
+            bool mustCloseConnection = connection.State != ConnectionState.Open;
+            OracleDataAdapter dataAdapter;
+            if (mustCloseConnection)
+                connection.Open();
+            try
+            {
+                string cacheKey = connection.Database + "|" + selectCommandFilterField + "|" + (allowUpdatePrimaryKey ? "1" : "0");
+                dataAdapter = (OracleDataAdapter)LookupCachedDataAdapter(cacheKey, tableName);
+                if (dataAdapter == null)
+                {
+                    OracleCommand selectCommand = new OracleCommand(@"select * from " + tableName + " where rownum=1", connection);
+                    DataTable schemaTable;
+                    using (OracleDataReader rdr = (OracleDataReader)selectCommand.ExecuteReader(CommandBehavior.KeyInfo))
+                    {
+                        schemaTable = rdr.GetSchemaTable();
+                        schemaTable.TableName = tableName;
+                    }
+                    dataAdapter = CreateDataAdapter(schemaTable, selectCommandFilterField, false, allowUpdatePrimaryKey);
+                    StoreCachedDataAdapter(cacheKey, tableName, dataAdapter);
+                }
+            }
+            finally
+            {
+                if (mustCloseConnection)
+                    connection.Close();
+            }
+            dataAdapter.SelectCommand.Connection = connection;
+            dataAdapter.UpdateCommand.Connection = connection;
+            dataAdapter.InsertCommand.Connection = connection;
+            dataAdapter.DeleteCommand.Connection = connection;
+            return dataAdapter;
+        }
+
+        /// <summary>
+        /// 使用数据适配器更新数据表
+        /// </summary>
+        public static int UpdateDataset(OracleDataAdapter dataAdapter, DataTable dataTable, string tableName)
+        {
+            return DbCommandHelper.UpdateDataset(dataAdapter, dataTable, tableName);
+        }
+
+        #region ExecuteNonQuery
+        public static int ExecuteNonQuery(string connectionString, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            using (OracleConnection connection = new OracleConnection(CheckConnectionString(connectionString)))
+            {
+                return ExecuteNonQuery(connection, commandType, commandText, commandParameters);
+            }
+        }
+
+        public static int ExecuteNonQuery(OracleConnection connection, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteNonQuery(connection, null, commandType, commandText, PubConstant.CommandTimeout, commandParameters);
+        }
+
+        public static int ExecuteNonQuery(OracleConnection connection, CommandType commandType, string commandText, int commandTimeout, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteNonQuery(connection, null, commandType, commandText, commandTimeout, commandParameters);
+        }
+
+        public static int ExecuteNonQuery(OracleTransaction transaction, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteNonQuery(null, CheckTransaction(transaction), commandType, commandText, PubConstant.CommandTimeout, commandParameters);
+        }
+
+        public static int ExecuteNonQuery(OracleTransaction transaction, CommandType commandType, string commandText, int commandTimeout, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteNonQuery(null, CheckTransaction(transaction), commandType, commandText, commandTimeout, commandParameters);
+        }
+        #endregion
+
+        #region ExecuteDataset / ExecuteDataTable / FillDataset
+        public static DataSet ExecuteDataset(string connectionString, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            using (OracleConnection connection = new OracleConnection(CheckConnectionString(connectionString)))
+            {
+                return ExecuteDataset(connection, commandType, commandText, commandParameters);
+            }
+        }
+
+        public static DataSet ExecuteDataset(OracleConnection connection, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteDataset(OracleClientFactory.Instance, connection, null, commandType, commandText, PubConstant.CommandTimeout, commandParameters);
+        }
+
+        public static DataSet ExecuteDataset(OracleTransaction transaction, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteDataset(OracleClientFactory.Instance, null, CheckTransaction(transaction), commandType, commandText, PubConstant.CommandTimeout, commandParameters);
+        }
+
+        public static DataTable ExecuteDataTable(string connectionString, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            using (OracleConnection connection = new OracleConnection(CheckConnectionString(connectionString)))
+            {
+                return ExecuteDataTable(connection, commandType, commandText, commandParameters);
+            }
+        }
+
+        public static DataTable ExecuteDataTable(OracleConnection connection, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteDataTable(OracleClientFactory.Instance, connection, null, commandType, commandText, PubConstant.CommandTimeout, commandParameters);
+        }
+
+        public static DataTable ExecuteDataTable(OracleConnection connection, CommandType commandType, string commandText, int commandTimeout, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteDataTable(OracleClientFactory.Instance, connection, null, commandType, commandText, commandTimeout, commandParameters);
+        }
+
+        public static DataTable ExecuteDataTable(OracleTransaction transaction, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteDataTable(OracleClientFactory.Instance, null, CheckTransaction(transaction), commandType, commandText, PubConstant.CommandTimeout, commandParameters);
+        }
+
+        public static DataTable ExecuteDataTable(OracleTransaction transaction, CommandType commandType, string commandText, int commandTimeout, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteDataTable(OracleClientFactory.Instance, null, CheckTransaction(transaction), commandType, commandText, commandTimeout, commandParameters);
+        }
+
+        /// <summary>
+        /// Fills dataSet; the result sets are named tableNames[0], tableNames[1]...
+        /// </summary>
+        public static void FillDataset(OracleConnection connection, CommandType commandType, string commandText, DataSet dataSet, string[] tableNames)
+        {
+            FillDataset(connection, null, commandType, commandText, dataSet, tableNames);
+        }
+
+        public static void FillDataset(OracleTransaction transaction, CommandType commandType, string commandText, DataSet dataSet, string[] tableNames)
+        {
+            FillDataset((OracleConnection)CheckTransaction(transaction).Connection, transaction, commandType, commandText, dataSet, tableNames);
+        }
+
+        private static void FillDataset(OracleConnection connection, OracleTransaction transaction, CommandType commandType, string commandText, DataSet dataSet, string[] tableNames)
+        {
+            if (dataSet == null)
+                throw new ArgumentNullException("dataSet");
+            bool mustCloseConnection;
+            OracleCommand command = (OracleCommand)DbCommandHelper.PrepareCommand(connection, transaction, commandType, commandText, PubConstant.CommandTimeout, null, out mustCloseConnection);
+            try
+            {
+                using (OracleDataAdapter dataAdapter = new OracleDataAdapter(command))
+                {
+                    if (tableNames != null)
+                    {
+                        for (int index = 0; index < tableNames.Length; index++)
+                        {
+                            dataAdapter.TableMappings.Add(index == 0 ? "Table" : "Table" + index.ToString(), tableNames[index]);
+                        }
+                    }
+                    dataAdapter.Fill(dataSet);
+                }
+            }
+            finally
+            {
+                if (mustCloseConnection)
+                    command.Connection.Close();
+            }
+        }
+        #endregion
+
+        #region ExecuteScalar / ExecuteReader
+        public static object ExecuteScalar(string connectionString, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            using (OracleConnection connection = new OracleConnection(CheckConnectionString(connectionString)))
+            {
+                return ExecuteScalar(connection, commandType, commandText, commandParameters);
+            }
+        }
+
+        public static object ExecuteScalar(OracleConnection connection, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteScalar(connection, null, commandType, commandText, PubConstant.CommandTimeout, commandParameters);
+        }
+
+        public static object ExecuteScalar(OracleTransaction transaction, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return DbCommandHelper.ExecuteScalar(null, CheckTransaction(transaction), commandType, commandText, PubConstant.CommandTimeout, commandParameters);
+        }
+
+        /// <summary>
+        /// The connection is opened here and closed with the reader.
+        /// </summary>
+        public static OracleDataReader ExecuteReader(string connectionString, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return ExecuteReader(new OracleConnection(CheckConnectionString(connectionString)), null, commandType, commandText, commandParameters, OracleConnectionOwnership.Internal);
+        }
+
+        public static OracleDataReader ExecuteReader(OracleConnection connection, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return ExecuteReader(connection, null, commandType, commandText, commandParameters, OracleConnectionOwnership.External);
+        }
+
+        public static OracleDataReader ExecuteReader(OracleTransaction transaction, CommandType commandType, string commandText, params OracleParameter[] commandParameters)
+        {
+            return ExecuteReader(null, CheckTransaction(transaction), commandType, commandText, commandParameters, OracleConnectionOwnership.External);
+        }
+
+        private static OracleDataReader ExecuteReader(OracleConnection connection, OracleTransaction transaction, CommandType commandType, string commandText, OracleParameter[] commandParameters, OracleConnectionOwnership connectionOwnership)
+        {
+            return (OracleDataReader)DbCommandHelper.ExecuteReader(connection, transaction, commandType, commandText, PubConstant.CommandTimeout, commandParameters, connectionOwnership == OracleConnectionOwnership.Internal);
+        }
+        #endregion
+
+        #region 执行脚本
+        /// <summary>
+        /// 执行SQL脚本: the pieces between GO lines run in one transaction.
+        /// </summary>
+        public static void ExecuteSql(string sqlString, string connectionString)
+        {
+            ExecuteSql(sqlString, connectionString, PubConstant.CommandTimeout);
+        }
+
+        public static void ExecuteSql(string sqlString, string connectionString, int commandTimeout)
+        {
+            DbCommandHelper.ExecuteSql(new OracleConnection(CheckConnectionString(connectionString)), sqlString, commandTimeout);
+        }
+        #endregion
+
+        #region 参数
+        private static void AttachParameters(OracleCommand command, OracleParameter[] commandParameters)
+        {
+            if (command == null)
+                throw new ArgumentNullException("command");
+            if (commandParameters == null)
+                return;
+            foreach (OracleParameter p in commandParameters)
+            {
+                if (p == null)
+                    continue;
+                if ((p.Direction == ParameterDirection.InputOutput || p.Direction == ParameterDirection.Input) && p.Value == null)
+                    p.Value = DBNull.Value;
+                command.Parameters.Add(p);
+            }
+        }
+
+        /// <summary>
+        /// Each parameter takes the value of the row's column named like the parameter without its
+        /// first character (":ID" takes column "ID"); parameters without such a column keep
+        /// their value.
+        /// </summary>
+        private static void AssignParameterValues(OracleParameter[] commandParameters, DataRow dataRow)
+        {
+            if (commandParameters == null || dataRow == null)
+                return;
+            int i = 0;
+            foreach (OracleParameter commandParameter in commandParameters)
+            {
+                if (commandParameter.ParameterName == null || commandParameter.ParameterName.Length <= 1)
+                    throw new Exception(string.Format("Please provide a valid parameter name on the parameter #{0}, the ParameterName property has the following value: '{1}'.", i, commandParameter.ParameterName));
+                if (dataRow.Table.Columns.IndexOf(commandParameter.ParameterName.Substring(1)) != -1)
+                    commandParameter.Value = dataRow[commandParameter.ParameterName.Substring(1)];
+                i++;
+            }
+        }
+
+        /// <summary>
+        /// ProviderType of a schema row: the OracleType number, or its name.
+        /// </summary>
+        private static OracleType ConvertToOracleType(object value)
+        {
+            int number;
+            if (int.TryParse(Convert.ToString(value), out number))
+                return (OracleType)number;
+            return (OracleType)Enum.Parse(typeof(OracleType), Convert.ToString(value), true);
+        }
+        #endregion
+
+        private static OracleTransaction CheckTransaction(OracleTransaction transaction)
+        {
+            if (transaction == null)
+                throw new ArgumentNullException("transaction");
+            return transaction;
+        }
+
+        private static string CheckConnectionString(string connectionString)
+        {
+            if (connectionString == null || connectionString.Length == 0)
+                throw new ArgumentNullException("connectionString");
+            return connectionString;
+        }
     }
 }

@@ -581,7 +581,7 @@ namespace TALVITOR.DBUtility
         }
         public static void GetRemoteEncryptSettings(out string remote_hostname, out int remote_port)
         {
-            TALVITOR.Utility.INIFile ini = new TALVITOR.Utility.INIFile(TALVITOR.Utility.FileHelper.GetCurrentDirectory() + "\\MyCRMUpgrade.ini");
+            TALVITOR.Utility.INIFile ini = new TALVITOR.Utility.INIFile(System.IO.Path.Combine(TALVITOR.Utility.FileHelper.GetCurrentDirectory(), "MyCRMUpgrade.ini"));
             // Values here are decrypted with VariableHelper, not TypeConvert, so they must have
             // been written by SetRemoteSettings with the bool argument.
             remote_hostname = VariableHelper.DecryptToString(ini.IniReadValue("DbConn", "remote_hostname"));
@@ -596,7 +596,7 @@ namespace TALVITOR.DBUtility
 
         public static void SetRemoteSettings(string remote_hostname, int remote_port, bool IsEncrypt)
         {
-            TALVITOR.Utility.INIFile ini = new TALVITOR.Utility.INIFile(TALVITOR.Utility.FileHelper.GetCurrentDirectory() + "\\MyCRMUpgrade.ini");
+            TALVITOR.Utility.INIFile ini = new TALVITOR.Utility.INIFile(System.IO.Path.Combine(TALVITOR.Utility.FileHelper.GetCurrentDirectory(), "MyCRMUpgrade.ini"));
             // Both values are written encrypted with VariableHelper, matching
             // GetRemoteEncryptSettings and the bool overload of GetRemoteSettings.
             ini.IniWriteValue("DbConn", "remote_port", VariableHelper.EncryptToString(remote_port.ToString()));
@@ -605,7 +605,7 @@ namespace TALVITOR.DBUtility
 
         public static void GetRemoteSettings(out string remote_hostname, out int remote_port, bool IsEncrypt)
         {
-            TALVITOR.Utility.INIFile ini = new TALVITOR.Utility.INIFile(TALVITOR.Utility.FileHelper.GetCurrentDirectory() + "\\MyCRMUpgrade.ini");
+            TALVITOR.Utility.INIFile ini = new TALVITOR.Utility.INIFile(System.IO.Path.Combine(TALVITOR.Utility.FileHelper.GetCurrentDirectory(), "MyCRMUpgrade.ini"));
             remote_hostname = VariableHelper.DecryptToString(ini.IniReadValue("DbConn", "remote_hostname"));
             remote_port = TALVITOR.Utility.TypeConvert.ToInt(VariableHelper.DecryptToString(ini.IniReadValue("DbConn", "remote_port")), 1113);
 
@@ -618,7 +618,7 @@ namespace TALVITOR.DBUtility
 
         public static void SetRemoteSettings(string remote_hostname, int remote_port)
         {
-            TALVITOR.Utility.INIFile ini = new TALVITOR.Utility.INIFile(TALVITOR.Utility.FileHelper.GetCurrentDirectory() + "\\MyCRMUpgrade.ini");
+            TALVITOR.Utility.INIFile ini = new TALVITOR.Utility.INIFile(System.IO.Path.Combine(TALVITOR.Utility.FileHelper.GetCurrentDirectory(), "MyCRMUpgrade.ini"));
             // Writes plain text to MyCRMUpgrade.ini. The encrypted readers of that file expect
             // VariableHelper output, not this.
             ini.IniWriteValue("DbConn", "remote_hostname", remote_hostname);
@@ -718,6 +718,90 @@ namespace TALVITOR.DBUtility
 
         public static Hashtable AppSettingCache;
         #endregion
+
+        #region 架构与表名
+        /// <summary>
+        /// Prefix of the tables in the system database, for example "SysDB.dbo." ("SysDB." on
+        /// Oracle); empty while no system database is built.
+        /// </summary>
+        public static string SysSchema
+        {
+            get { return GetSchema(DatabaseType.SystemDB); }
+        }
+
+        /// <summary>
+        /// Prefix of the tables in the central database, where a shop login reads its menus and
+        /// rights.
+        /// </summary>
+        public static string HisSchema
+        {
+            get { return GetSchema(DatabaseType.ServerDB); }
+        }
+
+        private static string GetSchema(DatabaseType dbType)
+        {
+            string dbName = GetDBName(dbType);
+            if (string.IsNullOrEmpty(dbName))
+            {
+                return string.Empty;
+            }
+            return GetDBProvider(dbType) == DBProviderEnum.Oracle ? dbName + "." : dbName + ".dbo.";
+        }
+
+        /// <summary>
+        /// 业务库是否为Oracle
+        /// </summary>
+        public static bool IsOracle
+        {
+            get { return DBProvider == DBProviderEnum.Oracle; }
+        }
+
+        /// <summary>
+        /// 获取连接参数: the value of the key in the operation database's connection string, else
+        /// the application setting of that name.
+        /// </summary>
+        public static string GetConnectionPara(string paraName)
+        {
+            System.Data.Common.DbConnectionStringBuilder builder = new System.Data.Common.DbConnectionStringBuilder();
+            builder.ConnectionString = ConnectionString;
+            object value;
+            if (builder.TryGetValue(paraName, out value))
+            {
+                return value.ToString();
+            }
+            return GetAppSetting(paraName);
+        }
+
+        /// <summary>
+        /// POS系统的消息模版表
+        /// </summary>
+        public const string Tb_SYSTEM_CLMSGTEMPLATE = "TB_SYSTEM_CLMsgTemplate";
+        /// <summary>
+        /// POS系统的消息表
+        /// </summary>
+        public const string Tb_SYSTEM_CLMESSAGE = "TB_SYSTEM_CLMessage";
+        #endregion
+
+        private static string _businessType = string.Empty;
+        /// <summary>
+        /// 业务类型 of a POS, which names its exchange task table.
+        /// </summary>
+        public static string BusinessType
+        {
+            get { return _businessType; }
+            set { _businessType = value; }
+        }
+
+        private static string _fixHandle = string.Empty;
+        /// <summary>
+        /// Handle of this client's rows in the user log (TB_LOG_USER.HANDLE).
+        /// </summary>
+        public static string FixHandle
+        {
+            get { return _fixHandle; }
+            set { _fixHandle = value; }
+        }
+
         private static string _factoryname;
         public static string FactoryName
         {

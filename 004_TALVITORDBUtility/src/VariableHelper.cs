@@ -279,7 +279,7 @@ namespace TALVITOR.DBUtility
         /// <returns></returns>
         public static string GetVariableNameCN(string variableNameEN)
         {
-            string varName = variableNameEN.ToLower();
+            string varName = variableNameEN;
             switch (varName)
             {
                 case @"@LoginDate@":
@@ -315,12 +315,11 @@ namespace TALVITOR.DBUtility
         /// <returns></returns>
         public static string GetDefaultValue(string defaultName)
         {
-            // Empty input returns at once, before lowercasing and before any lookup.
+            // Empty input returns at once, before any lookup.
             if (defaultName.Length == 0)
             {
                 return string.Empty;
             }
-            defaultName = defaultName.ToLower();
             switch (defaultName)
             {
                 case "@LoginDate@":
@@ -364,8 +363,7 @@ namespace TALVITOR.DBUtility
                 case "@LoginUserShowName@":
                     return LoginInformation.LoginUserShowName;
             }
-            // The cache is searched with the lowercased name, and on a miss the lowercased name is
-            // what comes back.
+            // The cache is searched without regard to case; on a miss the name comes back as given.
             if (PubConstant.AppSettingCache.Contains(defaultName))
             {
                 return PubConstant.AppSettingCache[defaultName].ToString();
@@ -380,8 +378,8 @@ namespace TALVITOR.DBUtility
         /// <returns></returns>
         public static string GetFormatShowName(string formatCode)
         {
-            string formatCodeLower = formatCode.ToLower();
-            switch (formatCodeLower)
+            string formatCodeUpper = formatCode.ToUpper();
+            switch (formatCodeUpper)
             {
                 case @"%CD%":
                     return @"采购直传";
@@ -616,14 +614,14 @@ namespace TALVITOR.DBUtility
         {
             // CLConfig.Ini is opened in the current directory on every call, so a change in the
             // working directory changes which file is read.
-            TALVITOR.Utility.INIFile inif = new TALVITOR.Utility.INIFile(TALVITOR.Utility.FileHelper.GetCurrentDirectory() + @"\CLConfig.Ini");
+            TALVITOR.Utility.INIFile inif = new TALVITOR.Utility.INIFile(System.IO.Path.Combine(TALVITOR.Utility.FileHelper.GetCurrentDirectory(), "CLConfig.Ini"));
             return inif.IniReadValue(section, itemName);
         }
         public static void SetConfigValue(string section, string itemName, string itemValue)
         {
             // Writes go to the same path rule as GetConfigValue, so both methods must agree on
             // that directory.
-            TALVITOR.Utility.INIFile inif = new TALVITOR.Utility.INIFile(TALVITOR.Utility.FileHelper.GetCurrentDirectory() + @"\CLConfig.Ini");
+            TALVITOR.Utility.INIFile inif = new TALVITOR.Utility.INIFile(System.IO.Path.Combine(TALVITOR.Utility.FileHelper.GetCurrentDirectory(), "CLConfig.Ini"));
             inif.IniWriteValue(section, itemName, itemValue);
         }
     }

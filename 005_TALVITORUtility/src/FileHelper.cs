@@ -30,7 +30,7 @@ namespace TALVITOR.Utility
             // cached value even if the process working directory changes.
             if (string.IsNullOrEmpty(currentDeirectory))
             {
-                string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
                 if (path[path.Length - 1] != ':')
                 {
                     System.Uri uri = new Uri(path);

@@ -128,6 +128,18 @@ namespace TALVITOR.Utility
             return Environment.MachineName.Equals(hostname, StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>
+        /// 本机或内网地址的命令套接字改连的服务器：程序目录下MyCRMDB.ini的[DbConn] local_server，未设置时为本机127.0.0.1
+        /// </summary>
+        public static string LocalServer
+        {
+            get
+            {
+                string server = new INIFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MyCRMDB.ini")).IniReadValue("DbConn", "local_server");
+                return server.Length == 0 ? "127.0.0.1" : server;
+            }
+        }
+
         public static string GetDataFormTcpServer(string server, int port, string sendMessage)
         {
             return GetDataFormTcpServer(server, port, sendMessage, true);
@@ -137,15 +149,11 @@ namespace TALVITOR.Utility
             string stringUTF8 = "";
             IPAddress ipaddr;
             bool result;
-            // A local or private target is replaced by a fixed server address, so the caller's
+            // A local or private target is replaced by the LocalServer setting, so the caller's
             // host is used only when it is a name or a public IP.
             if (IsLocalAddress(server)) 
             {
-                server = GetHostIPAddress(Environment.MachineName).ToString();
-                if (!IsNetAddress(GetHostIPAddress(Environment.MachineName)))
-                {
-                    server = "192.168.0.37";
-                }
+                server = LocalServer;
             } 
             else
             {
@@ -153,7 +161,7 @@ namespace TALVITOR.Utility
 
                 if(result ==true && !IsNetAddress(ipaddr))
                 {
-                    server = "192.168.0.37";
+                    server = LocalServer;
                 }
             }
 
@@ -196,13 +204,11 @@ namespace TALVITOR.Utility
                     tcp.Close();
                 }
             }
-            // With the flag set, the reply gets a "//host/" prefix only when this machine's first
-            // address is public; with the flag clear, the reply is discarded and an empty string
-            // is returned.
+            // With the flag set, the reply is returned as the server sent it: ServerParaHelper
+            // decrypts it, so no "//host/" prefix is added. With the flag clear, the reply is
+            // discarded and an empty string is returned.
             if (addRemoteFlag)
             {
-                stringUTF8 = ((IsNetAddress(GetHostIPAddress(Environment.MachineName)) ?
-                    ("//192.168.0.37/") : "") + stringUTF8);
                 return stringUTF8;
             }
             if (!addRemoteFlag)

@@ -20,7 +20,7 @@ namespace TALVITOR.BLLClient
         /// </summary>
         public ServerDataExchange():base(PubConstant.ConnectionString,PubConstant.GetDBProvider(default(DatabaseType)))
         {
-            _dalRemote = new BaseData(PubConstant.ServerConnectionString, PubConstant.GetDBProvider(DatabaseType.SqlServer));
+            _dalRemote = new BaseData(PubConstant.ServerConnectionString, PubConstant.GetDBProvider(DatabaseType.ServerDB));
         }
         #region 执行在数据库中的命令和属性
         #region 属性
@@ -96,7 +96,7 @@ namespace TALVITOR.BLLClient
                 foreach (DBCommandItem commandItem in dbCommandItems)
                 {
                     #region 执行SQL语句
-                    if (commandItem.SQLType == DBCommandType.ExecItem)
+                    if (commandItem.SQLType == DBCommandType.ExecuteSQL)
                     {
                         if (commandItem.ExecuteServer == DBServerType.SqlServer)
                         {

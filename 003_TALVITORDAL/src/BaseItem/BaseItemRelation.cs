@@ -14,6 +14,16 @@ namespace TALVITOR.DAL.BaseItem
 		/// Before the first fill, each select parameter is set to 0 for Int32 and Int64 and to an
 		/// empty string otherwise.
 		/// </summary>
+		/// <summary>
+		/// 构造函数
+		/// </summary>
+		/// <param name="tableName">基础资料对照表名</param>
+		public BaseItemRelation(string tableName)
+		{
+			_tableName = tableName;
+			_Init();
+		}
+
 		private void _Init()
 		{
 			base.dataAdapter = this.CreateDataAdapter(this._tableName, string.Empty, true);

@@ -79,6 +79,32 @@ namespace TALVITOR.DAL.BaseItem
         /// </summary>
         protected bool isSinglePrimaryKey;
         /// <summary>
+        /// 审核标志的字段名
+        /// </summary>
+        public const string AuditingFlagName = "iauditing";
+
+        /// <summary>
+        /// 构造函数(业务数据库)
+        /// </summary>
+        /// <param name="tableName">基础数据表名</param>
+        public CommonBaseItem(string tableName)
+        {
+            _tableName = tableName;
+            InitDataAdapter(string.Empty);
+        }
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="tableName">基础数据表名</param>
+        /// <param name="connection">连接(与调用者共享事务)</param>
+        public CommonBaseItem(string tableName, CLConnection connection)
+            : base(connection)
+        {
+            _tableName = tableName;
+            InitDataAdapter(string.Empty);
+        }
+        /// <summary>
         /// 初始化 _dataAdapter，自动生成数据库的更改操作，可在需要定制操作时被覆盖，此方法不需调用 base.InitDataAdapter(primaryKey);
         /// </summary>
         /// <param name="primaryKey"></param>
@@ -429,7 +455,8 @@ namespace TALVITOR.DAL.BaseItem
                 SqlParameter[] parasql = new SqlParameter[]
 				{
 					new SqlParameter("@TableName", System.Data.SqlDbType.NVarChar,20),
-					new SqlParameter("@" + _primarykey, System.Data.SqlDbType.NVarChar,20),
+					// The procedure takes one fixed parameter name for the key column name.
+					new SqlParameter("@PrimaryKey", System.Data.SqlDbType.NVarChar,20),
 					new SqlParameter("@UpGrade", System.Data.SqlDbType.NVarChar,20)
 				};
                 parasql[0].Value = this._tableName;
@@ -467,7 +494,7 @@ namespace TALVITOR.DAL.BaseItem
                 SqlParameter[] parameter = new SqlParameter[]
 					{
 						new SqlParameter("@TableName", System.Data.SqlDbType.NVarChar,50),
-						new SqlParameter("@" + this._primarykey,System.Data.SqlDbType.NVarChar,30),
+						new SqlParameter("@ItemCode",System.Data.SqlDbType.NVarChar,30),
 						new SqlParameter("@val", System.Data.SqlDbType.NVarChar,50)
 
 					};
@@ -581,7 +608,7 @@ namespace TALVITOR.DAL.BaseItem
                         RowMain["IsLock"] = true;
                         RowMain["Handler"] = DBNull.Value;
                     }
-                    CreateNewMessageTask(primaryValue, DataActionEnum.Unaudit);
+                    CreateNewMessageTask(primaryValue, DataActionEnum.UnAudit);
                 }
                 CommitTran();
             }
@@ -722,7 +749,7 @@ namespace TALVITOR.DAL.BaseItem
         public virtual DataRow MoveTo(MoveTypeEnum type, string filterSql, object curPrimaryValue)
         {
             string filterSqlColumn = string.Empty;
-            // MoveFirst and MoveEnd use no key condition, so they return the overall MIN or MAX
+            // MoveFirst and MoveLast use no key condition, so they return the overall MIN or MAX
             // within the filters.
             string selectColumn = "MIN(" + _primarykey + ")";
             switch (type)
@@ -743,9 +770,9 @@ namespace TALVITOR.DAL.BaseItem
                 filterSqlColumn = filterSqlColumn + (filterSqlColumn.Length > 0 ? " AND " : "") + filterSql;
             if (_dataGrantFilterSql.Length > 0)
                 filterSqlColumn = filterSqlColumn + (filterSqlColumn.Length > 0 ? " AND " : "") + _dataGrantFilterSql;
-            // MovePrevious needs the largest key below the current one, and MoveEnd needs the
+            // MovePrevious needs the largest key below the current one, and MoveLast needs the
             // largest key overall.
-            if (type == MoveTypeEnum.MovePrevious || type == MoveTypeEnum.MoveEnd)
+            if (type == MoveTypeEnum.MovePrevious || type == MoveTypeEnum.MoveLast)
                 selectColumn = "MAX(" + _primarykey + ")";
 
             string sqlstr = "SELECT " + selectColumn + " FROM " + _tableName + (filterSqlColumn.Length > 0 ? " WHERE " + filterSqlColumn : string.Empty);
@@ -810,7 +837,7 @@ namespace TALVITOR.DAL.BaseItem
                 SqlParameter[] parameter = new SqlParameter[]{
 					
 					new SqlParameter("@parentv", System.Data.SqlDbType.NVarChar,20),
-					new SqlParameter("@" + this._primarykey, System.Data.SqlDbType.NVarChar,20),
+					new SqlParameter("@PrimaryKey", System.Data.SqlDbType.NVarChar,20),
 					new SqlParameter("@TableName", System.Data.SqlDbType.NVarChar,30),
 					new SqlParameter("@TableName1", System.Data.SqlDbType.NVarChar,20),
 					new SqlParameter("@returnkey",System.Data.SqlDbType.NVarChar,20)

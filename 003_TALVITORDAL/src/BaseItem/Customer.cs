@@ -18,6 +18,15 @@ namespace TALVITOR.DAL.BaseItem
         private int _existCustomerShop = -1;
         private int _existCustomerBank = -1;
 
+        /// <summary>
+        /// 构造函数(客户档案表Customer)
+        /// </summary>
+        public Customer()
+            : base("Customer")
+        {
+            _Init();
+        }
+
         void _Init()
         {
             

@@ -14,6 +14,15 @@ namespace TALVITOR.DAL.BaseItem
     {
         private DbDataAdapter dalLog;
 
+        /// <summary>
+        /// 构造函数(外币档案表syscurrency)
+        /// </summary>
+        public ForeignCurrency()
+            : base("syscurrency")
+        {
+            _Init();
+        }
+
         private void _Init()
         {
             // Limits rows to currencies whose exchange the current user is granted; for

@@ -8,6 +8,15 @@ namespace TALVITOR.DAL.BaseItem
 {
     public class Inventory : TALVITOR.DAL.BaseItem.CommonBaseItem
     {
+        /// <summary>
+        /// 构造函数(存货档案表Inventory)
+        /// </summary>
+        public Inventory()
+            : base("Inventory")
+        {
+            _Init();
+        }
+
         private void _Init()
         {
         }
@@ -43,7 +52,7 @@ namespace TALVITOR.DAL.BaseItem
         /// </summary>
         public bool ExistInvCode(string invCode)
         {
-            return !(this.ExecuteScalar("select cinvcode from " + this.GetWithNoLockInSqlString + " inventory where cinvcode='" + EscapeSql(invCode) + "'") == null);
+            return !(this.ExecuteScalar("select cinvcode from inventory " + this.GetWithNoLockInSqlString + " where cinvcode='" + EscapeSql(invCode) + "'") == null);
         }
 
         public DataTable LoadShopList()
@@ -103,7 +112,7 @@ namespace TALVITOR.DAL.BaseItem
             this.ExecuteNonQuery("update inventory set Popularity=" + popularity.ToString() + " where cinvcode='" + EscapeSql(invCode) + "'");
             if (_dalChange != null && _dalChange.NeedExchange == true)
             {
-                _dalChange.CreateNewExchangeTask(invCode, DataActionEnum.Modify);
+                _dalChange.CreateNewExchangeTask(invCode, DataActionEnum.Update);
             }
         }
 

@@ -8,8 +8,16 @@ namespace TALVITOR.DAL.BaseItem
 	/// </summary>
 	public class InventoryAccessary : TableData
 	{
-		private string _SelectCommandFilterField;
+		private string _SelectCommandFilterField = "InvCode";
 		private DataExchangeTask _dalChange;
+
+		/// <summary>
+		/// 构造函数
+		/// </summary>
+		public InventoryAccessary()
+		{
+			_Init();
+		}
 
 		private void _Init()
 		{

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using TALVITOR.Utility;
-using CL.FrameWork;
+using TALVITOR.DBUtility;
 using TALVITOR.Entity;
 using System.Data.Common;
 
@@ -47,7 +47,7 @@ namespace TALVITOR.DAL.BaseItem
                 rd = this.ExecuteReader(" select a.StoreMonFieldName,a.OccupyRuleA  from InvManageCode a  where   a.InvCode='" + EscapeSqlLiteral(stInv.InvCode) + "' " + GetBooleanValueInSql(true));
                 try
                 {
-                    if (!Extends.HasData(rd) || rd[0] == DBNull.Value || Convert.ToInt32(rd[1]) == 0)
+                    if (!rd.Read() || rd[0] == DBNull.Value || Convert.ToInt32(rd[1]) == 0)
                     {
                         OnlyReturnNewInv = false;
                     }
@@ -199,7 +199,7 @@ namespace TALVITOR.DAL.BaseItem
             #region D1
 
             //D1天扣减的库存
-            d1 = CL.FrameWork.SystemSetting.GetNumerValue("实际库存取D1出库订单数量天数");
+            d1 = PubConstant.GetAppSettingInteger("实际库存取D1出库订单数量天数");
             // The D1 window needs both a positive day setting and an order date. Otherwise d1Date
             // stays empty and the dispatch queries have no date lower bound.
             if (d1 > 0 && date.Length > 0)
@@ -216,7 +216,7 @@ namespace TALVITOR.DAL.BaseItem
 
             // Dispatch lines not yet split whose order line is not moved on or has no order line
             // at all (isnull). They add to a total deducted once at the end.
-            if (SystemSetting.GetBooleanValue("实际库存扣减未跳转分发单"))
+            if (PubConstant.GetAppSettingBoolean("实际库存扣减未跳转分发单"))
             {
                 sb.Clear();
                 sb.Append(@" select Count(1) from SendDetail a LEFT join CustOrderDetail b on(a.UnionOrderDetailCode=b.UnionOrderDetailCode)
@@ -250,7 +250,7 @@ namespace TALVITOR.DAL.BaseItem
 
             // Second, independent dispatch deduction limited to lines with IsNeedCheck=0. If both
             // settings are on, rows meeting both conditions are counted twice.
-            if (SystemSetting.GetBooleanValue("未跳转分发单的未校验的"))
+            if (PubConstant.GetAppSettingBoolean("未跳转分发单的未校验的"))
             {
                 sb.Clear();
                 sb.Append(@" select Count(1) from SendDetail a LEFT join CustOrderDetail b on(a.UnionOrderDetailCode=b.UnionOrderDetailCode)
@@ -360,16 +360,6 @@ namespace TALVITOR.DAL.BaseItem
                 rvalue -= rReducedStockedNum;
             }
             return rvalue;
-        }
-
-        /// <summary>
-        /// 转义SQL字符串常量中的单引号
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            // Doubling single quotes keeps a value inside its quoted SQL literal. Null passes
-            // through unchanged.
-            return value == null ? null : value.Replace("'", "''");
         }
 
         #endregion

@@ -131,7 +131,7 @@ namespace TALVITOR.DAL.BaseItem
             // places, so 12.3456789 is returned as 12.345679.
             CommandParameters[7].Direction = ParameterDirection.Output;
             CommandParameters[7].Scale = 6;
-            ExecuteNonQuery("EXEC FN_getInvRDBalance2 @WhCode,@InvCode,@NewFreeItems,@Number,@ChangeID,@ChangeDate,@GroupObject,@ChangeRate OUTPUT", CommandParameters);
+            ExecuteNonQuery("EXEC FN_getInvRDBalance2 @WhCode,@InvCode,@NewFreeItems,@Number,@ChangeID,@ChangeDate,@GroupObject,@ChangeRate OUTPUT", CommandType.Text, CommandParameters);
             // Convert.ToDecimal throws if the procedure leaves the output as DBNull.
             return Convert.ToDecimal(CommandParameters[7].Value);
         }

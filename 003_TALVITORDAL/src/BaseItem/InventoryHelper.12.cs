@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
+using TALVITOR.Utility;
 
 namespace TALVITOR.DAL.BaseItem
 {
@@ -357,11 +358,6 @@ namespace TALVITOR.DAL.BaseItem
         public string GetMultiList(string multicode)
         {
             return Convert.ToString(ExecuteScalar("select dbo.MultiCodeList('" + SqlText(multicode) + "')"));
-        }
-
-        private static string SqlText(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
         }
     }
 }

@@ -16,7 +16,7 @@ namespace TALVITOR.DAL.BaseItem
             // catalog is queried at most once per instance.
             if (_existsSizeColor == -1)
             {
-                if (ExistTable("dbo.SIZECOLOR"))
+                if (ExistTable("SIZECOLOR"))
                     _existsSizeColor = 1;
                 else
                     _existsSizeColor = 0;
@@ -53,13 +53,6 @@ namespace TALVITOR.DAL.BaseItem
         public string GetColorList(string colorcode)
         {
             return TypeConvert.ToString(ExecuteScalar("select colorName from ColorName where ColorID='" + EscapeSqlText(colorcode) + "'"));
-        }
-
-        private static string EscapeSqlText(string value)
-        {
-            // Null passes through unchanged. The callers then concatenate it, which yields an
-            // empty literal.
-            return value == null ? null : value.Replace("'", "''");
         }
 
     }

@@ -31,7 +31,7 @@ namespace TALVITOR.DAL.BaseItem
                 return;
             }
 
-            if (!(PubConstant.AppSettingCache.InvCostFlag))
+            if (!PubConstant.AppSettingCache.ContainsKey("InvCostSql"))
             {
                 // 加载存货过滤项
                 DtblInvLimit = LoadInventoryFreeItems();
@@ -49,23 +49,23 @@ namespace TALVITOR.DAL.BaseItem
                     }
                     EXwhere = EXwhere + DtrEach[0].ToString();
                 }
-                PubConstant.AppSettingCache.InvCostSql = EXwhere;
+                PubConstant.AppSettingCache["InvCostSql"] = EXwhere;
             }
             else
             {
                 // 使用缓存
-                EXwhere = PubConstant.AppSettingCache.InvCostSql;
+                EXwhere = PubConstant.GetAppSetting("InvCostSql");
             }
 
             sSQL = CreateInvFreeSql(stInv, EXwhere);
 
-            paras[0] = new SqlParameter("@InvCode ", SqlDbType.NVarChar, 30);
-            paras[1] = new SqlParameter("@whcode ", SqlDbType.NVarChar, 20);
-            paras[2] = new SqlParameter("@sql ", SqlDbType.NVarChar, 600);
-            paras[3] = new SqlParameter("@cdate ", SqlDbType.NVarChar, 10);
+            paras[0] = new SqlParameter("@InvCode", SqlDbType.NVarChar, 30);
+            paras[1] = new SqlParameter("@whcode", SqlDbType.NVarChar, 20);
+            paras[2] = new SqlParameter("@sql", SqlDbType.NVarChar, 600);
+            paras[3] = new SqlParameter("@cdate", SqlDbType.NVarChar, 10);
             paras[4] = new SqlParameter("@rdflag", SqlDbType.Int);
-            paras[5] = new SqlParameter("@Cost ", SqlDbType.Decimal, 18);
-            paras[6] = new SqlParameter("@exp ", SqlDbType.NVarChar, 200);
+            paras[5] = new SqlParameter("@Cost", SqlDbType.Decimal, 18);
+            paras[6] = new SqlParameter("@exp", SqlDbType.NVarChar, 200);
 
             paras[0].Value = stInv.InvCode;
             paras[1].Value = whcode;
@@ -80,8 +80,8 @@ namespace TALVITOR.DAL.BaseItem
             paras[6].Direction = ParameterDirection.Output;
             paras[5].Scale = 6;
 
-            ExecuteNonQuery("CalInvCost ", paras);
-            stInv.Cost = PubFunction.ToDecimal(paras[5].Value);
+            ExecuteNonQuery("CalInvCost", paras);
+            stInv.Cost = TypeConvert.ToDecimal(paras[5].Value);
         }
         public void GetInventoryCost(ref InventoryInfo stInv, string whcode, int rdflag, int sourceId, string cdate)
         {
@@ -97,7 +97,7 @@ namespace TALVITOR.DAL.BaseItem
             }
 
             #region 拼接 剔除 库存
-            if (!PubConstant.AppSettingCache.InvCostFlag)
+            if (!PubConstant.AppSettingCache.ContainsKey("InvCostSql"))
             {
                 // 加载存货过滤项
                 DtblInvLimit = LoadInventoryFreeItems();
@@ -117,25 +117,25 @@ namespace TALVITOR.DAL.BaseItem
                     }
                     EXwhere = EXwhere + DtrEach[0].ToString();
                 }
-                PubConstant.AppSettingCache.InvCostSql = EXwhere;
+                PubConstant.AppSettingCache["InvCostSql"] = EXwhere;
                 #endregion
             }
             else
             {
                 // 使用缓存
-                EXwhere = PubConstant.AppSettingCache.InvCostSql;
+                EXwhere = PubConstant.GetAppSetting("InvCostSql");
             }
             #endregion
             sSQL = CreateInvFreeSql(stInv, EXwhere);
 
-            paras[0] = new SqlParameter("@InvCode ", SqlDbType.NVarChar, 30);
-            paras[1] = new SqlParameter("@whcode ", SqlDbType.NVarChar, 20);
-            paras[2] = new SqlParameter("@sql ", SqlDbType.NVarChar, 600);
-            paras[3] = new SqlParameter("@cdate ", SqlDbType.NVarChar, 10);
+            paras[0] = new SqlParameter("@InvCode", SqlDbType.NVarChar, 30);
+            paras[1] = new SqlParameter("@whcode", SqlDbType.NVarChar, 20);
+            paras[2] = new SqlParameter("@sql", SqlDbType.NVarChar, 600);
+            paras[3] = new SqlParameter("@cdate", SqlDbType.NVarChar, 10);
             paras[4] = new SqlParameter("@rdflag", SqlDbType.Int);
             paras[5] = new SqlParameter("@sourceId", SqlDbType.BigInt);
-            paras[6] = new SqlParameter("@Cost ", SqlDbType.Decimal, 18);
-            paras[7] = new SqlParameter("@exp ", SqlDbType.NVarChar, 200);
+            paras[6] = new SqlParameter("@Cost", SqlDbType.Decimal, 18);
+            paras[7] = new SqlParameter("@exp", SqlDbType.NVarChar, 200);
 
             paras[0].Value = stInv.InvCode;
             paras[1].Value = whcode;
@@ -146,15 +146,15 @@ namespace TALVITOR.DAL.BaseItem
             paras[6].Direction = ParameterDirection.Output;
             paras[7].Direction = ParameterDirection.Output;
             paras[6].Scale = 6;
-            ExecuteNonQuery("CalInvCost ", paras);
-            stInv.Cost = PubFunction.ToDecimal(paras[6].Value);
+            ExecuteNonQuery("CalInvCost", paras);
+            stInv.Cost = TypeConvert.ToDecimal(paras[6].Value);
         }
         /// <summary>
         /// 获得最新进价
         /// </summary>
         public   decimal GetTopPurchasePrice(string invCode)
         {
-            return PubFunction.ToDecimal(ExecuteScalar("select INVPRICEZG from inventory where INVTAG<>2 and invcode='" + (invCode ?? string.Empty).Replace("'", "''") + "'"));
+            return TypeConvert.ToDecimal(ExecuteScalar("select INVPRICEZG from inventory where INVTAG<>2 and invcode='" + (invCode ?? string.Empty).Replace("'", "''") + "'"));
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace TALVITOR.DAL.BaseItem
         /// </summary>
         public   decimal GetLowSalePrice(string invCode)
         {
-            return PubFunction.ToDecimal(ExecuteScalar("select INVHISTOPRICEMINI from inventory where INVTAG<>2 and invcode='" + (invCode ?? string.Empty).Replace("'", "''") + "'"));
+            return TypeConvert.ToDecimal(ExecuteScalar("select INVHISTOPRICEMINI from inventory where INVTAG<>2 and invcode='" + (invCode ?? string.Empty).Replace("'", "''") + "'"));
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace TALVITOR.DAL.BaseItem
         /// </summary>
         public   decimal GetNewPurchasePrice(string invCode)
         {
-            return PubFunction.ToDecimal(ExecuteScalar("select INVPRZCJ1 from inventory where INVTAG<>2 and invcode='" + (invCode ?? string.Empty).Replace("'", "''") + "'"));
+            return TypeConvert.ToDecimal(ExecuteScalar("select INVPRZCJ1 from inventory where INVTAG<>2 and invcode='" + (invCode ?? string.Empty).Replace("'", "''") + "'"));
         }
       
     }

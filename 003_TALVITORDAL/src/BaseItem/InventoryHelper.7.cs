@@ -82,9 +82,9 @@ namespace TALVITOR.DAL.BaseItem
             ExecuteNonQuery("PR_BC_GetInventoryPrice_New", pams);
             // Outputs can be read only after ExecuteNonQuery returns, and only for parameters
             // marked Output above.
-            stInv.NewPrice = StringUtil.StrParseDecimal(pams[5].Value);
-            stInv.DisRate = StringUtil.StrParseDecimal(pams[6].Value);
-            stInv.Promotion = StringUtil.StrParseString(pams[7].Value);
+            stInv.NewPrice = TypeConvert.ToDecimal(pams[5].Value);
+            stInv.DisRate = TypeConvert.ToDecimal(pams[6].Value);
+            stInv.Promotion = TypeConvert.ToBool(pams[7].Value);
             // A DBNull output turns into an empty string here rather than throwing.
             stInv.OtherCode = pams[8].Value.ToString();
         }
@@ -118,7 +118,7 @@ namespace TALVITOR.DAL.BaseItem
                 // Scale 6 keeps the fractional digits of the returned rate.
                 pams[4].Scale = 6;
                 ExecuteNonQuery("PR_BC_GetNumDisRate", pams);
-                stInv.DisRate = StringUtil.StrParseDecimal(pams[4].Value);
+                stInv.DisRate = TypeConvert.ToDecimal(pams[4].Value);
             }
             catch
             {

@@ -36,7 +36,7 @@ namespace TALVITOR.DAL.BaseItem
             }
 
             //零售价直接取得客户信用价格
-            if (invPriceType == TALVITOR.Entity.PriceEnum.KJ_SALE_PRICE)
+            if (invPriceType == TALVITOR.Entity.PriceEnum.Price_2)
             {
                 // Retail price uses the partner price lookup directly and takes no attribute
                 // condition; needReturnOtherCode is passed through so the partner code is still
@@ -50,13 +50,13 @@ namespace TALVITOR.DAL.BaseItem
 
             // Purchase price and the last-time and plan price types each read their own attribute
             // list from the app settings instead of the shared cached list.
-            if (invPriceType == TALVITOR.Entity.PriceEnum.KJ_PUR_PRICE)
+            if (invPriceType == TALVITOR.Entity.PriceEnum.Price_1)
             {
                 invFreeItems = (string)PubConstant.GetAppSetting(PurchaseFreeItemsKey);
             }
-            else if (invPriceType == TALVITOR.Entity.PriceEnum.KJ_PUR_LAST_TIME
-                || invPriceType == TALVITOR.Entity.PriceEnum.KJ_SALE_LAST_TIME
-                || invPriceType == TALVITOR.Entity.PriceEnum.PlanSalePrice)
+            else if (invPriceType == TALVITOR.Entity.PriceEnum.Price_3
+                || invPriceType == TALVITOR.Entity.PriceEnum.Price_4
+                || invPriceType == TALVITOR.Entity.PriceEnum.Price_7)
             {
                 invFreeItems = (string)PubConstant.GetAppSetting(LastPriceFreeItemsKey);
             }
@@ -84,14 +84,14 @@ namespace TALVITOR.DAL.BaseItem
 
                 // The joined list is cached under InvFreeItemsKey, so later calls for any price
                 // type without its own setting, and the cost lookup, skip the database read.
-                PubConstant.AppSettingCache.Set(InvFreeItemsKey, invFreeItems);
+                PubConstant.AppSettingCache[InvFreeItemsKey] = invFreeItems;
             }
 
             // Only the attributes named in invFreeItems are turned into the condition, so items
             // differing in other attributes share one price.
             string invFreeStr = CreateInvFreeSql(stInv, invFreeItems);
 
-            if (invPriceType == TALVITOR.Entity.PriceEnum.KJ_PUR_PRICE)
+            if (invPriceType == TALVITOR.Entity.PriceEnum.Price_1)
             {
                 SqlParameter[] parms =
                 {
@@ -121,7 +121,7 @@ namespace TALVITOR.DAL.BaseItem
                 // Only the price output is read back; the partner-price flag and remark outputs
                 // are ignored here.
                 ExecuteNonQuery(Sql.Sql88.GetPurchasePrice, parms);
-                stInv.NewPrice = Converter.YsyhToDecimal(parms[5].Value);
+                stInv.NewPrice = TypeConvert.ToDecimal(parms[5].Value);
             }
             else
             {
@@ -147,15 +147,15 @@ namespace TALVITOR.DAL.BaseItem
 
                 // Price types without a query of their own, including plan sale price, fall
                 // through to the general sale price query.
-                if (invPriceType == TALVITOR.Entity.PriceEnum.FQ_LINGSHOU)
+                if (invPriceType == TALVITOR.Entity.PriceEnum.Price_8)
                 {
                     sql = Sql.Sql88.GetFuquansSalePrice;
                 }
-                else if (invPriceType == TALVITOR.Entity.PriceEnum.KJ_PUR_LAST_TIME)
+                else if (invPriceType == TALVITOR.Entity.PriceEnum.Price_3)
                 {
                     sql = Sql.Sql88.KJ_PUR_PRICE_LAST_TIME;
                 }
-                else if (invPriceType == TALVITOR.Entity.PriceEnum.KJ_SALE_LAST_TIME)
+                else if (invPriceType == TALVITOR.Entity.PriceEnum.Price_4)
                 {
                     sql = Sql.Sql88.KJ_SALE_PRICE_LAST_TIME;
                 }
@@ -165,7 +165,7 @@ namespace TALVITOR.DAL.BaseItem
                 }
 
                 ExecuteNonQuery(sql, parms);
-                stInv.NewPrice = Converter.YsyhToDecimal(parms[5].Value);
+                stInv.NewPrice = TypeConvert.ToDecimal(parms[5].Value);
             }
 
             //需要根据客户返回客户存货编码
@@ -251,7 +251,7 @@ namespace TALVITOR.DAL.BaseItem
                     invFreeItems += dr[0].ToString();
                 }
 
-                PubConstant.AppSettingCache.Set(InvFreeItemsKey, invFreeItems);
+                PubConstant.AppSettingCache[InvFreeItemsKey] = invFreeItems;
             }
 
             string invFreeStr = CreateInvFreeSql(stInv, invFreeItems);
@@ -281,7 +281,7 @@ namespace TALVITOR.DAL.BaseItem
             parms[5].Scale = 6;
 
             ExecuteNonQuery(sql, parms);
-            stInv.Cost = Converter.YsyhToDecimal(parms[5].Value);
+            stInv.Cost = TypeConvert.ToDecimal(parms[5].Value);
         }
     }
 }

@@ -58,7 +58,7 @@ namespace TALVITOR.DAL.BaseItem
             
             // Desktop databases cannot run the stored procedure, so they take a separate lookup
             // that receives the same arguments.
-            if (_conn.CodeDBType == DBProviderEnum.Access)
+            if (_conn.DBProvider == DBProviderEnum.Access)
             {
                 return this.GetInventoryStock_Access(whCode, stInv, number, curOrderID, date, calcPreNum, OnlyReturnNewInv);
             }
@@ -146,7 +146,7 @@ namespace TALVITOR.DAL.BaseItem
                 return 0m;
             }
 
-            if (_conn.CodeDBType == DBProviderEnum.Access)
+            if (_conn.DBProvider == DBProviderEnum.Access)
             {
                 // This overload takes no flag for new-version values, so false is passed, which
                 // per the parameter notes allows falling back to the document's own field values.

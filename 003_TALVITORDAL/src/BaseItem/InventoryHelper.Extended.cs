@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using TALVITOR.DBUtility.Provider;
 using TALVITOR.Entity;
+using TALVITOR.Utility;
 using TALVITOR.DBUtility;
 using System.Data.Common;
 using System.Runtime.CompilerServices;
@@ -66,10 +67,10 @@ namespace TALVITOR.DAL.BaseItem
             // if InventoryInfo is a value type.
             base.ExecuteNonQuery("P_BasPrice", arParams);
 
-            stInv.NewPrice = DataHelper.ConvertToDecimal(arParams[5].Value);
-            stInv.DisRate = DataHelper.ConvertToDecimal(arParams[6].Value);
-            stInv.Promotion = DataHelper.ConvertToBool(arParams[7].Value);
-            stInv.OtherCode = DataHelper.ConvertToStr(arParams[8].Value);
+            stInv.NewPrice = TypeConvert.ToDecimal(arParams[5].Value);
+            stInv.DisRate = TypeConvert.ToDecimal(arParams[6].Value);
+            stInv.Promotion = TypeConvert.ToBool(arParams[7].Value);
+            stInv.OtherCode = TypeConvert.ToString(arParams[8].Value);
          
         }
 
@@ -85,7 +86,7 @@ namespace TALVITOR.DAL.BaseItem
         {
             // Single quotes are doubled so the code stays inside the N'' literal; for example A'B
             // is sent as A''B. The rate is a fraction, so 10% comes back as 0.1.
-            return DataHelper.ConvertToDecimal(ExecuteScalar(String.Concat("select TaxRate from BasInventory where InvCode=N'", invCode == null ? null : invCode.Replace("'", "''"), "';")));
+            return TypeConvert.ToDecimal(ExecuteScalar(String.Concat("select TaxRate from BasInventory where InvCode=N'", invCode == null ? null : invCode.Replace("'", "''"), "';")));
         }
 
         #endregion
@@ -123,7 +124,7 @@ namespace TALVITOR.DAL.BaseItem
                 // As above, scale 6 keeps the fractional digits of the returned discount rate.
                 arParams[4].Scale = 6;
                 this.ExecuteNonQuery("P_DisRate", arParams);
-                stInv.DisRate = DataHelper.ConvertToDecimal(arParams[4].Value);
+                stInv.DisRate = TypeConvert.ToDecimal(arParams[4].Value);
                 
             }
             catch

@@ -12,10 +12,21 @@ namespace TALVITOR.DAL.BaseItem
 	/// </summary>
 	public partial class InventoryHelper:BaseData
 	{
-		private static int existsFN_getWHLocation;
-		private static int existsPresentObj;
+		private static int existsFN_getWHLocation = -1;
+		private static int existsPresentObj = -1;
 		private string _defaultMultiCode;
-		private static int _existsSizeColor;
+		private static int _existsSizeColor = -1;
+
+		/// <summary>
+		/// 自由项列表在参数缓存中的键
+		/// </summary>
+		private const string InvFreeItemsKey = "InvFreeValue";
+		private const string PurchaseFreeItemsKey = "InvFreeValue_Price1";
+		private const string LastPriceFreeItemsKey = "InvFreeValue_Price3";
+		/// <summary>
+		/// 自由项列表的分隔符，CreateInvFreeSql按此拆分
+		/// </summary>
+		private const string FreeItemSeparator = ",";
 
 		private void _Init()
 		{
@@ -29,6 +40,46 @@ namespace TALVITOR.DAL.BaseItem
 		private static string QuoteIdentifier(string name)
 		{
 			return "[" + Convert.ToString(name).Replace("]", "]]") + "]";
+		}
+
+		/// <summary>
+		/// 查询结果是否有记录(ExecuteScalar没有记录时返回null)
+		/// </summary>
+		private static bool IsExistRows(object value)
+		{
+			return value != null;
+		}
+
+		/// <summary>
+		/// 字符串有值时返回true
+		/// </summary>
+		private static bool BeenNullOrEmptyStr(string value)
+		{
+			return !string.IsNullOrEmpty(value);
+		}
+
+		/// <summary>
+		/// 将查询出的数量转为decimal，没有值时为0
+		/// </summary>
+		private static decimal JudgeHasNum(object value)
+		{
+			return TALVITOR.Utility.TypeConvert.ToDecimal(value);
+		}
+
+		/// <summary>
+		/// 表的存在状态：0 未指定，1 不存在，2 存在
+		/// </summary>
+		private int GetExistsState(string tableName)
+		{
+			if (string.IsNullOrEmpty(tableName))
+				return 0;
+			return ExistTable(tableName) ? 2 : 1;
+		}
+
+		private void DoCloseDataReader(System.Data.Common.DbDataReader reader)
+		{
+			if (reader != null && !reader.IsClosed)
+				reader.Close();
 		}
 
 		/// <summary>
@@ -114,7 +165,7 @@ namespace TALVITOR.DAL.BaseItem
 		/// </summary>
 		public void ChangeInventoryFreeItemCaption(DataTable targetTable)
 		{
-			DataTable tb = ExecuteTable("select [FreeColCaption],[FreeColName] from AA_FreeItemDefine");
+			DataTable tb = ExecuteTable("select [FreeColCaption],[FreeColName],[value] from AA_FreeItemDefine");
 			foreach (DataRow dr in tb.Rows)
 			{
 				DataColumn colCaption = targetTable.Columns[dr["FreeColName"].ToString()];
@@ -141,7 +192,7 @@ namespace TALVITOR.DAL.BaseItem
 		/// <returns></returns>
 		public bool GetInventoryFreeItemReferenceType(string freeItemColName, ref int dataSource, ref string referenceList)
 		{
-			DataTable tb = ExecuteTable("select DataSourceBeanName,dataSource from AA_FreeItemDefine where FreeColName = '" + EscapeSqlText(freeItemColName) + "' FreeColName =  ");
+			DataTable tb = ExecuteTable("select DataSourceBeanName,dataSource from AA_FreeItemDefine where FreeColName = '" + EscapeSqlText(freeItemColName) + "'");
 			if (tb.Rows.Count > 0)
 			{
 				dataSource = Convert.ToInt32(tb.Rows[0]["dataSource"]);
@@ -206,11 +257,12 @@ namespace TALVITOR.DAL.BaseItem
 				return string.Empty;
 
 			StringBuilder sb = new StringBuilder();
-			foreach (string s in invfrees.Split(','))
+			foreach (string s in invfrees.Split(',', '|'))
 			{
-				sb.Append("");
+				int start = sb.Length;
+				sb.Append(" AND ");
 				sb.Append(s);
-				sb.Append("");
+				sb.Append("='");
 				switch (s.Trim())
 				{
 					case "Free6":
@@ -244,7 +296,9 @@ namespace TALVITOR.DAL.BaseItem
 						sb.Append(EscapeSqlText(stInv.InvFree10));
 						break;
 					default:
-						break;
+						// 不是自由项列名(如标题)时不生成条件
+						sb.Length = start;
+						continue;
 				}
 				sb.Append("'");
 			}

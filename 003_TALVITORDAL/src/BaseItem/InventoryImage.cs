@@ -7,6 +7,15 @@ namespace TALVITOR.DAL.BaseItem
 {
     public class InventoryImage : CommonBaseItem
     {
+        /// <summary>
+        /// 构造函数(图片编码表vericode)
+        /// </summary>
+        public InventoryImage()
+            : base("vericode")
+        {
+            _Init();
+        }
+
         private void _Init()
         {
         }

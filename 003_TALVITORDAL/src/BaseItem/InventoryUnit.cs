@@ -22,6 +22,15 @@ namespace TALVITOR.DAL.BaseItem
         /// 说明： GetList方法无法判断返回集合是否为空。
         /// 对于返回集合为空的DataTable无法获取表结构
         /// </remarks>
+        /// <summary>
+        /// 构造函数(计量单位组表ComputationGroup)
+        /// </summary>
+        public InventoryUnit()
+            : base("ComputationGroup")
+        {
+            _Init();
+        }
+
         private void _Init()
         {
             if (daUnit == null)

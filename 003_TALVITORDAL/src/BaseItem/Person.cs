@@ -10,6 +10,15 @@ namespace TALVITOR.DAL.BaseItem
 {
 	public class Person:CommonBaseItem
 	{
+        /// <summary>
+        /// 构造函数(人员档案表BDS_PSNINFO)
+        /// </summary>
+        public Person()
+            : base("BDS_PSNINFO")
+        {
+            _Init();
+        }
+
         private void _Init()
         {
             _idColumnName = "psnId";

@@ -157,6 +157,16 @@ namespace TALVITOR.DAL.BaseItem
         }
         #endregion
 
+        /// <summary>
+        /// 構造函數
+        /// </summary>
+        /// <param name="refCode">參考資料代碼(hfloginform.cbaseitem1)</param>
+        public ReferenceBaseItem(string refCode)
+        {
+            crefcode = refCode;
+            _init();
+        }
+
         private void _init()
         {
             if (crefcode.Length > 0)

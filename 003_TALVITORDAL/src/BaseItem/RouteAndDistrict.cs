@@ -18,6 +18,16 @@ namespace TALVITOR.DAL.BaseItem
         /// composite key, then fills the data set; a table with fewer than two key parameters is
         /// rejected.
         /// </summary>
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="tableName">路线及区域表名(双主键)</param>
+        public RouteAndDistrict(string tableName)
+        {
+            _tableName = tableName;
+            _Init();
+        }
+
         private void _Init()
         {
             dataAdapter = this.CreateDataAdapter(_tableName, String.Empty, true);

@@ -5,6 +5,15 @@ namespace TALVITOR.DAL.BaseItem
 {
 	public class Warehouse : CommonBaseItem
 	{
+		/// <summary>
+		/// 构造函数(仓库档案表shopWarehouse)
+		/// </summary>
+		public Warehouse()
+			: base("shopWarehouse")
+		{
+			_Init();
+		}
+
 		private void _Init()
 		{
 		}

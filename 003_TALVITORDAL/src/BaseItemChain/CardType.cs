@@ -10,6 +10,15 @@ namespace TALVITOR.DAL.BaseItemChain
     {
         private DbDataAdapter daItem;
 
+        /// <summary>
+        /// 构造函数(卡类型表CardType)
+        /// </summary>
+        public CardType()
+            : base("CardType")
+        {
+            _Init();
+        }
+
         private void _Init()
         {
             if (daItem == null)

@@ -8,6 +8,15 @@ namespace TALVITOR.DAL.BaseItemChain
 {
     public class POSHotKeys : BaseItem.CommonBaseItem
     {
+        /// <summary>
+        /// 构造函数(收银机热键表POSHotKeys)
+        /// </summary>
+        public POSHotKeys()
+            : base("POSHotKeys")
+        {
+            _Init();
+        }
+
         private void _Init()
         {
         }

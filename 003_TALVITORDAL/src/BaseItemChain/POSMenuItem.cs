@@ -20,14 +20,30 @@ namespace TALVITOR.DAL.BaseItemChain
         private bool _initedExchange = false;
 
         /// <summary>
+        /// 构造函数
+        /// </summary>
+        public POSMenuItem()
+        {
+            _Init();
+        }
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="connection">连接(与调用者共享事务)</param>
+        public POSMenuItem(CLConnection connection)
+            : base(connection)
+        {
+        }
+
+        /// <summary>
         /// 初始化数据
         /// </summary>
         private void _Init()
         {
             // The connection and provider come from shared settings, so every instance of this
             // class works against the same database.
-            this._conn = PubConstant.ConnectionString;
-            this._DbProvider = PubConstant.DBProvider;
+            this._conn = new CLConnection(PubConstant.ConnectionString, PubConstant.DBProvider);
         }
 
         /// <summary>
@@ -151,7 +167,7 @@ namespace TALVITOR.DAL.BaseItemChain
             ExecuteNonQuery("INSERT INTO Web_POSMenuItem(" +
                "MenuID,MenuName,EndGrade,ShowIndex,BeginGroup,UseInFranchisee) " +
                "VALUES('" + SqlSafe(menuId) + "','" + SqlSafe(menuName) + "',"+ (endGrade? "1": "0") +"," + index.ToString() + "," +
-               (beginGroup?"1":"0") + "," + (useInFranchisee?"1":"0"));
+               (beginGroup?"1":"0") + "," + (useInFranchisee?"1":"0") + ")");
 
             //创建新的数据交换任务
             CreateNewExchangeTask(menuId, DataActionEnum.Insert);
@@ -168,11 +184,11 @@ namespace TALVITOR.DAL.BaseItemChain
         /// <param name="useInFranchisee"></param>
         public void ModifyPOSMenu(string menuId, string menuName, int index, bool beginGroup,  bool useInFranchisee)
         {
-            ExecuteNonQuery("UPDATE Web_POSMenuItem SET MenuName='" + SqlSafe(menuId) + "','" +
-                SqlSafe(menuName) + "'," +
-                index.ToString() + "," +
-                (beginGroup ? "1" : "0") + "," +
-                (useInFranchisee ? "1" : "0"));
+            ExecuteNonQuery("UPDATE Web_POSMenuItem SET MenuName='" +
+                SqlSafe(menuName) + "',ShowIndex=" +
+                index.ToString() + ",BeginGroup=" +
+                (beginGroup ? "1" : "0") + ",UseInFranchisee=" +
+                (useInFranchisee ? "1" : "0") + " WHERE MenuID='" + SqlSafe(menuId) + "'");
 
             //创建新的数据交换任务
             CreateNewExchangeTask(menuId, DataActionEnum.Update);
@@ -185,7 +201,7 @@ namespace TALVITOR.DAL.BaseItemChain
         /// <param name="menuId"></param>
         public void DeletePOSMenu(string menuId)
         {
-            ExecuteNonQuery("DELETE FROM Web_POSMenuItem WHERE MenuGrade='" + SqlSafe(menuId) + "'");
+            ExecuteNonQuery("DELETE FROM Web_POSMenuItem WHERE MenuID='" + SqlSafe(menuId) + "' OR MenuGrade='" + SqlSafe(menuId) + "'");
 
             //创建新的数据交换任务
             CreateNewExchangeTask(menuId, DataActionEnum.Delete);

@@ -11,6 +11,15 @@ namespace TALVITOR.DAL.BaseItemChain
     public class Shop : CommonBaseItem
     {
 
+        /// <summary>
+        /// 构造函数(门店档案表TBMBASE)
+        /// </summary>
+        public Shop()
+            : base("TBMBASE")
+        {
+            _Init();
+        }
+
         private void _Init()
         {
      

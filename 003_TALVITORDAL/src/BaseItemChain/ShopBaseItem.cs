@@ -16,6 +16,16 @@ namespace TALVITOR.DAL.BaseItemChain
         private string baseItemPrimary2;
 
         /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="tableName">门店资料表名(双主键，如tbshopinv)</param>
+        public ShopBaseItem(string tableName)
+        {
+            _tableName = tableName;
+            _Init();
+        }
+
+        /// <summary>
         /// 将门店资料装载到DATASET中
         /// </summary>
         private void _Init()

@@ -12,7 +12,7 @@ namespace TALVITOR.DAL.BaseItemChain
     /// </summary>
     public class ShopConfig : TableData
     {
-        private string _SelectCommandFilterField;
+        private string _SelectCommandFilterField = "shop_code";
         DataExchangeTask _dalChange;
 
         public DataTable tblConfig
@@ -21,6 +21,14 @@ namespace TALVITOR.DAL.BaseItemChain
             {
                 return dataSet.Tables[0];
             }
+        }
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public ShopConfig()
+        {
+            _Init();
         }
 
         /// <summary>
@@ -179,7 +187,7 @@ namespace TALVITOR.DAL.BaseItemChain
             }
             if (_dalChange != null && _dalChange.NeedExchange)
             {
-                _dalChange.CreateNewExchangeTask(shopCode + ",'" + configName, DataActionEnum.Modify);
+                _dalChange.CreateNewExchangeTask(shopCode + ",'" + configName, DataActionEnum.Update);
             }
         }
         #region POS
@@ -301,7 +309,14 @@ namespace TALVITOR.DAL.BaseItemChain
 
             try
             {
-                ExecuteNonQuery(sql.ToString());
+                // The block above is PL/SQL; SQL Server copies the item shop by shop.
+                if (_conn.DBProvider == DBProviderEnum.Oracle)
+                    ExecuteNonQuery(sql.ToString());
+                else
+                    foreach (string tarSp in altargetshop)
+                        ExecuteNonQuery(@"insert into basic_config(shop_code, config_name, config_value) select @target, config_name, config_value from basic_config where shop_code = @source" + strc
+                            + @" and not exists (select 1 from basic_config where shop_code = @target" + strc + @")", CommandType.Text,
+                            new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@source", sourceshop), new System.Data.SqlClient.SqlParameter("@target", tarSp) });
                 foreach (string tarSp in altargetshop)
                 {
                     DataTable table = ExecuteTable(@" Select * from basic_config where shop_code='" + EscapeSqlValue(tarSp) + @"'" + strc);

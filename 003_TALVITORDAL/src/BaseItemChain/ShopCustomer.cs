@@ -11,6 +11,14 @@ namespace TALVITOR.DAL.BaseItemChain
         private string _SelectCommandFilterField = "where Shop_CusCode=?";
         private DataExchangeTask _dalChange = null;
 
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public ShopCustomer()
+        {
+            _Init();
+        }
+
         private void _Init()
         {
             this._tableName = "bi_shop_customer";

@@ -17,6 +17,15 @@ namespace TALVITOR.DAL.BaseItemChain
         /// <summary>
         /// NoInlining keeps this empty method as its own call.
         /// </summary>
+        /// <summary>
+        /// 构造函数(门店陈列架表ShopDisplaystand)
+        /// </summary>
+        public ShopDisplaystand()
+            : base("ShopDisplaystand")
+        {
+            _Init();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void _Init()
         {

@@ -199,7 +199,7 @@ namespace TALVITOR.DAL.BaseItemChain
             strCmd.Append("',");
             strCmd.Append("'");
             strCmd.Append(createdate.ToString());
-            strCmd.Append("'); select @userid=SCOPE_IDENTITY() ");
+            strCmd.Append("'); select SCOPE_IDENTITY() ");
 
 
             // A null or unconvertible scalar becomes -1, so the exchange task below is only queued
@@ -207,7 +207,7 @@ namespace TALVITOR.DAL.BaseItemChain
             int newUserId = TypeConvert.ToInt(this.ExecuteScalar(strCmd.ToString()), -1);
             //数据上传
             if (newUserId > 0 && this.NeedCreateUserExchange())
-                this._dalChangeUser.CreateNewExchangeTask(newUserId.ToString(), DataActionEnum.InsertRow);
+                this._dalChangeUser.CreateNewExchangeTask(newUserId.ToString(), DataActionEnum.Insert);
 
             return newUserId;
         }
@@ -269,7 +269,7 @@ namespace TALVITOR.DAL.BaseItemChain
 
             //数据上传
             if (this.NeedCreateUserExchange())
-                this._dalChangeUser.CreateNewExchangeTask(originalUserId.ToString(), DataActionEnum.UpdateRow);
+                this._dalChangeUser.CreateNewExchangeTask(originalUserId.ToString(), DataActionEnum.Update);
 
         }
 
@@ -285,7 +285,7 @@ namespace TALVITOR.DAL.BaseItemChain
             this.ExecuteNonQuery("delete from ShopUser where UserId=" + userId.ToString());
 
             if (this.NeedCreateUserExchange())
-                this._dalChangeUser.CreateNewExchangeTask(userId.ToString(), DataActionEnum.DeleteRow);
+                this._dalChangeUser.CreateNewExchangeTask(userId.ToString(), DataActionEnum.Delete);
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace TALVITOR.DAL.BaseItemChain
             this.ExecuteNonQuery("update ShopUser set StopFlag=" + (stopFlag ? "1" : "0") + " where UserId=" + userId.ToString());
 
             if (this.NeedCreateUserExchange())
-                this._dalChangeUser.CreateNewExchangeTask(userId.ToString(), DataActionEnum.UpdateRow);
+                this._dalChangeUser.CreateNewExchangeTask(userId.ToString(), DataActionEnum.Update);
         }
 
 
@@ -371,7 +371,7 @@ namespace TALVITOR.DAL.BaseItemChain
         public void InsertRole(string rolecode, string rolename, int grade, string memo,string mindisrate, string mindissum,
             string preMinDissum, string couponMinDisrate, string cardMaxBalance,DateTime createdate)
         {
-            this.ExecuteNonQuery("insert into shoprole(rolecode, rolename, grade, createdate, modifydate, memo, mindisrate, mindissum, precashminusmoney, couponmindisrate, cardmaxbalance)"
+            this.ExecuteNonQuery("insert into shoprole(rolecode, rolename, grade, memo, mindisrate, mindissum, precashminusmoney, couponmindisrate, cardmaxbalance, createdate, modifydate)"
                 + " values ('"
             + SqlText(rolecode) + "','"
             + SqlText(rolename) + "',"
@@ -387,7 +387,7 @@ namespace TALVITOR.DAL.BaseItemChain
 
             // A role exchange task is only queued when the role insert did not throw.
             if (NeedCreateRoleExchange())
-                this._dalChangeRole.CreateNewExchangeTask(rolecode, DataActionEnum.InsertRow);
+                this._dalChangeRole.CreateNewExchangeTask(rolecode, DataActionEnum.Insert);
         }
 
         /// <summary>
@@ -424,11 +424,11 @@ namespace TALVITOR.DAL.BaseItemChain
                     // A changed role code is pushed as a delete of the old code followed by an
                     // insert of the new one, so the receiving side drops the old key instead of
                     // looking for a row that no longer exists under it. Keep the delete first.
-                    this._dalChangeRole.CreateNewExchangeTask(rolecode_origin, DataActionEnum.DeleteRow);
-                    this._dalChangeRole.CreateNewExchangeTask(rolecode, DataActionEnum.InsertRow);
+                    this._dalChangeRole.CreateNewExchangeTask(rolecode_origin, DataActionEnum.Delete);
+                    this._dalChangeRole.CreateNewExchangeTask(rolecode, DataActionEnum.Insert);
                 }
                 else
-                    this._dalChangeRole.CreateNewExchangeTask(rolecode_origin, DataActionEnum.UpdateRow);
+                    this._dalChangeRole.CreateNewExchangeTask(rolecode_origin, DataActionEnum.Update);
             }
         }
 
@@ -670,7 +670,7 @@ namespace TALVITOR.DAL.BaseItemChain
                 this.ExecuteNonQuery("update shopuser set associastatus='N',Password='" + dbpassword + "' where userid=" + userId.ToString());
 
                 if (this.NeedCreateUserExchange())
-                    this._dalChangeUser.CreateNewExchangeTask(userId.ToString(), DataActionEnum.InsertRow);
+                    this._dalChangeUser.CreateNewExchangeTask(userId.ToString(), DataActionEnum.Insert);
                 
                 return true;
             }
@@ -784,7 +784,7 @@ namespace TALVITOR.DAL.BaseItemChain
             param[1].Value = menuId;
 
             // The values are bound as parameters here instead of being built into the SQL text.
-            DataTable dt = this.ExecuteTable("select Operate from RoleGrant where rolecode=@roleCode and MenuId=@menuId", param);
+            DataTable dt = this.ExecuteTable("select Operate from RoleGrant where rolecode=@roleCode and MenuId=@menuId", CommandType.Text, param);
 
             List<string> listGrant = new List<string>();
 

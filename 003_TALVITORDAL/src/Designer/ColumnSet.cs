@@ -16,6 +16,22 @@ namespace TALVITOR.DAL.Designer
         private const string SqlUpdateDefaultColumnSetting = "UPDATE BDTableColumn SET [Order]={0},ColumCaption='{1}',DisableColumnSort={2},Visible={3},CanModify={4},Width={5},DataType={6},SortType='{7}',ShowInNewRow={8},ExcludeAutoFlush={9},IsSum={10} WHERE TableCode='{11}' AND ColumName='{12}' AND UserCode=''\r\n";
         private const string SqlUpdateUserColumnSetting = "UPDATE BDTableColumn SET [Order]={0},ColumCaption='{1}',DisableColumnSort={2},Visible={3},CanModify={4},Width={5},DataType={6},SortType='{7}',ShowInNewRow={8},ExcludeAutoFlush={9},IsSum={10} WHERE TableCode='{11}' AND ColumName='{12}' AND UserCode='{13}'\r\n";
 
+        /// <summary>
+        /// 列设置(业务数据库)
+        /// </summary>
+        public ColumnSet()
+        {
+        }
+
+        /// <summary>
+        /// 列设置(使用指定的连接)
+        /// </summary>
+        /// <param name="connection">数据连接</param>
+        public ColumnSet(CLConnection connection)
+            : base(connection)
+        {
+        }
+
         #region 列设置
 
         public string BuildSelectSql(string tableName, DataTable tblColsSetting, bool needDistinct)

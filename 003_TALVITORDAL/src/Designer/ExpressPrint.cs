@@ -34,6 +34,13 @@ namespace TALVITOR.DAL.Designer {
             }
         }
 
+        /// <summary>
+        /// 快递单打印模版设计(业务数据库)
+        /// </summary>
+        public ExpressPrint() {
+            this._Init();
+        }
+
         private void _Init() {
             bool opened = this._conn.Open();
             try {
@@ -242,7 +249,7 @@ namespace TALVITOR.DAL.Designer {
                         sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_I_ExpressPrintModuleCopy_51);
                         this.ExecuteNonQuery(sql.ToString());
                         if ((this._dalChange != null) && this._dalChange.NeedExchange) {
-                            this._dalChange.CreateNewExchangeTask(newId.ToString(), DataActionEnum.Add, true);
+                            this._dalChange.CreateNewExchangeTask(newId.ToString(), DataActionEnum.Insert, true);
                         }
                     }
                     this.CommitTran();

@@ -119,7 +119,7 @@ namespace TALVITOR.DAL.Designer
 
         public long InsertPrintLog(string type, string orderCode, string maker)
         {
-            if (_conn.DBProvider == DBProviderEnum.SQLSERVER)
+            if (_conn.DBProvider == DBProviderEnum.SqlServer)
             {
                 return TypeConvert.ToLng(ExecuteScalar("insert into printlist (printtype,PR_NO,printdate,maker) values ('"
                                                 + SqlText(type) + "','" + SqlText(orderCode) + "'," + ServerTimeFunctionName + ",'" + SqlText(maker) + "')" + " SELECT SCOPE_IDENTITY()"));
@@ -134,7 +134,7 @@ namespace TALVITOR.DAL.Designer
 
         public DataTable LoadOrderPrintLog(string ordername, string ordercode)
         {
-            if (_conn.DBProvider == DBProviderEnum.ORACLE)
+            if (_conn.DBProvider == DBProviderEnum.Oracle)
                 return ExecuteTable("SELECT * FROM printlist WHERE PR_NO = '" + SqlText(ordercode) + "' AND PRINTTYPE = '采购单' ");
             else
                 return ExecuteTable("SELECT * FROM printlist WHERE PR_NO = '" + SqlText(ordercode) + "' AND PRINTTYPE = '采购单' ");
@@ -142,7 +142,7 @@ namespace TALVITOR.DAL.Designer
 
         public int GetPrintCountOfVoucher(string ordername, string ordercode)
         {
-            if (_conn.DBProvider == DBProviderEnum.ORACLE)
+            if (_conn.DBProvider == DBProviderEnum.Oracle)
             {
                 return TypeConvert.ToInt(ExecuteScalar(
                      " SELECT PRINTSLIST  FROM printslist WHERE PR_NO = '" + SqlText(ordercode) + "' AND     PRINTTYPE = '" + SqlText(ordername) + "' AND ROWNUM = 1 "
@@ -178,7 +178,7 @@ namespace TALVITOR.DAL.Designer
                 }
                 wherecondition = " ORDER BY " + sbname.ToString() + " ";
             }
-            if (_conn.DBProvider == DBProviderEnum.ORACLE)
+            if (_conn.DBProvider == DBProviderEnum.Oracle)
             {
                 return ExecuteTable("SELECT printlist.PR_NO, articlelist.ArticleNumber,articlelist.ArticleName,printslist.PRINTSLIST,printslist.printdate,printslist.ID  FROM printslist,printlist,articlelist  WHERE printslist.PR_NO=printlist.PR_NO AND articlelist.ArticleID=printslist.ARTICLEID AND  (printlist.PR_NO ='" + SqlText(ordercode) + "') " + wherecondition);
             }

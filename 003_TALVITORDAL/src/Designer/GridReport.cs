@@ -20,6 +20,14 @@ namespace TALVITOR.DAL.Designer
         DataTable _tblSourceVoucherItem;
         int _qryid;
 
+        /// <summary>
+        /// 表格报表打印模版设计(业务数据库)
+        /// </summary>
+        public GridReport()
+        {
+            _Init();
+        }
+
         void _Init()
         {
             bool hadOpened = false;

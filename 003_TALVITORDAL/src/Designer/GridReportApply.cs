@@ -221,7 +221,7 @@ namespace TALVITOR.DAL.Designer
             // SQL Server returns the new LOGID from the same batch via @@IDENTITY; any other
             // provider inserts first and then reads MAX(LOGID) in a second statement, so a
             // concurrent insert between the two can make the returned id belong to another row.
-            if (_conn.DBProvider  == DBProviderEnum.Sqlserver)
+            if (_conn.DBProvider  == DBProviderEnum.SqlServer)
             {
                 string sql = "INSERT INTO PUB_PRTLOG VALUES ('" +
                     SqlText(type) + "', '" + SqlText(orderCode) + "', " + ServerTimeFunctionName + ", '" +
@@ -249,7 +249,7 @@ namespace TALVITOR.DAL.Designer
         public DataTable LoadOrderPrintLog(string ordername, string ordercode)
         {
  
-            if (_conn.DBProvider  == DBProviderEnum.Sqlserver) 
+            if (_conn.DBProvider  == DBProviderEnum.SqlServer) 
             {
                 return ExecuteTable("SELECT LOGID, USERNAME, DNAME, PMDATE FROM PUB_PRTLOG "
                                + "LEFT OUTER JOIN SYS_USER ON PUB_PRTLOG.MAKER = SYS_USER.USERCODE "
@@ -276,7 +276,7 @@ namespace TALVITOR.DAL.Designer
         public int GetPrintCountOfVoucher(string ordername, string ordercode)
         {
  
-            if (_conn.DBProvider  == DBProviderEnum.Sqlserver)
+            if (_conn.DBProvider  == DBProviderEnum.SqlServer)
             {
                 return TypeConvert.ToInt(
                     ExecuteScalar("SELECT COUNT(LOGID)  FROM PUB_PRTLOG "
@@ -312,7 +312,7 @@ namespace TALVITOR.DAL.Designer
             if (tbl.Rows.Count == 1)
                 cols = "," + tbl.Rows[0][0].ToString() + ",CREATOR"; //打印日志中显示的列
  
-            if (_conn.DBProvider ==DBProviderEnum.Sqlserver  )
+            if (_conn.DBProvider ==DBProviderEnum.SqlServer  )
             {
  
  

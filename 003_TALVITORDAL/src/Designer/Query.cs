@@ -83,6 +83,18 @@ namespace TALVITOR.DAL.Designer
 
 		#endregion
 
+		#region 构造函数
+
+		/// <summary>
+		/// 查询设计(业务数据库)
+		/// </summary>
+		public Query()
+		{
+			_Init();
+		}
+
+		#endregion
+
 		#region Query数据初始化
 
 		/// <summary>
@@ -277,10 +289,9 @@ namespace TALVITOR.DAL.Designer
 		/// </summary>
 		public int NewQueryId()
 		{
-			// Reads MAX(GroupId) while the other statements use QueryId. An empty table gives 0,
-			// and any maximum below 10000 gives 10001, so custom ids never fall under 10001. The
-			// value is not reserved: two callers can get the same id.
-			int queryId = TypeConvert.ToInt(this.ExecuteScalar("SELECT ISNULL(MAX(GroupId),0) FROM Designer.Query"));
+			// An empty table gives 0, and any maximum below 10000 gives 10001, so custom ids never
+			// fall under 10001. The value is not reserved: two callers can get the same id.
+			int queryId = TypeConvert.ToInt(this.ExecuteScalar("SELECT ISNULL(MAX(QueryId),0) FROM Designer.Query"));
 
 			//自定义查询Id从10001开始
 			if (queryId >= 10000)
@@ -469,8 +480,8 @@ namespace TALVITOR.DAL.Designer
                 }
                 else
                 {
-                    AccountGroupId = TypeConvert.ToInt(this.ExecuteScalar("SELECT ISNULL(MAX(GroupId),0) + 1 "
-                        + " FROM " + accountCode + "." + TableOrViewName.Designer.Designer_Query + " WHERE GroupId>10000"));
+                    AccountGroupId = TypeConvert.ToInt(this.ExecuteScalar("SELECT ISNULL(MAX(" + PubSQLColumn.Query_QueryId + "),0) + 1 "
+                        + " FROM " + accountCode + "." + TableOrViewName.Designer.Designer_Query + " WHERE " + PubSQLColumn.Query_QueryId + ">10000"));
                     //
                     if (AccountGroupId < 10000)
                     {

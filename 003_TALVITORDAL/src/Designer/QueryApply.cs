@@ -71,7 +71,9 @@ namespace TALVITOR.DAL.Designer
                 // is 'True'.
                 return tblitem.Select("cField in ('Row','Column')" + (justGetUsuallyFilterItem ? " and bUsually = 'True' " : string.Empty), "iOrder");
             }
-            return tblitem.Select("cField='" + filterPart.ToString() + "' " + (justGetUsuallyFilterItem ? " and bUsually = 'True' " : string.Empty), "iOrder");
+            // Combined parts select the items of every part named, for example cField in
+            // ('FilterByUserCondition','FilterByCustomerLayout').
+            return tblitem.Select("cField in ('" + filterPart.ToString().Replace(", ", "','") + "') " + (justGetUsuallyFilterItem ? " and bUsually = 'True' " : string.Empty), "iOrder");
         }
 
         public DataRow[] GetQueryPringItem(ReportSectionEnum section)
@@ -498,7 +500,7 @@ namespace TALVITOR.DAL.Designer
                 DataTable tbl = null;
                 if (qryId > 0)
                 {
-                    tbl = ExecuteTable("select cQueryName,iCommandType,cCommandText,cHderFontFamily,cBodyFontFamily,"
+                    tbl = ExecuteTable("select iQryId,cSub,cOriginalSelectSql,cQueryName,iCommandType,cCommandText,cHderFontFamily,cBodyFontFamily,"
                                         + "cPrimaryFactTable,bSysflag,bChartReport,cChartParas,bAllowAutoGroup,"
                                         + "iHeaderRows,iHeaderCols,iTopRows,iTopCols," +
                                         "iBodyRows,iBodyFixRows,iBodyCols,iBodyPageRows,"
@@ -510,7 +512,7 @@ namespace TALVITOR.DAL.Designer
                 }
                 else
                 {
-                    tbl = ExecuteTable("select iQryId,cQueryName,iCommandType,cCommandText,cHderFontFamily,cBodyFontFamily,"
+                    tbl = ExecuteTable("select iQryId,cSub,cOriginalSelectSql,cQueryName,iCommandType,cCommandText,cHderFontFamily,cBodyFontFamily,"
                                         + "cPrimaryFactTable,bSysflag,bChartReport,cChartParas,bAllowAutoGroup,"
                                         + "iHeaderRows,iHeaderCols,iTopRows,iTopCols," +
                                         "iBodyRows,iBodyFixRows,iBodyCols,iBodyPageRows,"
@@ -529,9 +531,6 @@ namespace TALVITOR.DAL.Designer
                 else
                 {
                     DataRow dr = tbl.Rows[0];
-                    // The by-id query does not select iQryId, cSub or cOriginalSelectSql, so these
-                    // reads rely on TypeConvert tolerating columns that are missing from the
-                    // result.
                     _qryId = TALVITOR.Utility.TypeConvert.ToInt(dr["iQryId"]);
                     cqryname = TALVITOR.Utility.TypeConvert.ToString(dr["cQueryName"]);
                     cqrycaption = TALVITOR.Utility.TypeConvert.ToString(dr["cHjCaption"]);
@@ -588,7 +587,7 @@ namespace TALVITOR.DAL.Designer
                     tblitem = ExecuteTable("select * from qrydict_detail where iQryId=" + _qryId.ToString());
 
                     //加载数据源
-                    tblsource = ExecuteTable("select cFieldname,iOrder,cFieldCation from qrydict_table where iQryId=" + _qryId.ToString()
+                    tblsource = ExecuteTable("select * from qrydict_table where iQryId=" + _qryId.ToString()
                                         + " order by iOrder");
 
                     if (tblsource.Rows.Count > 0)
@@ -645,12 +644,9 @@ namespace TALVITOR.DAL.Designer
 
         private void LoadColumnSettings()
         {
-            ColumnSet columnSet = new ColumnSet(_conn);
-            if (!columnSet.ExistColumnSet(_qryId.ToString()))
-            {
-                columnSet.CreateColumnFromQuery(_qryId);
-            }
-            columnSet.LoadColumnSettings(LoginInformation.LoginUserCode, this._qryId.ToString(), ref tblColsSetting);
+            // The column settings are the query's select items, keyed by cFldCode like tblitem.
+            tblColsSetting = ExecuteTable("select * from qrydict_detail where cField='Select' and iQryId=" + _qryId.ToString() + " order by iOrder");
+            tblColsSetting.PrimaryKey = new DataColumn[] { tblColsSetting.Columns["cFldCode"] };
         }
         #endregion
 
@@ -665,8 +661,7 @@ namespace TALVITOR.DAL.Designer
         /// <param name="updateTableName"></param>
         public void CreateSelectSql(bool RefreshColumnSettings,string updateTableName)
         {
-            // Column settings are loaded per logged-in user. They are reloaded when asked for or
-            // when they have never been loaded.
+            // Column settings are reloaded when asked for or when they have never been loaded.
             if (RefreshColumnSettings || tblColsSetting == null)
             {
                 this.LoadColumnSettings();
@@ -674,7 +669,7 @@ namespace TALVITOR.DAL.Designer
 
             // For a raw SQL query the stored command text is used as is. No columns, joins or
             // data-grant SQL are built, and _filterdatagrant keeps its previous value.
-            if (icommandtype == QueryCommandTypeEnum.SqlClause)
+            if (icommandtype == QueryCommandTypeEnum.Text)
             {
                 sql_select = ccommandtext;
                 return;
@@ -1048,9 +1043,9 @@ namespace TALVITOR.DAL.Designer
                 return string.Empty;
             }
 
-            // The filter part's enum name becomes the leading keyword of the result, for example "
-            // Row (...)".
-            return " " + filterPart.ToString() + " (" + sb.ToString() + ")";
+            // A Having part leads with "having", every other part with "where", for example "
+            // where (...)".
+            return (filterPart == FilterPart.Having ? " having (" : " where (") + sb.ToString() + ")";
         }
 
         /// <summary>

@@ -9,6 +9,24 @@ namespace TALVITOR.DAL.Designer
 {
   public class UserDefine : BaseData
   {
+    /// <summary>
+    /// 自定义项(业务数据库)
+    /// </summary>
+    public UserDefine()
+    {
+      this._Init();
+    }
+
+    /// <summary>
+    /// 自定义项(使用指定的连接)
+    /// </summary>
+    /// <param name="connection">数据连接</param>
+    public UserDefine(CLConnection connection)
+      : base(connection)
+    {
+      this._Init();
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void _Init()
     {

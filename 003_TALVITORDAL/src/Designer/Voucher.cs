@@ -38,6 +38,14 @@ namespace TALVITOR.DAL.Designer
 		}
 
 		/// <summary>
+		/// 表单设计(业务数据库)
+		/// </summary>
+		public Voucher()
+		{
+			_Init();
+		}
+
+		/// <summary>
 		/// 从数据库加载表单设计数据
 		/// </summary>
 		private void _Init()
@@ -242,7 +250,7 @@ namespace TALVITOR.DAL.Designer
 
 					//如果表单传出更新数据方式，则更新表单项目的DataExchange
 					if (_dalChange != null && _dalChange.NeedExchange)
-						_dalChange.CreateNewExchangeTask(IDtemp.ToString(), DataActionEnum.Add, true);
+						_dalChange.CreateNewExchangeTask(IDtemp.ToString(), DataActionEnum.Insert, true);
 				}
 
 				CommitTran();

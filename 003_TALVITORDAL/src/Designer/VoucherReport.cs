@@ -72,6 +72,14 @@ namespace TALVITOR.DAL.Designer
         /// ³õÊ¼»¯Êı¾İ
         /// </summary>
         /// <returns>ÎŞ</returns>
+        /// <summary>
+        /// 单据打印模版设计(业务数据库)
+        /// </summary>
+        public VoucherReport()
+        {
+            _Init();
+        }
+
         private void _Init()
         {
             // Open reports whether this call opened the connection. Only then is it closed below,

@@ -155,6 +155,36 @@ namespace TALVITOR.DAL.Designer
             _initedExchange = true;
         }
         #endregion
+        #region 构造函数
+        /// <summary>
+        /// 单据类型(业务数据库)
+        /// </summary>
+        public VoucherType()
+        {
+            _Init();
+        }
+
+        /// <summary>
+        /// 单据类型(使用指定的连接)
+        /// </summary>
+        /// <param name="connection">数据连接</param>
+        public VoucherType(CLConnection connection)
+            : base(connection)
+        {
+            _Init();
+        }
+
+        /// <summary>
+        /// 单据类型，并加载指定单据的设置
+        /// </summary>
+        /// <param name="voucherName">单据名称</param>
+        /// <param name="connection">数据连接</param>
+        public VoucherType(string voucherName, CLConnection connection)
+            : this(connection)
+        {
+            LoadVoucherTypeItem(voucherName);
+        }
+        #endregion
         #region 操作单据之前先得到该单据的操作对象
         /// <summary>
         /// 操作单据之前先得到该单据的操作对象

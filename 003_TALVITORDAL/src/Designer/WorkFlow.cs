@@ -29,6 +29,16 @@ namespace TALVITOR.DAL.Designer
         public DataTable TblMain { get { return _tblMain; } }
         public DataTable TblItem { get { return _tblItem; } }
 
+        /// <summary>
+        /// 工作流设计
+        /// </summary>
+        /// <param name="flowType">工作流类型</param>
+        public WorkFlow(WorkFlowType flowType)
+        {
+            _flowType = flowType;
+            _Init();
+        }
+
         private void _Init()
         {
             //数据连接

@@ -20,6 +20,16 @@ namespace TALVITOR.DAL.Designer
 
         private BaseItemChain.POSMenuItem dalPOSGrant;
 
+        /// <summary>
+        /// 工作流(桌面)应用
+        /// </summary>
+        /// <param name="flowType">工作流类型</param>
+        public WorkFlowApply(WorkFlowType flowType)
+        {
+            _flowType = flowType;
+            _Init();
+        }
+
         private void _Init()
         {
         }

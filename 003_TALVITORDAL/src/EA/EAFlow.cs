@@ -48,6 +48,18 @@ namespace TALVITOR.DAL.EA
         }
         #endregion
 
+        #region 构造函数
+        /// <summary>
+        /// 审批流，加载指定审批对象的审批流程
+        /// </summary>
+        /// <param name="eaoName">审批对象名称(tblEAObject.eaoName)</param>
+        public EAFlow(string eaoName)
+        {
+            this.eaoName = eaoName;
+            InitData();
+        }
+        #endregion
+
         #region init
 
         /// <summary>
@@ -188,9 +200,9 @@ namespace TALVITOR.DAL.EA
                 {
                     InsertStreamTask(eafID, easID, 1, num, sum, profitrate, userCode, date);
 
-                    // The first-level entry code is looked up by comparing eaoID with eafID, and
-                    // the result is passed to InsertStreamNotify as eapID.
-                    int notifyEntryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eaoID=" + eafID + " and eafLevel=1 "));
+                    // The first-level entry code of the flow is passed to InsertStreamNotify as
+                    // eapID.
+                    int notifyEntryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eafID=" + eafID + " and eafLevel=1 "));
                     InsertStreamNotify(easID, notifyEntryCode, "122514", "40318", ordercode, eaoName);
                 }
                 CommitTran();
@@ -246,7 +258,7 @@ namespace TALVITOR.DAL.EA
 
                 InsertStreamTask(eafID, easID, 1, num, sum, profitrate, userCode, date);
 
-                entryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eaoID=" + eafID + " and eafLevel=1 "));
+                entryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eafID=" + eafID + " and eafLevel=1 "));
                 InsertStreamNotify(easID, entryCode, "122514", "40318", ordercode, eaoName);
                 CommitTran();
             }
@@ -274,7 +286,7 @@ namespace TALVITOR.DAL.EA
 
             // Every flow row that shares the entry code of the target level becomes a candidate
             // task. Rows whose limits the document exceeds are skipped.
-            entryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eaoID=" + eafID + " and eafLevel=" + auditLevel));
+            entryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eafID=" + eafID + " and eafLevel=" + auditLevel));
             dtvalueScope = ExecuteTable("select * from tblEAFlow where eafEntryCode=" + entryCode);
             sbSql = new StringBuilder();
 
@@ -995,7 +1007,7 @@ namespace TALVITOR.DAL.EA
                 if (easStatus != "40326")
                 {
                     InsertStreamTask(eafID, easID, auditLevel, num, sum, profitrate, userCode, date);
-                    entryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eaoID=" + eafID + " and eafLevel=" + auditLevel));
+                    entryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eafID=" + eafID + " and eafLevel=" + auditLevel));
                     InsertStreamNotify(easID, entryCode, "122514", direction, ordercode, eaoName);
                 }
 
@@ -1178,7 +1190,7 @@ namespace TALVITOR.DAL.EA
                 sbSql.Append(",'反审批')");
                 ExecuteNonQuery(sbSql.ToString());
 
-                entryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eaoID=" + eafID + " and eafLevel=1 "));
+                entryCode = TypeConvert.ToInt(ExecuteScalar("select eafEntryCode from tblEAFlow where eafID=" + eafID + " and eafLevel=1 "));
 
                 // Notice type 130204 is not 122514, so the title says the document was approved.
                 // The direction passed here only matters for type 122514.

@@ -221,27 +221,27 @@ namespace TALVITOR.DAL.EA
                 DataTable tbl_Changed = tbl_Flow.GetChanges();
                 if (tbl_Changed != null)
                     if (tbl_Changed.Rows.Count > 0)
-                        UpdateDataTableNoDataAdpater(tbl_Changed, "INSERT INTO CL_EA_Flow SELECT * FROM CL_EA_Flow");
+                        UpdateDataTableNoDataAdpater(tbl_Changed, "CL_EA_Flow");
                 tbl_Changed = tbl_Position.GetChanges();
                 if (tbl_Changed != null)
                     if (tbl_Changed.Rows.Count > 0)
-                        UpdateDataTableNoDataAdpater(tbl_Changed, "INSERT INTO CL_EA_Position SELECT * FROM CL_EA_Position");
+                        UpdateDataTableNoDataAdpater(tbl_Changed, "CL_EA_Position");
                 tbl_Changed = tbl_AuditPerson.GetChanges();
                 if (tbl_Changed != null)
                     if (tbl_Changed.Rows.Count > 0)
-                        UpdateDataTableNoDataAdpater(tbl_Changed, "INSERT INTO CL_EA_Audit_Person SELECT * FROM CL_EA_Audit_Person");
+                        UpdateDataTableNoDataAdpater(tbl_Changed, "CL_EA_Audit_Person");
                 tbl_Changed = tbl_NotifyPerson.GetChanges();
                 if (tbl_Changed != null)
                     if (tbl_Changed.Rows.Count > 0)
-                        UpdateDataTableNoDataAdpater(tbl_Changed, "INSERT INTO CL_EA_Notify_Person SELECT * FROM CL_EA_Notify_Person");
+                        UpdateDataTableNoDataAdpater(tbl_Changed, "CL_EA_Notify_Person");
                 tbl_Changed = tbl_PositionConstraint.GetChanges();
                 if (tbl_Changed != null)
                     if (tbl_Changed.Rows.Count > 0)
-                        UpdateDataTableNoDataAdpater(tbl_Changed, "INSERT INTO CL_EA_Position_Constraint SELECT * FROM CL_EA_Position_Constraint");
+                        UpdateDataTableNoDataAdpater(tbl_Changed, "CL_EA_Position_Constraint");
                 tbl_Changed = tbl_AuditPersonConstraint.GetChanges();
                 if (tbl_Changed != null)
                     if (tbl_Changed.Rows.Count > 0)
-                        UpdateDataTableNoDataAdpater(tbl_Changed, "INSERT INTO CL_EA_Audit_Person_Constraint SELECT * FROM CL_EA_Audit_Person_Constraint");
+                        UpdateDataTableNoDataAdpater(tbl_Changed, "CL_EA_Audit_Person_Constraint");
                 CommitTran();
             }
             catch

@@ -16,11 +16,30 @@ namespace TALVITOR.DAL.Msg
     /// </summary>
     public class MessgeHelper : BaseData
     {
+        #region 常量
+        /// <summary>
+        /// 系统消息生成模版表(接收用户、角色分别在其后加User、Role的表中)
+        /// </summary>
+        const string conSystemCLMSGTemplate = "CL_sys_CLMsgTemplate";
+        /// <summary>
+        /// 系统消息表(已读消息在其后加H的表中)
+        /// </summary>
+        const string conSystemCLMessage = "CL_sys_CLMessage";
+        /// <summary>
+        /// 存储过程：用户及其角色可用的消息模版(@UserID,@RoleList)
+        /// </summary>
+        const string conSystemCLMSGTemplateListNew = "CL_sys_MsgTemplateListNew";
+        /// <summary>
+        /// 存储过程：POS用户可用的消息模版(@UserID)
+        /// </summary>
+        const string conROC_SP_CL_MsgTemplateListNew = "ROC_SP_CL_MsgTemplateListNew";
+        #endregion
+
         #region 变量
-        string _tableNameTemplate;
-        string _tableNameMessage;
+        string _tableNameTemplate = conSystemCLMSGTemplate;
+        string _tableNameMessage = conSystemCLMessage;
         string _tableNameSource;
-        string _voucherName;
+        string _voucherName = string.Empty;
 
         /// <summary>
         /// 是否有触发消息模版可用根据此值决定是否启用自动生成消息
@@ -37,7 +56,10 @@ namespace TALVITOR.DAL.Msg
         /// </summary>
         DataTable _tblMessageTemplate;
 
-        string roleList;
+        /// <summary>
+        /// 角色列表缓存，","表示尚未从数据库读取
+        /// </summary>
+        string roleList = ",";
         Queue<Int64> lstMsgIdForRead;
         Int64 lastMsgIdForRead;
         string preItemCode;
@@ -56,6 +78,40 @@ namespace TALVITOR.DAL.Msg
         public MessgeHelper()
             : base()
         {
+            _Init();
+        }
+
+        /// <summary>
+        /// 消息中心功能类(使用指定的连接)
+        /// </summary>
+        /// <param name="connection">数据连接</param>
+        public MessgeHelper(CLConnection connection)
+            : base(connection)
+        {
+            _Init();
+        }
+
+        /// <summary>
+        /// 消息中心功能类，加载指定表的触发消息模版
+        /// </summary>
+        /// <param name="connection">数据连接</param>
+        /// <param name="tableName">触发消息的业务表(模版的Source)</param>
+        public MessgeHelper(CLConnection connection, string tableName)
+            : this(connection, tableName, string.Empty)
+        {
+        }
+
+        /// <summary>
+        /// 消息中心功能类，加载指定表及单据的触发消息模版
+        /// </summary>
+        /// <param name="connection">数据连接</param>
+        /// <param name="tableName">触发消息的业务表(模版的Source)</param>
+        /// <param name="voucherName">单据名称，为空时不按单据过滤</param>
+        public MessgeHelper(CLConnection connection, string tableName, string voucherName)
+            : base(connection)
+        {
+            _tableNameSource = tableName;
+            _voucherName = voucherName ?? string.Empty;
             _Init();
         }
         #endregion
@@ -486,7 +542,7 @@ namespace TALVITOR.DAL.Msg
                     if (row.RowState == DataRowState.Added)
                     {
                         //新增
-                        this.CreateTriggerMessage(row, DataActionEnum.Add);
+                        this.CreateTriggerMessage(row, DataActionEnum.Insert);
                         continue;
                     }
                     //修改状态的数据
@@ -975,18 +1031,18 @@ namespace TALVITOR.DAL.Msg
             }
 
             //在webconfig文件里的配置
-            webPro = PubConstant.GetDBProvider(DatabaseType.DBConnectionString);
+            webPro = PubConstant.GetDBProvider(DatabaseType.OperationDB);
 
             switch (webPro)
             {
-                case DBProviderEnum.SQLServer:
-                    if (SqlHelper.ExecuteScalar(PubConstant.ConnectionString, CommandType.Text, "select * from Msys_Objects where Name='" + (PubConstant.IsPOS ? "TB_SYSTEM_" : "CL_sys_") + "CLMsgTemplate'") == null)
+                case DBProviderEnum.SqlServer:
+                    if (SqlHelper.ExecuteScalar(PubConstant.ConnectionString, CommandType.Text, "select * from sysobjects where name='" + (PubConstant.IsPOS ? "TB_SYSTEM_" : "CL_sys_") + "CLMsgTemplate'") == null)
                         needCreateMessage = 0;
                     else
                         needCreateMessage = 1;
                     break;
                 case DBProviderEnum.OleDb:
-                    if (OleDbHelper.ExistsTableName(DatabaseType.DBConnectionString, (PubConstant.IsPOS ? "TB_SYSTEM_" : "CL_sys_") + "CLMsgTemplate"))
+                    if (OleDbHelper.ExistsTableName(DatabaseType.OperationDB, (PubConstant.IsPOS ? "TB_SYSTEM_" : "CL_sys_") + "CLMsgTemplate"))
                         needCreateMessage = 1;
                     else
                         needCreateMessage = 0;

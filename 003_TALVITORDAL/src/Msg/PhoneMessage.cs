@@ -10,6 +10,14 @@ namespace TALVITOR.DAL.Msg
     public class PhoneMessage : BaseData
     {
         private bool existsExecuteSqlInTask = false;
+        /// <summary>
+        /// 短信(业务数据库)
+        /// </summary>
+        public PhoneMessage()
+        {
+            _Init();
+        }
+
         private void _Init()
         {
             existsExecuteSqlInTask = this.ExistCol("tm_MsgTask", "ExecuteSqlWhenSend");
@@ -99,8 +107,7 @@ and column_name = 'SQLWHENSEND'")));
                 + SqlEscape(templateName) + "','"
                 + SqlEscape(msgFormat) + "','"
                 + SqlEscape(sql) + "','"
-                + SqlEscape(sqlwhensend) + "',"
-                + (extsql ? ",''" : "")
+                + SqlEscape(sqlwhensend) + "'"
                 + ",'" + SqlEscape(phoneFieldName) + "','"
                 + SqlEscape(idFieldName) + "','"
                 + SqlEscape(sendStartTime) + "','"
@@ -464,9 +471,11 @@ and m.[group]='"+SqlEscape(personGroup)
                     maxMsgIDWaitSendTime = msgInfo.MsgID;
                 }
             }
-            DataTable tblMsg = ExecuteTable(@"select top 10 *,case when senddate >= getdate() then senddate else null end as SendTime "
+            // tm_msg keeps the send time in SendTime; WaitSendTime is set only while that time is
+            // still ahead.
+            DataTable tblMsg = ExecuteTable(@"select top 10 *,case when SendTime >= getdate() then SendTime else null end as WaitSendTime "
                 + " from tm_msg where ((id > " + maxMsgIDWaitSendTime.ToString()
-                + ") or senddate < getdate() and id > " + minMaxMsgIDHadSendTime.ToString()
+                + ") or SendTime < getdate() and id > " + minMaxMsgIDHadSendTime.ToString()
                 + " ) order by id desc");
 
             foreach (DataRow row in tblMsg.Rows)
@@ -474,7 +483,7 @@ and m.[group]='"+SqlEscape(personGroup)
                 MessageInfo msgInfo = new MessageInfo();
                 msgInfo.SendCount = 0;
 
-                msgInfo.hadSendTime = row["SendTime"] != System.DBNull.Value;
+                msgInfo.hadSendTime = row["WaitSendTime"] != System.DBNull.Value;
                 if (existsExecuteSqlInTask)
                 {
                     msgInfo.ExecuteSqlWhenSend = TypeConvert.ToString(row["ExecuteSqlWhenSend"]);

@@ -7,6 +7,15 @@ namespace TALVITOR.DAL.Msg
 {
 	public class ShopMessageTemplate : CommonBaseItem
 	{
+		/// <summary>
+		/// 门店消息模版(TB_SYSTEM_CLMsgTemplate)
+		/// </summary>
+		public ShopMessageTemplate()
+			: base(TALVITOR.DBUtility.PubConstant.Tb_SYSTEM_CLMSGTEMPLATE)
+		{
+			_Init();
+		}
+
 		private void _Init()
 		{
 		}

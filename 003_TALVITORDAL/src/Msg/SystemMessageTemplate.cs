@@ -16,6 +16,15 @@ namespace TALVITOR.DAL.Msg
         /// <summary>
         /// 属性定义初始化
         /// </summary>
+        /// <summary>
+        /// 系统消息模版(CL_sys_CLMsgTemplate)
+        /// </summary>
+        public SystemMessageTemplate()
+            : base("CL_sys_CLMsgTemplate")
+        {
+            _Init();
+        }
+
         private void _Init()
         {
         }

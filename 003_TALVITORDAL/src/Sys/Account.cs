@@ -70,10 +70,7 @@ namespace TALVITOR.DAL.Sys
         /// <remarks>即使服务器主机端参数中定义了ChangeMidDataDBName=1时，本函数仍返回账户的MID_DB_NAME。调用者需要自行判断是否要将CommandLoader参数切换为“中间数据库名”。</remarks>
         public void GetAccountDBName(string accCode,ref string opDBName,ref string middleDBName,ref string cardDBName)
         {
-            // This reads ACCOUNT without the system database prefix, so it resolves against
-            // whatever database the connection currently uses, unlike the other queries in this
-            // class.
-            DataTable table = ExecuteTable("SELECT DB_NAME,MID_DB_NAME,CARD_DB_NAME FROM ACCOUNT WHERE ACCT_CODE ='" + QuoteValue(accCode) + "'");
+            DataTable table = ExecuteTable("SELECT DB_NAME,MID_DB_NAME,CARD_DB_NAME FROM "+PubConstant.SysDBName+".dbo.ACCOUNT WHERE ACCT_CODE ='" + QuoteValue(accCode) + "'");
             // When no row matches, the ref arguments are left exactly as the caller passed them.
             // Every caller here sets them to empty strings first, so an unknown code leaves dbName
             // empty.
@@ -219,7 +216,7 @@ namespace TALVITOR.DAL.Sys
         {
             // The default database name serves both as the database to run the procedure in and as
             // the DB_NAME value matched in ACCOUNT.
-            string accountCode = PubConstant.GetDBName(DatabaseType.DefaultDB);
+            string accountCode = PubConstant.GetDBName(DatabaseType.OperationDB);
             string dbName = accountCode;
 
             try
@@ -307,8 +304,9 @@ namespace TALVITOR.DAL.Sys
         /// <param name="accountName"></param>
         public void CreateAccount(string accountCode, string accountName, string serverDbName, string middleDBName, string cardDBName, string oaDBName, bool hasPOS)
         {
-            // Mode 'C' registers the ledger set. The fixed 0 and getdate() fill the two fields
-            // after the OA database name, and hasPOS becomes 1 or 0.
+            // Mode 'C' registers the ledger set. The fixed 0 and the server time fill the two
+            // fields after the OA database name, and hasPOS becomes 1 or 0. EXEC takes no function
+            // call as an argument, so the server time is read first and passed as a literal.
             ExecuteNonQuery(@"EXEC "+PubConstant.SysDBName+@".dbo.AccountControl 'C',"
                                 + "'" + QuoteValue(accountCode) + "',"
                                 + "'" + QuoteValue(accountName) + "',"
@@ -317,7 +315,7 @@ namespace TALVITOR.DAL.Sys
                                 + "'" + QuoteValue(cardDBName) + "',"
                                 + "'" + QuoteValue(oaDBName)+ "',"
                                 + "0,"
-                                + (hasPOS ? "1" : "0") + ",getdate()");
+                                + (hasPOS ? "1" : "0") + ",'" + QuoteValue(ServerTime) + "'");
         }
         /// <summary>
         /// 复制账套数据

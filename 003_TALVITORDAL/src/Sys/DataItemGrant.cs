@@ -9,7 +9,7 @@ namespace TALVITOR.DAL.Sys
     /// <summary>
     /// 数据权限处理接口
     /// </summary>
-    public class DataItemGrant : TALVITOR.DBUtility.BaseData
+    public class DataItemGrant : BaseData
     {
         private DataTable tblControlGrant;
 
@@ -20,6 +20,22 @@ namespace TALVITOR.DAL.Sys
         private static int _checkHadDataGrantTable = -1;
         
         #region 功能函数
+
+        /// <summary>
+        /// 构造函数(业务数据库)
+        /// </summary>
+        public DataItemGrant()
+        {
+        }
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="connection">连接(与调用者共享事务)</param>
+        public DataItemGrant(TALVITOR.DBUtility.CLConnection connection)
+            : base(connection)
+        {
+        }
 
         /// <summary>
         /// 初始化
@@ -153,7 +169,7 @@ namespace TALVITOR.DAL.Sys
                 //加载参照表
                 if (TALVITOR.Utility.TypeConvert.ToBool(dr["dmissystable"]))
                 {
-                    TALVITOR.DBUtility.BaseData sysdbc = new TALVITOR.DBUtility.BaseData(TALVITOR.DBUtility.PubConstant.SysConnectionString, TALVITOR.DBUtility.PubConstant.SysDBProvider);
+                    BaseData sysdbc = new BaseData(TALVITOR.DBUtility.PubConstant.SysConnectionString, TALVITOR.DBUtility.PubConstant.SysDBProvider);
                     itemTable = sysdbc.ExecuteTable(sbsql.ToString());
                 }
                 else
@@ -695,7 +711,7 @@ namespace TALVITOR.DAL.Sys
             bOnlyAllowPrintOneTime = true;
             foreach (DataRow dr in dt.Rows)
             {
-                string allowPrint = dr["allowזread"].ToString();
+                string allowPrint = dr["allowread"].ToString();
 
                 // Value "1" allows printing, but only once; "0" allows unlimited printing; "2"
                 // allows export only; "*" allows everything.
@@ -803,7 +819,7 @@ namespace TALVITOR.DAL.Sys
         /// <param name="allowWrite"></param>
         public void InsertUserDataGrant(int userid, string grandid, string value, bool allowRead, bool allowWrite)
         {
-            string str = "insert into sys_usergrant (userid,granttypecode,enumcodevalue,allowזread,allowwrite)"
+            string str = "insert into sys_usergrant (userid,granttypecode,enumcodevalue,allowread,allowwrite)"
                 + " values(" + userid.ToString() + ",'" + SqlQuote(grandid) + "','" + SqlQuote(value) + "',"
                 + ( allowRead ? "1": "0") + ","
                 + ( allowWrite ? "1" : "0") + ")";
@@ -836,7 +852,7 @@ namespace TALVITOR.DAL.Sys
             // OleDb is treated as having no grant table.
             if (_checkHadDataGrantTable < 0)
             {
-                TALVITOR.DBUtility.DBProviderEnum provider = TALVITOR.DBUtility.PubConstant.GetDBProvider(TALVITOR.DBUtility.DatabaseType.Main);
+                TALVITOR.DBUtility.DBProviderEnum provider = TALVITOR.DBUtility.PubConstant.GetDBProvider(TALVITOR.DBUtility.DatabaseType.OperationDB);
                 if (provider == TALVITOR.DBUtility.DBProviderEnum.SqlServer)
                 {
                     if (TALVITOR.DBUtility.SqlHelper.ExecuteScalar(TALVITOR.DBUtility.PubConstant.ConnectionString, CommandType.Text,
@@ -847,7 +863,7 @@ namespace TALVITOR.DAL.Sys
                 }
                 else if (provider == TALVITOR.DBUtility.DBProviderEnum.OleDb)
                 {
-                    if (TALVITOR.DBUtility.OleDbHelper.ExistsTableName(TALVITOR.DBUtility.DatabaseType.Main, "sys_datagranttype"))
+                    if (TALVITOR.DBUtility.OleDbHelper.ExistsTableName(TALVITOR.DBUtility.DatabaseType.OperationDB, "sys_datagranttype"))
                         _checkHadDataGrantTable = 1;
                     else
                         _checkHadDataGrantTable = 0;

@@ -20,6 +20,14 @@ namespace TALVITOR.DAL.Sys
 
 		#region Init
 
+		public DataItemIO()
+		{
+		}
+
+		public DataItemIO(TALVITOR.DBUtility.CLConnection connection)
+			: base(connection)
+		{
+		}
 
 		private void _init()
 		{

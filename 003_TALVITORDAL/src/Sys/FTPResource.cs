@@ -24,6 +24,15 @@ namespace TALVITOR.DAL.Sys
 
 		private bool _hasInitDataExchangeTask;
 
+		/// <summary>
+		/// 构造函数
+		/// </summary>
+		/// <param name="tableName">资源所属的表名</param>
+		public FTPResource(string tableName)
+		{
+			_tablename = tableName;
+		}
+
 		#region 公用方法
 			/// <summary>
 			/// 装载所有资源分类包括图片、声音及视频

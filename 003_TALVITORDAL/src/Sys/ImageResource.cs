@@ -15,6 +15,14 @@ namespace TALVITOR.DAL.Sys
 		private string _tablename="T_Sys_Image";
 
 		/// <summary>
+		/// 构造函数。各业务表(如card)的图片都存放在T_Sys_Image中，该表没有区分业务表的字段。
+		/// </summary>
+		/// <param name="tableName">使用图片的业务表名</param>
+		public ImageResource(string tableName)
+		{
+		}
+
+		/// <summary>
 		/// 取图片分类集合
 		/// </summary>
 		/// <returns>DataTable</returns>
@@ -96,11 +104,9 @@ namespace TALVITOR.DAL.Sys
 			sbSQL.Append("'");
 			sbSQL.Append(SqlText(memo));
 			sbSQL.Append("'");
-			sbSQL.Append(")");
+			sbSQL.Append(");select @@IDENTITY");
 
-			// The INSERT text is run through ExecuteScalar and its result is converted to the
-			// returned index, so the returned id depends on what that call yields for an INSERT
-			// statement.
+			// The identity read after the INSERT is the new image's index.
 			return TypeConvert.ToInt(this.ExecuteScalar(sbSQL.ToString()));
 
 		}

@@ -14,8 +14,7 @@ namespace TALVITOR.DAL.Sys
         #region Init
         private void _Init()
         {
-            this.DatabaseName = PubConstant.ConnectionString;
-            this.ProviderName = PubConstant.DBProvider;
+            this._conn = new CLConnection(PubConstant.ConnectionString, PubConstant.DBProvider);
         }
         #endregion
 

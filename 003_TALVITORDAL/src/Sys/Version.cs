@@ -69,7 +69,7 @@ namespace TALVITOR.DAL.Sys
 
         public void UpdateVersion(int version, DateTime versionDate)
         {
-            if (ExecuteNonQuery("update tb_sys_para set VersionDate='" + versionDate.ToShortDateString() + "' where Version=" + version.ToString()) == 0)
+            if (ExecuteNonQuery("update tb_sys_list set VersionDate='" + versionDate.ToShortDateString() + "' where Version=" + version.ToString()) == 0)
                 ExecuteNonQuery("insert into tb_sys_list(Version,VersionDate) values(" + version + ",'" + versionDate.ToShortDateString() + "')");
 
         }

@@ -81,6 +81,22 @@ namespace TALVITOR.DAL.User
         }
 
         /// <summary>
+        /// 构造函数(业务数据库)
+        /// </summary>
+        public Grant()
+        {
+        }
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="connection">连接(与调用者共享事务)</param>
+        public Grant(CLConnection connection)
+            : base(connection)
+        {
+        }
+
+        /// <summary>
         /// 初始化
         /// </summary>
         private void _Init()
@@ -104,7 +120,7 @@ namespace TALVITOR.DAL.User
         /// <returns></returns>
         public DataTable LoadUsers(bool includeAdmin)
         {
-            string strSql = "select * from " + this.SysSchema + "sys_loginUsers " + (includeAdmin ? "" : "where = 0") + " order by userCode";
+            string strSql = "select * from " + this.SysSchema + "sys_loginUsers " + (includeAdmin ? "" : "where isadmin = 0") + " order by userCode";
             return ExecuteTable(strSql);
         }
 
@@ -598,15 +614,17 @@ namespace TALVITOR.DAL.User
             }
             else
             {
-                SqlParameter[] param = new SqlParameter[2];
+                SqlParameter[] param = new SqlParameter[3];
                 param[0] = new SqlParameter("@v_iacccode", SqlDbType.NVarChar, 20);
                 param[1] = new SqlParameter("@v_userid", SqlDbType.Int);
+                param[2] = new SqlParameter("@v_subid", SqlDbType.NVarChar, 20);
 
                 param[0].Value = accCode;
                 param[1].Value = userId;
+                param[2].Value = subId;
 
-                // On SQL Server, the stored procedure alone supplies the menus, and userGrade
-                // stays Normal.
+                // On SQL Server, the stored procedure alone supplies the menus of subId, and
+                // userGrade stays Normal.
                 tblMenus = ExecuteTable("func_sys_grantadmin_upper", param);
             }
         }

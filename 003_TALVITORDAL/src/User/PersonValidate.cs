@@ -28,6 +28,14 @@ namespace TALVITOR.DAL.User
         }
 
         /// <summary>
+        /// 构造函数
+        /// </summary>
+        public PersonValidate()
+        {
+            _Init();
+        }
+
+        /// <summary>
         /// Chooses the person source once: the HR person table when it exists, otherwise the
         /// persons view. Every later query uses psnTableName, so it stays null until this has run.
         /// </summary>
@@ -64,7 +72,7 @@ namespace TALVITOR.DAL.User
             // string, so an unknown code counts as having no password.
             return TypeConvert.ToString(ExecuteScalar(DataBaseNames.TblCLConfig + DataBaseNames.PubSubConfigId
                                                        + "=(SELECT c_subsys_id FROM " + psnTableName
-                                                       + " WHERE c_psncode='" + EscapeSql(psnCode) + "'")).Length > 0;
+                                                       + " WHERE c_psncode='" + EscapeSql(psnCode) + "')")).Length > 0;
         }
 
         /// <summary>
@@ -135,7 +143,7 @@ namespace TALVITOR.DAL.User
             byte[] arr = null;
             psw = TypeConvert.ToString(ExecuteScalar(DataBaseNames.TblCLConfig + DataBaseNames.PubSubConfigId
                                                      + "=(SELECT c_subsys_id FROM " + psnTableName
-                                                     + " WHERE c_psncode='" + EscapeSql(psnCode) + "'"));
+                                                     + " WHERE c_psncode='" + EscapeSql(psnCode) + "')"));
             // An empty stored value means no password is set, and that always fails verification.
             if (psw.Length > 0)
             {

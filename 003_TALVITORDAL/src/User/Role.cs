@@ -14,6 +14,14 @@ namespace TALVITOR.DAL.User
         public string ACCOUNT_MANAGER_NAME;
         public string SHOP_MANAGER_NAME;
 		/// <summary>
+		/// 构造函数
+		/// </summary>
+		public Role()
+		{
+			_Init();
+		}
+
+		/// <summary>
 		/// 初始化
 		/// </summary>		
 		private void _Init()

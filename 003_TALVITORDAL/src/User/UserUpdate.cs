@@ -15,11 +15,16 @@ namespace TALVITOR.DAL.User
     public class UserUpdate : TableData
     {
         private DataItemGrant _dalDataGrant;
-        private string _filterSqlDataGrant;
+        private string _filterSqlDataGrant = string.Empty;
+
+        public UserUpdate()
+        {
+            _Init();
+        }
 
         private void _Init()
         {
-            _tableName = "User";
+            _tableName = "C_USER";
             dataAdapter = CreateDataAdapter(_tableName, string.Empty, false);
             // Parameter 0 is set to 0 before the first fill, so the adapter starts from a defined
             // key value instead of an unset parameter.
@@ -228,7 +233,7 @@ namespace TALVITOR.DAL.User
                 @params[0].Value = userId;
                 @params[1].Value = passwordBytes;
 
-                ExecuteNonQuery("UPDATE dbo.C_USER SET PASSWORD=@Password WHERE USERID=@UserId", @params);
+                ExecuteNonQuery("UPDATE dbo.C_USER SET PASSWORD=@Password WHERE USERID=@UserId", CommandType.Text, @params);
             }
             // This always returns true. A failure surfaces as an exception, not as false.
             return true;

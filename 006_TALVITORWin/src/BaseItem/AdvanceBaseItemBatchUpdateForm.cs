@@ -272,7 +272,7 @@ namespace TALVITOR.Win.BaseItem
                                 case "整型":
                                     txtValue.DataType = DataTypeEnum.Int; break;
                                 case "数字":
-                                    txtValue.DataType = DataTypeEnum.Decimal;
+                                    txtValue.DataType = DataTypeEnum.Numeric;
                                     txtValue.FormatString = "0.######";
                                     break;
                                 case "日期":

@@ -58,7 +58,7 @@ namespace TALVITOR.Win.BaseItem
         /// <summary>
         /// 审核状态
         /// </summary>
-        protected OrderStatusEnum _status = OrderStatusEnum.INDEENDENT;
+        protected OrderStatusEnum _status = OrderStatusEnum.Nothing;
         /// <summary>
         /// 基础编辑窗体
         /// </summary>
@@ -440,7 +440,7 @@ namespace TALVITOR.Win.BaseItem
                     //表达式
                     switch ((DataTypeEnum)TypeConvert.ToInt(dr["idatatype"]))
                     {
-                        case DataTypeEnum.SZ:
+                        case DataTypeEnum.String:
                             //文本字段需要看更新方式来确定
                             if (updateType == 0)
                             {
@@ -455,10 +455,10 @@ namespace TALVITOR.Win.BaseItem
                                 updateExp = "'" + updateValue.ToString().Replace("'", "''") + "'";
                             }
                             break;
-                        case DataTypeEnum.RQ:
+                        case DataTypeEnum.DateTime:
                             updateExp = "'" + updateValue.ToString().Replace("'", "''") + "'";
                             break;
-                        case DataTypeEnum.BL:
+                        case DataTypeEnum.Bool:
                             // Boolean fields come from the dialog as the display text "是". Any
                             // other text is stored as 0.
                             updateExp = updateValue.ToString() == "是" ? "1" : "0";
@@ -517,7 +517,7 @@ namespace TALVITOR.Win.BaseItem
                             AfterBatchUpdateItem(fld, row[_primaryColName].ToString());
                             if (task != null && task.NeedExchange)
                             {
-                                task.CreateNewExchangeTask(row[_primaryColName].ToString(), DataActionEnum.UPDATE);
+                                task.CreateNewExchangeTask(row[_primaryColName].ToString(), DataActionEnum.Update);
                             }
                         }
                     }
@@ -534,7 +534,7 @@ namespace TALVITOR.Win.BaseItem
                             DataTable dt = _dalBase.ExecuteTable("select " + primaryFldName + " from " + tableName);
                             foreach (DataRow row in dt.Rows)
                             {
-                                task.CreateNewExchangeTask(row[primaryFldName].ToString(), DataActionEnum.UPDATE);
+                                task.CreateNewExchangeTask(row[primaryFldName].ToString(), DataActionEnum.Update);
                             }
                         }
                     }
@@ -559,7 +559,7 @@ namespace TALVITOR.Win.BaseItem
                         //更新数据交换任务表
                         if (task != null && task.NeedExchange)
                         {
-                            task.CreateNewExchangeTask(gv.GetRowCellDisplayText(i, _primaryColName), DataActionEnum.UPDATE);
+                            task.CreateNewExchangeTask(gv.GetRowCellDisplayText(i, _primaryColName), DataActionEnum.Update);
                         }
                     }
                     #endregion
@@ -589,7 +589,7 @@ namespace TALVITOR.Win.BaseItem
                         //更新数据交换任务表
                         if (task != null && task.NeedExchange)
                         {
-                            task.CreateNewExchangeTask(gv.GetRowCellDisplayText(rowIndex, _primaryColName), DataActionEnum.UPDATE);
+                            task.CreateNewExchangeTask(gv.GetRowCellDisplayText(rowIndex, _primaryColName), DataActionEnum.Update);
                         }
                     }
                     #endregion
@@ -1116,7 +1116,7 @@ namespace TALVITOR.Win.BaseItem
                 RenderTable htable = new RenderTable(_dalQuery.HeaderRows, _dalQuery.HeaderCols);
                 htable.HasBorder = false;
                 //填充数据
-                DataRow[] drs = _dalQuery.GetQueryPringItem(ReportSectionEnum.HEADER);
+                DataRow[] drs = _dalQuery.GetQueryPringItem(ReportSectionEnum.Header);
                 qfa.FillRenderTablebyPrintRows(drs, tableWidth, ref htable);
                 ps.Header.RenderTable(htable);
             }
@@ -1131,7 +1131,7 @@ namespace TALVITOR.Win.BaseItem
                 RenderTable ttable = new RenderTable(_dalQuery.TopRows, _dalQuery.TopCols);
                 ttable.HasBorder = false;
                 //填充数据
-                DataRow[] drs = _dalQuery.GetQueryPringItem(ReportSectionEnum.TODY_TOP);
+                DataRow[] drs = _dalQuery.GetQueryPringItem(ReportSectionEnum.Top);
                 qfa.FillRenderTablebyPrintRows(drs, tableWidth, ref ttable);
                 ps.RenderTable(ttable);
             }
@@ -1143,7 +1143,7 @@ namespace TALVITOR.Win.BaseItem
                 RenderTable btable = new RenderTable(_dalQuery.BottomRows, _dalQuery.BottomCols);
                 btable.HasBorder = false;
                 //填充数据
-                DataRow[] drs = _dalQuery.GetQueryPringItem(ReportSectionEnum.TODY_BOTTOM);
+                DataRow[] drs = _dalQuery.GetQueryPringItem(ReportSectionEnum.Bottom);
                 qfa.FillRenderTablebyPrintRows(drs, tableWidth, ref btable);
                 ps.RenderTable(btable);
             }
@@ -1152,7 +1152,7 @@ namespace TALVITOR.Win.BaseItem
                 RenderTable ftable = new RenderTable(_dalQuery.FooterRows, _dalQuery.FooterCols);
                 ftable.HasBorder = false;
                 //填充数据
-                DataRow[] drs = _dalQuery.GetQueryPringItem(ReportSectionEnum.FOOTER);
+                DataRow[] drs = _dalQuery.GetQueryPringItem(ReportSectionEnum.Footer);
                 qfa.FillRenderTablebyPrintRows(drs, tableWidth, ref ftable);
                 ps.Footer.RenderTable(ftable);
             }

@@ -1178,7 +1178,7 @@ namespace TALVITOR.Win.BaseItem
                         txt.DataType = DataTypeEnum.Int;
                         break;
                     case "数字":
-                        txt.DataType = DataTypeEnum.Decimal;
+                        txt.DataType = DataTypeEnum.Numeric;
                         txt.FormatString = "0.######";
                         break;
                     case "日期":

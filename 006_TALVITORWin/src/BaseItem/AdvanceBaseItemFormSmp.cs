@@ -582,7 +582,7 @@ namespace TALVITOR.Win.BaseItem
         /// <summary>
         /// 保存单据状态
         /// </summary>
-        protected Entity.OrderStatusEnum _status = Entity.OrderStatusEnum.Read;
+        protected Entity.OrderStatusEnum _status = Entity.OrderStatusEnum.Nothing;
         protected string _filterSqlUser = string.Empty;
         private string _filterSqlAuto = string.Empty;
         private string _filterDataGrant = string.Empty;
@@ -775,7 +775,7 @@ namespace TALVITOR.Win.BaseItem
 
         protected void edtClass_AfterReference(object sender, EventArgs e)
         {
-            if (_status != Entity.OrderStatusEnum.Read)
+            if (_status != Entity.OrderStatusEnum.Nothing)
             {
                 try
                 {
@@ -923,7 +923,7 @@ namespace TALVITOR.Win.BaseItem
             // The status stays Read while the panel is cleared and the category reference is set.
             // This keeps edtClass_AfterReference from generating a code of its own, so the single
             // NewCode call below produces the code.
-            _status = Entity.OrderStatusEnum.Read;
+            _status = Entity.OrderStatusEnum.Nothing;
             ClearItem();
             TreeListNode node = tlView.FocusedNode;
             // When a parent category is focused, the item is placed under a sub-node that the tree
@@ -947,7 +947,7 @@ namespace TALVITOR.Win.BaseItem
             SetBarStatus(true, true);
 
             // The status is set to New only after the bar and panel are switched to edit mode.
-            _status = Entity.OrderStatusEnum.New;
+            _status = Entity.OrderStatusEnum.Add;
         }
         /// <summary>
         /// 删除操作
@@ -1047,7 +1047,7 @@ namespace TALVITOR.Win.BaseItem
             }
             DAL.BaseItem.CommonBaseItem dal = (_dalBase as TALVITOR.DAL.BaseItem.CommonBaseItem);
             System.Data.DataRow drow = null;
-            if (_status == TALVITOR.Entity.OrderStatusEnum.New)
+            if (_status == TALVITOR.Entity.OrderStatusEnum.Add)
             {
                 drow = dal.AddRow();
             }
@@ -1079,7 +1079,7 @@ namespace TALVITOR.Win.BaseItem
             // This must run before _status changes, because it uses New to decide whether to
             // append a grid row or refresh an existing one.
             ReloadRowData(drow, _status);
-            _status = Entity.OrderStatusEnum.Write;
+            _status = Entity.OrderStatusEnum.Edit;
             // After a save the panel stays open in Write mode for the same record.
             SetBarStatus(false, true);
            
@@ -1095,7 +1095,7 @@ namespace TALVITOR.Win.BaseItem
             if (dt.Rows.Count > 0 && gridDt != null)
             {
                 System.Data.DataRow rowlstNew = null;
-                if (status != TALVITOR.Entity.OrderStatusEnum.New)
+                if (status != TALVITOR.Entity.OrderStatusEnum.Add)
                 {
                     // For an existing item, the first grid row with a matching key is refreshed in
                     // place. If none is found, the grid is left unchanged.
@@ -1165,7 +1165,7 @@ namespace TALVITOR.Win.BaseItem
             }
             if (btnSaveUpdate.Enabled)
             {
-                if (_status == TALVITOR.Entity.OrderStatusEnum.New || _status == TALVITOR.Entity.OrderStatusEnum.Write)
+                if (_status == TALVITOR.Entity.OrderStatusEnum.Add || _status == TALVITOR.Entity.OrderStatusEnum.Edit)
                 {
                     switch (MsgBox.ShowQuestionMessage("数据已经变更，是否要保存？", this.Text))
                     {
@@ -1173,7 +1173,7 @@ namespace TALVITOR.Win.BaseItem
                             return true;
                     }
                     SaveItem();
-                    return _status == Entity.OrderStatusEnum.Read ? true : false;
+                    return _status == Entity.OrderStatusEnum.Nothing ? true : false;
                 }
             }
             return true;
@@ -1391,14 +1391,14 @@ namespace TALVITOR.Win.BaseItem
         protected override bool BeforeSendTabByEnter()
         {
             if (ActiveControl != null && ActiveControl is CLButtonEdit && (ActiveControl as CLButtonEdit).TabEnd
-                && _status != TALVITOR.Entity.OrderStatusEnum.Read)
+                && _status != TALVITOR.Entity.OrderStatusEnum.Nothing)
             {
                 try
                 {
                     SaveItem();
                     // If the save did not complete, the status is still New or Write, and the user
                     // stays on the current record.
-                    if (_status != TALVITOR.Entity.OrderStatusEnum.Read)
+                    if (_status != TALVITOR.Entity.OrderStatusEnum.Nothing)
                     {
                         return false;
                     }
@@ -1459,7 +1459,7 @@ namespace TALVITOR.Win.BaseItem
             }
             // Without write rights the record is opened in Read status, which TrySaveItem and
             // Enter-to-save both treat as not editable.
-            _status = _allowEdit ? Entity.OrderStatusEnum.Write : Entity.OrderStatusEnum.Read;
+            _status = _allowEdit ? Entity.OrderStatusEnum.Edit : Entity.OrderStatusEnum.Nothing;
             SetBarStatus(false, true);
         }
 
@@ -1662,7 +1662,7 @@ namespace TALVITOR.Win.BaseItem
                     TALVITOR.Entity.DataTypeEnum updateValueDatatype = (TALVITOR.Entity.DataTypeEnum)Utility.TypeConvert.ToInt(fldItem["idatatype"]);
                     switch (updateValueDatatype)
                     {
-                        case Entity.DataTypeEnum.技癌字访问:
+                        case Entity.DataTypeEnum.String:
                             if (updateType == 0)
                             {
                                 if (replaceOriginText.Length == 0)
@@ -1676,10 +1676,10 @@ namespace TALVITOR.Win.BaseItem
                             else
                                 cmdText = "'" + EscapeSqlText(updateValue.ToString()) + "'";
                             break;
-                        case Entity.DataTypeEnum.字符串:
+                        case Entity.DataTypeEnum.DateTime:
                             cmdText = "'" + EscapeSqlText(updateValue.ToString()) + "'";
                             break;
-                        case Entity.DataTypeEnum.逻辑型:
+                        case Entity.DataTypeEnum.Bool:
                             // A logical field gets 1 only for the value "是", and 0 for anything
                             // else.
                             cmdText = updateValue.ToString() == "是" ? "1" : "0";
@@ -2178,7 +2178,7 @@ namespace TALVITOR.Win.BaseItem
             {
                 TALVITOR.Report.RenderTable rt = new TALVITOR.Report.RenderTable(_dalQuery.TopRows, _dalQuery.TopCols);
                 rt.HasBorder = false;
-                System.Data.DataRow[] printRows = _dalQuery.GetQueryPringItem(Entity.ReportSectionEnum.TopBuild);
+                System.Data.DataRow[] printRows = _dalQuery.GetQueryPringItem(Entity.ReportSectionEnum.Top);
                 queryFilterApply.FillRenderTablebyPrintRows(printRows, gridWidth, ref rt);
                 ps.RenderTable(rt);
             }
@@ -2188,7 +2188,7 @@ namespace TALVITOR.Win.BaseItem
             {
                 TALVITOR.Report.RenderTable rt = new TALVITOR.Report.RenderTable(_dalQuery.BottomRows, _dalQuery.BottomCols);
                 rt.HasBorder = false;
-                System.Data.DataRow[] printRows = _dalQuery.GetQueryPringItem(Entity.ReportSectionEnum.BottomBuild);
+                System.Data.DataRow[] printRows = _dalQuery.GetQueryPringItem(Entity.ReportSectionEnum.Bottom);
                 queryFilterApply.FillRenderTablebyPrintRows(printRows, gridWidth, ref rt);
                 ps.RenderTable(rt);
             }
@@ -2434,7 +2434,7 @@ namespace TALVITOR.Win.BaseItem
         {
             try
             {
-                if (_status == TALVITOR.Entity.OrderStatusEnum.New)
+                if (_status == TALVITOR.Entity.OrderStatusEnum.Add)
                 {
                     if (SaveItem())
                     {

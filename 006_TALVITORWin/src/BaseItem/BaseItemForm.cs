@@ -402,7 +402,7 @@ namespace TALVITOR.Win.BaseItem {
         /// 是否有变更过数据
         /// </summary>
         protected bool _hasChangeText;
-        protected OrderStatusEnum _status = OrderStatusEnum.浏览;
+        protected OrderStatusEnum _status = OrderStatusEnum.Nothing;
         private bool _loading;
         private bool _hadupdate;
         #endregion
@@ -634,7 +634,7 @@ namespace TALVITOR.Win.BaseItem {
             else NewCode(string.Empty);
             SetDefalultValue();
             SetBarStatus(true);
-            _status = OrderStatusEnum.新增;
+            _status = OrderStatusEnum.Add;
 
             var ctl = splitContainerControl1.Panel2.Controls[lstColumns[0].ColName];
             if (ctl != null)
@@ -656,7 +656,7 @@ namespace TALVITOR.Win.BaseItem {
             else NewCode(string.Empty);
             SetDefalultValue();
             SetBarStatus(true);
-            _status = OrderStatusEnum.新增;
+            _status = OrderStatusEnum.Add;
             var ctl = splitContainerControl1.Panel2.Controls[lstColumns[0].ColName];
             if (ctl != null)
             {
@@ -701,7 +701,7 @@ namespace TALVITOR.Win.BaseItem {
         protected virtual void EditItem()
         {
             SetBarStatus(true);
-            _status = OrderStatusEnum.修改;
+            _status = OrderStatusEnum.Edit;
         }
         /// <summary>
         /// 验证数据有效性
@@ -735,7 +735,7 @@ namespace TALVITOR.Win.BaseItem {
             //判断需要保存哪些项
             if (!ValidateItem()) return;
             DataRow drow = null;
-            if (_status == OrderStatusEnum.新增)
+            if (_status == OrderStatusEnum.Add)
             {
                 //以插入的方式增加DataRow
                 drow = _dalTable.AddRow();
@@ -760,7 +760,7 @@ namespace TALVITOR.Win.BaseItem {
                 parentNode = this.FindParentNode(ctlFirstColumn.Text, null);
                 // Level and leaf flags are set only for new rows or for edited leaf nodes. A node
                 // that already has children keeps its stored grade.
-                if (_status == OrderStatusEnum.新增 || tlView.FocusedNode.Nodes.Count == 0)
+                if (_status == OrderStatusEnum.Add || tlView.FocusedNode.Nodes.Count == 0)
                 {
                     // With no parent found, a new code must have the same length as the existing
                     // root codes. Without this check a code of any length would be stored as a
@@ -821,7 +821,7 @@ namespace TALVITOR.Win.BaseItem {
             
             //数据集已经变更完毕，修改TreeList的当前行
             TreeListNode focusNode = null;
-            if (_status == OrderStatusEnum.修改)
+            if (_status == OrderStatusEnum.Edit)
             {
                 focusNode = tlView.FocusedNode;
                 focusNode.SetValue(0, ctlFirstColumn.Text);
@@ -844,7 +844,7 @@ namespace TALVITOR.Win.BaseItem {
             {
                 SetTreeCellValue(focusNode, drow, lstColumns[i], i);
             }
-            _status = OrderStatusEnum.浏览;
+            _status = OrderStatusEnum.Nothing;
             SetBarStatus(false);
             if (focusNode != null && !focusNode.Focused) tlView.FocusedNode = focusNode;
         }
@@ -889,13 +889,13 @@ namespace TALVITOR.Win.BaseItem {
             // While data is loading, control changes are not user edits, so nothing is offered for
             // saving.
             if (_loading) return true;
-            if (_hasChangeText && (_status == OrderStatusEnum.新增 || _status == OrderStatusEnum.修改))
+            if (_hasChangeText && (_status == OrderStatusEnum.Add || _status == OrderStatusEnum.Edit))
             {
                 if (MsgBox.ShowQuestionMessage("数据已经变更，是否要保存？", this.Text) == DialogResult.No) return true;
                 SaveItem();
                 // Saving can return without an exception, for example when validation fails. In
                 // that case the status stays in edit, and the caller is told not to continue.
-                return (_status == OrderStatusEnum.浏览);
+                return (_status == OrderStatusEnum.Nothing);
             }
             return true;
         }
@@ -1009,7 +1009,7 @@ namespace TALVITOR.Win.BaseItem {
                     }
                 }
             }
-            _status = OrderStatusEnum.浏览;
+            _status = OrderStatusEnum.Nothing;
             SetBarStatus(false);
         }
 
@@ -1187,7 +1187,7 @@ namespace TALVITOR.Win.BaseItem {
             {
                 // The first change while browsing switches to edit mode. That enables the save
                 // prompt in TrySaveItem.
-                if (_status == OrderStatusEnum.浏览) EditItem();
+                if (_status == OrderStatusEnum.Nothing) EditItem();
                 if (!_hasChangeText) _hasChangeText = true;
             }
         }
@@ -1195,14 +1195,14 @@ namespace TALVITOR.Win.BaseItem {
 
         protected override bool BeforeSendTabByEnter()
         {
-            if (this.ActiveControl != null && this.ActiveControl is CLButtonEdit && (this.ActiveControl as CLButtonEdit).TabEnd&& _status!= OrderStatusEnum.浏览)
+            if (this.ActiveControl != null && this.ActiveControl is CLButtonEdit && (this.ActiveControl as CLButtonEdit).TabEnd&& _status!= OrderStatusEnum.Nothing)
             {
                 try
                 {
                     // Enter on the last field saves the record and starts a new one. If validation
                     // stops the save, the status stays in edit and focus stays on the form.
                     SaveItem();
-                    if (_status != OrderStatusEnum.浏览) return false;
+                    if (_status != OrderStatusEnum.Nothing) return false;
                     AddItem();
                     return false;
                 }

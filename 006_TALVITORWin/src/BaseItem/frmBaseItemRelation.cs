@@ -402,7 +402,7 @@ namespace TALVITOR.Win.BaseItem
                 {
                     if (dataType == DataTypeEnum.Numeric)
                     {
-                        grid.CreateRepositoryItemText(gc, DataTypeEnum.Decimal);
+                        grid.CreateRepositoryItemText(gc, DataTypeEnum.Numeric);
                     }
                     else if (dataType == DataTypeEnum.Integer)
                     {
@@ -1304,7 +1304,7 @@ namespace TALVITOR.Win.BaseItem
             {
                 Report.RenderTable rtTop = new TALVITOR.Report.RenderTable(_dalQuery.TopRows, _dalQuery.TopCols);
                 rtTop.HasBorder = false;
-                DataRow[] drRows = _dalQuery.GetQueryPringItem(ReportSectionEnum.TopTable);
+                DataRow[] drRows = _dalQuery.GetQueryPringItem(ReportSectionEnum.Top);
                 queryFilters.FillRenderTablebyPrintRows(drRows, tableWidth, ref rtTop);
                 printingSystem1.RenderTable(rtTop);
             }
@@ -1317,7 +1317,7 @@ namespace TALVITOR.Win.BaseItem
             {
                 Report.RenderTable rtBottom = new TALVITOR.Report.RenderTable(_dalQuery.BottomRows, _dalQuery.BottomCols);
                 rtBottom.HasBorder = false;
-                DataRow[] drRows = _dalQuery.GetQueryPringItem(ReportSectionEnum.BottomTable);
+                DataRow[] drRows = _dalQuery.GetQueryPringItem(ReportSectionEnum.Bottom);
                 queryFilters.FillRenderTablebyPrintRows(drRows, tableWidth, ref rtBottom);
                 printingSystem1.RenderTable(rtBottom);
             }

@@ -56,7 +56,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
             {
                 // Desktop flows for non-admin users hide every way to switch, create, copy or
                 // delete a flow, so only the flow passed in can be edited.
-                if (flowType == WorkFlowType.DescktopFlow && !LoginInformation.IsAdmin)
+                if (flowType == WorkFlowType.MY_DESKTOP && !LoginInformation.IsAdmin)
                 {
                     barOpenFlow.Visibility = barNewFlow.Visibility = barDeleteFlow.Visibility = barCopyAndNewFlow.Visibility = tbbOpenFlow.Visibility = tbbNewFlow.Visibility = DevExpress.XtraBars.BarItemVisibility.Never;
                 }
@@ -668,7 +668,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
 
             // Picture labels from FTP are offered only for desktop flows; the flag passed is true
             // for every other flow type.
-            Control ctrl = dsgFlow.CreateNewOtherItem(_dalFlow.FlowType!=WorkFlowType.DescktopFlow);
+            Control ctrl = dsgFlow.CreateNewOtherItem(_dalFlow.FlowType!=WorkFlowType.MY_DESKTOP);
             if (ctrl == null)
             {
                 return;

@@ -72,7 +72,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
 			// 
 			this.txtShowOrder.BackColor = System.Drawing.Color.Transparent;
 			this.txtShowOrder.Caption = "显示顺序";
-			this.txtShowOrder.DataType = TALVITOR.Entity.DataTypeEnum.T_Int;
+			this.txtShowOrder.DataType = TALVITOR.Entity.DataTypeEnum.Int;
 			this.txtShowOrder.EditValue = "";
 			this.txtShowOrder.Location = new System.Drawing.Point(28, 63);
 			this.txtShowOrder.Name = "txtShowOrder";
@@ -278,7 +278,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
 				{
 					throw new Exception("请先打开流程！");
 				}
-				if (dalFlow.FlowType != Entity.WorkFlowType.Desktop)
+				if (dalFlow.FlowType != Entity.WorkFlowType.MY_DESKTOP)
 				{
 					#region 载入可用模块
 					DAL.Sys.MenuItem dalModule = new DAL.Sys.MenuItem();

@@ -102,11 +102,11 @@ namespace TALVITOR.Win.Forms
             }
         }
 
-        private DataTypeEnum _datatype = DataTypeEnum.Varchar;
+        private DataTypeEnum _datatype = DataTypeEnum.String;
         ///   <summary>   
         ///   获取或设置文本框数据类型
         ///   </summary>   
-        [DefaultValue(DataTypeEnum.Varchar)]
+        [DefaultValue(DataTypeEnum.String)]
         [Description("获取或设置文本框数据类型")]
         [Browsable(true)]
         public DataTypeEnum DataType
@@ -118,7 +118,7 @@ namespace TALVITOR.Win.Forms
             set
             {
                 _datatype = value;
-                if (_datatype == DataTypeEnum.Varchar)
+                if (_datatype == DataTypeEnum.String)
                 {
                     _checkKeypress = false;
                     _formatType = FormatType.None;
@@ -130,7 +130,7 @@ namespace TALVITOR.Win.Forms
                     _allowpoint = true;
                     _formatType = FormatType.Numeric;
                 }
-                else if (_datatype == DataTypeEnum.Integer || _datatype == DataTypeEnum.TinyInt)
+                else if (_datatype == DataTypeEnum.Integer)
                 {
                     _checkKeypress = true;
                     _allowsign = true;

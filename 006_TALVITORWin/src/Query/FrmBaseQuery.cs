@@ -854,7 +854,7 @@ namespace TALVITOR.Win.Query
             {
                 RenderTable bottom = new RenderTable(_dalQuery.BottomRows, _dalQuery.BottomCols);
                 bottom.HasBorder = false;
-                DataRow[] rows = _dalQuery.GetQueryPringItem(ReportSectionEnum.Buttom);
+                DataRow[] rows = _dalQuery.GetQueryPringItem(ReportSectionEnum.Bottom);
                 _curQueryFilter.FillRenderTablebyPrintRows(rows, width, ref bottom);
                 printingSystem1.RenderTable(bottom);
             }

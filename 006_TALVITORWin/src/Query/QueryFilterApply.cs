@@ -458,7 +458,7 @@ namespace TALVITOR.Win.Query
                         txtFilter.TextEditStyle = TextEditStyles.DisableTextEditor;
                         txtFilter.Items.AddRange(new object[] { string.Empty, "是", "否" });
                         break;
-                    case DataTypeEnum.Date: //日期时间    
+                    case DataTypeEnum.DateTime: //日期时间    
                         txtFilter.AsTextEditType = TextEditTypeEnum.DateEdit;
                         txtFilter.FormatType = FormatType.DateTime;
                         break;
@@ -494,7 +494,7 @@ namespace TALVITOR.Win.Query
                             //参照型的设置基础值
                             txtFilter.PerformReferenceBaseItem(defaultValue);
                         }
-                        else if (txtFilter.DataType == DataTypeEnum.Date
+                        else if (txtFilter.DataType == DataTypeEnum.DateTime
                             && txtFilter.FormatString.IndexOf("H",StringComparison.OrdinalIgnoreCase)>=0)
                         {
                             switch (TypeConvert.ToString(rowFilterItem["cdefaultvalue"]))
@@ -1170,7 +1170,7 @@ namespace TALVITOR.Win.Query
                     {
                         int dataType = TypeConvert.ToInt(rowItem["idatatype"]);
 
-                        if (dataType == (int)DataTypeEnum.Char || dataType== (int)DataTypeEnum.Date)
+                        if (dataType == (int)DataTypeEnum.String || dataType== (int)DataTypeEnum.DateTime)
                         {
                             keyValues.Add(rowItem["cfldcode"].ToString(), GetFactValues(rowItem["cfldcode"].ToString()));
                         }

@@ -856,11 +856,11 @@ namespace TALVITOR.Win.Query
                     if (this.txtFilterOperation.SelectedIndex <= 5)
                     {
                         DataTypeEnum dataType = (DataTypeEnum)(this.idatatype.SelectedIndex + 1);
-                        if (dataType == DataTypeEnum.DataType_String)
+                        if (dataType == DataTypeEnum.String)
                         {
                             filter = filter.Replace("?", "'?'");
                         }
-                        else if (dataType == DataTypeEnum.DataType_DateTime)
+                        else if (dataType == DataTypeEnum.DateTime)
                         {
                             // For < and <= on dates, the end of the day is appended so the whole
                             // day given by the user is included. Between does the same on its
@@ -1013,7 +1013,7 @@ namespace TALVITOR.Win.Query
             cformat.Items.Clear();
             cdefaultvalue.Items.Clear();
 
-            if (dataType == DataTypeEnum.DataType_Number)
+            if (dataType == DataTypeEnum.Numeric)
             {
                 cformat.Enabled = true;
                 ineedsum.Enabled = true;
@@ -1022,7 +1022,7 @@ namespace TALVITOR.Win.Query
                         "数量格式", "件数格式" , "重量格式","单价格式" ,"金额格式" ,"税率格式","转换率格式" , "开票单价格式","#,###.00","####.00"
                     });                
             }
-            else if (dataType == DataTypeEnum.DataType_DateTime)
+            else if (dataType == DataTypeEnum.DateTime)
             {
                 cformat.Enabled = true;
                 ineedsum.Enabled = true;
@@ -1032,7 +1032,7 @@ namespace TALVITOR.Win.Query
                     });
                 cdefaultvalue.Items.AddRange(new string[] { "当前日期", "本月起始日期", "本月结束日期" });
             }
-            else if (dataType == DataTypeEnum.DataType_Bool)
+            else if (dataType == DataTypeEnum.Bool)
             {
                 cformat.Enabled = false;
                 ineedsum.Enabled = false;

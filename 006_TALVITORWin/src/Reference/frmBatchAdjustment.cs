@@ -160,7 +160,7 @@ namespace TALVITOR.Win.Reference
             // 
             this.dSum.BackColor = System.Drawing.Color.Transparent;
             this.dSum.Caption = "调整额";
-            this.dSum.DataType = TALVITOR.Entity.DataTypeEnum.Decimal;
+            this.dSum.DataType = TALVITOR.Entity.DataTypeEnum.Numeric;
             this.dSum.EditValue = "";
             this.dSum.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.dSum.Location = new System.Drawing.Point(219, 47);

@@ -47,7 +47,7 @@ namespace TALVITOR.Win.Sys
             {
                 // The provider configured for Access0 picks the helper, and the whole editor text
                 // is sent in one call. Any other provider runs nothing and shows no message.
-                switch (PubConstant.GetDBProvider(DatabaseType.Access0))
+                switch (PubConstant.GetDBProvider(DatabaseType.OperationDB))
                 {
                     case DBProviderEnum.SqlServer:
                         SqlHelper.ExecuteSql(this.txtSQL.Text, PubConstant.ConnectionString);

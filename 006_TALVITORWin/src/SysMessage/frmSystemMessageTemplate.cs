@@ -456,7 +456,7 @@ namespace TALVITOR.Win.SysMessage
                     // AcceptChanges after loading and clearing means GetChanges is non-null only
                     // for edits made since then. Without those calls every save would rewrite the
                     // links.
-                    if (this._status == OrderStatusEnum.OnUpdate)
+                    if (this._status == OrderStatusEnum.Edit)
                     {
                         // Old role links are cleared only when an existing template is updated,
                         // and then every selected row is inserted again. A new template has no
@@ -480,7 +480,7 @@ namespace TALVITOR.Win.SysMessage
                 //3. 用户权限表
                 if (_tblUser.GetChanges() != null)
                 {
-                    if (this._status == OrderStatusEnum.OnUpdate)
+                    if (this._status == OrderStatusEnum.Edit)
                     {
                         // The user links follow the same clear-then-reinsert rule as the roles
                         // above, keyed by the focused node's tag.
@@ -622,7 +622,7 @@ namespace TALVITOR.Win.SysMessage
             {
                 if (this._allowEdit)
                 {
-                    if (this._status == OrderStatusEnum.Browse)
+                    if (this._status == OrderStatusEnum.Nothing)
                     {
                         this.EditItem();
                     }

@@ -1,0 +1,8 @@
+namespace TALVITOR.Entity
+{
+    public enum EditStatusType
+    {
+        Browse,
+        Edit
+    }
+}
