@@ -1,7 +1,8 @@
 -- TALVITOR account-set (operation) database, part for the base items and the shop chain: the
 -- tables, views, procedures and functions that 003 BaseItem/* and BaseItemChain/* reach on the
 -- operation connection, with the rows their jobs need. Runs after account.sql (it adds rows to
--- tbl_sysset). Plain T-SQL; batches end with GO.
+-- tbl_sysset). Plain T-SQL; batches end with GO. Columns with a default are nullable: rows added
+-- through a generated DataAdapter send NULL for every column the caller left empty.
 
 -- ---------------------------------------------------------------------------------------------
 -- Base items in general (BaseItem.CommonBaseItem): table captions, reserved new codes, the
@@ -112,16 +113,16 @@ CREATE TABLE hfloginform (
     cfiltercol2     nvarchar(50)  NULL,
     cfiltercol3     nvarchar(50)  NULL,
     cfiltercol4     nvarchar(50)  NULL,
-    cparenttable    nvarchar(50)  NOT NULL DEFAULT '',
+    cparenttable    nvarchar(50)  NULL DEFAULT '',
     cparentkey      nvarchar(50)  NULL,
-    cfromtables     nvarchar(200) NOT NULL DEFAULT '',
+    cfromtables     nvarchar(200) NULL DEFAULT '',
     cmenuid         nvarchar(20)  NULL,
-    idbsource       int           NOT NULL DEFAULT 0,
-    bshowallgrade   int           NOT NULL DEFAULT 1,
-    cstopflagfield  nvarchar(50)  NOT NULL DEFAULT '',
+    idbsource       int           NULL DEFAULT 0,
+    bshowallgrade   int           NULL DEFAULT 1,
+    cstopflagfield  nvarchar(50)  NULL DEFAULT '',
     ceditform       nvarchar(100) NULL,
-    iformwidth      int           NOT NULL DEFAULT 0,
-    iformheight     int           NOT NULL DEFAULT 0
+    iformwidth      int           NULL DEFAULT 0,
+    iformheight     int           NULL DEFAULT 0
 )
 GO
 
@@ -130,7 +131,7 @@ CREATE TABLE hrsetting (
     crefname     nvarchar(50)  NOT NULL,
     ckey         nvarchar(50)  NOT NULL,
     cdispcol1    nvarchar(50)  NULL,
-    bloadparent  int           NOT NULL DEFAULT 0
+    bloadparent  int           NULL DEFAULT 0
 )
 GO
 
@@ -201,16 +202,16 @@ CREATE TABLE Customer (
     GroupCode        nvarchar(20)   NULL,
     Phone            nvarchar(50)   NULL,
     Address          nvarchar(200)  NULL,
-    AcceptNewInv     int            NOT NULL DEFAULT 0,
+    AcceptNewInv     int            NULL DEFAULT 0,
     ForeignCurrency  nvarchar(30)   NULL,
     PriceClass       nvarchar(20)   NULL,
-    CreditLine       decimal(18,2)  NOT NULL DEFAULT 0,
+    CreditLine       decimal(18,2)  NULL DEFAULT 0,
     UserDefine1      nvarchar(50)   NULL,
     UserDefine2      nvarchar(50)   NULL,
     UserDefine3      nvarchar(50)   NULL,
-    EndGrade         int            NOT NULL DEFAULT 1,
-    iauditing        int            NOT NULL DEFAULT 0,
-    IsLock           bit            NOT NULL DEFAULT 1,
+    EndGrade         int            NULL DEFAULT 1,
+    iauditing        int            NULL DEFAULT 0,
+    IsLock           bit            NULL DEFAULT 1,
     Handler          nvarchar(50)   NULL
 )
 GO
@@ -218,8 +219,8 @@ GO
 CREATE TABLE customerclass (
     cuscode     nvarchar(20)  NOT NULL PRIMARY KEY,
     cusname     nvarchar(50)  NULL,
-    parentcode  nvarchar(20)  NOT NULL DEFAULT '',
-    direction   int           NOT NULL DEFAULT 1
+    parentcode  nvarchar(20)  NULL DEFAULT '',
+    direction   int           NULL DEFAULT 1
 )
 GO
 
@@ -238,25 +239,25 @@ CREATE TABLE CustomerBank (
     BankAddress  nvarchar(200)  NULL,
     Person       nvarchar(50)   NULL,
     BankType     nvarchar(20)   NULL,
-    IsDefault    int            NOT NULL DEFAULT 0,
-    OrderId      int            NOT NULL DEFAULT 0
+    IsDefault    int            NULL DEFAULT 0,
+    OrderId      int            NULL DEFAULT 0
 )
 GO
 
 CREATE TABLE Rt075 (
     MeisaiNo    int           NOT NULL PRIMARY KEY,
-    RecStatus   int           NOT NULL DEFAULT 1,
+    RecStatus   int           NULL DEFAULT 1,
     SendFlag    nvarchar(1)   NULL,
     Cuscode     nvarchar(50)  NULL,
     OldCuscode  nvarchar(50)  NULL,
-    SaveFlg     int           NOT NULL DEFAULT 0
+    SaveFlg     int           NULL DEFAULT 0
 )
 GO
 
 CREATE TABLE ShopParam (
     ShopCode  nvarchar(20)  NOT NULL PRIMARY KEY,
     ShopName  nvarchar(50)  NOT NULL,
-    ShopSeq   int           NOT NULL DEFAULT 1
+    ShopSeq   int           NULL DEFAULT 1
 )
 GO
 
@@ -276,9 +277,9 @@ GO
 CREATE TABLE fc_cusrpable (
     id          int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     c_cuscode   nvarchar(50)   NOT NULL,
-    c_order_id  bigint         NOT NULL DEFAULT 0,
-    c_payflag   int            NOT NULL DEFAULT 0,
-    c_total     decimal(18,2)  NOT NULL DEFAULT 0
+    c_order_id  bigint         NULL DEFAULT 0,
+    c_payflag   int            NULL DEFAULT 0,
+    c_total     decimal(18,2)  NULL DEFAULT 0
 )
 GO
 
@@ -326,19 +327,19 @@ CREATE TABLE Inventory (
     cInvcCode          nvarchar(20)   NULL,
     InvCCode           nvarchar(20)   NULL,
     cParentInv         nvarchar(30)   NULL,
-    bInActive          int            NOT NULL DEFAULT 0,
-    INVTAG             int            NOT NULL DEFAULT 0,
+    bInActive          int            NULL DEFAULT 0,
+    INVTAG             int            NULL DEFAULT 0,
     cpic               nvarchar(30)   NULL,
-    Popularity         int            NOT NULL DEFAULT 0,
+    Popularity         int            NULL DEFAULT 0,
     Invcolor           nvarchar(200)  NULL,
     MultiCode          nvarchar(50)   NULL,
     ColorListCode      nvarchar(20)   NULL,
-    INVPRICEZG         decimal(18,6)  NOT NULL DEFAULT 0,
-    INVHISTOPRICEMINI  decimal(18,6)  NOT NULL DEFAULT 0,
-    INVPRZCJ1          decimal(18,6)  NOT NULL DEFAULT 0,
-    SafeStore          decimal(18,6)  NOT NULL DEFAULT 0,
-    UpperLimit         decimal(18,6)  NOT NULL DEFAULT 0,
-    LowerLimit         decimal(18,6)  NOT NULL DEFAULT 0,
+    INVPRICEZG         decimal(18,6)  NULL DEFAULT 0,
+    INVHISTOPRICEMINI  decimal(18,6)  NULL DEFAULT 0,
+    INVPRZCJ1          decimal(18,6)  NULL DEFAULT 0,
+    SafeStore          decimal(18,6)  NULL DEFAULT 0,
+    UpperLimit         decimal(18,6)  NULL DEFAULT 0,
+    LowerLimit         decimal(18,6)  NULL DEFAULT 0,
     WHCode             nvarchar(20)   NULL,
     WHLocationCode     nvarchar(20)   NULL,
     CusCode            nvarchar(50)   NULL,
@@ -349,14 +350,14 @@ CREATE TABLE Inventory (
     SaleUnitName       nvarchar(20)   NULL,
     ba                 nvarchar(20)   NULL,
     UnitGroupCode      nvarchar(20)   NULL,
-    UnitWeight         decimal(18,6)  NOT NULL DEFAULT 0,
-    HandWeight         decimal(18,6)  NOT NULL DEFAULT 0,
-    HandNum            decimal(18,6)  NOT NULL DEFAULT 0,
-    wastage            decimal(18,6)  NOT NULL DEFAULT 0,
+    UnitWeight         decimal(18,6)  NULL DEFAULT 0,
+    HandWeight         decimal(18,6)  NULL DEFAULT 0,
+    HandNum            decimal(18,6)  NULL DEFAULT 0,
+    wastage            decimal(18,6)  NULL DEFAULT 0,
     Presend            nvarchar(20)   NULL,
-    buyer              int            NOT NULL DEFAULT 0,
-    iauditing          int            NOT NULL DEFAULT 0,
-    IsLock             bit            NOT NULL DEFAULT 1,
+    buyer              int            NULL DEFAULT 0,
+    iauditing          int            NULL DEFAULT 0,
+    IsLock             bit            NULL DEFAULT 1,
     Handler            nvarchar(50)   NULL
 )
 GO
@@ -364,7 +365,7 @@ GO
 CREATE TABLE InventoryClass (
     CodeID       nvarchar(20)  NOT NULL PRIMARY KEY,
     InvCClass    nvarchar(50)  NOT NULL,
-    InvEndGrade  bit           NOT NULL DEFAULT 1
+    InvEndGrade  bit           NULL DEFAULT 1
 )
 GO
 
@@ -377,7 +378,7 @@ GO
 CREATE TABLE POS_Bom (
     InvCCode  nvarchar(30)  NOT NULL,
     InvCode   nvarchar(30)  NOT NULL,
-    Qty       decimal(18,6) NOT NULL DEFAULT 1,
+    Qty       decimal(18,6) NULL DEFAULT 1,
     PRIMARY KEY (InvCCode, InvCode)
 )
 GO
@@ -385,7 +386,7 @@ GO
 CREATE TABLE ComputationGroup (
     cGroupCode  nvarchar(20)  NOT NULL PRIMARY KEY,
     cGroupName  nvarchar(50)  NOT NULL,
-    iGroupType  int           NOT NULL DEFAULT 0
+    iGroupType  int           NULL DEFAULT 0
 )
 GO
 
@@ -395,9 +396,9 @@ CREATE TABLE ComputationUnit (
     cComUnitCode   nvarchar(20)   NOT NULL PRIMARY KEY,
     cComUnitName   nvarchar(20)   NOT NULL,
     cGroupCode     nvarchar(20)   NOT NULL,
-    bMain          int            NOT NULL DEFAULT 0,
-    iGroupTypeNum  int            NOT NULL DEFAULT 0,
-    iChangRate     decimal(18,6)  NOT NULL DEFAULT 1,
+    bMain          int            NULL DEFAULT 0,
+    iGroupTypeNum  int            NULL DEFAULT 0,
+    iChangRate     decimal(18,6)  NULL DEFAULT 1,
     GroupCode      nvarchar(20)   NULL,
     GroupUnitName  nvarchar(20)   NULL,
     ChangeRate     decimal(18,6)  NULL
@@ -407,14 +408,14 @@ GO
 CREATE TABLE warehouse (
     cwhcode      nvarchar(20)  NOT NULL PRIMARY KEY,
     cwhname      nvarchar(50)  NOT NULL,
-    bwhmaintain  int           NOT NULL DEFAULT 1
+    bwhmaintain  int           NULL DEFAULT 1
 )
 GO
 
 CREATE TABLE defaultgranttable (
     cwhcode      nvarchar(20)  NOT NULL PRIMARY KEY,
     cwhname      nvarchar(50)  NOT NULL,
-    bwhmaintain  int           NOT NULL DEFAULT 1
+    bwhmaintain  int           NULL DEFAULT 1
 )
 GO
 
@@ -486,14 +487,14 @@ CREATE TABLE vericode (
     classname       nvarchar(50)   NOT NULL,
     description     nvarchar(200)  NULL,
     invcode         nvarchar(30)   NULL,
-    relationstatus  int            NOT NULL DEFAULT 0
+    relationstatus  int            NULL DEFAULT 0
 )
 GO
 
 CREATE TABLE po_inventory_accessary (
     InvCode        nvarchar(30)   NOT NULL,
     AccessaryCode  nvarchar(30)   NOT NULL,
-    Qty            decimal(18,6)  NOT NULL DEFAULT 1,
+    Qty            decimal(18,6)  NULL DEFAULT 1,
     PRIMARY KEY (InvCode, AccessaryCode)
 )
 GO
@@ -502,16 +503,16 @@ GO
 CREATE TABLE AA_FreeItemDefine (
     FreeColName         nvarchar(20)  NOT NULL PRIMARY KEY,
     FreeColCaption      nvarchar(50)  NOT NULL,
-    dataSource          int           NOT NULL DEFAULT 0,
+    dataSource          int           NULL DEFAULT 0,
     DataSourceBeanName  nvarchar(50)  NULL,
     value               nvarchar(50)  NULL,
-    Orders              int           NOT NULL DEFAULT 0
+    Orders              int           NULL DEFAULT 0
 )
 GO
 
 CREATE TABLE BasInventory (
     InvCode  nvarchar(30)   NOT NULL PRIMARY KEY,
-    TaxRate  decimal(18,6)  NOT NULL DEFAULT 0
+    TaxRate  decimal(18,6)  NULL DEFAULT 0
 )
 GO
 
@@ -545,7 +546,7 @@ GO
 CREATE TABLE InvPriceList (
     InvCode    nvarchar(30)   NOT NULL,
     PriceType  int            NOT NULL,
-    InvUnit    nvarchar(10)   NOT NULL DEFAULT '',
+    InvUnit    nvarchar(10)   NULL DEFAULT '',
     Price      decimal(18,6)  NOT NULL,
     PRIMARY KEY (InvCode, PriceType, InvUnit)
 )
@@ -554,13 +555,13 @@ GO
 CREATE TABLE CusInvPrice (
     CusCode    nvarchar(50)   NOT NULL,
     InvCode    nvarchar(30)   NOT NULL,
-    PriceType  int            NOT NULL DEFAULT 2,
-    InvUnit    nvarchar(10)   NOT NULL DEFAULT '',
+    PriceType  int            NULL DEFAULT 2,
+    InvUnit    nvarchar(10)   NULL DEFAULT '',
     SDate      datetime       NOT NULL,
     EDate      datetime       NOT NULL,
     Price      decimal(18,6)  NOT NULL,
-    DisRate    decimal(18,6)  NOT NULL DEFAULT 100,
-    Promotion  bit            NOT NULL DEFAULT 0,
+    DisRate    decimal(18,6)  NULL DEFAULT 100,
+    Promotion  bit            NULL DEFAULT 0,
     PRIMARY KEY (CusCode, InvCode, PriceType, InvUnit, SDate)
 )
 GO
@@ -576,7 +577,7 @@ GO
 -- Quantity discounts: from MinQty on, DisRate (percent); CusCode '' for every customer.
 CREATE TABLE InvQtyDiscount (
     InvCode  nvarchar(30)   NOT NULL,
-    CusCode  nvarchar(50)   NOT NULL DEFAULT '',
+    CusCode  nvarchar(50)   NULL DEFAULT '',
     MinQty   decimal(18,6)  NOT NULL,
     DisRate  decimal(18,6)  NOT NULL,
     PRIMARY KEY (InvCode, CusCode, MinQty)
@@ -811,10 +812,10 @@ GO
 CREATE TABLE CurrentStock (
     WhCode   nvarchar(20)   NOT NULL,
     InvCode  nvarchar(30)   NOT NULL,
-    Number   nvarchar(30)   NOT NULL DEFAULT '',
-    Qty      decimal(18,6)  NOT NULL DEFAULT 0,
-    Weight   decimal(18,6)  NOT NULL DEFAULT 0,
-    Amount   decimal(18,2)  NOT NULL DEFAULT 0,
+    Number   nvarchar(30)   NULL DEFAULT '',
+    Qty      decimal(18,6)  NULL DEFAULT 0,
+    Weight   decimal(18,6)  NULL DEFAULT 0,
+    Amount   decimal(18,2)  NULL DEFAULT 0,
     PRIMARY KEY (WhCode, InvCode, Number)
 )
 GO
@@ -823,8 +824,8 @@ CREATE TABLE StockReserve (
     OrderID  bigint         NOT NULL,
     WhCode   nvarchar(20)   NOT NULL,
     InvCode  nvarchar(30)   NOT NULL,
-    Qty      decimal(18,6)  NOT NULL DEFAULT 0,
-    Weight   decimal(18,6)  NOT NULL DEFAULT 0,
+    Qty      decimal(18,6)  NULL DEFAULT 0,
+    Weight   decimal(18,6)  NULL DEFAULT 0,
     PRIMARY KEY (OrderID, WhCode, InvCode)
 )
 GO
@@ -900,7 +901,7 @@ GO
 CREATE TABLE SaleOrderDetail (
     id       bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
     InvCode  nvarchar(30)   NOT NULL,
-    Qty      decimal(18,6)  NOT NULL DEFAULT 0,
+    Qty      decimal(18,6)  NULL DEFAULT 0,
     Cost     decimal(18,6)  NULL
 )
 GO
@@ -923,21 +924,21 @@ GO
 CREATE TABLE InventoryNumber (
     InvCode              nvarchar(30)   NOT NULL,
     Number               nvarchar(30)   NOT NULL,
-    WhCode               nvarchar(20)   NOT NULL DEFAULT '',
-    InvFree1             nvarchar(30)   NOT NULL DEFAULT '',
-    InvFree2             nvarchar(30)   NOT NULL DEFAULT '',
-    InvFree3             nvarchar(30)   NOT NULL DEFAULT '',
-    InvFree4             nvarchar(30)   NOT NULL DEFAULT '',
-    InvFree5             nvarchar(30)   NOT NULL DEFAULT '',
-    InvFree6             nvarchar(30)   NOT NULL DEFAULT '',
-    InvFree7             nvarchar(30)   NOT NULL DEFAULT '',
-    InvFree8             nvarchar(30)   NOT NULL DEFAULT '',
-    InvFree9             nvarchar(30)   NOT NULL DEFAULT '',
-    InvFree10            nvarchar(30)   NOT NULL DEFAULT '',
+    WhCode               nvarchar(20)   NULL DEFAULT '',
+    InvFree1             nvarchar(30)   NULL DEFAULT '',
+    InvFree2             nvarchar(30)   NULL DEFAULT '',
+    InvFree3             nvarchar(30)   NULL DEFAULT '',
+    InvFree4             nvarchar(30)   NULL DEFAULT '',
+    InvFree5             nvarchar(30)   NULL DEFAULT '',
+    InvFree6             nvarchar(30)   NULL DEFAULT '',
+    InvFree7             nvarchar(30)   NULL DEFAULT '',
+    InvFree8             nvarchar(30)   NULL DEFAULT '',
+    InvFree9             nvarchar(30)   NULL DEFAULT '',
+    InvFree10            nvarchar(30)   NULL DEFAULT '',
     ProduceDate          nvarchar(10)   NULL,
-    ValidityDate         int            NOT NULL DEFAULT 0,
+    ValidityDate         int            NULL DEFAULT 0,
     SterilizationDate    nvarchar(10)   NULL,
-    SterilizationPeriod  int            NOT NULL DEFAULT 0,
+    SterilizationPeriod  int            NULL DEFAULT 0,
     PRIMARY KEY (InvCode, Number, WhCode)
 )
 GO
@@ -998,9 +999,9 @@ GO
 CREATE TABLE Inv_Present (
     Present_ID  int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     InvCode     nvarchar(20)   NOT NULL,
-    CusCode     nvarchar(50)   NOT NULL DEFAULT '',
-    SubId       nvarchar(2)    NOT NULL DEFAULT '',
-    MinQty      decimal(18,6)  NOT NULL DEFAULT 0,
+    CusCode     nvarchar(50)   NULL DEFAULT '',
+    SubId       nvarchar(2)    NULL DEFAULT '',
+    MinQty      decimal(18,6)  NULL DEFAULT 0,
     SDate       datetime       NOT NULL,
     EDate       datetime       NOT NULL,
     Memo        nvarchar(300)  NULL
@@ -1010,7 +1011,7 @@ GO
 CREATE TABLE inv_PresentDetail (
     Present_ID  int            NOT NULL,
     InvCode     nvarchar(20)   NOT NULL,
-    Qty         decimal(18,6)  NOT NULL DEFAULT 1,
+    Qty         decimal(18,6)  NULL DEFAULT 1,
     PRIMARY KEY (Present_ID, InvCode)
 )
 GO
@@ -1044,8 +1045,8 @@ CREATE TABLE PRO_PresentInventorys (
     PresentID      int           NOT NULL PRIMARY KEY,
     sdate          datetime      NULL,
     edate          datetime      NULL,
-    enable         int           NOT NULL DEFAULT 1,
-    disabled       int           NOT NULL DEFAULT 0,
+    enable         int           NULL DEFAULT 1,
+    disabled       int           NULL DEFAULT 0,
     scustomercode  nvarchar(50)  NULL
 )
 GO
@@ -1075,7 +1076,7 @@ GO
 CREATE TABLE Inv_Accessories (
     InvCode        nvarchar(30)   NOT NULL,
     AccessoryCode  nvarchar(30)   NOT NULL,
-    Qty            decimal(18,6)  NOT NULL DEFAULT 1,
+    Qty            decimal(18,6)  NULL DEFAULT 1,
     PRIMARY KEY (InvCode, AccessoryCode)
 )
 GO
@@ -1083,12 +1084,12 @@ GO
 CREATE TABLE Inv_InvClass (
     InvClsCode      nvarchar(20)  NOT NULL PRIMARY KEY,
     InvClsName      nvarchar(50)  NOT NULL,
-    ParentInvClass  nvarchar(20)  NOT NULL DEFAULT '',
-    Level           int           NOT NULL DEFAULT 1,
-    EndFlag         int           NOT NULL DEFAULT 1,
-    EnableFlag      int           NOT NULL DEFAULT 1,
-    InvScreenFlag   int           NOT NULL DEFAULT 1,
-    orderby         int           NOT NULL DEFAULT 0
+    ParentInvClass  nvarchar(20)  NULL DEFAULT '',
+    Level           int           NULL DEFAULT 1,
+    EndFlag         int           NULL DEFAULT 1,
+    EnableFlag      int           NULL DEFAULT 1,
+    InvScreenFlag   int           NULL DEFAULT 1,
+    orderby         int           NULL DEFAULT 0
 )
 GO
 
@@ -1097,13 +1098,13 @@ CREATE TABLE Inv_InventoryDef (
     InvName        nvarchar(100)  NOT NULL,
     InvNameSpell   nvarchar(50)   NULL,
     InvClsCode     nvarchar(20)   NOT NULL,
-    InvScreenFlag  int            NOT NULL DEFAULT 1,
-    inveditflag    int            NOT NULL DEFAULT 1,
-    DefaultPrice   decimal(18,6)  NOT NULL DEFAULT 0,
+    InvScreenFlag  int            NULL DEFAULT 1,
+    inveditflag    int            NULL DEFAULT 1,
+    DefaultPrice   decimal(18,6)  NULL DEFAULT 0,
     UOMDefDefine1  nvarchar(20)   NULL,
-    PriceFlag      int            NOT NULL DEFAULT 0,
-    DiscFlag       int            NOT NULL DEFAULT 0,
-    WxFlag         int            NOT NULL DEFAULT 0,
+    PriceFlag      int            NULL DEFAULT 0,
+    DiscFlag       int            NULL DEFAULT 0,
+    WxFlag         int            NULL DEFAULT 0,
     CorrespondingSmallUnitPriceMemberCard  decimal(18,6) NULL
 )
 GO
@@ -1130,17 +1131,17 @@ GO
 
 CREATE TABLE Inv_Kitchen (
     cInvCode   nvarchar(30)  NOT NULL PRIMARY KEY,
-    PrintKit1  int           NOT NULL DEFAULT 0,
-    PrintKit2  int           NOT NULL DEFAULT 0,
-    PrintKit3  int           NOT NULL DEFAULT 0,
-    PrintKit4  int           NOT NULL DEFAULT 0
+    PrintKit1  int           NULL DEFAULT 0,
+    PrintKit2  int           NULL DEFAULT 0,
+    PrintKit3  int           NULL DEFAULT 0,
+    PrintKit4  int           NULL DEFAULT 0
 )
 GO
 
 CREATE TABLE Inv_WarehouseDef (
     WhCode         nvarchar(20)   NOT NULL PRIMARY KEY,
     WhName         nvarchar(50)   NOT NULL,
-    InvtEmtpyType  int            NOT NULL DEFAULT 0,
+    InvtEmtpyType  int            NULL DEFAULT 0,
     WhArea         nvarchar(50)   NULL,
     WhTelephone    nvarchar(50)   NULL,
     WhLeader       nvarchar(50)   NULL,
@@ -1176,7 +1177,7 @@ GO
 CREATE TABLE Inv_MultiCodeDef (
     MultiCode  nvarchar(20)  NOT NULL PRIMARY KEY,
     MultiName  nvarchar(50)  NULL,
-    ISDefault  int           NOT NULL DEFAULT 0
+    ISDefault  int           NULL DEFAULT 0
 )
 GO
 
@@ -1211,7 +1212,7 @@ CREATE TABLE BDS_PSNINFO (
     psnId      int IDENTITY(1,1) NOT NULL,
     PSNCODE    nvarchar(20)  NOT NULL PRIMARY KEY,
     PSNNAME    nvarchar(50)  NOT NULL,
-    psnStatus  bit           NOT NULL DEFAULT 0,
+    psnStatus  bit           NULL DEFAULT 0,
     Phone      nvarchar(50)  NULL
 )
 GO
@@ -1220,7 +1221,7 @@ CREATE TABLE BDS_DEPINFO (
     depId      int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     DEPCODE    nvarchar(20)  NOT NULL,
     DEPNAME    nvarchar(50)  NOT NULL,
-    DEPSTATUS  int           NOT NULL DEFAULT 1
+    DEPSTATUS  int           NULL DEFAULT 1
 )
 GO
 
@@ -1234,7 +1235,7 @@ GO
 CREATE TABLE BDS_PSNJOBS_COMP (
     psnId         int           NOT NULL,
     depId         int           NOT NULL,
-    psnGradeCode  nvarchar(20)  NOT NULL DEFAULT '',
+    psnGradeCode  nvarchar(20)  NULL DEFAULT '',
     PRIMARY KEY (psnId, depId)
 )
 GO
@@ -1284,8 +1285,8 @@ CREATE TABLE syscurrency (
     strExchange  nvarchar(30)   NOT NULL PRIMARY KEY,
     strcode      nvarchar(10)   NOT NULL,
     strname      nvarchar(50)   NULL,
-    rate         decimal(18,6)  NOT NULL DEFAULT 1,
-    deleteflag   int            NOT NULL DEFAULT 0
+    rate         decimal(18,6)  NULL DEFAULT 1,
+    deleteflag   int            NULL DEFAULT 0
 )
 GO
 
@@ -1325,7 +1326,7 @@ CREATE TABLE [Route] (
     [Begin]    nvarchar(50)   NULL,
     [End]      nvarchar(50)   NULL,
     Remark     nvarchar(200)  NULL,
-    Routeno    int            NOT NULL DEFAULT 0
+    Routeno    int            NULL DEFAULT 0
 )
 GO
 
@@ -1348,7 +1349,7 @@ CREATE TABLE ShopInfo (
     ShopName     nvarchar(50)  NOT NULL,
     routeCode    nvarchar(20)  NULL,
     shiprouteid  int           NULL,
-    IsActive     nvarchar(1)   NOT NULL DEFAULT '1'
+    IsActive     nvarchar(1)   NULL DEFAULT '1'
 )
 GO
 
@@ -1362,7 +1363,7 @@ GO
 CREATE TABLE DeliverySchedule (
     ShopId       int           NOT NULL,
     ScheduleDay  int           NOT NULL,
-    IsActive     nvarchar(1)   NOT NULL DEFAULT '0',
+    IsActive     nvarchar(1)   NULL DEFAULT '0',
     PRIMARY KEY (ShopId, ScheduleDay)
 )
 GO
@@ -1370,8 +1371,8 @@ GO
 CREATE TABLE FOREIGNCURRENCY (
     ForeignCurNo    int            NOT NULL PRIMARY KEY,
     ForeignCurName  nvarchar(50)   NOT NULL,
-    ExchangeRate    decimal(18,6)  NOT NULL DEFAULT 1,
-    isactive        nvarchar(1)    NOT NULL DEFAULT '1'
+    ExchangeRate    decimal(18,6)  NULL DEFAULT 1,
+    isactive        nvarchar(1)    NULL DEFAULT '1'
 )
 GO
 
@@ -1385,7 +1386,7 @@ GO
 CREATE TABLE POSFunctions (
     FunctionCode  nvarchar(20)  NOT NULL PRIMARY KEY,
     FunctionName  nvarchar(50)  NOT NULL,
-    IsUse         int           NOT NULL DEFAULT 1
+    IsUse         int           NULL DEFAULT 1
 )
 GO
 
@@ -1413,7 +1414,7 @@ CREATE TABLE CardTypeItem (
     CardTypeCode  nvarchar(20)   NOT NULL,
     ItemCode      nvarchar(20)   NOT NULL,
     ItemName      nvarchar(50)   NULL,
-    DisRate       decimal(18,6)  NOT NULL DEFAULT 100,
+    DisRate       decimal(18,6)  NULL DEFAULT 100,
     PRIMARY KEY (CardTypeCode, ItemCode)
 )
 GO
@@ -1453,16 +1454,16 @@ GO
 CREATE TABLE Web_POSMenuItem (
     MenuID           nvarchar(20)   NOT NULL PRIMARY KEY,
     MenuName         nvarchar(50)   NOT NULL,
-    MenuGrade        nvarchar(20)   NOT NULL DEFAULT '',
-    MenuGradeLength  int            NOT NULL DEFAULT 0,
-    ShowIndex        int            NOT NULL DEFAULT 0,
-    StopFlag         int            NOT NULL DEFAULT 0,
-    BeginGroup       int            NOT NULL DEFAULT 0,
-    RawBeginGroup    int            NOT NULL DEFAULT 0,
-    EndGrade         int            NOT NULL DEFAULT 1,
+    MenuGrade        nvarchar(20)   NULL DEFAULT '',
+    MenuGradeLength  int            NULL DEFAULT 0,
+    ShowIndex        int            NULL DEFAULT 0,
+    StopFlag         int            NULL DEFAULT 0,
+    BeginGroup       int            NULL DEFAULT 0,
+    RawBeginGroup    int            NULL DEFAULT 0,
+    EndGrade         int            NULL DEFAULT 1,
     MenuPictureFile  nvarchar(100)  NULL,
-    ShowDialogFlag   int            NOT NULL DEFAULT 0,
-    UseInFranchisee  int            NOT NULL DEFAULT 0
+    ShowDialogFlag   int            NULL DEFAULT 0,
+    UseInFranchisee  int            NULL DEFAULT 0
 )
 GO
 
@@ -1472,7 +1473,7 @@ GO
 CREATE TABLE ShopRole (
     rolecode           nvarchar(20)   NOT NULL PRIMARY KEY,
     rolename           nvarchar(50)   NOT NULL,
-    grade              int            NOT NULL DEFAULT 0,
+    grade              int            NULL DEFAULT 0,
     memo               nvarchar(200)  NULL,
     mindisrate         decimal(18,6)  NULL,
     mindissum          decimal(18,2)  NULL,
@@ -1483,11 +1484,11 @@ CREATE TABLE ShopRole (
     modifydate         datetime       NULL,
     shoproleid         int IDENTITY(1,1) NOT NULL,
     shoprolename       nvarchar(50)   NULL,
-    maxbuildshoplevel  int            NOT NULL DEFAULT 0,
+    maxbuildshoplevel  int            NULL DEFAULT 0,
     shipshopid         int            NULL,
     shipshopcode       nvarchar(20)   NULL,
     shipshopname       nvarchar(50)   NULL,
-    isactive           nvarchar(1)    NOT NULL DEFAULT '1'
+    isactive           nvarchar(1)    NULL DEFAULT '1'
 )
 GO
 
@@ -1498,11 +1499,11 @@ CREATE TABLE ShopUser (
     RoleCode       nvarchar(20)   NULL,
     Password       nvarchar(100)  NULL,
     ShowName       nvarchar(50)   NULL,
-    StopFlag       int            NOT NULL DEFAULT 0,
+    StopFlag       int            NULL DEFAULT 0,
     ShopCode       nvarchar(20)   NULL,
     CreateDate     datetime       NULL,
     ModifyDate     datetime       NULL,
-    associastatus  nvarchar(1)    NOT NULL DEFAULT 'A'
+    associastatus  nvarchar(1)    NULL DEFAULT 'A'
 )
 GO
 
@@ -1528,7 +1529,7 @@ GO
 CREATE TABLE PosMenuInfo (
     MenuId     nvarchar(20)  NOT NULL PRIMARY KEY,
     MenuName   nvarchar(50)  NOT NULL,
-    orderflag  int           NOT NULL DEFAULT 0
+    orderflag  int           NULL DEFAULT 0
 )
 GO
 
@@ -1538,7 +1539,7 @@ CREATE TABLE POSMenu (
     voucherShowName  nvarchar(50)  NULL,
     HelpCode         nvarchar(20)  NULL,
     mainMenu         nvarchar(20)  NULL,
-    showDialog       int           NOT NULL DEFAULT 0
+    showDialog       int           NULL DEFAULT 0
 )
 GO
 

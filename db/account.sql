@@ -1,6 +1,8 @@
 -- TALVITOR account-set (operation) database: the tables, views and procedures that the DAL core,
 -- Sys and User classes reach on the operation connection (BaseData()), with the rows a first
 -- start needs. Run for every database made by CREATE DATABASE. Plain T-SQL; batches end with GO.
+-- Columns with a default are nullable in tables that generated DataAdapters write (C_USER,
+-- CL_ROLE, sys_usergrant): such an adapter sends NULL for every column the caller left empty.
 
 -- ---------------------------------------------------------------------------------------------
 -- Users and roles (User.UserInfo, User.UserUpdate, User.Role, Sys.Approver)
@@ -10,7 +12,7 @@ CREATE TABLE C_USER (
     USERCODE  nvarchar(20)  NOT NULL,
     USERNAME  nvarchar(50)  NOT NULL,
     PASSWORD  varbinary(24) NULL,
-    STATUS    int           NOT NULL DEFAULT 1
+    STATUS    int           NULL DEFAULT 1
 )
 GO
 
@@ -25,12 +27,12 @@ GO
 CREATE TABLE CL_ROLE (
     ROLE_CODE     nvarchar(20)  NOT NULL PRIMARY KEY,
     ROLE_NAME     nvarchar(50)  NOT NULL,
-    ROLE_TYPE     int           NOT NULL DEFAULT 0,
+    ROLE_TYPE     int           NULL DEFAULT 0,
     DESCRIPTION   nvarchar(200) NULL,
-    ENABLE_FLAG   int           NOT NULL DEFAULT 1,
+    ENABLE_FLAG   int           NULL DEFAULT 1,
     Account_Code  nvarchar(20)  NULL,
     Shop_Code     nvarchar(20)  NULL,
-    src           int           NOT NULL DEFAULT 0
+    src           int           NULL DEFAULT 0
 )
 GO
 
@@ -218,8 +220,8 @@ CREATE TABLE sys_usergrant (
     userid         int           NOT NULL,
     granttypecode  nvarchar(20)  NOT NULL,
     enumcodevalue  nvarchar(50)  NOT NULL,
-    allowread      int           NOT NULL DEFAULT 1,
-    allowwrite     int           NOT NULL DEFAULT 1,
+    allowread      int           NULL DEFAULT 1,
+    allowwrite     int           NULL DEFAULT 1,
     PRIMARY KEY (userid, granttypecode, enumcodevalue)
 )
 GO

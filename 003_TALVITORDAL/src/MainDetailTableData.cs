@@ -141,7 +141,9 @@ namespace TALVITOR.DAL {
 
                 //有主表数据修改
                 tableMain = dataSet.Tables[0].GetChanges();
-                UpdateDataTable(dataAdapter, tableMain, _tableName);
+                if (tableMain != null) {
+                    UpdateDataTable(dataAdapter, tableMain, _tableName);
+                }
 
                 if (dataAdapterDetail != null) {
                     // Only added and modified detail rows here, since deletions were already sent

@@ -121,7 +121,9 @@ namespace TALVITOR.DAL
 
                 //重新获取源数据库和目标数据库的逻辑名称
                 DataTable dtSource = ExecuteTable("restore filelistonly from disk ='" + SqlText(path) + "' with file =1");
-                DataTable dtTarget = ExecuteTable("select [filename] from [" + SqlName(targetDBName) + "].dbo.sysfiles ");
+                // The target's file group and physical file are read under the names the MOVE
+                // clauses below use, so each backed-up file is moved onto the target's file.
+                DataTable dtTarget = ExecuteTable("select [groupid] as GroupID,[filename] as LogicalName from [" + SqlName(targetDBName) + "].dbo.sysfiles ");
 
                 StringBuilder sbMove = new StringBuilder();
 
@@ -224,7 +226,7 @@ namespace TALVITOR.DAL
         /// <param name="dbName">数据库名称</param>
         private System.Data.DataTable GetDBSysFiles(string dbName)
         {
-            return ExecuteTable("select * from (select [filename] from [" + SqlName(dbName) + "].dbo.sysfiles ) X where 1<>1");
+            return ExecuteTable("select * from (select [groupid] as GroupID,[filename] as LogicalName from [" + SqlName(dbName) + "].dbo.sysfiles ) X where 1<>1");
         }
         /// <summary>
         /// 还原数据库

@@ -258,7 +258,7 @@ namespace TALVITOR.Win
         /// <returns></returns>
         public static DialogResult ShowInputForm(ref string Content, string Title)
         {
-            InputTextForm inputForm = new InputTextForm(Title, Content);
+            InputSingleTextForm inputForm = new InputSingleTextForm(Title, Content, DataTypeEnum.String);
             DialogResult dr = inputForm.ShowDialog();
             if (dr == DialogResult.OK)
             {

@@ -617,6 +617,12 @@ namespace SqlServerStandIn
             List<VariableReference> targets = new List<VariableReference>();
             string with = "";
             if (s.WithCtesAndXmlNamespaces != null) throw Translator.NotSupported(s, "WITH with variable assignment");
+            // SELECT @v = @v + col FROM ... (accumulating over the rows) is not kept: each row would see the old value
+            HashSet<string> assigned = new HashSet<string>(qs.SelectElements.OfType<SelectSetVariable>().Select(e => e.Variable.Name), StringComparer.OrdinalIgnoreCase);
+            if (qs.FromClause != null && qs.SelectElements.OfType<SelectSetVariable>().Any(e => Translator.Text(e.Expression).Split(new[] { ' ', '(', ')', '+', ',', '-', '*', '/' }, StringSplitOptions.RemoveEmptyEntries).Any(w => assigned.Contains(w))))
+            {
+                throw Translator.NotSupported(s, "SELECT @variable = ... that accumulates a variable over rows");
+            }
             QueryInfo qi = t.Specification(qs, targets);
             string sql = with + qi.Sql;
             if (s.QueryExpression.OrderByClause != null || qs.TopRowFilter != null)

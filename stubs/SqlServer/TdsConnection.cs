@@ -102,7 +102,7 @@ namespace SqlServerStandIn
         private void Flush()
         {
             byte[] data = _out.ToArray();
-            if (Session.TraceOn) Console.Error.WriteLine("  reply: " + BitConverter.ToString(data, 0, Math.Min(data.Length, 400)));
+            if (Session.TraceOn) Console.Error.WriteLine("  reply: " + BitConverter.ToString(data, 0, Math.Min(data.Length, 4000)));
             _out.SetLength(0);
             int max = _packetSize - 8;
             int pos = 0;
@@ -333,7 +333,7 @@ namespace SqlServerStandIn
             {
                 WriteUInt(_out, 0);
                 // nullable, updatability "unknown" (read/write for the client)
-                int flags = (c.NotNull ? 0 : 0x0001) | 0x0008;
+                int flags = 0x0001 | 0x0008;
                 if (c.Type.Identity) flags |= 0x0010;
                 if (c.Hidden) flags |= 0x2000;
                 if (c.IsKey) flags |= 0x4000;

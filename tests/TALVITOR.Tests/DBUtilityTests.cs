@@ -78,8 +78,7 @@ namespace TALVITOR.Tests
             Assert.Equal("Main", PubConstant.GetDBName(DatabaseType.PubData));
         }
 
-        // FileHelper.GetCurrentDirectory (005) builds a Uri from "file:/..." and throws under Mono.
-        [Fact(Skip = "Waits for FileHelper.GetCurrentDirectory to work under Mono")]
+        [Fact]
         public void PubConstant_DBIniSettingsRoundTripEncrypted()
         {
             string ini = FileHelper.GetFullFileName("MyCRMDB.ini");

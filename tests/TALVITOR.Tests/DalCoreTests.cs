@@ -42,23 +42,22 @@ namespace TALVITOR.Tests
     }
 
     /// <summary>
-    /// 003 core, Sys and User jobs against the SQL Server stand-in, on the seeded system database
-    /// TALVITOR_SYS and account-set database TALVITOR_001 (administrator admin/admin).
+    /// Points the operation and system databases at the stand-in's seeded TALVITOR_001 and
+    /// TALVITOR_SYS (administrator admin/admin, account set 001).
     /// </summary>
-    [Collection("PubConstant")]
-    public class DalCoreTests : IClassFixture<DalTempSqlServerFixture>
+    internal static class DalDb
     {
-        public DalCoreTests(DalTempSqlServerFixture server)
+        public static void Use(int port)
         {
-            PubConstant.BuildSqlConnectionString(DatabaseType.SystemDB, "TALVITOR_SYS", "127.0.0.1", server.Port, "sa", "sa");
-            PubConstant.BuildSqlConnectionString(DatabaseType.OperationDB, "TALVITOR_001", "127.0.0.1", server.Port, "sa", "sa");
+            PubConstant.BuildSqlConnectionString(DatabaseType.SystemDB, "TALVITOR_SYS", "127.0.0.1", port, "sa", "sa");
+            PubConstant.BuildSqlConnectionString(DatabaseType.OperationDB, "TALVITOR_001", "127.0.0.1", port, "sa", "sa");
             LoginInformation.AccountCode = "001";
             LoginInformation.IsAdmin = false;
             LoginInformation.IsShop = false;
         }
 
         /// <summary>A new user with a password.</summary>
-        private static int NewUser(string code, string password)
+        public static int NewUser(string code, string password)
         {
             BaseData db = new BaseData();
             db.ExecuteNonQuery("insert into C_USER(USERCODE,USERNAME) values('" + code + "','" + code + " name')");
@@ -67,84 +66,29 @@ namespace TALVITOR.Tests
             return id;
         }
 
-        [Fact]
-        public void UserInfo_LogsInSeededAdministratorByPassword()
+    }
+
+    /// <summary>
+    /// 003 core and Sys jobs against the SQL Server stand-in.
+    /// </summary>
+    [Collection("PubConstant")]
+    public class DalCoreTests : IClassFixture<DalTempSqlServerFixture>
+    {
+        public DalCoreTests(DalTempSqlServerFixture server)
         {
-            UserInfo user = new UserInfo();
-            Assert.True(user.Verify("admin", "admin"));
-            Assert.False(user.Verify("admin", "Admin"));
-            Assert.False(user.Verify("nobody", "admin"));
-            DataRow row = user.LoadUser("admin").Rows[0];
-            Assert.Equal(1, Convert.ToInt32(row["iuserid"]));
-            Assert.Equal(0, Convert.ToInt32(row["bstopflag"]));
-            Assert.Equal(new List<string> { "01" }, user.LoadUserRoleList(1));
+            DalDb.Use(server.Port);
         }
 
         [Fact]
-        public void UserInfo_ChangePasswordReplacesTheOldOne()
+        public void Approver_GrantsOnlyWithThePasswordOfAnApprover()
         {
-            int id = NewUser("pw1", "first");
-            UserInfo user = new UserInfo();
-            Assert.True(user.Verify(id, "first"));
-            Assert.True(user.ChangePassword(id, "second"));
-            Assert.True(user.Verify("pw1", "second"));
-            Assert.False(user.Verify(id, "first"));
-            Assert.False(user.ChangePassword(99999, "x"));
-        }
-
-        [Fact]
-        public void UserUpdate_AddsAUserWithItsIdentityAndRoles()
-        {
-            UserUpdate dal = new UserUpdate();
-            DataRow row = dal.AddUser();
-            row["USERCODE"] = "uu1";
-            row["USERNAME"] = "uu1 name";
-            dal.UpdateUser();
-            int id = Convert.ToInt32(row["USERID"]);
-            Assert.True(id > 1);
-            Assert.True(dal.ExistUserCode("uu1", 0));
-            Assert.False(dal.ExistUserCode("uu1", id));
-            dal.AddUserRole(id, new List<string> { "01" });
-            Assert.True(new UserInfo().CheckUserIsRole(id, "01"));
-            dal.DeleteUser(id);
-            Assert.Equal(0, new UserInfo().GetUserID("uu1"));
-        }
-
-        [Fact]
-        public void Grant_GrantedOperationIsCheckedPerUserAndMenu()
-        {
-            int id = NewUser("gr1", "x");
-            Grant grant = new Grant();
-            grant.UpdateUserMenuGrant("001", id, "1102", new List<string> { "仅浏览" });
-            Assert.True(Grant.HasMenuGrant(id, "1102", "仅浏览", false));
-            Assert.False(Grant.HasMenuGrant(id, "1102", "修改", false));
-            Assert.Throws<Exception>(() => Grant.HasMenuGrant(id, "1101", "", true));
-            // the administrator holds every operation the menu defines, and only those
-            Assert.True(Grant.HasMenuGrant(1, "1102", "修改", false));
-            Assert.False(Grant.HasMenuGrant(1, "1102", "删除", false));
-        }
-
-        [Fact]
-        public void Grant_LoadsTheMenusOfAModuleTheUserMayOpen()
-        {
-            int id = NewUser("mn1", "x");
-            Grant grant = new Grant();
-            grant.UpdateUserMenuGrant("001", id, "1102", new List<string> { "修改" });
-            DataTable menus;
-            UserEnum grade;
-            grant.LoadUserMenuList("001", id, "11", out menus, out grade);
-            Assert.Equal(new[] { "1102" }, Ids(menus));
-            grant.LoadUserMenuList("001", 1, "11", out menus, out grade);
-            Assert.Equal(new[] { "1101", "1102" }, Ids(menus));
-            grant.LoadUserMenuList("002", id, "11", out menus, out grade);
-            Assert.Empty(Ids(menus));
-        }
-
-        private static string[] Ids(DataTable menus)
-        {
-            List<string> ids = new List<string>();
-            foreach (DataRow r in menus.Rows) ids.Add(r["cmenuid"].ToString());
-            return ids.ToArray();
+            new DataItemGrant().InsertUserDataGrant(1, "credit", "5000", true, true);
+            Approver dal = new Approver();
+            Assert.Equal("admin", dal.LoadApprovers("credit").Rows[0][0]);
+            Assert.Equal(0, dal.LoadApprovers("discount").Rows.Count);
+            Assert.Equal("5000", dal.GetApproverGrant("credit", "admin", "admin").Rows[0]["enumcodevalue"]);
+            Assert.Throws<Exception>(() => dal.GetApproverGrant("credit", "admin", "bad"));
+            Assert.Throws<Exception>(() => dal.GetApproverGrant("discount", "admin", "admin"));
         }
 
         [Fact]
@@ -173,7 +117,7 @@ namespace TALVITOR.Tests
         [Fact]
         public void DataItemGrant_FilterFollowsTheUsersGrantedValues()
         {
-            int id = NewUser("dg1", "x");
+            int id = DalDb.NewUser("dg1", "x");
             DataItemGrant dal = new DataItemGrant();
             dal.ExecuteNonQuery("insert into sys_datagranttype(dmgranttypecode,refcode,dmdatatableidfield,dmdatatablenamefield) values('wh','sys_warehous','whcode','whname')");
             Assert.Equal("", dal.CreateGrantFilterSql(id, "nogrant", false));
@@ -193,9 +137,9 @@ namespace TALVITOR.Tests
         public void DataExchangeTask_QueuesOneTaskPerKeyAndAction()
         {
             BaseData db = new BaseData();
-            db.ExecuteNonQuery("insert into base_UplItem(UplItemName) values('Sys_FTPResource')");
-            db.ExecuteNonQuery("insert into GNDataExchangeTaskInfo_Auto(ExchangeID,BaseItemName,DataAction,VchCodeTableName,PrimaryField) values('cfg1','Sys_FTPResource',0,'Sys_FTPResource','ResourceIndex')");
-            DataExchangeTask task = new DataExchangeTask(db.Connect, "Sys_FTPResource");
+            db.ExecuteNonQuery("insert into base_UplItem(UplItemName) values('Item7')");
+            db.ExecuteNonQuery("insert into GNDataExchangeTaskInfo_Auto(ExchangeID,BaseItemName,DataAction,PrimaryField) values('cfg1','Item7',0,'id')");
+            DataExchangeTask task = new DataExchangeTask(db.Connect, "Item7");
             Assert.True(task.NeedExchange);
             Assert.True(task.CreateNewExchangeTask("7", DataActionEnum.Insert));
             Assert.True(task.CreateNewExchangeTask("7", DataActionEnum.Insert));
@@ -229,6 +173,161 @@ namespace TALVITOR.Tests
             mgr.DeleteDatabase("TALVITOR_T2");
             Assert.False(mgr.ExistDBName("TALVITOR_T2"));
             Assert.Equal("001", acc.GetDefaultAccountCode());
+        }
+        [Fact]
+        public void Account_RebuildsInitialisesAndClosesTheAccountSet()
+        {
+            Account acc = new Account();
+            acc.InitAccountData("001", 2024, false, false);
+            acc.CarryOverData("001", 2024, "2024-06-30", "admin", false);
+            acc.RepairAccount("001");
+            BaseData db = new BaseData();
+            Assert.Equal("2024", db.ExecuteScalar("select VALUE from USRGAIAPARAM where GRP_CODE='Audit' and ITEM_CODE='StartYear'"));
+            Assert.Equal("2024-06-30", db.ExecuteScalar("select VALUE from USRGAIAPARAM where GRP_CODE='Audit' and ITEM_CODE='CurtailSJ'"));
+            Assert.NotNull(db.ExecuteScalar("select VALUE from USRGAIAPARAM where GRP_CODE='system' and ITEM_CODE='RepairDate'"));
+        }
+
+        [Fact]
+        public void MenuItem_CreatesTheNextMenuOfAParent()
+        {
+            MenuItem dal = new MenuItem();
+            Assert.Equal("1103", dal.NewMenuID("11"));
+            Assert.Equal(3, dal.NewMenuOrderIndex("11"));
+            dal.CreateMyMenu("1103", "我的菜单", true, 0, false, 3);
+            Assert.True(dal.ExistMenuId("1103"));
+            Assert.True(dal.ExistsMenuName("1104", "我的菜单"));
+            dal.DeleteMyMenu("1103");
+            Assert.Equal(new[] { "11", "1101", "1102" }, Column(dal.LoadMenuList("11", false), "MENU_ID"));
+        }
+
+        private static string[] Column(DataTable t, string name)
+        {
+            List<string> values = new List<string>();
+            foreach (DataRow r in t.Rows) values.Add(r[name].ToString());
+            return values.ToArray();
+        }
+
+        [Fact]
+        public void SysLog_LoadsTheUserLogByFilter()
+        {
+            BaseData db = new BaseData();
+            db.ExecuteNonQuery("insert into TB_LOG_USER(PERS_ID,CAPTION) values('p1','登录')");
+            db.ExecuteNonQuery("insert into TB_LOG_USER(PERS_ID,CAPTION) values('p2','登录')");
+            Assert.Equal(new[] { "p1" }, Column(new SysLog().LoadLog("T.PERS_ID='p1'"), "PERS_ID"));
+        }
+
+        [Fact]
+        public void Version_StampsAndReadsTheVersionDate()
+        {
+            TALVITOR.DAL.Sys.Version dal = new TALVITOR.DAL.Sys.Version();
+            Assert.Equal(new DateTime(2000, 1, 1), dal.GetVersionDate());
+            dal.UpdateVersion(new DateTime(2024, 5, 6));
+            Assert.Equal(new DateTime(2024, 5, 6), dal.GetVersionDate());
+            Assert.Equal(new DateTime(2000, 1, 1), dal.GetVersionDate(3));
+            dal.UpdateVersion(3, new DateTime(2024, 7, 8));
+            Assert.Equal(new DateTime(2024, 7, 8), dal.GetVersionDate(3));
+        }
+
+        [Fact]
+        public void MonthEnd_ClosesPeriodsOnlyInOrder()
+        {
+            BaseData db = new BaseData();
+            db.ExecuteNonQuery("insert into SYS_INFORMATION(SUBID,USERMASTER) values('35',202401)");
+            MonthEnd dal = new MonthEnd();
+            dal.AccountPeriod("35", 202402);
+            Assert.Equal(202402, Convert.ToInt32(db.ExecuteScalar("select USERMASTER from SYS_INFORMATION where SUBID='35'")));
+            Assert.Throws<Exception>(() => dal.AccountPeriod("35", 202404));
+            Assert.Throws<Exception>(() => dal.UnaccountPeriod("35", 202402));
+            dal.UnaccountPeriod("35", 202401);
+            Assert.Equal("期间反结账", db.ExecuteScalar("select objectname from z_log where objectvalue='202401'"));
+        }
+
+        [Fact]
+        public void FTPResource_CreatesAResourceAndQueuesItForThePOS()
+        {
+            BaseData db = new BaseData();
+            db.ExecuteNonQuery("insert into base_UplItem(UplItemName) values('Sys_FTPResource')");
+            db.ExecuteNonQuery("insert into GNDataExchangeTaskInfo_Auto(ExchangeID,BaseItemName,DataAction,PrimaryField) values('cfg2','Sys_FTPResource',0,'ResourceIndex')");
+            FTPResource dal = new FTPResource("card");
+            int id = dal.CreateResource("logo", "a.png", true, "png", "");
+            Assert.True(id > 0);
+            Assert.Equal("card/logo", dal.LoadResource(id).Rows[0]["ResourcePath"]);
+            Assert.True(dal.ExistResourceName("a.png"));
+            Assert.Equal(id, dal.GetResourceId("logo", "a.png"));
+            dal.DeleteResource(id);
+            Assert.False(dal.ExistResourceName("a.png"));
+            Assert.NotNull(db.ExecuteScalar("select ExchangeID from GNDataExchangeTaskInfo_Auto where BaseItemPrimaryValue='" + id + "' and DataAction=3"));
+        }
+
+        [Fact]
+        public void ImageResource_StoresAndReplacesImageBytes()
+        {
+            ImageResource dal = new ImageResource("card");
+            int id = dal.CreateImage("logo", "b.png", new byte[] { 1, 2, 255 }, "png", "");
+            Assert.Equal(new byte[] { 1, 2, 255 }, (byte[])dal.LoadImage(id).Rows[0]["IMAGE_DATA"]);
+            dal.EditImage(id, new byte[] { 7 }, "jpg");
+            Assert.Equal(new byte[] { 7 }, (byte[])dal.LoadImage(id).Rows[0]["IMAGE_DATA"]);
+            Assert.Equal(new[] { "b.png" }, Column(dal.LoadImageList("logo"), "IMAGE_NAME"));
+            dal.DeleteImage(id);
+            Assert.False(dal.ExistImageName("b.png"));
+        }
+
+        [Fact]
+        public void GeneralUpdateTable_AddsLoadsAndDeletesRowsByKey()
+        {
+            GeneralUpdateTable dal = new GeneralUpdateTable("tbl_cardexchangemode");
+            DataRow row = dal.AddRow();
+            row["itemname"] = "金卡";
+            row["itemdesc"] = "gold";
+            dal.UpdateRow();
+            Assert.Equal("gold", new GeneralUpdateTable("tbl_cardexchangemode").LoadRow("金卡")["itemdesc"]);
+            dal.DeleteRow("金卡");
+            Assert.Null(dal.LoadRow("金卡"));
+        }
+
+        [Fact]
+        public void TableDataWithIdentity_WritesTheNewIdentityBackToTheRow()
+        {
+            TableDataWithIdentity dal = new TableDataWithIdentity("tbl_OrderMain");
+            DataRow first = dal.NewMainRow();
+            first["IsAudit"] = 0;
+            dal.UpdateDataSet();
+            DataRow second = dal.NewMainRow();
+            second["IsAudit"] = 1;
+            dal.UpdateDataSet();
+            Assert.Equal(Convert.ToInt32(first["ID"]) + 1, Convert.ToInt32(second["ID"]));
+            Assert.Equal("ID", dal.IdentityColName);
+        }
+
+        [Fact]
+        public void MainDetailTableData_LoadsADocumentWithItsLinesAndNumbersVouchers()
+        {
+            MainDetailTableData dal = new MainDetailTableData("T_Open_Menu_1", "T_Open_Menu_1_Grant");
+            dal.LoadVoucher("1102");
+            Assert.Equal("用户授权", dal.RowMain["MENU_NAME"]);
+            Assert.Equal(2, dal.tblDetailUpdate.Rows.Count);
+            dal.tblDetailUpdate.Rows[0].Delete();
+            dal.UpdateDataSet();
+            Assert.Equal(1, Convert.ToInt32(new BaseData().ExecuteScalar("select count(*) from T_Open_Menu_1_Grant where MENU_ID='1102'")));
+            long id = dal.NewVoucherID();
+            Assert.Equal(id + 2, dal.NewVoucherID(2));
+        }
+
+        [Fact]
+        public void SQLTableManager_BuildsDdlThatTheServerRuns()
+        {
+            SQLTableManager ddl = new SQLTableManager();
+            SQLTableColumn[] cols = {
+                new SQLTableColumn { colname = "id", datatype = "int", identity = true },
+                new SQLTableColumn { colname = "name", datatype = "nvarchar", size = 20, allownull = true, defaultvalue = "'x'" } };
+            BaseData db = new BaseData();
+            db.ExecuteNonQuery(ddl.CreateTable("t_ddl", cols, new[] { "id" }));
+            db.ExecuteNonQuery("insert into t_ddl default values");
+            Assert.Equal("x", db.ExecuteScalar("select name from t_ddl"));
+            db.ExecuteNonQuery(ddl.AddColumns("t_ddl", new[] { new SQLTableColumn { colname = "qty", datatype = "int", defaultvalue = "0" } }));
+            Assert.True(db.ExistCol("t_ddl", "qty"));
+            db.ExecuteNonQuery(ddl.DropTable("t_ddl"));
+            Assert.False(db.ExistTable("t_ddl"));
         }
     }
 }

@@ -72,8 +72,9 @@ namespace TALVITOR.DAL.Designer
 
         public string GetVoucherItemCode(string itemName, string section)
         {
-            // Returns an empty string, not null, when no row matches this name and section.
-            DataRow dr = _tblSourceVoucherItem.Rows.Find(new object[] { itemName, section }) as DataRow;
+            // Returns an empty string, not null, when no row matches this name. The source items
+            // of a query have no sections, so only the name is looked up.
+            DataRow dr = _tblSourceVoucherItem.Rows.Find(itemName) as DataRow;
             if (dr == null)
                 return string.Empty;
             else
@@ -106,8 +107,7 @@ namespace TALVITOR.DAL.Designer
                     TypeConvert.ToString(ExecuteScalar(DALRptConsant.SelectRptqueryLen.Replace("@RTP_ID", _qryid.ToString())));
                     _tblSourceVoucherItem = this.ExecuteTable(DALRptConsant.SelectRptItemSql.Replace("@RTP_ID", _qryid.ToString()));
                     // The primary key is added only if the returned table has none, so that
-                    // GetVoucherItemCode can use Rows.Find. That lookup passes two values,
-                    // itemName and section, so a one-column key set here would make Find throw.
+                    // GetVoucherItemCode can use Rows.Find by item name.
                     if (_tblSourceVoucherItem.PrimaryKey.Length == 0)
                         _tblSourceVoucherItem.PrimaryKey = new DataColumn[] { _tblSourceVoucherItem.Columns[DALRptConsant.SourceItemName] };
                 }
@@ -219,7 +219,7 @@ namespace TALVITOR.DAL.Designer
 
             sb.Append("' ,");
             sb.Append(ServerTimeFunctionName);
-            sb.Append(")");
+            sb.Append(");SELECT @@IDENTITY");
             this.BeginTran();
             try
             {

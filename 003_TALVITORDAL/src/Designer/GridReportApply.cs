@@ -225,7 +225,7 @@ namespace TALVITOR.DAL.Designer
             {
                 string sql = "INSERT INTO PUB_PRTLOG VALUES ('" +
                     SqlText(type) + "', '" + SqlText(orderCode) + "', " + ServerTimeFunctionName + ", '" +
-                    SqlText(maker) + "')  SELECT @logid= LOGID FROM PUB_PRTLOG WHERE LOGID=@@IDENTITY ";
+                    SqlText(maker) + "')  SELECT LOGID FROM PUB_PRTLOG WHERE LOGID=@@IDENTITY ";
                 return TypeConvert.ToLng(ExecuteScalar(sql));
             }
             else

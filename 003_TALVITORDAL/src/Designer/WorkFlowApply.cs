@@ -107,6 +107,8 @@ namespace TALVITOR.DAL.Designer
             stb.Append(((int)_flowType).ToString() + ",");
             // A userId of zero or less is stored as NULL rather than as the number.
             stb.Append((userId > 0 ? userId.ToString() : "null") + ")");
+            // The new FLOW_ID is read back in the same batch.
+            stb.Append(";SELECT @@IDENTITY");
 
             return TypeConvert.ToInt(ExecuteScalar(stb.ToString()));
         }

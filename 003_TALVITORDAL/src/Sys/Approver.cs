@@ -17,7 +17,7 @@ namespace TALVITOR.DAL.Sys
         public DataTable LoadApprovers(string style)
         {
             return ExecuteTable("SELECT u.USERCODE FROM dbo.VW_USER u WHERE u.STATUS=1 AND EXISTS (SELECT 1 FROM sys_usergrant g WHERE g.userid=u.USERID AND g.granttypecode=@Style) ORDER BY u.USERCODE",
-                CommandType.Text, new SqlParameter("@Style", style));
+                CommandType.Text, new SqlParameter[] { new SqlParameter("@Style", style) });
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace TALVITOR.DAL.Sys
             if (userId <= 0 || !user.Verify(userId, password))
                 throw new Exception("审批人不存在,或者密码验证不通过！");
             DataTable tbl = ExecuteTable("SELECT * FROM sys_usergrant WHERE userid=@UserId AND granttypecode=@Style",
-                CommandType.Text, new SqlParameter("@UserId", userId), new SqlParameter("@Style", style));
+                CommandType.Text, new SqlParameter[] { new SqlParameter("@UserId", userId), new SqlParameter("@Style", style) });
             if (tbl.Rows.Count == 0)
                 throw new Exception("审批人(" + userCode + ")没有此项审批权限！");
             return tbl;

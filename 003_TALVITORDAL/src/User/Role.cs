@@ -73,7 +73,7 @@ namespace TALVITOR.DAL.User
 			dataAdapter.SelectCommand.Parameters[0].Value = roleCode;
 			// Clearing first keeps Rows[0] from being a row left over from an earlier load.
 			dataSet.Tables[0].Clear();
-			dataAdapter.Fill( dataSet );
+			dataAdapter.Fill( dataSet , _tableName );
 			if ( dataSet.Tables[0].Rows.Count > 0 )
 				return dataSet.Tables[0].Rows[0];
 			return null;

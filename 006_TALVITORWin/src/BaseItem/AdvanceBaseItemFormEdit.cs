@@ -13,15 +13,12 @@ using DevExpress.XtraTab;
 using TALVITOR.DAL;
 using TALVITOR.DAL.BaseItem;
 using TALVITOR.DAL.User;
-using TALVITOR.Entity.Base;
 using TALVITOR.Win;
 using TALVITOR.Win.Forms;
 using TALVITOR.Win.Reference;
-using TALVITOR.Win.Interface;
 using TALVITOR.Utility;
 using TALVITOR.DBUtility;
 using TALVITOR.Entity;
-using TALVITOR.Win.Coding;
 namespace TALVITOR.Win.BaseItem
 {
     /// <summary>

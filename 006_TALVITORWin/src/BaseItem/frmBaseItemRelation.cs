@@ -19,7 +19,6 @@ using TALVITOR.Win.Forms;
 using TALVITOR.Entity;
 using TALVITOR.DAL.Designer;
 using TALVITOR.DAL;
-using TALVITOR.DAL.Entity;
 using TALVITOR.DBUtility;
 
 namespace TALVITOR.Win.BaseItem

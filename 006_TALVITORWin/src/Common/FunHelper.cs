@@ -10,7 +10,6 @@ using TALVITOR.DBUtility;
 using TALVITOR.Win.Forms;
 using TALVITOR.Utility;
 using TALVITOR.DAL.User;
-using TALVITOR.DAL.Report;
 using TALVITOR.DAL.Designer;
 using TALVITOR.DAL.Sys;
 using TALVITOR.Win.BaseItem;

@@ -10,7 +10,6 @@ using DevExpress.XtraTreeList.Nodes;
 
 using TALVITOR.Utility;
 using TALVITOR.DAL.Sys;
-using TALVITOR.Entity.Sys;
 using TALVITOR.Win.Forms;
 
 namespace TALVITOR.Win.Designer

@@ -7,7 +7,6 @@ using TALVITOR.Utility.DEncrypt;
 using TALVITOR.Utility.FTP;
 using TALVITOR.DBUtility;
 using System.Collections.Generic;
-using TALVITOR.Win.FTP.FTP;
 
 namespace TALVITOR.Win.FTP
 {

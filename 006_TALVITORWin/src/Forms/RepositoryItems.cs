@@ -6,7 +6,6 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors.DXErrorProvider;
 using System.Data;
 using DevExpress.XtraEditors.Controls;
-using TALVITOR.Entity.Const;
 using TALVITOR.Win.Forms;
 using TALVITOR.DAL.BaseItem;
 using TALVITOR.Utility;
@@ -14,8 +13,6 @@ using TALVITOR.Win.Properties;
 using TALVITOR.Win.Reference;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using TALVITOR.Win.fm;
-using TALVITOR.Win.view;
 using System.ComponentModel;
 
 namespace TALVITOR.Win.Forms

@@ -8,7 +8,6 @@ using TALVITOR.DAL;
 using TALVITOR.DAL.BaseItemChain;
 using TALVITOR.DAL.Sys;
 using TALVITOR.DAL.Designer;
-using TALVITOR.UIBase;
 using TALVITOR.Utility;
 using TALVITOR.Win.Forms;
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using TALVITOR.Win.Forms;
 using TALVITOR.Utility;
 using TALVITOR.Entity;
-using TALVITOR.Entity.Sys;
 using TALVITOR.DAL.Sys;
 using System.Data;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using TALVITOR.Win.Forms.Data;
 using System.Data;
 using TALVITOR.DAL.Sys;
 using TALVITOR.Utility;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using TALVITOR.Win.Forms;
-using TALVITOR.Win.Shared.DataGrant;
 using TALVITOR.Utility;
 using DevExpress.XtraEditors;
 using TALVITOR.DAL.User;

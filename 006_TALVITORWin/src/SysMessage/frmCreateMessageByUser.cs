@@ -7,10 +7,8 @@ using TALVITOR.Win.Forms;
 using DevExpress.XtraGrid.Columns;
 using TALVITOR.DAL;
 using TALVITOR.DBUtility;
-using TALVITOR.Model;
 using TALVITOR.Report;
 using TALVITOR.Utility;
-using TALVITOR.Win.Forms.Print;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using DevExpress.Utils;
@@ -137,7 +135,7 @@ namespace TALVITOR.Win.SysMessage
             txtUserList.Text = string.Empty;
         }
 
-        private void gvUser_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        private void gvUser_CellValueChanged(object sender, DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs e)
         {
             try
             {

@@ -257,7 +257,7 @@ namespace DevExpress.XtraGrid
     /// <summary>
     /// The views of a grid.
     /// </summary>
-    public class ViewRepositoryCollection : IEnumerable<BaseView>
+    public class ViewRepositoryCollection
     {
         private readonly List<BaseView> m_list = new List<BaseView>();
         private readonly GridControl m_grid;
@@ -265,16 +265,6 @@ namespace DevExpress.XtraGrid
         internal ViewRepositoryCollection(GridControl grid)
         {
             m_grid = grid;
-        }
-
-        public int Count
-        {
-            get { return m_list.Count; }
-        }
-
-        public BaseView this[int index]
-        {
-            get { return m_list[index]; }
         }
 
         public void AddRange(BaseView[] views)
@@ -294,16 +284,6 @@ namespace DevExpress.XtraGrid
         internal BaseView[] ToArray()
         {
             return m_list.ToArray();
-        }
-
-        public IEnumerator<BaseView> GetEnumerator()
-        {
-            return m_list.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return m_list.GetEnumerator();
         }
     }
 }

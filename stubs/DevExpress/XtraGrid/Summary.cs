@@ -90,11 +90,6 @@ namespace DevExpress.XtraGrid
             get { return m_list.Count; }
         }
 
-        public GridGroupSummaryItem this[int index]
-        {
-            get { return m_list[index]; }
-        }
-
         public GridGroupSummaryItem Add(SummaryItemType summaryType, string fieldName, GridColumn showInGroupColumnFooter, string displayFormat)
         {
             GridGroupSummaryItem item = new GridGroupSummaryItem(summaryType, fieldName, showInGroupColumnFooter, displayFormat);

@@ -337,11 +337,6 @@ namespace DevExpress.XtraTreeList
             }
         }
 
-        public void CollapseAll()
-        {
-            foreach (TreeListNode n in AllNodes()) if (n.Expanded) n.Expanded = false;
-        }
-
         internal List<TreeListNode> AllNodes()
         {
             List<TreeListNode> result = new List<TreeListNode>();
@@ -995,7 +990,7 @@ namespace DevExpress.XtraTreeList
             set { Set(ref m_showVertLines, value); }
         }
 
-        public bool ShowIndicator
+        internal bool ShowIndicator
         {
             get { return m_showIndicator; }
             set { Set(ref m_showIndicator, value); }
@@ -1044,7 +1039,7 @@ namespace DevExpress.XtraTreeList
             OldNode = oldNode;
         }
 
-        public TreeListNode OldNode { get; private set; }
+        internal TreeListNode OldNode { get; private set; }
     }
 
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
@@ -1058,7 +1053,7 @@ namespace DevExpress.XtraTreeList
             CanFocus = true;
         }
 
-        public TreeListNode OldNode { get; private set; }
+        internal TreeListNode OldNode { get; private set; }
 
         /// <summary>
         /// False keeps the focus on the old node.

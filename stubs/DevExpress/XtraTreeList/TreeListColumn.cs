@@ -62,8 +62,7 @@ namespace DevExpress.XtraTreeList.Columns
         /// <summary>
         /// Place of the column in the tree list's Columns (the index of its values in a node).
         /// </summary>
-        [Browsable(false)]
-        public int AbsoluteIndex
+        internal int AbsoluteIndex
         {
             get { return m_treeList == null ? -1 : m_treeList.Columns.IndexOf(this); }
         }
@@ -212,7 +211,7 @@ namespace DevExpress.XtraTreeList.Columns
         /// <summary>
         /// The column bound to a field (case-insensitive), or null.
         /// </summary>
-        public TreeListColumn this[string fieldName]
+        internal TreeListColumn this[string fieldName]
         {
             get
             {
@@ -234,7 +233,7 @@ namespace DevExpress.XtraTreeList.Columns
             return c;
         }
 
-        public void Add(TreeListColumn column)
+        internal void Add(TreeListColumn column)
         {
             if (column == null || m_list.Contains(column)) return;
             if (column.m_treeList != null) column.m_treeList.Columns.Remove(column);
@@ -267,7 +266,7 @@ namespace DevExpress.XtraTreeList.Columns
             m_treeList.OnLayoutChanged();
         }
 
-        public void Remove(TreeListColumn column)
+        internal void Remove(TreeListColumn column)
         {
             if (!m_list.Contains(column)) return;
             column.Detach();
@@ -287,7 +286,7 @@ namespace DevExpress.XtraTreeList.Columns
             m_treeList.OnLayoutChanged();
         }
 
-        public int IndexOf(TreeListColumn column)
+        internal int IndexOf(TreeListColumn column)
         {
             return m_list.IndexOf(column);
         }

@@ -33,9 +33,9 @@ namespace DevExpress.XtraTreeList.Nodes
         /// <summary>
         /// Number of the node in its tree list (given in the order the nodes were made).
         /// </summary>
-        public int Id { get; private set; }
+        internal int Id { get; private set; }
 
-        public TreeList TreeList
+        internal TreeList TreeList
         {
             get { return m_treeList; }
         }
@@ -63,7 +63,7 @@ namespace DevExpress.XtraTreeList.Nodes
             }
         }
 
-        public bool HasChildren
+        internal bool HasChildren
         {
             get { return m_nodes.Count > 0; }
         }
@@ -237,7 +237,7 @@ namespace DevExpress.XtraTreeList.Nodes
             m_parentNode = parentNode;
         }
 
-        public TreeListNode ParentNode
+        internal TreeListNode ParentNode
         {
             get { return m_parentNode; }
         }
@@ -255,16 +255,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode FirstNode
         {
             get { return m_list.Count > 0 ? m_list[0] : null; }
-        }
-
-        public TreeListNode LastNode
-        {
-            get { return m_list.Count > 0 ? m_list[m_list.Count - 1] : null; }
-        }
-
-        public int IndexOf(TreeListNode node)
-        {
-            return m_list.IndexOf(node);
         }
 
         internal void AddInternal(TreeListNode node)

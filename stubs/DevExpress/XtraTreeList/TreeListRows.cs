@@ -328,7 +328,8 @@ namespace DevExpress.XtraTreeList
                     return true;
                 case Keys.Enter:
                 case Keys.F2:
-                    if (m_tree.CanEditCell(node, column)) m_tree.ShowEditor(node, column, '\0');
+                    if (m_tree.CanEditCell(node, column) && !m_tree.IsCheckColumn(column)) m_tree.ShowEditor(node, column, '\0');
+                    else if ((keyData & Keys.KeyCode) == Keys.Enter) GridViewPanel.PressAcceptButton(this);
                     return true;
             }
             return false;

@@ -57,8 +57,7 @@ namespace DevExpress.XtraGrid.Columns
         /// <summary>
         /// The view the column belongs to (null until added to a view's columns).
         /// </summary>
-        [Browsable(false)]
-        public GridView View
+        internal GridView View
         {
             get { return m_view; }
         }
@@ -233,7 +232,7 @@ namespace DevExpress.XtraGrid.Columns
         [Browsable(false)]
         public int VisibleWidth
         {
-            get { return m_visible ? (m_view == null ? m_width : m_view.GetShownWidth(this)) : 0; }
+            get { return Visible ? (m_view == null ? m_width : m_view.GetShownWidth(this)) : 0; }
         }
 
         /// <summary>
@@ -439,7 +438,7 @@ namespace DevExpress.XtraGrid.Columns
             m_view.OnColumnsChanged();
         }
 
-        public void Remove(GridColumn column)
+        internal void Remove(GridColumn column)
         {
             if (!m_list.Contains(column)) return;
             m_view.SortInfo.SetOrder(column, DevExpress.Data.ColumnSortOrder.None);
@@ -462,7 +461,7 @@ namespace DevExpress.XtraGrid.Columns
             m_view.OnColumnsChanged();
         }
 
-        public int IndexOf(GridColumn column)
+        internal int IndexOf(GridColumn column)
         {
             return m_list.IndexOf(column);
         }

@@ -18,8 +18,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         /// <summary>
         /// The band the column is placed in (null: not shown).
         /// </summary>
-        [Browsable(false)]
-        public GridBand OwnerBand
+        internal GridBand OwnerBand
         {
             get { return m_ownerBand; }
         }
@@ -30,16 +29,6 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         internal BandedGridColumnCollection(BandedGridView view)
             : base(view)
         {
-        }
-
-        public new BandedGridColumn this[int index]
-        {
-            get { return base[index] as BandedGridColumn; }
-        }
-
-        public new BandedGridColumn this[string fieldName]
-        {
-            get { return base[fieldName] as BandedGridColumn; }
         }
     }
 
@@ -229,7 +218,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             set { m_fixed = value; OnChanged(); }
         }
 
-        public bool Visible
+        internal bool Visible
         {
             get { return m_visible; }
             set { m_visible = value; OnChanged(); }
@@ -243,14 +232,12 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             get { return 1; }
         }
 
-        [Browsable(false)]
-        public GridBand ParentBand
+        internal GridBand ParentBand
         {
             get { return m_collection == null ? null : m_collection.OwnerBand; }
         }
 
-        [Browsable(false)]
-        public BandedGridView View
+        internal BandedGridView View
         {
             get
             {
@@ -334,7 +321,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             foreach (GridBand b in bands) Add(b);
         }
 
-        public void Remove(GridBand band)
+        internal void Remove(GridBand band)
         {
             if (!m_list.Remove(band)) return;
             BandedGridView v = band.View;
@@ -399,7 +386,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             m_band.OnChanged();
         }
 
-        public void Remove(BandedGridColumn column)
+        internal void Remove(BandedGridColumn column)
         {
             if (!m_list.Remove(column)) return;
             column.m_ownerBand = null;

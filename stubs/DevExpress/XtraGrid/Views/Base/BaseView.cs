@@ -128,7 +128,7 @@ namespace DevExpress.XtraGrid.Views.Base
             FocusedRowHandle = focusedRowHandle;
         }
 
-        public int PrevFocusedRowHandle { get; private set; }
+        internal int PrevFocusedRowHandle { get; private set; }
 
         public int FocusedRowHandle { get; private set; }
     }
@@ -143,7 +143,7 @@ namespace DevExpress.XtraGrid.Views.Base
             FocusedColumn = focusedColumn;
         }
 
-        public GridColumn PrevFocusedColumn { get; private set; }
+        internal GridColumn PrevFocusedColumn { get; private set; }
 
         public GridColumn FocusedColumn { get; private set; }
     }

@@ -265,7 +265,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>
         /// Whether the row indicator (the column left of the rows) is shown.
         /// </summary>
-        public bool ShowIndicator
+        internal bool ShowIndicator
         {
             get { return m_showIndicator; }
             set { Set(ref m_showIndicator, value); }
@@ -321,7 +321,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>
     /// The sort columns of a view, in order; the first GroupCount of them group the rows.
     /// </summary>
-    public class GridColumnSortInfoCollection : IEnumerable<KeyValuePair<GridColumn, ColumnSortOrder>>
+    public class GridColumnSortInfoCollection
     {
         private readonly List<KeyValuePair<GridColumn, ColumnSortOrder>> m_list = new List<KeyValuePair<GridColumn, ColumnSortOrder>>();
         private readonly GridView m_view;
@@ -331,7 +331,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             m_view = view;
         }
 
-        public int Count
+        internal int Count
         {
             get { return m_list.Count; }
         }
@@ -345,12 +345,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (column == null) return;
             if (sortOrder == ColumnSortOrder.None) sortOrder = ColumnSortOrder.Ascending;
             SetOrder(column, sortOrder);
-        }
-
-        public void Clear()
-        {
-            m_list.Clear();
-            m_view.OnSortChanged();
         }
 
         internal void ClearInternal()
@@ -411,15 +405,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             m_view.OnSortChanged();
         }
 
-        public IEnumerator<KeyValuePair<GridColumn, ColumnSortOrder>> GetEnumerator()
-        {
-            return m_list.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return m_list.GetEnumerator();
-        }
     }
 
     public class RowCellStyleEventArgs : EventArgs
@@ -470,11 +455,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             RepositoryItem = repositoryItem;
         }
 
-        public int RowHandle { get; private set; }
+        internal int RowHandle { get; private set; }
 
-        public GridColumn Column { get; private set; }
+        internal GridColumn Column { get; private set; }
 
-        public RepositoryItem RepositoryItem { get; set; }
+        internal RepositoryItem RepositoryItem { get; set; }
     }
 
     public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);

@@ -280,11 +280,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             m_visibleColumns.Remove(column);
         }
 
-        internal int NextVisibleIndex()
-        {
-            return m_visibleColumns.Count;
-        }
-
         /// <summary>
         /// The columns shown, left to right: fixed-left ones, the others, fixed-right ones.
         /// </summary>
@@ -552,8 +547,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             m_rebuilding = true;
             object focusedKey;
+            object editorKey = m_editor != null ? RowKey(m_editorRow) : null;
             int oldFocus = m_focusedRowHandle;
-            List<object> selectedKeys = new List<object>();
+            HashSet<object> selectedKeys = new HashSet<object>();
             try
             {
                 focusedKey = RowKey(m_focusedRowHandle);
@@ -587,18 +583,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (m_focusedRowHandle == GridControl.NewItemRowHandle && m_newRow != null) newFocus = GridControl.NewItemRowHandle;
             else
             {
-                if (focusedKey != null)
-                {
-                    for (int h = 0; h < m_order.Count; h++)
-                    {
-                        if (RowKey(h) == focusedKey)
-                        {
-                            newFocus = h;
-                            break;
-                        }
-                    }
-                }
-                if (newFocus == NoRowHandle && m_order.Count > 0) newFocus = Math.Max(0, Math.Min(oldFocus, m_order.Count - 1));
+                if (focusedKey != null) newFocus = m_rowKeys.IndexOf(focusedKey);
+                if (newFocus < 0 && m_order.Count > 0) newFocus = Math.Max(0, Math.Min(oldFocus, m_order.Count - 1));
                 if (oldFocus < NoRowHandle && oldFocus != GridControl.NewItemRowHandle && FindGroup(oldFocus) != null) newFocus = oldFocus;
             }
             m_selected.Clear();
@@ -609,9 +595,16 @@ namespace DevExpress.XtraGrid.Views.Grid
                     if (selectedKeys.Contains(RowKey(h))) m_selected.Add(h);
                 }
             }
+            if (editorKey != null)
+            {
+                // The open editor follows its record; it closes when the record is gone.
+                int h = m_rowKeys.IndexOf(editorKey);
+                if (h < 0) HideEditor();
+                else m_editorRow = h;
+            }
             object newKey = RowKey(newFocus);
             m_focusedRowHandle = newFocus;
-            if (!m_optionsSelection.MultiSelect) ResetSelectionToFocus();
+            if (!m_optionsSelection.MultiSelect || m_selected.Count == 0) ResetSelectionToFocus();
             if (m_focusedColumn == null) m_focusedColumn = FirstDisplayColumn();
             if (m_panel != null) m_panel.RequestRows();
             if (oldFocus != newFocus || (focusedKey != newKey && newKey != null))
@@ -949,15 +942,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>
-        /// The row object of the data source behind a row.
-        /// </summary>
-        internal object GetRow(int rowHandle)
-        {
-            EnsureData();
-            return IsDataRow(rowHandle) ? m_list[m_order[rowHandle]] : null;
-        }
-
-        /// <summary>
         /// Handle of the row at a place of the data source list.
         /// </summary>
         public int GetRowHandle(int dataSourceIndex)
@@ -1220,7 +1204,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             if (handle == m_focusedRowHandle) return true;
             m_focusedRowHandle = handle;
-            if (!m_optionsSelection.MultiSelect) ResetSelectionToFocus();
+            // The focused row becomes the selection, unless Ctrl/Shift extend it (mouse, keys).
+            if (!m_optionsSelection.MultiSelect || (Control.ModifierKeys & (Keys.Control | Keys.Shift)) == Keys.None) ResetSelectionToFocus();
             if (m_panel != null)
             {
                 m_panel.SyncCurrentCell();
@@ -1317,12 +1302,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void SelectCell(int rowHandle, GridColumn column)
         {
             SelectRow(rowHandle);
-        }
-
-        internal void ClearSelection()
-        {
-            m_selected.Clear();
-            Invalidate();
         }
 
         /// <summary>

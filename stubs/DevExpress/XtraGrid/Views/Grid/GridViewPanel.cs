@@ -577,6 +577,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 case Keys.F2:
                 case Keys.Enter:
                     if (m_view.CanEditCell(handle, column) && !m_view.IsCheckColumn(column)) m_view.ShowEditor('\0');
+                    else if (key == Keys.Enter) PressAcceptButton(m_rows);
                     return true;
                 case Keys.Space:
                     if (m_view.IsCheckColumn(column))
@@ -615,6 +616,15 @@ namespace DevExpress.XtraGrid.Views.Grid
                     break;
             }
             return false;
+        }
+
+        /// <summary>
+        /// Enter in a cell that cannot be edited goes to the form's accept button.
+        /// </summary>
+        internal static void PressAcceptButton(Control c)
+        {
+            Form f = c.FindForm();
+            if (f != null && f.AcceptButton != null) f.AcceptButton.PerformClick();
         }
 
         private bool OnRowsChar(char c)

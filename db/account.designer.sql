@@ -1,0 +1,1729 @@
+-- TALVITOR account-set (operation) database, part 3: the tables, views, procedures and functions
+-- that the DAL's Designer, EA and Msg classes reach on the operation connection, with the rows
+-- their jobs need. To be merged into account.sql. Plain T-SQL; batches end with GO.
+
+-- ---------------------------------------------------------------------------------------------
+-- Query design (Designer.Query): queries, their items and source tables
+-- ---------------------------------------------------------------------------------------------
+CREATE SCHEMA Designer
+GO
+
+-- Custom queries get ids from 10001 on (Query.NewQueryId).
+CREATE TABLE Designer.Query (
+    QueryId           int            NOT NULL PRIMARY KEY,
+    QueryCode         nvarchar(50)   NOT NULL,
+    QueryName         nvarchar(100)  NULL,
+    SubId             nvarchar(10)   NOT NULL DEFAULT '',
+    CommandType       int            NOT NULL DEFAULT 0,
+    CommandText       nvarchar(max)  NULL,
+    PrimaryTable      nvarchar(100)  NULL,
+    IsStop            bit            NOT NULL DEFAULT 0,
+    SortIndex         int            NOT NULL DEFAULT 0,
+    ColumnSetId       int            NOT NULL DEFAULT 0,
+    FilterId          int            NOT NULL DEFAULT 0,
+    DataBSAccont      int            NOT NULL DEFAULT 0,
+    RecordCriteriaId  int            NOT NULL DEFAULT 0
+)
+GO
+
+-- Rows with IsSortTotalField = 1 are the query's parameter items (Query.LoadQueryParaItems).
+CREATE TABLE Designer.QueryItem (
+    QueryId                int            NOT NULL,
+    ItemNo                 nvarchar(20)   NOT NULL,
+    ItemCode               int            NOT NULL DEFAULT 0,
+    ItemName               nvarchar(100)  NULL,
+    ItemDataIndex          int            NOT NULL DEFAULT 0,
+    SQLString              nvarchar(max)  NULL,
+    ParaType               int            NOT NULL DEFAULT 0,
+    ParaValue              nvarchar(200)  NULL,
+    [Precision]            int            NOT NULL DEFAULT 0,
+    ShowAlign              int            NOT NULL DEFAULT 0,
+    ShowData               bit            NOT NULL DEFAULT 1,
+    ShowOrder              int            NOT NULL DEFAULT 0,
+    ShowZeroIsEmpty        bit            NOT NULL DEFAULT 0,
+    SortIndex              int            NOT NULL DEFAULT 0,
+    UseThousandsSeparator  int            NOT NULL DEFAULT 0,
+    AddNew                 int            NOT NULL DEFAULT 0,
+    Edit                   int            NOT NULL DEFAULT 0,
+    IsData                 bit            NOT NULL DEFAULT 1,
+    IsHide                 bit            NOT NULL DEFAULT 0,
+    IsNameField            bit            NOT NULL DEFAULT 0,
+    IsParameter            bit            NOT NULL DEFAULT 0,
+    IsReadOnly             bit            NOT NULL DEFAULT 0,
+    IsSortTotalField       bit            NOT NULL DEFAULT 0,
+    PRIMARY KEY (QueryId, ItemNo)
+)
+GO
+
+CREATE TABLE Designer.QuerySourceTable (
+    QueryId      int            NOT NULL,
+    SourceIndex  int            NOT NULL,
+    TableName    nvarchar(100)  NOT NULL,
+    AliasName    nvarchar(50)   NULL,
+    ParentIndex  int            NOT NULL DEFAULT 0,
+    JoinType     nvarchar(20)   NULL,
+    JoinFields   nvarchar(500)  NULL,
+    PRIMARY KEY (QueryId, SourceIndex)
+)
+GO
+
+CREATE TABLE Designer.DataType (
+    DataType      int           NOT NULL PRIMARY KEY,
+    DataTypeName  nvarchar(50)  NOT NULL,
+    SortIndex     int           NOT NULL DEFAULT 0
+)
+GO
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (0, N'字符串', 1)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (1, N'整数', 2)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (2, N'数值', 3)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (3, N'日期', 4)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (4, N'逻辑', 5)
+GO
+
+-- Voucher types used by filled-in drafts (Query.LoadVoucherTypesOfRDRecord).
+CREATE TABLE Designer.RDRecord (
+    ID           int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    VoucherType  nvarchar(50)  NOT NULL DEFAULT '',
+    VoucherCode  nvarchar(50)  NULL
+)
+GO
+
+CREATE TABLE Designer.Images (
+    ImageIndex  int             NOT NULL PRIMARY KEY,
+    ImageData   varbinary(max)  NULL
+)
+GO
+
+-- Filter rules and column sets kept per query (removed by Query.DeleteQuery).
+CREATE TABLE Sys.ColFilterChooseRule (
+    QueryId   int            NOT NULL,
+    RuleName  nvarchar(50)   NOT NULL,
+    RuleText  nvarchar(max)  NULL
+)
+GO
+
+CREATE TABLE Sys.ColumnSet (
+    QueryId     int            NOT NULL,
+    UserCode    nvarchar(20)   NOT NULL DEFAULT '',
+    ColumnText  nvarchar(max)  NULL
+)
+GO
+
+-- Copies a query with its items and source tables under a new code; returns the new id.
+CREATE PROCEDURE Designer.UP_CopyQuery
+    @QueryId_src int, @QueryCode nvarchar(50)
+AS
+BEGIN
+    DECLARE @newId int
+    SELECT @newId = ISNULL(MAX(QueryId), 0) + 1 FROM Designer.Query
+    IF @newId < 10001 SET @newId = 10001
+    INSERT INTO Designer.Query (QueryId, QueryCode, QueryName, SubId, CommandType, CommandText, PrimaryTable, IsStop, SortIndex, ColumnSetId, FilterId, DataBSAccont, RecordCriteriaId)
+    SELECT @newId, @QueryCode, @QueryCode, SubId, CommandType, CommandText, PrimaryTable, IsStop, SortIndex, 0, 0, 0, 0
+      FROM Designer.Query WHERE QueryId = @QueryId_src
+    INSERT INTO Designer.QueryItem (QueryId, ItemNo, ItemCode, ItemName, ItemDataIndex, SQLString, ParaType, ParaValue, [Precision], ShowAlign, ShowData, ShowOrder, ShowZeroIsEmpty, SortIndex, UseThousandsSeparator, AddNew, Edit, IsData, IsHide, IsNameField, IsParameter, IsReadOnly, IsSortTotalField)
+    SELECT @newId, ItemNo, ItemCode, ItemName, ItemDataIndex, SQLString, ParaType, ParaValue, [Precision], ShowAlign, ShowData, ShowOrder, ShowZeroIsEmpty, SortIndex, UseThousandsSeparator, AddNew, Edit, IsData, IsHide, IsNameField, IsParameter, IsReadOnly, IsSortTotalField
+      FROM Designer.QueryItem WHERE QueryId = @QueryId_src
+    INSERT INTO Designer.QuerySourceTable (QueryId, SourceIndex, TableName, AliasName, ParentIndex, JoinType, JoinFields)
+    SELECT @newId, SourceIndex, TableName, AliasName, ParentIndex, JoinType, JoinFields
+      FROM Designer.QuerySourceTable WHERE QueryId = @QueryId_src
+    SELECT @newId
+END
+GO
+
+-- Tables that designers may pick (Query.LoadRefTableList, GetTableNameCN).
+CREATE TABLE Sys_AllTables (
+    TableName       nvarchar(100)  NOT NULL PRIMARY KEY,
+    TableNameCN     nvarchar(100)  NOT NULL,
+    IsVoucherClass  bit            NOT NULL DEFAULT 0,
+    IsStop          bit            NOT NULL DEFAULT 0,
+    SortIndex       int            NOT NULL DEFAULT 0
+)
+GO
+INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('C_USER', N'用户', 0, 0, 1)
+INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('CL_ROLE', N'角色', 0, 0, 2)
+INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('Card', N'表单', 1, 0, 3)
+INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('CardItem', N'表单项目', 1, 0, 4)
+INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('vDesVoucherType', N'单据类型', 1, 0, 5)
+GO
+
+CREATE TABLE Sys_TableRelationShips (
+    TableName       nvarchar(100)  NOT NULL,
+    ParentTable     nvarchar(100)  NOT NULL,
+    KeyField        nvarchar(100)  NOT NULL,
+    ParentKeyField  nvarchar(100)  NOT NULL
+)
+GO
+INSERT INTO Sys_TableRelationShips (TableName, ParentTable, KeyField, ParentKeyField) VALUES ('C_USERROLE', 'C_USER', 'USERID', 'USERID')
+INSERT INTO Sys_TableRelationShips (TableName, ParentTable, KeyField, ParentKeyField) VALUES ('CardItem', 'Card', 'CardID', 'CardID')
+GO
+
+-- Data-right classes offered to query items (Query.LoadDataGrantList).
+CREATE TABLE Sys_DataGrant (
+    GrantCode  nvarchar(20)  NOT NULL PRIMARY KEY,
+    GrantName  nvarchar(50)  NOT NULL,
+    SortIndex  int           NOT NULL DEFAULT 0
+)
+GO
+
+-- Data exchange versions (Query.LoadSourceTable).
+CREATE TABLE Sys_Account (
+    AccountCode  nvarchar(20)  NOT NULL PRIMARY KEY,
+    AccountName  nvarchar(100) NOT NULL,
+    Status       int           NOT NULL DEFAULT 1,
+    SortIndex    int           NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE Inventory_SupplierPriceType (
+    PriceType              nvarchar(50)  NOT NULL PRIMARY KEY,
+    SortIndex              int           NOT NULL DEFAULT 0,
+    RelationSupplierValue  nvarchar(50)  NULL
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Running a designed query (Designer.QueryApply), print log
+-- ---------------------------------------------------------------------------------------------
+-- iCommandType 0 runs cCommandText as it is; any other type builds the select from the items.
+CREATE TABLE qrydict (
+    iQryId              int            NOT NULL PRIMARY KEY,
+    cQueryName          nvarchar(50)   NOT NULL,
+    cSub                nvarchar(10)   NOT NULL DEFAULT '',
+    cHjCaption          nvarchar(100)  NULL,
+    iCommandType        int            NOT NULL DEFAULT 0,
+    cCommandText        nvarchar(max)  NULL,
+    cOriginalSelectSql  nvarchar(max)  NULL,
+    cPrimaryFactTable   nvarchar(200)  NULL,
+    cFactTablename      nvarchar(100)  NULL,
+    bSysflag            bit            NOT NULL DEFAULT 0,
+    bChartReport        bit            NOT NULL DEFAULT 0,
+    cChartParas         nvarchar(500)  NULL,
+    bAllowAutoGroup     bit            NOT NULL DEFAULT 1,
+    cHderFontFamily     nvarchar(50)   NULL,
+    cBodyFontFamily     nvarchar(50)   NULL,
+    cHeadFontFamily     nvarchar(50)   NULL,
+    iHeaderRows         int            NOT NULL DEFAULT 0,
+    iHeaderCols         int            NOT NULL DEFAULT 0,
+    iTopRows            int            NOT NULL DEFAULT 0,
+    iTopCols            int            NOT NULL DEFAULT 0,
+    iBodyRows           int            NOT NULL DEFAULT 0,
+    iBodyFixRows        int            NOT NULL DEFAULT 0,
+    iBodyCols           int            NOT NULL DEFAULT 0,
+    iBodyPageRows       int            NOT NULL DEFAULT 0,
+    iBottomRows         int            NOT NULL DEFAULT 0,
+    iBottomCols         int            NOT NULL DEFAULT 0,
+    iFooterRows         int            NOT NULL DEFAULT 0,
+    iFooterCols         int            NOT NULL DEFAULT 0,
+    bNeedHjRow          bit            NOT NULL DEFAULT 0,
+    bNeedSumRow         bit            NOT NULL DEFAULT 0,
+    bAllowResetColumn   bit            NOT NULL DEFAULT 0,
+    bRelation           bit            NOT NULL DEFAULT 0,
+    cRelationTable      nvarchar(100)  NULL,
+    cRelationColumn     nvarchar(100)  NULL,
+    cRelationKeyColumn  nvarchar(100)  NULL,
+    bPrintRowid         bit            NOT NULL DEFAULT 0,
+    cSumCaption         nvarchar(50)   NULL,
+    iSumRowHeight       int            NOT NULL DEFAULT 0,
+    bSumDefaultFont     bit            NOT NULL DEFAULT 1,
+    cSumFontFamily      nvarchar(50)   NULL,
+    iFixRows            int            NOT NULL DEFAULT 1,
+    iFixRowHeight       int            NOT NULL DEFAULT 21,
+    iRowHeight          int            NOT NULL DEFAULT 21,
+    iShowDataTime       int            NOT NULL DEFAULT 0,
+    iDataFrom           int            NOT NULL DEFAULT 0,
+    cParameter          nvarchar(500)  NULL
+)
+GO
+
+-- cField classes an item: Select, group, Row, Column, DataGrand, QueryFilter, or a filter part
+-- named as Designer.FilterPart (WhereClause, Having, Common, ...). Filter items put their
+-- conditions in cValue1..4 (each slot one AND chain, the slots OR-ed). The Select items are the
+-- query's column settings; icolpos..bfixed lay out the grid.
+CREATE TABLE qrydict_detail (
+    iQryId       int            NOT NULL,
+    iId          int            NOT NULL,
+    cFldCode     nvarchar(50)   NOT NULL,
+    cCaption     nvarchar(100)  NULL,
+    cField       nvarchar(50)   NOT NULL DEFAULT 'Select',
+    cExpCode     nvarchar(500)  NULL,
+    cTableAlias  nvarchar(50)   NULL,
+    cValue1      nvarchar(500)  NULL,
+    cValue2      nvarchar(500)  NULL,
+    cValue3      nvarchar(500)  NULL,
+    cValue4      nvarchar(500)  NULL,
+    bNoFilter    bit            NOT NULL DEFAULT 0,
+    bUsually     bit            NOT NULL DEFAULT 0,
+    iOrder       int            NOT NULL DEFAULT 0,
+    iPrintPart   int            NOT NULL DEFAULT 0,
+    bVisible     bit            NOT NULL DEFAULT 1,
+    bHidden      bit            NOT NULL DEFAULT 0,
+    bDeleted     bit            NOT NULL DEFAULT 0,
+    bSysflag     bit            NOT NULL DEFAULT 0,
+    cSortFlag    nvarchar(10)   NULL,
+    iGrantCol    int            NOT NULL DEFAULT 0,
+    cParameter   nvarchar(100)  NULL,
+    icolpos      int            NOT NULL DEFAULT 0,
+    icolwidth    int            NOT NULL DEFAULT 80,
+    itextalign   int            NOT NULL DEFAULT 0,
+    cformat      nvarchar(50)   NULL,
+    bfixed       bit            NOT NULL DEFAULT 0,
+    PRIMARY KEY (iQryId, iId)
+)
+GO
+
+-- The first row gives the base table (cFieldName cAlias); every row joins cJoinTable cJoinAlias
+-- on cJoinColumn1 = cJoinColumn2 [and 3 = 4] [and 5 = 6] [and cJoinCondition].
+CREATE TABLE qrydict_table (
+    iQryId          int            NOT NULL,
+    iOrder          int            NOT NULL,
+    cFieldName      nvarchar(100)  NOT NULL,
+    cFieldCation    nvarchar(100)  NULL,
+    cAlias          nvarchar(50)   NULL,
+    cJoinType       nvarchar(20)   NULL,
+    cJoinTable      nvarchar(100)  NULL,
+    cJoinAlias      nvarchar(50)   NULL,
+    cJoinColumn1    nvarchar(100)  NULL,
+    cJoinColumn2    nvarchar(100)  NULL,
+    cJoinColumn3    nvarchar(100)  NULL,
+    cJoinColumn4    nvarchar(100)  NULL,
+    cJoinColumn5    nvarchar(100)  NULL,
+    cJoinColumn6    nvarchar(100)  NULL,
+    cJoinCondition  nvarchar(500)  NULL,
+    bMustJoin       bit            NOT NULL DEFAULT 0,
+    PRIMARY KEY (iQryId, iOrder)
+)
+GO
+
+CREATE TABLE qrydict_action (
+    iId          int            NOT NULL,
+    iQryId       int            NOT NULL,
+    cActionName  nvarchar(50)   NOT NULL,
+    cCommand     nvarchar(200)  NULL,
+    PRIMARY KEY (iQryId, iId)
+)
+GO
+
+CREATE TABLE fmprintlog (
+    iLogId      int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    cType       nvarchar(50)  NOT NULL,
+    cCode       nvarchar(50)  NOT NULL,
+    iMakerUser  int           NOT NULL DEFAULT 0,
+    dPrintDate  datetime      NOT NULL DEFAULT GETDATE()
+)
+GO
+
+CREATE TABLE syspic (
+    iPicIndex  int             NOT NULL PRIMARY KEY,
+    iImageObj  varbinary(max)  NULL
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Grid column settings (Designer.ColumnSet, GridColumnSetting)
+-- ---------------------------------------------------------------------------------------------
+CREATE TABLE BDTable (
+    TableCode  nvarchar(50)   NOT NULL PRIMARY KEY,
+    TableName  nvarchar(100)  NULL
+)
+GO
+
+-- UserCode '' holds the default layout, '#<module>' a named module layout.
+CREATE TABLE BDTableColumn (
+    TableCode          nvarchar(50)   NOT NULL,
+    ColumName          nvarchar(50)   NOT NULL,
+    UserCode           nvarchar(50)   NOT NULL DEFAULT '',
+    RefModule          nvarchar(500)  NULL,
+    [Order]            int            NOT NULL DEFAULT 0,
+    ColumCaption       nvarchar(100)  NULL,
+    DisableColumnSort  bit            NOT NULL DEFAULT 0,
+    Visible            bit            NOT NULL DEFAULT 1,
+    CanModify          bit            NOT NULL DEFAULT 1,
+    Width              int            NOT NULL DEFAULT 80,
+    DataType           int            NOT NULL DEFAULT 0,
+    SortType           nvarchar(10)   NULL,
+    IsHide             bit            NOT NULL DEFAULT 0,
+    DecLength          int            NOT NULL DEFAULT 0,
+    CanEmpty           bit            NOT NULL DEFAULT 1,
+    ShowInNewRow       bit            NOT NULL DEFAULT 0,
+    IsSortBy           bit            NOT NULL DEFAULT 0,
+    FormulaSql         nvarchar(500)  NULL,
+    ExcludeAutoFlush   bit            NOT NULL DEFAULT 0,
+    IsSum              bit            NOT NULL DEFAULT 0,
+    IsFormula          bit            NOT NULL DEFAULT 0,
+    ModuleName         nvarchar(50)   NULL,
+    Row_ID             int            NULL,
+    Def_ID             nvarchar(50)   NULL,
+    Noc_No             int            NULL,
+    DataChange_Date    datetime       NULL,
+    Change_User_ID     nvarchar(50)   NULL,
+    Update_User_ID     nvarchar(50)   NULL,
+    qryId              int            NULL,
+    id                 int IDENTITY(1,1) NOT NULL PRIMARY KEY
+)
+GO
+
+CREATE TABLE BDTableColumn_Setting (
+    TableCode    nvarchar(50)   NOT NULL,
+    SettingName  nvarchar(50)   NOT NULL,
+    SettingText  nvarchar(max)  NULL
+)
+GO
+
+-- The select items of the designed queries, as ColumnSet.CreateColumnFromQuery registers them.
+CREATE VIEW BDQuery AS
+SELECT iQryId AS ID, iQryId AS Query_id, CAST(iQryId AS nvarchar(20)) AS Code,
+       cFldCode AS AttrCode, cCaption AS AttrCaption, cTableAlias AS TableCode
+FROM qrydict_detail WHERE cField = 'Select'
+GO
+
+CREATE TABLE HRSetDict (
+    TableCode  nvarchar(50)   NOT NULL,
+    FieldCode  nvarchar(50)   NOT NULL,
+    FieldName  nvarchar(100)  NULL,
+    PRIMARY KEY (TableCode, FieldCode)
+)
+GO
+
+CREATE TABLE BDKeywordRef (
+    KeyRefCode             nvarchar(50)   NOT NULL,
+    TableName              nvarchar(100)  NULL,
+    TableCode              nvarchar(100)  NULL,
+    LinkDepth              int            NOT NULL DEFAULT 0,
+    LinkType               int            NOT NULL DEFAULT 0,
+    RefParentLinkCol       nvarchar(100)  NULL,
+    RefLinkTableCode       nvarchar(1000) NULL,
+    RefCaptionFieldIDName  nvarchar(100)  NULL,
+    RefCaptionFieldName    nvarchar(100)  NULL
+)
+GO
+
+CREATE TABLE FW_GRIDCOLUMNSETTING (
+    GRIDNAME     nvarchar(50)   NOT NULL,
+    COLUMNNAME   nvarchar(50)   NOT NULL,
+    CAPTION      nvarchar(100)  NULL,
+    WIDTH        int            NOT NULL DEFAULT 80,
+    VISIBLE      int            NOT NULL DEFAULT 1,
+    SORTINDEX    int            NOT NULL DEFAULT 0,
+    PRIMARY KEY (GRIDNAME, COLUMNNAME)
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Voucher types (Designer.VoucherType); the table is saved through an adapter
+-- ---------------------------------------------------------------------------------------------
+CREATE TABLE vDesVoucherType (
+    cVoucherName            nvarchar(50)   NOT NULL PRIMARY KEY,
+    cVouchershowname        nvarchar(50)   NOT NULL,
+    csimplename             nvarchar(20)   NULL,
+    cappname                nvarchar(50)   NULL,
+    cSubId                  nvarchar(10)   NULL,
+    caddress                nvarchar(100)  NULL,
+    iRDFlag                 int            NOT NULL DEFAULT 0,
+    iRDFlagVirtual          int            NOT NULL DEFAULT 0,
+    iOpFlag                 int            NOT NULL DEFAULT 0,
+    iCostStyle              int            NOT NULL DEFAULT 0,
+    iRpableFlag             int            NOT NULL DEFAULT 0,
+    iRPFlag                 int            NOT NULL DEFAULT 0,
+    iPreRPFlag              int            NOT NULL DEFAULT 0,
+    iPayFlag                int            NOT NULL DEFAULT 0,
+    iOutProcess             int            NOT NULL DEFAULT 0,
+    iPriceStyle             int            NOT NULL DEFAULT 0,
+    cCodePrefix0            nvarchar(20)   NULL,
+    cCodePrefix1            nvarchar(20)   NULL,
+    cCodePrefix2            nvarchar(20)   NULL,
+    cUserDefinePrefix       nvarchar(20)   NULL,
+    cDateFormat             nvarchar(20)   NULL,
+    iSerialStartid          int            NOT NULL DEFAULT 1,
+    iSerialDecimal          int            NOT NULL DEFAULT 4,
+    bStFlag                 bit            NOT NULL DEFAULT 0,
+    bStop                   bit            NOT NULL DEFAULT 0,
+    bwhcheck                bit            NOT NULL DEFAULT 0,
+    bAutocreateCode         bit            NOT NULL DEFAULT 1,
+    bAllowchangebyuser      bit            NOT NULL DEFAULT 0,
+    bautoaudit              bit            NOT NULL DEFAULT 0,
+    bAllowchangeimage       bit            NOT NULL DEFAULT 0,
+    bImagefromFtp           bit            NOT NULL DEFAULT 0,
+    bAllowprintbeforeaudit  bit            NOT NULL DEFAULT 1,
+    bacccheck               bit            NOT NULL DEFAULT 0,
+    cRelationVoucherName    nvarchar(50)   NULL,
+    bFinishFlag             bit            NOT NULL DEFAULT 0,
+    cFinishText             nvarchar(20)   NULL,
+    cReStartText            nvarchar(20)   NULL,
+    bAutofetchcost          bit            NOT NULL DEFAULT 0,
+    iOrderBy                int            NOT NULL DEFAULT 0,
+    balloworedrecord        bit            NOT NULL DEFAULT 1,
+    rpcash                  bit            NOT NULL DEFAULT 0,
+    bdisabletaxedprint      bit            NOT NULL DEFAULT 1,
+    inventorytype           int            NOT NULL DEFAULT 0,
+    customertype            int            NOT NULL DEFAULT 0,
+    personcheck             int            NOT NULL DEFAULT 0,
+    payinorder              int            NOT NULL DEFAULT 0,
+    iFlag1                  int            NOT NULL DEFAULT 0,
+    iFlag2                  int            NOT NULL DEFAULT 0,
+    iFlag3                  int            NOT NULL DEFAULT 0
+)
+GO
+
+-- Code prefix sources of the coding rule (VoucherType.GetCodePrefix ItemA..ItemE).
+CREATE TABLE BseItemA (cItemCodeA nvarchar(20) NOT NULL PRIMARY KEY, cCodePrefix nvarchar(10) NULL)
+GO
+CREATE TABLE BseItemB (cItemCodeB nvarchar(20) NOT NULL PRIMARY KEY, cCodePrefix nvarchar(10) NULL)
+GO
+CREATE TABLE BseItemC (cItemCodeC nvarchar(20) NOT NULL PRIMARY KEY, cCodePrefix nvarchar(10) NULL)
+GO
+CREATE TABLE BseItemD (cItemCodeD nvarchar(20) NOT NULL PRIMARY KEY, cCodePrefix nvarchar(10) NULL)
+GO
+CREATE TABLE BseItemE (cItemCodeE nvarchar(20) NOT NULL PRIMARY KEY, cCodePrefix nvarchar(10) NULL)
+GO
+
+-- Objects under an approval process (VoucherType.IsEAObject).
+CREATE TABLE BseModel (
+    clinkojbect  nvarchar(50)  NOT NULL PRIMARY KEY,
+    bStFlag      bit           NOT NULL DEFAULT 0
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Voucher cards (Designer.Voucher design, Designer.VoucherApply run)
+-- ---------------------------------------------------------------------------------------------
+-- Base cards have ids below 10000; copies made by Voucher.CopyAndAddNewVoucher get 10000 on.
+CREATE TABLE Card (
+    CardID           int IDENTITY(10000,1) NOT NULL PRIMARY KEY,
+    CardType         nvarchar(50)   NOT NULL,
+    CardCaption      nvarchar(100)  NULL,
+    IsDefault        bit            NOT NULL DEFAULT 0,
+    AllowMultiCode   bit            NOT NULL DEFAULT 0,
+    AllowMergeShow   bit            NOT NULL DEFAULT 0,
+    DefaultNum       decimal(18,4)  NOT NULL DEFAULT 0,
+    DefaultReportId  int            NOT NULL DEFAULT 0,
+    FontFamily       nvarchar(50)   NULL,
+    MainTable        nvarchar(100)  NULL,
+    DetailTable      nvarchar(100)  NULL
+)
+GO
+
+-- CardSection: T head, B body (TALVITOR.Entity.CardSection). An item shows Expression, or the
+-- detail table's FieldName when there is no expression.
+CREATE TABLE CardItem (
+    CardID       int            NOT NULL,
+    ItemCode     nvarchar(50)   NOT NULL,
+    ItemName     nvarchar(100)  NULL,
+    CardSection  nvarchar(2)    NOT NULL DEFAULT 'T',
+    TabIndex     int            NOT NULL DEFAULT 0,
+    FieldName    nvarchar(100)  NULL,
+    Expression   nvarchar(500)  NULL,
+    Width        int            NOT NULL DEFAULT 80,
+    Visible      bit            NOT NULL DEFAULT 1,
+    PRIMARY KEY (CardID, ItemCode)
+)
+GO
+
+CREATE TABLE CardOtherItem (
+    CardID    int            NOT NULL,
+    ItemID    int            NOT NULL,
+    ItemType  int            NOT NULL DEFAULT 0,
+    Caption   nvarchar(200)  NULL,
+    PosLeft   int            NOT NULL DEFAULT 0,
+    PosTop    int            NOT NULL DEFAULT 0,
+    Width     int            NOT NULL DEFAULT 0,
+    Height    int            NOT NULL DEFAULT 0,
+    PRIMARY KEY (CardID, ItemID)
+)
+GO
+
+CREATE TABLE ER_Report (
+    ReportID    int            NOT NULL PRIMARY KEY,
+    ReportName  nvarchar(100)  NOT NULL,
+    CardType    nvarchar(50)   NOT NULL
+)
+GO
+
+CREATE TABLE OrderImage (
+    OrderImageId  int             NOT NULL PRIMARY KEY,
+    OrderImage    varbinary(max)  NULL
+)
+GO
+
+-- TableType 0 = head table, 1 = detail table.
+CREATE TABLE ReferenceTable (
+    TableName     nvarchar(100)  NOT NULL PRIMARY KEY,
+    TableCaption  nvarchar(100)  NOT NULL,
+    TableType     int            NOT NULL DEFAULT 0
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Voucher print templates (Designer.VoucherReport design, Designer.VoucherReportApply run)
+-- ---------------------------------------------------------------------------------------------
+CREATE TABLE tblreportdesigner (
+    RDID                int IDENTITY(10000,1) NOT NULL PRIMARY KEY,
+    CardCode            nvarchar(50)   NOT NULL,
+    RDNAME              nvarchar(100)  NULL,
+    AppName             nvarchar(50)   NULL,
+    MODULENAME          nvarchar(50)   NULL,
+    DefaultModule       bit            NOT NULL DEFAULT 0,
+    IsDefault           bit            NOT NULL DEFAULT 0,
+    NeedPageTotal       bit            NOT NULL DEFAULT 0,
+    NeedGrossTotal      bit            NOT NULL DEFAULT 0,
+    PageSummaryCaption  nvarchar(50)   NULL,
+    SUMHIGHT            int            NOT NULL DEFAULT 25,
+    DEFAULTFONT         bit            NOT NULL DEFAULT 1,
+    FONTFAMILY          nvarchar(50)   NULL,
+    SIDETEXT            nvarchar(200)  NULL,
+    BODYAUTOHEIGHT      bit            NOT NULL DEFAULT 0,
+    RptEnabled          bit            NOT NULL DEFAULT 1,
+    MODIFYTIME          datetime       NULL
+)
+GO
+
+CREATE TABLE TBLREPORTDESIGNERITEM (
+    RDID         int            NOT NULL,
+    Code         nvarchar(50)   NOT NULL,
+    ITEMNAME     nvarchar(100)  NULL,
+    ITEMTYPE     int            NOT NULL DEFAULT 0,
+    ALIAS        nvarchar(100)  NULL,
+    ALIASCODE    nvarchar(50)   NULL,
+    FIELDTYPEID  int            NOT NULL DEFAULT 0,
+    PRIMARY KEY (RDID, Code)
+)
+GO
+
+-- AppName holds the report section (TALVITOR.Entity.ReportSectionEnum); Row 0 sizes columns,
+-- Col 0 sizes rows.
+CREATE TABLE tblRowColItem (
+    RDID        int           NOT NULL,
+    AppName     int           NOT NULL,
+    [Row]       int           NOT NULL,
+    [Col]       int           NOT NULL,
+    ModuleName  nvarchar(50)  NULL,
+    ItemType    int           NOT NULL DEFAULT 0,
+    ItemIndex   int           NOT NULL DEFAULT 0,
+    PRIMARY KEY (RDID, AppName, [Row], [Col])
+)
+GO
+
+CREATE TABLE tblvoucherCard (
+    Id                int           NOT NULL PRIMARY KEY,
+    CardCode          nvarchar(50)  NOT NULL,
+    HaveBody1         bit           NOT NULL DEFAULT 0,
+    ITEMTYPEPARENTID  int           NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE tblItemType (
+    Code      nvarchar(50)   NOT NULL PRIMARY KEY,
+    NAME      nvarchar(100)  NOT NULL,
+    ParentId  int            NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE tblItemTypeItem (
+    CODE          nvarchar(50)   NOT NULL PRIMARY KEY,
+    NAME          nvarchar(100)  NOT NULL,
+    ITEMTYPECODE  nvarchar(50)   NOT NULL,
+    CardCodes     nvarchar(500)  NULL
+)
+GO
+
+CREATE TABLE tblvoucherorderimage (
+    OrderImageID  int             NOT NULL PRIMARY KEY,
+    OrderImage    varbinary(max)  NULL
+)
+GO
+
+CREATE TABLE PBaseReport (
+    rptid             int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    RSTBTYPECODE      nvarchar(50)   NOT NULL,
+    rptname           nvarchar(100)  NULL,
+    headerrows        int NOT NULL DEFAULT 0,
+    headercols        int NOT NULL DEFAULT 0,
+    toprows           int NOT NULL DEFAULT 0,
+    topcols           int NOT NULL DEFAULT 0,
+    bodyrows          int NOT NULL DEFAULT 0,
+    bodyfixrows       int NOT NULL DEFAULT 0,
+    bodycols          int NOT NULL DEFAULT 0,
+    bodypagerows      int NOT NULL DEFAULT 0,
+    bodycolsection    int NOT NULL DEFAULT 0,
+    body1toprows      int NOT NULL DEFAULT 0,
+    body1topcols      int NOT NULL DEFAULT 0,
+    bodyrows1         int NOT NULL DEFAULT 0,
+    bodyfixrows1      int NOT NULL DEFAULT 0,
+    bodycols1         int NOT NULL DEFAULT 0,
+    bodypagerows1     int NOT NULL DEFAULT 0,
+    bodycolsection1   int NOT NULL DEFAULT 0,
+    bottomrows        int NOT NULL DEFAULT 0,
+    bottomcols        int NOT NULL DEFAULT 0,
+    footerrows        int NOT NULL DEFAULT 0,
+    footercols        int NOT NULL DEFAULT 0,
+    needpagesum       bit NOT NULL DEFAULT 1,
+    needsum           bit NOT NULL DEFAULT 0,
+    pagesumcaption    nvarchar(50)   NULL,
+    summarizeheight   int NOT NULL DEFAULT 25,
+    isdefaultfont     bit NOT NULL DEFAULT 0,
+    fontfamily        nvarchar(50)   NULL,
+    sidetext          nvarchar(200)  NULL,
+    bodyautoheigth    bit NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE pbasereportitem (
+    rptid         int            NOT NULL,
+    REPORTITEMID  nvarchar(50)   NOT NULL,
+    itemcode      nvarchar(50)   NOT NULL,
+    itemname      nvarchar(100)  NULL,
+    section       int            NOT NULL DEFAULT 0,
+    [row]         int            NOT NULL DEFAULT 0,
+    [col]         int            NOT NULL DEFAULT 0,
+    PRIMARY KEY (rptid, REPORTITEMID)
+)
+GO
+
+CREATE TABLE restbill (
+    RSTBTYPECODE  nvarchar(50)   NOT NULL PRIMARY KEY,
+    RSTBNAME      nvarchar(100)  NULL
+)
+GO
+
+CREATE TABLE RESTBUILDERIMAGE (
+    folderid  int             NOT NULL PRIMARY KEY,
+    boImage   varbinary(max)  NULL
+)
+GO
+
+CREATE TABLE voucherprintlog (
+    logid      int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    type       nvarchar(50)   NOT NULL,
+    ordercode  nvarchar(50)   NOT NULL,
+    printtime  datetime       NOT NULL DEFAULT GETDATE(),
+    printman   nvarchar(50)   NULL,
+    contents   nvarchar(500)  NULL
+)
+GO
+
+CREATE TABLE BasePrintLog (
+    logid      int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    type       nvarchar(50)  NOT NULL,
+    ordercode  nvarchar(50)  NOT NULL,
+    printbyid  int           NOT NULL DEFAULT 0,
+    printtime  datetime      NOT NULL DEFAULT GETDATE()
+)
+GO
+
+CREATE VIEW sysemp AS
+SELECT USERID AS empid, USERNAME AS empname FROM C_USER
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Grid report templates (Designer.GridReport design, Designer.GridReportApply run)
+-- ---------------------------------------------------------------------------------------------
+-- QryId names the designed query (qrydict) the report takes its items from.
+CREATE TABLE SysRptMain (
+    RTP_ID        int IDENTITY(10000,1) NOT NULL PRIMARY KEY,
+    CardCode      nvarchar(50)   NOT NULL,
+    RepeortName   nvarchar(100)  NULL,
+    AppName       nvarchar(50)   NULL,
+    ModuleName    nvarchar(50)   NULL,
+    IsDefault     bit            NOT NULL DEFAULT 0,
+    NeedPageSum   bit            NOT NULL DEFAULT 0,
+    NeedSum       bit            NOT NULL DEFAULT 0,
+    PageSumLabel  nvarchar(50)   NULL,
+    SumHeight     int            NOT NULL DEFAULT 25,
+    DefaultFont   bit            NOT NULL DEFAULT 1,
+    FontFamily    nvarchar(50)   NULL,
+    SideText      nvarchar(200)  NULL,
+    UploadDate    datetime       NULL,
+    QryId         int            NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE SysRptItem (
+    RTP_Id    int            NOT NULL,
+    ItemCode  nvarchar(50)   NOT NULL,
+    ItemName  nvarchar(100)  NULL,
+    ItemType  int            NOT NULL DEFAULT 0,
+    [Row]     int            NOT NULL DEFAULT 0,
+    [Col]     int            NOT NULL DEFAULT 0,
+    Width     int            NOT NULL DEFAULT 0,
+    PRIMARY KEY (RTP_Id, ItemCode)
+)
+GO
+
+CREATE TABLE SysRptQuerys (
+    RTP_ID      int            NOT NULL,
+    RtpName     nvarchar(100)  NULL,
+    QryId       int            NOT NULL DEFAULT 0,
+    QryTitle    nvarchar(100)  NULL,
+    Ssqry       nvarchar(max)  NULL,
+    Makevis     int            NOT NULL DEFAULT 0,
+    isWhere     int            NOT NULL DEFAULT 0,
+    QryDefault  int            NOT NULL DEFAULT 0,
+    RptAuthor   nvarchar(50)   NULL,
+    WinAuthor   nvarchar(50)   NULL,
+    ContactWay  nvarchar(100)  NULL,
+    UploadDate  datetime       NULL
+)
+GO
+
+CREATE TABLE System_OrderImage (
+    ImageIndex  int             NOT NULL PRIMARY KEY,
+    Image       varbinary(max)  NULL
+)
+GO
+
+CREATE SCHEMA SYSDATA
+GO
+
+CREATE VIEW SYSDATA.V_VOUSTYLE_ALL AS
+SELECT ImageIndex AS NO, Image AS image FROM System_OrderImage
+GO
+
+CREATE TABLE DD_QUERY (
+    QRYID    int            NOT NULL PRIMARY KEY,
+    TABNAME  nvarchar(100)  NOT NULL
+)
+GO
+
+CREATE TABLE DD_QUERYITEM (
+    QRYID     int            NOT NULL,
+    FLDCODE   nvarchar(50)   NOT NULL,
+    FLDNAME   nvarchar(100)  NULL,
+    ORDERNUM  int            NOT NULL DEFAULT 0,
+    PRIMARY KEY (QRYID, FLDCODE)
+)
+GO
+
+CREATE TABLE DD_RPT (
+    RPTID  int  NOT NULL PRIMARY KEY,
+    QRYID  int  NOT NULL DEFAULT 0,
+    ROWS   int  NOT NULL DEFAULT 0,
+    COLS   int  NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE DD_RPTITEM (
+    RPTID      int            NOT NULL,
+    ITEM_CODE  nvarchar(50)   NOT NULL,
+    ITEM_TEXT  nvarchar(200)  NULL,
+    ROW        int            NOT NULL DEFAULT 0,
+    COL        int            NOT NULL DEFAULT 0,
+    PRIMARY KEY (RPTID, ITEM_CODE)
+)
+GO
+
+-- COLS lists extra print-log columns of a project (GridReportApply.LoadOrderLog).
+CREATE TABLE DD_VP (
+    PROJECTNAME  nvarchar(50)   NOT NULL PRIMARY KEY,
+    COLS         nvarchar(200)  NOT NULL
+)
+GO
+
+CREATE TABLE PUB_PRTLOG (
+    LOGID    int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    PTYPE    nvarchar(50)  NOT NULL,
+    PEXTENT  nvarchar(50)  NOT NULL,
+    PMDATE   datetime      NOT NULL,
+    MAKER    nvarchar(20)  NULL
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Express (waybill) print templates (Designer.ExpressPrint design, ExpressPrintApply run)
+-- ---------------------------------------------------------------------------------------------
+CREATE TABLE DesignerExpMain (
+    ExpId              int            NOT NULL PRIMARY KEY,
+    CardCode           nvarchar(50)   NOT NULL,
+    ExpressCompany     nvarchar(100)  NULL,
+    ExpressModuleName  nvarchar(100)  NOT NULL,
+    AppName            nvarchar(50)   NULL,
+    ModuleName         nvarchar(50)   NULL,
+    IsDefault          bit            NOT NULL DEFAULT 0,
+    PageWidth          decimal(18,2)  NOT NULL DEFAULT 0,
+    PageHeight         decimal(18,2)  NOT NULL DEFAULT 0,
+    MarginLeft         decimal(18,2)  NOT NULL DEFAULT 0,
+    MarginRight        decimal(18,2)  NOT NULL DEFAULT 0,
+    MarginTop          decimal(18,2)  NOT NULL DEFAULT 0,
+    MarginBottom       decimal(18,2)  NOT NULL DEFAULT 0,
+    BackgroundImage    nvarchar(500)  NULL,
+    ModifyTime         datetime       NULL,
+    CEXPTYPE           nvarchar(20)   NULL
+)
+GO
+
+-- ccarditemcode is the item's number on the template.
+CREATE TABLE DesignerExpDetail (
+    ExpId          int            NOT NULL,
+    ccarditemcode  int            NOT NULL,
+    ItemText       nvarchar(500)  NULL,
+    PosLeft        decimal(18,2)  NOT NULL DEFAULT 0,
+    PosTop         decimal(18,2)  NOT NULL DEFAULT 0,
+    Width          decimal(18,2)  NOT NULL DEFAULT 0,
+    Height         decimal(18,2)  NOT NULL DEFAULT 0,
+    FontName       nvarchar(50)   NULL,
+    FontSize       decimal(8,2)   NOT NULL DEFAULT 9,
+    PRIMARY KEY (ExpId, ccarditemcode)
+)
+GO
+
+-- The designed templates as the printing side reads them.
+CREATE VIEW printset AS
+SELECT CardCode AS code, ExpressModuleName AS exppriname, IsDefault AS flag FROM DesignerExpMain
+GO
+
+CREATE VIEW PrintTmp AS
+SELECT ExpId AS exppriid, ExpressModuleName AS exppriname, PageWidth AS pagewidth, PageHeight AS pageheight,
+       MarginLeft AS marginleft, MarginRight AS marginright, MarginTop AS margintop, MarginBottom AS marginbottom
+FROM DesignerExpMain
+GO
+
+CREATE VIEW printing AS
+SELECT ExpId AS exppriid, ccarditemcode AS itemno, ItemText AS itemtext, PosLeft AS itemleft, PosTop AS itemtop,
+       Width AS itemwidth, Height AS itemheight, FontName AS fontname, FontSize AS fontsize
+FROM DesignerExpDetail
+GO
+
+CREATE TABLE printlist (
+    id         int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    PR_NO      nvarchar(50)  NOT NULL,
+    printtype  nvarchar(50)  NOT NULL,
+    printdate  datetime      NOT NULL,
+    maker      nvarchar(50)  NULL
+)
+GO
+
+CREATE TABLE printslist (
+    ID          int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    PR_NO       nvarchar(50)  NOT NULL,
+    PRINTTYPE   nvarchar(50)  NOT NULL,
+    ARTICLEID   int           NOT NULL DEFAULT 0,
+    PRINTSLIST  int           NOT NULL DEFAULT 0,
+    printdate   datetime      NULL
+)
+GO
+
+CREATE TABLE printsort (
+    printtype  nvarchar(50)  NOT NULL,
+    sortname   nvarchar(50)  NOT NULL,
+    sorttype   int           NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE articlelist (
+    ArticleID      int            NOT NULL PRIMARY KEY,
+    ArticleNumber  nvarchar(50)   NULL,
+    ArticleName    nvarchar(100)  NULL
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Work flows (Designer.WorkFlow design: FlowMainType/FlowItemType; WorkFlowApply: CL_WORK_FLOW)
+-- ---------------------------------------------------------------------------------------------
+-- System flows have ids below 10000 (WorkFlow.DeleteWorkFlow refuses them).
+CREATE TABLE FlowMainType (
+    FlowId      int IDENTITY(10000,1) NOT NULL PRIMARY KEY,
+    FlowName    nvarchar(100)  NOT NULL,
+    FlowType    int            NOT NULL DEFAULT 0,
+    ShowIndex   int            NOT NULL DEFAULT 0,
+    SubId       nvarchar(10)   NULL,
+    RoleCode    nvarchar(20)   NULL,
+    UserId      int            NULL,
+    IsPublic    bit            NOT NULL DEFAULT 0,
+    CreateDate  datetime       NULL,
+    IsStop      bit            NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE FlowItemType (
+    ItemId                       int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    FlowId                       int            NOT NULL,
+    ItemCode                     nvarchar(50)   NULL,
+    ItemName                     nvarchar(100)  NULL,
+    ShowIndex                    int            NOT NULL DEFAULT 0,
+    CheckSummaryId               int            NOT NULL DEFAULT 0,
+    OrderTypeCode                nvarchar(50)   NULL,
+    ResultInNumber               int            NOT NULL DEFAULT 0,
+    ResultOutNumber              int            NOT NULL DEFAULT 0,
+    ResultDataType               int            NOT NULL DEFAULT 0,
+    ResultPrint                  bit            NOT NULL DEFAULT 0,
+    IsPublic                     bit            NOT NULL DEFAULT 0,
+    PrintFileName                nvarchar(200)  NULL,
+    AutoQuality                  bit            NOT NULL DEFAULT 0,
+    IsMasterCheck                bit            NOT NULL DEFAULT 0,
+    MasterQueueCode              nvarchar(50)   NULL,
+    ResultInCount                int            NOT NULL DEFAULT 0,
+    ResultInSort                 int            NOT NULL DEFAULT 0,
+    ResultInSurface              int            NOT NULL DEFAULT 0,
+    HttpPath                     nvarchar(200)  NULL,
+    CanOperReturnType            int            NOT NULL DEFAULT 0,
+    ComputeType                  int            NOT NULL DEFAULT 0,
+    StartTimeComputeType         int            NOT NULL DEFAULT 0,
+    EndTimeComputeType           int            NOT NULL DEFAULT 0,
+    TimeComputeInterval          int            NOT NULL DEFAULT 0,
+    TimeoutInterval              int            NOT NULL DEFAULT 0,
+    MasterQueueCodeProdTypeCode  nvarchar(50)   NULL,
+    ProdTypeCode                 nvarchar(50)   NULL,
+    OpenPaperMode                int            NOT NULL DEFAULT 0,
+    ImageIndex                   int            NOT NULL DEFAULT 0,
+    [Left]                       int            NOT NULL DEFAULT 0,
+    [Top]                        int            NOT NULL DEFAULT 0,
+    [Right]                      int            NOT NULL DEFAULT 0,
+    [Bottom]                     int            NOT NULL DEFAULT 0,
+    PagesCount                   int            NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE FlowImportParams (
+    FlowId      int            NOT NULL,
+    ParamName   nvarchar(50)   NOT NULL,
+    ParamValue  nvarchar(200)  NULL
+)
+GO
+
+CREATE TABLE IEWorkResource (
+    ResourceIndex  int            NOT NULL PRIMARY KEY,
+    ResourceName   nvarchar(100)  NULL,
+    ResourcePath   nvarchar(500)  NULL
+)
+GO
+
+CREATE TABLE ProductImages (
+    imageIndex    int             NOT NULL PRIMARY KEY,
+    imageContent  varbinary(max)  NULL
+)
+GO
+
+-- FLOW_TYPE 10 is a user's desktop ("0#"); ENDED 1 marks a flow in use.
+CREATE TABLE CL_WORK_FLOW (
+    FLOW_ID               int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    FLOW_CODE             nvarchar(20)   NOT NULL,
+    FLOW_NAME             nvarchar(100)  NOT NULL,
+    FLOW_TYPE             int            NOT NULL DEFAULT 0,
+    USER_ID               int            NULL,
+    ROLE_ID               nvarchar(20)   NULL,
+    SOURCE_MENU           nvarchar(50)   NULL,
+    USE_INDEX_MODE        int            NOT NULL DEFAULT 0,
+    WHETHER_FTP_RESOURCE  int            NOT NULL DEFAULT 0,
+    WORK_ORDER_STYLE      int            NOT NULL DEFAULT 0,
+    ENDED                 int            NOT NULL DEFAULT 1
+)
+GO
+
+CREATE TABLE CL_WORK_FLOW_ITEM (
+    ITEM_ID       int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    FLOW_ID       int            NOT NULL,
+    ITEM_CODE     nvarchar(50)   NULL,
+    ITEM_NAME     nvarchar(100)  NULL,
+    MENU_ID       nvarchar(20)   NULL,
+    IMAGE_INDEX   int            NOT NULL DEFAULT 0,
+    POS_LEFT      int            NOT NULL DEFAULT 0,
+    POS_TOP       int            NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE SYS_PICTURE (
+    PIC_INDEX  int             NOT NULL PRIMARY KEY,
+    PIC_DATA   varbinary(max)  NULL
+)
+GO
+
+CREATE TABLE CL_FTP_RESOURCE (
+    RESOURCE_INDEX  int            NOT NULL PRIMARY KEY,
+    RESOURCE_NAME   nvarchar(100)  NULL,
+    RESOURCE_PATH   nvarchar(500)  NULL,
+    NEED_UDATE      int            NOT NULL DEFAULT 0
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Quick menu, user-defined fields (Designer.MyQuickMenu, Designer.UserDefine)
+-- ---------------------------------------------------------------------------------------------
+CREATE TABLE MenuItem (
+    MenuKeyNo      nvarchar(20)   NOT NULL PRIMARY KEY,
+    MenuReference  nvarchar(200)  NULL,
+    MenuItemTitle  nvarchar(100)  NULL
+)
+GO
+
+CREATE TABLE MyQuickMenu (
+    User_Id        int            NOT NULL,
+    MenuKeyNo      nvarchar(20)   NOT NULL,
+    MenuReference  nvarchar(200)  NULL,
+    Position       int            NOT NULL DEFAULT 0,
+    PRIMARY KEY (User_Id, MenuKeyNo)
+)
+GO
+
+CREATE TABLE S_ClassName (
+    className  nvarchar(50)   NOT NULL PRIMARY KEY,
+    classDesc  nvarchar(100)  NULL
+)
+GO
+
+CREATE TABLE S_DataDefine (
+    className         nvarchar(50)   NOT NULL,
+    Column_Name       nvarchar(50)   NOT NULL,
+    Caption           nvarchar(100)  NULL,
+    FldCode           nvarchar(50)   NULL,
+    lineid            int            NOT NULL DEFAULT 0,
+    DataSource        int            NOT NULL DEFAULT 0,
+    RefrenceTable     nvarchar(100)  NULL,
+    RefrenceList      nvarchar(500)  NULL,
+    ItemDefaultValue  nvarchar(100)  NULL,
+    PRIMARY KEY (className, Column_Name)
+)
+GO
+
+-- Voucher field dictionaries that follow a user-defined field's caption and reference.
+CREATE TABLE dat (
+    fldcode         nvarchar(50)   NOT NULL PRIMARY KEY,
+    Label           nvarchar(100)  NULL,
+    ItemUserDefine  int            NOT NULL DEFAULT 0,
+    ItemRefClass    nvarchar(100)  NULL,
+    ItemRefList     nvarchar(500)  NULL,
+    ItemRefType     int            NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE pacdat (
+    packfld          nvarchar(50)   NOT NULL PRIMARY KEY,
+    TabFieldDefault  nvarchar(100)  NULL,
+    Pattern          nvarchar(100)  NULL
+)
+GO
+
+CREATE TABLE pacdat_item (
+    packfld          nvarchar(50)   NOT NULL PRIMARY KEY,
+    TabFieldDefault  nvarchar(100)  NULL,
+    Pattern          nvarchar(100)  NULL
+)
+GO
+
+CREATE TABLE ADOX_COLUMNS (
+    TableName     nvarchar(100)  NOT NULL,
+    Column_Name   nvarchar(50)   NOT NULL,
+    Label         nvarchar(100)  NULL,
+    Visible       bit            NOT NULL DEFAULT 1,
+    ItemRefClass  nvarchar(100)  NULL,
+    ItemRefList   nvarchar(500)  NULL,
+    ItemRefType   int            NOT NULL DEFAULT 0,
+    PRIMARY KEY (TableName, Column_Name)
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Approval flows (EA.EAFlowDesigner design: CL_EA_*; EA.EAFlow run: tblEA* views and tables)
+-- ---------------------------------------------------------------------------------------------
+-- EAFFlag, one character per switch: [0] a return goes back one level (else to the level's
+-- EAPBackLevel), [3] a level in its limits finishes the flow, [4] approvers are roles.
+CREATE TABLE CL_EA_Flow (
+    EAFID        int            NOT NULL PRIMARY KEY,
+    EAFCode      nvarchar(20)   NOT NULL,
+    EAFName      nvarchar(100)  NOT NULL,
+    EAFOneState  nvarchar(10)   NULL,
+    EAFFlag      nvarchar(10)   NOT NULL DEFAULT '00000'
+)
+GO
+
+-- The levels of a flow; EAPLevel counts from 1.
+CREATE TABLE CL_EA_Position (
+    EAPID         int            NOT NULL PRIMARY KEY,
+    EAFID         int            NOT NULL,
+    EAPLevel      int            NOT NULL,
+    EAPName       nvarchar(50)   NULL,
+    EAPBackLevel  int            NOT NULL DEFAULT 1
+)
+GO
+
+-- Level limits (ECCode qty/amount/rate, ECValue -1 = no limit).
+CREATE TABLE CL_EA_Position_Constraint (
+    EAPCID   int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    EAPID    int            NOT NULL,
+    ECCode   nvarchar(20)   NOT NULL,
+    ECValue  decimal(18,4)  NOT NULL DEFAULT -1
+)
+GO
+
+-- The approvers of a level: a user code, or a role code when the flow's approvers are roles.
+CREATE TABLE CL_EA_Audit_Person (
+    EAUPID         int            NOT NULL PRIMARY KEY,
+    EAFID          int            NOT NULL,
+    EAPID          int            NOT NULL,
+    EAUPCode       nvarchar(20)   NOT NULL,
+    EAUPAgentCode  nvarchar(20)   NULL,
+    EAUPMemo       nvarchar(200)  NULL
+)
+GO
+
+-- Approver limits (ECCode num/sum/profit, ECValue -1 = no limit).
+CREATE TABLE CL_EA_Audit_Person_Constraint (
+    EAUPCID  int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    EAUPID   int            NOT NULL,
+    ECCode   nvarchar(20)   NOT NULL,
+    ECValue  decimal(18,4)  NOT NULL DEFAULT -1
+)
+GO
+
+CREATE TABLE CL_EA_Notify_Person (
+    EANPID     int            NOT NULL PRIMARY KEY,
+    EAFID      int            NOT NULL,
+    EAPID      int            NOT NULL DEFAULT 0,
+    EANPCode   nvarchar(20)   NOT NULL,
+    EANPType   nvarchar(10)   NULL
+)
+GO
+
+-- Objects under approval (a voucher type, a role, a user ...) and the flow they follow.
+CREATE TABLE CL_EA_Order_Object (
+    EAOID     nvarchar(20)   NOT NULL PRIMARY KEY,
+    EAOValue  nvarchar(100)  NOT NULL,
+    EAOType   nvarchar(20)   NULL,
+    EAFID     int            NOT NULL DEFAULT 0,
+    EAOFlag   bit            NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE CL_EA_Flow_Object_Scope (
+    EAFOSID               int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    EAFID                 int            NOT NULL,
+    EAFOID                nvarchar(20)   NOT NULL,
+    EAFOSEntityClassCode  nvarchar(50)   NULL,
+    EAFOSEntityID         nvarchar(50)   NULL,
+    EAFOSEntityValue      nvarchar(100)  NULL,
+    EAFOSEntityStatus     nvarchar(10)   NULL
+)
+GO
+
+CREATE TABLE CL_EA_Entity_Class (
+    ECCode   nvarchar(50)   NOT NULL PRIMARY KEY,
+    ECName   nvarchar(50)   NOT NULL,
+    ECAlias  nvarchar(50)   NULL,
+    ECTable  nvarchar(100)  NULL
+)
+GO
+INSERT INTO CL_EA_Entity_Class (ECCode, ECName, ECAlias, ECTable) VALUES ('User', N'用户', N'用户', 'CL_Sys_User')
+INSERT INTO CL_EA_Entity_Class (ECCode, ECName, ECAlias, ECTable) VALUES ('CL_EA_Order_Object', N'审批对象', N'对象', 'CL_EA_Order_Object')
+GO
+
+CREATE TABLE CL_EA_PC_Template (
+    EAPCID    int            NOT NULL PRIMARY KEY,
+    EAPCCode  nvarchar(20)   NOT NULL,
+    EAPCName  nvarchar(50)   NOT NULL,
+    EAPCType  nvarchar(20)   NULL
+)
+GO
+INSERT INTO CL_EA_PC_Template (EAPCID, EAPCCode, EAPCName, EAPCType) VALUES (1, 'num', N'数量', 'Person')
+INSERT INTO CL_EA_PC_Template (EAPCID, EAPCCode, EAPCName, EAPCType) VALUES (2, 'sum', N'金额', 'Person')
+INSERT INTO CL_EA_PC_Template (EAPCID, EAPCCode, EAPCName, EAPCType) VALUES (3, 'profit', N'利润率', 'Person')
+INSERT INTO CL_EA_PC_Template (EAPCID, EAPCCode, EAPCName, EAPCType) VALUES (4, 'qty', N'数量', 'Position')
+INSERT INTO CL_EA_PC_Template (EAPCID, EAPCCode, EAPCName, EAPCType) VALUES (5, 'amount', N'金额', 'Position')
+INSERT INTO CL_EA_PC_Template (EAPCID, EAPCCode, EAPCName, EAPCType) VALUES (6, 'rate', N'利润率', 'Position')
+GO
+
+CREATE VIEW CL_Sys_User AS
+SELECT USERID AS UserId, USERNAME AS UserName FROM C_USER
+GO
+
+CREATE VIEW CL_Sys_Role AS
+SELECT ROLE_CODE AS RoleId, ROLE_NAME AS RoleName FROM CL_ROLE
+GO
+
+-- The designed flows as the approval run reads them: one row per approver of a level.
+CREATE VIEW tblEAObject AS
+SELECT EAOID AS eaoID, EAOValue AS eaoName, EAOType AS eaoType, EAFID AS eafID FROM CL_EA_Order_Object
+GO
+
+CREATE VIEW tblEAFlow AS
+SELECT f.EAFID AS eafID, p.EAPID AS eafdID, p.EAPLevel AS eafLevel, p.EAPID AS eafEntryCode,
+       a.EAUPCode AS eafOPUserId, o.EAOID AS eaoID, a.EAUPAgentCode AS eafAgentCode,
+       f.EAFFlag AS eafUsebyEmployeeFlag, a.EAUPID AS eafcID, a.EAUPMemo AS eafMemo,
+       s.EAFOSEntityClassCode AS ecCode, s.EAFOSEntityValue AS ecValue, p.EAPBackLevel AS eafBackLevel
+FROM CL_EA_Flow f
+INNER JOIN CL_EA_Position p ON p.EAFID = f.EAFID
+INNER JOIN CL_EA_Audit_Person a ON a.EAPID = p.EAPID
+INNER JOIN CL_EA_Order_Object o ON o.EAFID = f.EAFID
+LEFT JOIN CL_EA_Flow_Object_Scope s ON s.EAFID = f.EAFID AND s.EAFOID = o.EAOID
+GO
+
+-- Approver limits by eafcID, level limits by eafdID.
+CREATE VIEW tblEAFlowCondition AS
+SELECT EAUPID AS eafcID, 0 AS eafdID, ECCode AS ecCode, ECValue AS ecValue FROM CL_EA_Audit_Person_Constraint
+UNION ALL
+SELECT 0, EAPID, ECCode, ECValue FROM CL_EA_Position_Constraint
+GO
+
+-- One submitted document. eaStatus: 40318 in approval, 40326 approved, 5696 returned.
+-- NewEASID reserves an id with a row whose eaaID is NULL; saved streams keep eaaID ''.
+CREATE TABLE tblEAStream (
+    ID           int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    easID        int            NOT NULL,
+    eafID        int            NULL,
+    eaoName      nvarchar(100)  NULL,
+    eaoType      nvarchar(20)   NULL,
+    eaoID        nvarchar(20)   NULL,
+    eaoCode      nvarchar(50)   NULL,
+    cmpCode      nvarchar(20)   NULL,
+    orderCode    nvarchar(50)   NULL,
+    submitCode   nvarchar(20)   NULL,
+    submitTime   nvarchar(30)   NULL,
+    modifyCode   nvarchar(20)   NULL,
+    modifyTime   nvarchar(30)   NULL,
+    eaCurrLevel  int            NOT NULL DEFAULT 1,
+    num          decimal(18,4)  NOT NULL DEFAULT 0,
+    sum          decimal(18,4)  NOT NULL DEFAULT 0,
+    profitRate   decimal(18,4)  NOT NULL DEFAULT 0,
+    eaStatus     nvarchar(10)   NULL,
+    eamOpinion   nvarchar(200)  NULL,
+    eaaID        nvarchar(20)   NULL DEFAULT ''
+)
+GO
+
+-- Reserves the next approval stream id.
+CREATE PROCEDURE tblEAStreamNewEASID
+    @EASID int, @NewEASID int OUTPUT
+AS
+BEGIN
+    SELECT @NewEASID = ISNULL(MAX(easID), 0) + @EASID FROM tblEAStream
+    INSERT INTO tblEAStream (easID, eaaID) VALUES (@NewEASID, NULL)
+END
+GO
+
+-- The approval tasks of a stream; a task is done once its eaaID (the action) is set.
+CREATE TABLE tblEaTaskNotify (
+    ID             int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    easID          int            NOT NULL,
+    createCode     nvarchar(20)   NULL,
+    createTime     nvarchar(30)   NULL,
+    isRole         bit            NOT NULL DEFAULT 0,
+    eafOPUserId    nvarchar(20)   NULL,
+    eafEntryCode   int            NOT NULL DEFAULT 0,
+    auditlevel     int            NOT NULL DEFAULT 1,
+    eafdID         int            NULL,
+    eapID          int            NULL,
+    notifyType     nvarchar(10)   NULL,
+    opType         nvarchar(2)    NULL,
+    eaaID          nvarchar(20)   NULL,
+    auditCode      nvarchar(20)   NULL,
+    auditMemo      nvarchar(200)  NULL,
+    auditTime      nvarchar(30)   NULL,
+    levelSequence  int            NOT NULL DEFAULT 0,
+    isAudit        bit            NOT NULL DEFAULT 0
+)
+GO
+
+CREATE FUNCTION tblEAStreamCurrentTask (@easID int)
+RETURNS TABLE
+AS
+RETURN
+SELECT n.ID, a.EAPID AS eafdID, n.eafOPUserId AS opUserCode, n.isRole AS opUserType, n.auditlevel AS eafLevel,
+       n.createCode AS entryCode, n.createTime AS notdate
+FROM tblEaTaskNotify n
+INNER JOIN CL_EA_Audit_Person a ON a.EAPID = n.eafEntryCode AND a.EAUPCode = n.eafOPUserId
+WHERE n.easID = @easID AND n.eaaID IS NULL AND n.isAudit = 0
+GO
+
+CREATE TABLE tblEAStreamTrack (
+    ID             int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    easID          int            NOT NULL,
+    userCode       nvarchar(20)   NULL,
+    eafLevel       int            NOT NULL DEFAULT 0,
+    levelSequence  int            NOT NULL DEFAULT 0,
+    eafdID         int            NOT NULL DEFAULT 0,
+    eaaID          nvarchar(20)   NULL,
+    eaaText        nvarchar(50)   NULL,
+    entryTime      nvarchar(30)   NULL,
+    text           nvarchar(500)  NULL
+)
+GO
+
+-- Approval actions; eaaDirection 40318 passes the document on, 5696 returns it.
+CREATE TABLE dtEAQCAction (
+    eaaID         nvarchar(20)  NOT NULL PRIMARY KEY,
+    eaaText       nvarchar(50)  NOT NULL,
+    eaaDirection  nvarchar(10)  NOT NULL,
+    eaqCategory   nvarchar(20)  NOT NULL
+)
+GO
+INSERT INTO dtEAQCAction (eaaID, eaaText, eaaDirection, eaqCategory) VALUES ('01', N'同意', '40318', N'审批消息')
+INSERT INTO dtEAQCAction (eaaID, eaaText, eaaDirection, eaqCategory) VALUES ('02', N'退回', '5696', N'审批消息')
+GO
+
+-- Approval messages to users: ID is the receiving user's id.
+CREATE TABLE tblEAFeedback (
+    FeedbackNo  int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    ID          int            NOT NULL,
+    createCode  int            NOT NULL DEFAULT 0,
+    title       nvarchar(200)  NULL,
+    context     nvarchar(max)  NULL,
+    ordercode   nvarchar(50)   NULL,
+    orderstyle  nvarchar(100)  NULL,
+    cstyle      nvarchar(100)  NULL,
+    easID       int            NOT NULL DEFAULT 0,
+    maker       nvarchar(50)   NULL,
+    isRead      bit            NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE tblEAFeedbackMessage (
+    easfID    nvarchar(20)   NOT NULL PRIMARY KEY,
+    eaaID     nvarchar(20)   NOT NULL,
+    eafmMemo  nvarchar(200)  NULL
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- System messages (Msg.MessgeHelper, Msg.SystemMessageTemplate, Msg.ShopMessageTemplate)
+-- ---------------------------------------------------------------------------------------------
+-- TemplateType 0: created on demand (GroupType groups them), 1: triggered by changes of the
+-- table [Source] (ActionType = TALVITOR.Entity.DataActionEnum). ConditionSql selects the
+-- source rows; [column] in MessageTemplate takes a row's value.
+CREATE TABLE CL_sys_CLMsgTemplate (
+    TemplateId       nvarchar(20)    NOT NULL PRIMARY KEY,
+    TemplateName     nvarchar(100)   NULL,
+    TemplateType     int             NOT NULL DEFAULT 0,
+    GroupType        int             NOT NULL DEFAULT 0,
+    [Source]         nvarchar(100)   NULL,
+    VoucherName      nvarchar(50)    NULL,
+    SubId            nvarchar(10)    NULL,
+    ActionType       int             NOT NULL DEFAULT 0,
+    ConditionSql     nvarchar(max)   NULL,
+    SubjectTemplate  nvarchar(200)   NULL,
+    MessageTemplate  nvarchar(1000)  NULL,
+    MessageType      int             NOT NULL DEFAULT 0,
+    RelationField    nvarchar(100)   NULL,
+    Repeatable       int             NOT NULL DEFAULT 0,
+    AllRows          int             NOT NULL DEFAULT 0,
+    RunOnce          int             NOT NULL DEFAULT 0,
+    MaxField         nvarchar(50)    NULL,
+    LastValue        nvarchar(100)   NULL
+)
+GO
+
+-- FilterSql narrows the source rows for that receiver (a DataTable filter).
+CREATE TABLE CL_sys_CLMsgTemplateUser (
+    TemplateId  nvarchar(20)    NOT NULL,
+    receiver    int             NOT NULL,
+    FilterSql   nvarchar(1000)  NULL,
+    PRIMARY KEY (TemplateId, receiver)
+)
+GO
+
+CREATE TABLE CL_sys_CLMsgTemplateRole (
+    TemplateId  nvarchar(20)    NOT NULL,
+    RoleId      nvarchar(20)    NOT NULL,
+    FilterSql   nvarchar(1000)  NULL,
+    PRIMARY KEY (TemplateId, RoleId)
+)
+GO
+
+-- Unread messages; read ones move to the H table (same columns) where the message table is
+-- not CL_sys_CLMessage.
+CREATE TABLE CL_sys_CLMessage (
+    MessageID     bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    SerialNumber  bigint          NOT NULL DEFAULT 0,
+    title         nvarchar(200)   NULL,
+    description   nvarchar(1000)  NULL,
+    MessageText   nvarchar(1000)  NULL,
+    subjectid     nvarchar(10)    NULL,
+    RelationType  int             NOT NULL DEFAULT 0,
+    RelationText  nvarchar(100)   NULL,
+    RelationField nvarchar(100)   NULL,
+    RelationValue nvarchar(200)   NULL,
+    status        int             NOT NULL DEFAULT 1,
+    IsShow        bit             NOT NULL DEFAULT 0,
+    ShowedTime    datetime        NULL,
+    receiver      nvarchar(20)    NOT NULL,
+    CreatedBy     nvarchar(20)    NULL,
+    CreatedDate   datetime        NOT NULL DEFAULT GETDATE(),
+    OperatorId    int             NOT NULL DEFAULT 0,
+    Operator      nvarchar(50)    NULL
+)
+GO
+
+CREATE TABLE CL_sys_CLMessageH (
+    MessageID     bigint          NOT NULL PRIMARY KEY,
+    SerialNumber  bigint          NOT NULL DEFAULT 0,
+    title         nvarchar(200)   NULL,
+    description   nvarchar(1000)  NULL,
+    MessageText   nvarchar(1000)  NULL,
+    subjectid     nvarchar(10)    NULL,
+    RelationType  int             NOT NULL DEFAULT 0,
+    RelationText  nvarchar(100)   NULL,
+    RelationField nvarchar(100)   NULL,
+    RelationValue nvarchar(200)   NULL,
+    status        int             NOT NULL DEFAULT 1,
+    IsShow        bit             NOT NULL DEFAULT 0,
+    ShowedTime    datetime        NULL,
+    receiver      nvarchar(20)    NOT NULL,
+    CreatedBy     nvarchar(20)    NULL,
+    CreatedDate   datetime        NOT NULL DEFAULT GETDATE(),
+    OperatorId    int             NOT NULL DEFAULT 0,
+    Operator      nvarchar(50)    NULL
+)
+GO
+
+-- The same set for the shops (POS).
+CREATE TABLE TB_SYSTEM_CLMsgTemplate (
+    TemplateId       nvarchar(20)    NOT NULL PRIMARY KEY,
+    TemplateName     nvarchar(100)   NULL,
+    TemplateType     int             NOT NULL DEFAULT 0,
+    GroupType        int             NOT NULL DEFAULT 0,
+    [Source]         nvarchar(100)   NULL,
+    VoucherName      nvarchar(50)    NULL,
+    SubId            nvarchar(10)    NULL,
+    ActionType       int             NOT NULL DEFAULT 0,
+    ConditionSql     nvarchar(max)   NULL,
+    SubjectTemplate  nvarchar(200)   NULL,
+    MessageTemplate  nvarchar(1000)  NULL,
+    MessageType      int             NOT NULL DEFAULT 0,
+    RelationField    nvarchar(100)   NULL,
+    Repeatable       int             NOT NULL DEFAULT 0,
+    AllRows          int             NOT NULL DEFAULT 0,
+    RunOnce          int             NOT NULL DEFAULT 0,
+    MaxField         nvarchar(50)    NULL,
+    LastValue        nvarchar(100)   NULL
+)
+GO
+
+CREATE TABLE TB_SYSTEM_CLMsgTemplateUser (
+    TemplateId  nvarchar(20)    NOT NULL,
+    receiver    int             NOT NULL,
+    FilterSql   nvarchar(1000)  NULL,
+    PRIMARY KEY (TemplateId, receiver)
+)
+GO
+
+CREATE TABLE TB_SYSTEM_CLMsgTemplateRole (
+    TemplateId  nvarchar(20)    NOT NULL,
+    RoleId      nvarchar(20)    NOT NULL,
+    FilterSql   nvarchar(1000)  NULL,
+    PRIMARY KEY (TemplateId, RoleId)
+)
+GO
+
+CREATE TABLE TB_SYSTEM_CLMessage (
+    MessageID     bigint IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    SerialNumber  bigint          NOT NULL DEFAULT 0,
+    title         nvarchar(200)   NULL,
+    description   nvarchar(1000)  NULL,
+    MessageText   nvarchar(1000)  NULL,
+    subjectid     nvarchar(10)    NULL,
+    RelationType  int             NOT NULL DEFAULT 0,
+    RelationText  nvarchar(100)   NULL,
+    RelationField nvarchar(100)   NULL,
+    RelationValue nvarchar(200)   NULL,
+    status        int             NOT NULL DEFAULT 1,
+    IsShow        bit             NOT NULL DEFAULT 0,
+    ShowedTime    datetime        NULL,
+    receiver      nvarchar(20)    NOT NULL,
+    CreatedBy     nvarchar(20)    NULL,
+    CreatedDate   datetime        NOT NULL DEFAULT GETDATE(),
+    OperatorId    int             NOT NULL DEFAULT 0,
+    Operator      nvarchar(50)    NULL
+)
+GO
+
+CREATE TABLE TB_SYSTEM_CLMessageH (
+    MessageID     bigint          NOT NULL PRIMARY KEY,
+    SerialNumber  bigint          NOT NULL DEFAULT 0,
+    title         nvarchar(200)   NULL,
+    description   nvarchar(1000)  NULL,
+    MessageText   nvarchar(1000)  NULL,
+    subjectid     nvarchar(10)    NULL,
+    RelationType  int             NOT NULL DEFAULT 0,
+    RelationText  nvarchar(100)   NULL,
+    RelationField nvarchar(100)   NULL,
+    RelationValue nvarchar(200)   NULL,
+    status        int             NOT NULL DEFAULT 1,
+    IsShow        bit             NOT NULL DEFAULT 0,
+    ShowedTime    datetime        NULL,
+    receiver      nvarchar(20)    NOT NULL,
+    CreatedBy     nvarchar(20)    NULL,
+    CreatedDate   datetime        NOT NULL DEFAULT GETDATE(),
+    OperatorId    int             NOT NULL DEFAULT 0,
+    Operator      nvarchar(50)    NULL
+)
+GO
+
+-- On-demand templates a user may run: sent to the user or to one of the roles in @RoleList
+-- (role codes separated by commas).
+CREATE PROCEDURE CL_sys_MsgTemplateListNew
+    @UserID int, @RoleList nvarchar(200)
+AS
+BEGIN
+    SELECT t.* FROM CL_sys_CLMsgTemplate t
+    WHERE t.TemplateType = 0
+      AND (EXISTS (SELECT 1 FROM CL_sys_CLMsgTemplateUser u WHERE u.TemplateId = t.TemplateId AND u.receiver = @UserID)
+           OR EXISTS (SELECT 1 FROM CL_sys_CLMsgTemplateRole r WHERE r.TemplateId = t.TemplateId
+                      AND ',' + @RoleList + ',' LIKE '%,' + r.RoleId + ',%'))
+    ORDER BY t.TemplateId
+END
+GO
+
+CREATE PROCEDURE ROC_SP_CL_MsgTemplateListNew
+    @UserID int
+AS
+BEGIN
+    SELECT t.* FROM TB_SYSTEM_CLMsgTemplate t
+    WHERE t.TemplateType = 0
+      AND EXISTS (SELECT 1 FROM TB_SYSTEM_CLMsgTemplateUser u WHERE u.TemplateId = t.TemplateId AND u.receiver = @UserID)
+    ORDER BY t.TemplateId
+END
+GO
+
+-- Business tables (TableName) and their class names, and the key field of each class.
+CREATE TABLE cl_base_ItemClass (
+    TableName     nvarchar(100)  NOT NULL PRIMARY KEY,
+    ClassCName    nvarchar(100)  NOT NULL,
+    CustomField1  nvarchar(100)  NULL
+)
+GO
+
+CREATE TABLE cl_base_GeneralTypes (
+    TypeOfTable  nvarchar(100)  NOT NULL PRIMARY KEY,
+    TableRef     nvarchar(100)  NOT NULL
+)
+GO
+
+-- Vouchers offered by the template editor (SystemMessageTemplate.LoadVoucherTypes).
+CREATE TABLE t_user_message_voucher (
+    voucher_code   nvarchar(50)   NOT NULL PRIMARY KEY,
+    voucher_name   nvarchar(100)  NOT NULL,
+    voucher_table  nvarchar(100)  NULL,
+    voucher_field  nvarchar(100)  NULL,
+    voucher_value  nvarchar(100)  NULL
+)
+GO
+
+-- Receivers of the templates; SystemMessageTemplate reaches them as fgbssBase..<table>, so they
+-- are used in a database named fgbssBase.
+CREATE TABLE t_user_msg_config (
+    template_code  nvarchar(20)    NOT NULL,
+    user_id        int             NOT NULL,
+    is_receiver    int             NOT NULL DEFAULT 1,
+    is_conditions  nvarchar(1000)  NULL,
+    is_condtext    nvarchar(1000)  NULL,
+    PRIMARY KEY (template_code, user_id)
+)
+GO
+
+CREATE TABLE t_role_msg_config (
+    template_code  nvarchar(20)    NOT NULL,
+    role_code      nvarchar(20)    NOT NULL,
+    is_conditions  nvarchar(1000)  NULL,
+    is_condtext    nvarchar(1000)  NULL,
+    PRIMARY KEY (template_code, role_code)
+)
+GO
+
+CREATE VIEW t_user AS
+SELECT USERID AS user_id, USERCODE AS user_code, USERNAME AS user_name, STATUS AS valid FROM C_USER
+GO
+
+CREATE VIEW t_user_role AS
+SELECT u.USERID AS user_id, u.ROLECODE AS role_code FROM C_USERROLE u
+GO
+
+CREATE TABLE ShopTemplateRole (
+    c_code            nvarchar(20)    NOT NULL,
+    c_role_code       nvarchar(20)    NOT NULL,
+    c_condition       nvarchar(1000)  NULL,
+    c_condition_text  nvarchar(1000)  NULL,
+    PRIMARY KEY (c_code, c_role_code)
+)
+GO
+
+CREATE TABLE ShopMenu (
+    N_SEQ      int            NOT NULL PRIMARY KEY,
+    C_MENU_ID  nvarchar(20)   NOT NULL,
+    C_NAME     nvarchar(50)   NOT NULL
+)
+GO
+
+CREATE TABLE CC_VOUCHER (
+    C_NAME           nvarchar(50)   NOT NULL PRIMARY KEY,
+    C_TABLE_NAME     nvarchar(100)  NOT NULL,
+    C_PRIMARY_FIELD  nvarchar(100)  NULL,
+    N_SEQ            int            NOT NULL DEFAULT 0,
+    N_STATE          int            NOT NULL DEFAULT 1
+)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Phone messages (Msg.PhoneMessage)
+-- ---------------------------------------------------------------------------------------------
+-- Sql selects the receivers ({0} takes LastSendTime); MsgFormat may hold [column] marks.
+CREATE TABLE tm_MsgTemplate (
+    ID              int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Name            nvarchar(100)   NOT NULL,
+    MsgFormat       nvarchar(1000)  NULL,
+    [Sql]           nvarchar(max)   NULL,
+    SqlWhenSend     nvarchar(max)   NULL,
+    PhoneFieldName  nvarchar(50)    NULL,
+    IDFieldName     nvarchar(50)    NULL,
+    SendStartTime   nvarchar(20)    NULL,
+    SendEndTime     nvarchar(20)    NULL,
+    SendType        int             NOT NULL DEFAULT 0,
+    StopFlag        bit             NOT NULL DEFAULT 0,
+    LastSendTime    nvarchar(50)    NULL
+)
+GO
+
+CREATE TABLE tm_MsgTemplate_Member (
+    ID              int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    MemberName      nvarchar(100)  NOT NULL,
+    [Sql]           nvarchar(max)  NULL,
+    PhoneFieldName  nvarchar(50)   NULL,
+    [Group]         nvarchar(50)   NULL
+)
+GO
+
+-- Messages waiting to be sent (inserted with and without a column list: keep these columns).
+CREATE TABLE tm_msg (
+    ID        int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Phone     nvarchar(20)    NOT NULL,
+    Content   nvarchar(1000)  NOT NULL,
+    SendTime  datetime        NULL
+)
+GO
+
+CREATE TABLE tm_msghislog (
+    id        int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Phone     nvarchar(20)    NOT NULL,
+    content   nvarchar(1000)  NULL,
+    senddate  datetime        NULL
+)
+GO
+
+CREATE TABLE tm_MsgTask (
+    id        int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Phone     nvarchar(20)    NOT NULL,
+    Content   nvarchar(1000)  NULL,
+    SendTime  datetime        NULL,
+    status    int             NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE tm_MsgTask_Log (
+    ID          int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    MsgID       int             NOT NULL,
+    Phone       nvarchar(20)    NULL,
+    Content     nvarchar(1000)  NULL,
+    CreateDate  datetime        NULL,
+    SendDate    datetime        NULL,
+    Status      nvarchar(20)    NULL
+)
+GO
+
+CREATE TABLE members (
+    MemberID    nvarchar(20)   NOT NULL PRIMARY KEY,
+    MemberName  nvarchar(100)  NOT NULL,
+    Phone       nvarchar(20)   NULL
+)
+GO
+
+CREATE TABLE tm_orderdishtail (
+    ID           int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Distributor  nvarchar(20)  NOT NULL,
+    dDate        datetime      NOT NULL,
+    bEndLog      int           NOT NULL DEFAULT 0
+)
+GO

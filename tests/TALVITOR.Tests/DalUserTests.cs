@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using TALVITOR.DAL;
+using TALVITOR.DAL.User;
+using TALVITOR.DAL.Sys;
+using TALVITOR.DBUtility;
+using TALVITOR.Entity;
+using Xunit;
+
+namespace TALVITOR.Tests
+{
+    /// <summary>
+    /// 003 User jobs (login, passwords, menu rights, roles) against the SQL Server stand-in.
+    /// </summary>
+    [Collection("PubConstant")]
+    public class DalUserTests : IClassFixture<DalTempSqlServerFixture>
+    {
+        public DalUserTests(DalTempSqlServerFixture server)
+        {
+            DalDb.Use(server.Port);
+        }
+
+        [Fact]
+        public void UserInfo_LogsInSeededAdministratorByPassword()
+        {
+            UserInfo user = new UserInfo();
+            Assert.True(user.Verify("admin", "admin"));
+            Assert.False(user.Verify("admin", "Admin"));
+            Assert.False(user.Verify("nobody", "admin"));
+            DataRow row = user.LoadUser("admin").Rows[0];
+            Assert.Equal(1, Convert.ToInt32(row["iuserid"]));
+            Assert.Equal(0, Convert.ToInt32(row["bstopflag"]));
+            Assert.Equal(new List<string> { "01" }, user.LoadUserRoleList(1));
+        }
+
+        [Fact]
+        public void UserInfo_ChangePasswordReplacesTheOldOne()
+        {
+            int id = DalDb.NewUser("pw1", "first");
+            UserInfo user = new UserInfo();
+            Assert.True(user.Verify(id, "first"));
+            Assert.True(user.ChangePassword(id, "second"));
+            Assert.True(user.Verify("pw1", "second"));
+            Assert.False(user.Verify(id, "first"));
+            Assert.False(user.ChangePassword(99999, "x"));
+        }
+
+        [Fact]
+        public void UserUpdate_AddsAUserWithItsIdentityAndRoles()
+        {
+            UserUpdate dal = new UserUpdate();
+            DataRow row = dal.AddUser();
+            row["USERCODE"] = "uu1";
+            row["USERNAME"] = "uu1 name";
+            row["STATUS"] = 1;
+            dal.UpdateUser();
+            int id = Convert.ToInt32(row["USERID"]);
+            Assert.True(id > 1);
+            Assert.True(dal.ExistUserCode("uu1", 0));
+            Assert.False(dal.ExistUserCode("uu1", id));
+            dal.AddUserRole(id, new List<string> { "01" });
+            Assert.True(new UserInfo().CheckUserIsRole(id, "01"));
+            dal.DeleteUser(id);
+            Assert.Equal(0, new UserInfo().GetUserID("uu1"));
+        }
+
+        [Fact]
+        public void Grant_GrantedOperationIsCheckedPerUserAndMenu()
+        {
+            int id = DalDb.NewUser("gr1", "x");
+            Grant grant = new Grant();
+            grant.UpdateUserMenuGrant("001", id, "1102", new List<string> { "仅浏览" });
+            Assert.True(Grant.HasMenuGrant(id, "1102", "仅浏览", false));
+            Assert.False(Grant.HasMenuGrant(id, "1102", "修改", false));
+            Assert.Throws<Exception>(() => Grant.HasMenuGrant(id, "1101", "", true));
+            // the administrator holds every operation the menu defines, and only those
+            Assert.True(Grant.HasMenuGrant(1, "1102", "修改", false));
+            Assert.False(Grant.HasMenuGrant(1, "1102", "删除", false));
+        }
+
+        [Fact]
+        public void Grant_LoadsTheMenusOfAModuleTheUserMayOpen()
+        {
+            int id = DalDb.NewUser("mn1", "x");
+            Grant grant = new Grant();
+            grant.UpdateUserMenuGrant("001", id, "1102", new List<string> { "修改" });
+            DataTable menus;
+            UserEnum grade;
+            grant.LoadUserMenuList("001", id, "11", out menus, out grade);
+            Assert.Equal(new[] { "1102" }, Ids(menus));
+            grant.LoadUserMenuList("001", 1, "11", out menus, out grade);
+            Assert.Equal(new[] { "1101", "1102" }, Ids(menus));
+            grant.LoadUserMenuList("002", id, "11", out menus, out grade);
+            Assert.Empty(Ids(menus));
+        }
+
+        [Fact]
+        public void Grant_AdministratorPassesOnlyOperationsTheMenuDefines()
+        {
+            LoginInformation.IsAdmin = true;
+            try
+            {
+                Assert.True(Grant.HasMenuGrant("1102", "修改", false));
+                Assert.False(Grant.HasMenuGrant("1102", "删除", false));
+                Assert.Throws<Exception>(() => Grant.HasMenuGrant("1102", "删除", true));
+            }
+            finally
+            {
+                LoginInformation.IsAdmin = false;
+            }
+        }
+
+        [Fact]
+        public void Grant_CopiesAUsersMenuRightsToAnotherUser()
+        {
+            int from = DalDb.NewUser("cp1", "x"), to = DalDb.NewUser("cp2", "x");
+            Grant grant = new Grant();
+            grant.UpdateUserMenuGrant("001", from, "1102", new List<string> { "修改" });
+            grant.CopyUserGrantFromUser("001", to, from);
+            Assert.Equal(new List<string> { "修改" }, grant.GetUserGrantOfMenu(to, "001", "1102"));
+        }
+
+        [Fact]
+        public void Role_AddsLoadsAndDeletesARole()
+        {
+            Role role = new Role();
+            DataRow row = role.AddRole();
+            row["ROLE_CODE"] = "R9";
+            row["ROLE_NAME"] = "仓管";
+            role.UpdateRole();
+            Assert.Equal("仓管", new UserInfo().GetRoleName("R9"));
+            Assert.Equal("仓管", role.LoadRole("R9")["ROLE_NAME"]);
+            role.DeleteRole("R9");
+            Assert.Null(role.LoadRole("R9"));
+        }
+
+        [Fact]
+        public void PersonValidate_PersonLogsInByTheirOwnPassword()
+        {
+            BaseData db = new BaseData();
+            db.ExecuteNonQuery("insert into TBHRPERSON(c_psncode,c_psnname,c_subsys_id) values('P01','张三','P01')");
+            PersonValidate dal = new PersonValidate();
+            Assert.False(dal.HadCreatePassword("P01"));
+            dal.ChangePassword("P01", "8888");
+            Assert.True(dal.VerifyPersonPassword("P01", "8888"));
+            Assert.Equal("张三", dal.ValidateUserByPassword("P01", "张三", "8888"));
+            Assert.Equal("", dal.ValidateUserByPassword("P01", "张三", "0000"));
+            // without a person password only an administrator logs in with the system password
+            Assert.Equal("系统管理员", dal.ValidateUserByPassword("", "系统管理员", "admin"));
+        }
+
+        [Fact]
+        public void RegisterUser_CountsSeatsPerSubsystem()
+        {
+            RegisterUser dal = new RegisterUser();
+            int index = 0;
+            dal.RegisterSub(501, "11", "001", "pc1", 1, ref index);
+            Assert.Equal(1, index);
+            Assert.True(dal.CheckUserHadLogined(501, "pc1"));
+            int other = 0;
+            Assert.Throws<Exception>(() => dal.RegisterSub(502, "11", "001", "pc2", 1, ref other));
+            dal.UnRegisterUser(501, 0);
+            Assert.False(dal.CheckUserHadLogined(501, "pc1"));
+        }
+
+        private static string[] Ids(DataTable menus)
+        {
+            List<string> ids = new List<string>();
+            foreach (DataRow r in menus.Rows) ids.Add(r["cmenuid"].ToString());
+            return ids.ToArray();
+        }
+    }
+}
