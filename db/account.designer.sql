@@ -2,6 +2,9 @@
 -- that the DAL's Designer, EA and Msg classes reach on the operation connection, with the rows
 -- their jobs need. To be merged into account.sql. Plain T-SQL; batches end with GO.
 
+-- Tables that the classes save through generated adapters take NULL in the columns a caller
+-- leaves empty, so their columns other than the keys and required names are nullable.
+
 -- ---------------------------------------------------------------------------------------------
 -- Query design (Designer.Query): queries, their items and source tables
 -- ---------------------------------------------------------------------------------------------
@@ -13,16 +16,16 @@ CREATE TABLE Designer.Query (
     QueryId           int            NOT NULL PRIMARY KEY,
     QueryCode         nvarchar(50)   NOT NULL,
     QueryName         nvarchar(100)  NULL,
-    SubId             nvarchar(10)   NOT NULL DEFAULT '',
-    CommandType       int            NOT NULL DEFAULT 0,
+    SubId             nvarchar(10)   NULL DEFAULT '',
+    CommandType       int            NULL DEFAULT 0,
     CommandText       nvarchar(max)  NULL,
     PrimaryTable      nvarchar(100)  NULL,
-    IsStop            bit            NOT NULL DEFAULT 0,
-    SortIndex         int            NOT NULL DEFAULT 0,
-    ColumnSetId       int            NOT NULL DEFAULT 0,
-    FilterId          int            NOT NULL DEFAULT 0,
-    DataBSAccont      int            NOT NULL DEFAULT 0,
-    RecordCriteriaId  int            NOT NULL DEFAULT 0
+    IsStop            bit            NULL DEFAULT 0,
+    SortIndex         int            NULL DEFAULT 0,
+    ColumnSetId       int            NULL DEFAULT 0,
+    FilterId          int            NULL DEFAULT 0,
+    DataBSAccont      int            NULL DEFAULT 0,
+    RecordCriteriaId  int            NULL DEFAULT 0
 )
 GO
 
@@ -30,27 +33,27 @@ GO
 CREATE TABLE Designer.QueryItem (
     QueryId                int            NOT NULL,
     ItemNo                 nvarchar(20)   NOT NULL,
-    ItemCode               int            NOT NULL DEFAULT 0,
+    ItemCode               int            NULL DEFAULT 0,
     ItemName               nvarchar(100)  NULL,
-    ItemDataIndex          int            NOT NULL DEFAULT 0,
+    ItemDataIndex          int            NULL DEFAULT 0,
     SQLString              nvarchar(max)  NULL,
-    ParaType               int            NOT NULL DEFAULT 0,
+    ParaType               int            NULL DEFAULT 0,
     ParaValue              nvarchar(200)  NULL,
-    [Precision]            int            NOT NULL DEFAULT 0,
-    ShowAlign              int            NOT NULL DEFAULT 0,
-    ShowData               bit            NOT NULL DEFAULT 1,
-    ShowOrder              int            NOT NULL DEFAULT 0,
-    ShowZeroIsEmpty        bit            NOT NULL DEFAULT 0,
-    SortIndex              int            NOT NULL DEFAULT 0,
-    UseThousandsSeparator  int            NOT NULL DEFAULT 0,
-    AddNew                 int            NOT NULL DEFAULT 0,
-    Edit                   int            NOT NULL DEFAULT 0,
-    IsData                 bit            NOT NULL DEFAULT 1,
-    IsHide                 bit            NOT NULL DEFAULT 0,
-    IsNameField            bit            NOT NULL DEFAULT 0,
-    IsParameter            bit            NOT NULL DEFAULT 0,
-    IsReadOnly             bit            NOT NULL DEFAULT 0,
-    IsSortTotalField       bit            NOT NULL DEFAULT 0,
+    [Precision]            int            NULL DEFAULT 0,
+    ShowAlign              int            NULL DEFAULT 0,
+    ShowData               bit            NULL DEFAULT 1,
+    ShowOrder              int            NULL DEFAULT 0,
+    ShowZeroIsEmpty        bit            NULL DEFAULT 0,
+    SortIndex              int            NULL DEFAULT 0,
+    UseThousandsSeparator  int            NULL DEFAULT 0,
+    AddNew                 int            NULL DEFAULT 0,
+    Edit                   int            NULL DEFAULT 0,
+    IsData                 bit            NULL DEFAULT 1,
+    IsHide                 bit            NULL DEFAULT 0,
+    IsNameField            bit            NULL DEFAULT 0,
+    IsParameter            bit            NULL DEFAULT 0,
+    IsReadOnly             bit            NULL DEFAULT 0,
+    IsSortTotalField       bit            NULL DEFAULT 0,
     PRIMARY KEY (QueryId, ItemNo)
 )
 GO
@@ -60,7 +63,7 @@ CREATE TABLE Designer.QuerySourceTable (
     SourceIndex  int            NOT NULL,
     TableName    nvarchar(100)  NOT NULL,
     AliasName    nvarchar(50)   NULL,
-    ParentIndex  int            NOT NULL DEFAULT 0,
+    ParentIndex  int            NULL DEFAULT 0,
     JoinType     nvarchar(20)   NULL,
     JoinFields   nvarchar(500)  NULL,
     PRIMARY KEY (QueryId, SourceIndex)
@@ -331,25 +334,25 @@ GO
 CREATE TABLE BDTableColumn (
     TableCode          nvarchar(50)   NOT NULL,
     ColumName          nvarchar(50)   NOT NULL,
-    UserCode           nvarchar(50)   NOT NULL DEFAULT '',
+    UserCode           nvarchar(50)   NULL DEFAULT '',
     RefModule          nvarchar(500)  NULL,
-    [Order]            int            NOT NULL DEFAULT 0,
+    [Order]            int            NULL DEFAULT 0,
     ColumCaption       nvarchar(100)  NULL,
-    DisableColumnSort  bit            NOT NULL DEFAULT 0,
-    Visible            bit            NOT NULL DEFAULT 1,
-    CanModify          bit            NOT NULL DEFAULT 1,
-    Width              int            NOT NULL DEFAULT 80,
-    DataType           int            NOT NULL DEFAULT 0,
+    DisableColumnSort  bit            NULL DEFAULT 0,
+    Visible            bit            NULL DEFAULT 1,
+    CanModify          bit            NULL DEFAULT 1,
+    Width              int            NULL DEFAULT 80,
+    DataType           int            NULL DEFAULT 0,
     SortType           nvarchar(10)   NULL,
-    IsHide             bit            NOT NULL DEFAULT 0,
-    DecLength          int            NOT NULL DEFAULT 0,
-    CanEmpty           bit            NOT NULL DEFAULT 1,
-    ShowInNewRow       bit            NOT NULL DEFAULT 0,
-    IsSortBy           bit            NOT NULL DEFAULT 0,
+    IsHide             bit            NULL DEFAULT 0,
+    DecLength          int            NULL DEFAULT 0,
+    CanEmpty           bit            NULL DEFAULT 1,
+    ShowInNewRow       bit            NULL DEFAULT 0,
+    IsSortBy           bit            NULL DEFAULT 0,
     FormulaSql         nvarchar(500)  NULL,
-    ExcludeAutoFlush   bit            NOT NULL DEFAULT 0,
-    IsSum              bit            NOT NULL DEFAULT 0,
-    IsFormula          bit            NOT NULL DEFAULT 0,
+    ExcludeAutoFlush   bit            NULL DEFAULT 0,
+    IsSum              bit            NULL DEFAULT 0,
+    IsFormula          bit            NULL DEFAULT 0,
     ModuleName         nvarchar(50)   NULL,
     Row_ID             int            NULL,
     Def_ID             nvarchar(50)   NULL,
@@ -401,15 +404,15 @@ CREATE TABLE FW_GRIDCOLUMNSETTING (
     GRIDNAME     nvarchar(50)   NOT NULL,
     COLUMNNAME   nvarchar(50)   NOT NULL,
     CAPTION      nvarchar(100)  NULL,
-    WIDTH        int            NOT NULL DEFAULT 80,
-    VISIBLE      int            NOT NULL DEFAULT 1,
-    SORTINDEX    int            NOT NULL DEFAULT 0,
+    WIDTH        int            NULL DEFAULT 80,
+    VISIBLE      int            NULL DEFAULT 1,
+    SORTINDEX    int            NULL DEFAULT 0,
     PRIMARY KEY (GRIDNAME, COLUMNNAME)
 )
 GO
 
 -- ---------------------------------------------------------------------------------------------
--- Voucher types (Designer.VoucherType); the table is saved through an adapter
+-- Voucher types (Designer.VoucherType)
 -- ---------------------------------------------------------------------------------------------
 CREATE TABLE vDesVoucherType (
     cVoucherName            nvarchar(50)   NOT NULL PRIMARY KEY,
@@ -418,49 +421,49 @@ CREATE TABLE vDesVoucherType (
     cappname                nvarchar(50)   NULL,
     cSubId                  nvarchar(10)   NULL,
     caddress                nvarchar(100)  NULL,
-    iRDFlag                 int            NOT NULL DEFAULT 0,
-    iRDFlagVirtual          int            NOT NULL DEFAULT 0,
-    iOpFlag                 int            NOT NULL DEFAULT 0,
-    iCostStyle              int            NOT NULL DEFAULT 0,
-    iRpableFlag             int            NOT NULL DEFAULT 0,
-    iRPFlag                 int            NOT NULL DEFAULT 0,
-    iPreRPFlag              int            NOT NULL DEFAULT 0,
-    iPayFlag                int            NOT NULL DEFAULT 0,
-    iOutProcess             int            NOT NULL DEFAULT 0,
-    iPriceStyle             int            NOT NULL DEFAULT 0,
+    iRDFlag                 int            NULL DEFAULT 0,
+    iRDFlagVirtual          int            NULL DEFAULT 0,
+    iOpFlag                 int            NULL DEFAULT 0,
+    iCostStyle              int            NULL DEFAULT 0,
+    iRpableFlag             int            NULL DEFAULT 0,
+    iRPFlag                 int            NULL DEFAULT 0,
+    iPreRPFlag              int            NULL DEFAULT 0,
+    iPayFlag                int            NULL DEFAULT 0,
+    iOutProcess             int            NULL DEFAULT 0,
+    iPriceStyle             int            NULL DEFAULT 0,
     cCodePrefix0            nvarchar(20)   NULL,
     cCodePrefix1            nvarchar(20)   NULL,
     cCodePrefix2            nvarchar(20)   NULL,
     cUserDefinePrefix       nvarchar(20)   NULL,
     cDateFormat             nvarchar(20)   NULL,
-    iSerialStartid          int            NOT NULL DEFAULT 1,
-    iSerialDecimal          int            NOT NULL DEFAULT 4,
-    bStFlag                 bit            NOT NULL DEFAULT 0,
-    bStop                   bit            NOT NULL DEFAULT 0,
-    bwhcheck                bit            NOT NULL DEFAULT 0,
-    bAutocreateCode         bit            NOT NULL DEFAULT 1,
-    bAllowchangebyuser      bit            NOT NULL DEFAULT 0,
-    bautoaudit              bit            NOT NULL DEFAULT 0,
-    bAllowchangeimage       bit            NOT NULL DEFAULT 0,
-    bImagefromFtp           bit            NOT NULL DEFAULT 0,
-    bAllowprintbeforeaudit  bit            NOT NULL DEFAULT 1,
-    bacccheck               bit            NOT NULL DEFAULT 0,
+    iSerialStartid          int            NULL DEFAULT 1,
+    iSerialDecimal          int            NULL DEFAULT 4,
+    bStFlag                 bit            NULL DEFAULT 0,
+    bStop                   bit            NULL DEFAULT 0,
+    bwhcheck                bit            NULL DEFAULT 0,
+    bAutocreateCode         bit            NULL DEFAULT 1,
+    bAllowchangebyuser      bit            NULL DEFAULT 0,
+    bautoaudit              bit            NULL DEFAULT 0,
+    bAllowchangeimage       bit            NULL DEFAULT 0,
+    bImagefromFtp           bit            NULL DEFAULT 0,
+    bAllowprintbeforeaudit  bit            NULL DEFAULT 1,
+    bacccheck               bit            NULL DEFAULT 0,
     cRelationVoucherName    nvarchar(50)   NULL,
-    bFinishFlag             bit            NOT NULL DEFAULT 0,
+    bFinishFlag             bit            NULL DEFAULT 0,
     cFinishText             nvarchar(20)   NULL,
     cReStartText            nvarchar(20)   NULL,
-    bAutofetchcost          bit            NOT NULL DEFAULT 0,
-    iOrderBy                int            NOT NULL DEFAULT 0,
-    balloworedrecord        bit            NOT NULL DEFAULT 1,
-    rpcash                  bit            NOT NULL DEFAULT 0,
-    bdisabletaxedprint      bit            NOT NULL DEFAULT 1,
-    inventorytype           int            NOT NULL DEFAULT 0,
-    customertype            int            NOT NULL DEFAULT 0,
-    personcheck             int            NOT NULL DEFAULT 0,
-    payinorder              int            NOT NULL DEFAULT 0,
-    iFlag1                  int            NOT NULL DEFAULT 0,
-    iFlag2                  int            NOT NULL DEFAULT 0,
-    iFlag3                  int            NOT NULL DEFAULT 0
+    bAutofetchcost          bit            NULL DEFAULT 0,
+    iOrderBy                int            NULL DEFAULT 0,
+    balloworedrecord        bit            NULL DEFAULT 1,
+    rpcash                  bit            NULL DEFAULT 0,
+    bdisabletaxedprint      bit            NULL DEFAULT 1,
+    inventorytype           int            NULL DEFAULT 0,
+    customertype            int            NULL DEFAULT 0,
+    personcheck             int            NULL DEFAULT 0,
+    payinorder              int            NULL DEFAULT 0,
+    iFlag1                  int            NULL DEFAULT 0,
+    iFlag2                  int            NULL DEFAULT 0,
+    iFlag3                  int            NULL DEFAULT 0
 )
 GO
 
@@ -491,11 +494,11 @@ CREATE TABLE Card (
     CardID           int IDENTITY(10000,1) NOT NULL PRIMARY KEY,
     CardType         nvarchar(50)   NOT NULL,
     CardCaption      nvarchar(100)  NULL,
-    IsDefault        bit            NOT NULL DEFAULT 0,
-    AllowMultiCode   bit            NOT NULL DEFAULT 0,
-    AllowMergeShow   bit            NOT NULL DEFAULT 0,
-    DefaultNum       decimal(18,4)  NOT NULL DEFAULT 0,
-    DefaultReportId  int            NOT NULL DEFAULT 0,
+    IsDefault        bit            NULL DEFAULT 0,
+    AllowMultiCode   bit            NULL DEFAULT 0,
+    AllowMergeShow   bit            NULL DEFAULT 0,
+    DefaultNum       decimal(18,4)  NULL DEFAULT 0,
+    DefaultReportId  int            NULL DEFAULT 0,
     FontFamily       nvarchar(50)   NULL,
     MainTable        nvarchar(100)  NULL,
     DetailTable      nvarchar(100)  NULL
@@ -508,12 +511,12 @@ CREATE TABLE CardItem (
     CardID       int            NOT NULL,
     ItemCode     nvarchar(50)   NOT NULL,
     ItemName     nvarchar(100)  NULL,
-    CardSection  nvarchar(2)    NOT NULL DEFAULT 'T',
-    TabIndex     int            NOT NULL DEFAULT 0,
+    CardSection  nvarchar(2)    NULL DEFAULT 'T',
+    TabIndex     int            NULL DEFAULT 0,
     FieldName    nvarchar(100)  NULL,
     Expression   nvarchar(500)  NULL,
-    Width        int            NOT NULL DEFAULT 80,
-    Visible      bit            NOT NULL DEFAULT 1,
+    Width        int            NULL DEFAULT 80,
+    Visible      bit            NULL DEFAULT 1,
     PRIMARY KEY (CardID, ItemCode)
 )
 GO
@@ -521,12 +524,12 @@ GO
 CREATE TABLE CardOtherItem (
     CardID    int            NOT NULL,
     ItemID    int            NOT NULL,
-    ItemType  int            NOT NULL DEFAULT 0,
+    ItemType  int            NULL DEFAULT 0,
     Caption   nvarchar(200)  NULL,
-    PosLeft   int            NOT NULL DEFAULT 0,
-    PosTop    int            NOT NULL DEFAULT 0,
-    Width     int            NOT NULL DEFAULT 0,
-    Height    int            NOT NULL DEFAULT 0,
+    PosLeft   int            NULL DEFAULT 0,
+    PosTop    int            NULL DEFAULT 0,
+    Width     int            NULL DEFAULT 0,
+    Height    int            NULL DEFAULT 0,
     PRIMARY KEY (CardID, ItemID)
 )
 GO
@@ -561,17 +564,17 @@ CREATE TABLE tblreportdesigner (
     RDNAME              nvarchar(100)  NULL,
     AppName             nvarchar(50)   NULL,
     MODULENAME          nvarchar(50)   NULL,
-    DefaultModule       bit            NOT NULL DEFAULT 0,
-    IsDefault           bit            NOT NULL DEFAULT 0,
-    NeedPageTotal       bit            NOT NULL DEFAULT 0,
-    NeedGrossTotal      bit            NOT NULL DEFAULT 0,
+    DefaultModule       bit            NULL DEFAULT 0,
+    IsDefault           bit            NULL DEFAULT 0,
+    NeedPageTotal       bit            NULL DEFAULT 0,
+    NeedGrossTotal      bit            NULL DEFAULT 0,
     PageSummaryCaption  nvarchar(50)   NULL,
-    SUMHIGHT            int            NOT NULL DEFAULT 25,
-    DEFAULTFONT         bit            NOT NULL DEFAULT 1,
+    SUMHIGHT            int            NULL DEFAULT 25,
+    DEFAULTFONT         bit            NULL DEFAULT 1,
     FONTFAMILY          nvarchar(50)   NULL,
     SIDETEXT            nvarchar(200)  NULL,
-    BODYAUTOHEIGHT      bit            NOT NULL DEFAULT 0,
-    RptEnabled          bit            NOT NULL DEFAULT 1,
+    BODYAUTOHEIGHT      bit            NULL DEFAULT 0,
+    RptEnabled          bit            NULL DEFAULT 1,
     MODIFYTIME          datetime       NULL
 )
 GO
@@ -580,10 +583,10 @@ CREATE TABLE TBLREPORTDESIGNERITEM (
     RDID         int            NOT NULL,
     Code         nvarchar(50)   NOT NULL,
     ITEMNAME     nvarchar(100)  NULL,
-    ITEMTYPE     int            NOT NULL DEFAULT 0,
+    ITEMTYPE     int            NULL DEFAULT 0,
     ALIAS        nvarchar(100)  NULL,
     ALIASCODE    nvarchar(50)   NULL,
-    FIELDTYPEID  int            NOT NULL DEFAULT 0,
+    FIELDTYPEID  int            NULL DEFAULT 0,
     PRIMARY KEY (RDID, Code)
 )
 GO
@@ -596,8 +599,8 @@ CREATE TABLE tblRowColItem (
     [Row]       int           NOT NULL,
     [Col]       int           NOT NULL,
     ModuleName  nvarchar(50)  NULL,
-    ItemType    int           NOT NULL DEFAULT 0,
-    ItemIndex   int           NOT NULL DEFAULT 0,
+    ItemType    int           NULL DEFAULT 0,
+    ItemIndex   int           NULL DEFAULT 0,
     PRIMARY KEY (RDID, AppName, [Row], [Col])
 )
 GO
@@ -723,16 +726,16 @@ CREATE TABLE SysRptMain (
     RepeortName   nvarchar(100)  NULL,
     AppName       nvarchar(50)   NULL,
     ModuleName    nvarchar(50)   NULL,
-    IsDefault     bit            NOT NULL DEFAULT 0,
-    NeedPageSum   bit            NOT NULL DEFAULT 0,
-    NeedSum       bit            NOT NULL DEFAULT 0,
+    IsDefault     bit            NULL DEFAULT 0,
+    NeedPageSum   bit            NULL DEFAULT 0,
+    NeedSum       bit            NULL DEFAULT 0,
     PageSumLabel  nvarchar(50)   NULL,
-    SumHeight     int            NOT NULL DEFAULT 25,
-    DefaultFont   bit            NOT NULL DEFAULT 1,
+    SumHeight     int            NULL DEFAULT 25,
+    DefaultFont   bit            NULL DEFAULT 1,
     FontFamily    nvarchar(50)   NULL,
     SideText      nvarchar(200)  NULL,
     UploadDate    datetime       NULL,
-    QryId         int            NOT NULL DEFAULT 0
+    QryId         int            NULL DEFAULT 0
 )
 GO
 
@@ -740,10 +743,10 @@ CREATE TABLE SysRptItem (
     RTP_Id    int            NOT NULL,
     ItemCode  nvarchar(50)   NOT NULL,
     ItemName  nvarchar(100)  NULL,
-    ItemType  int            NOT NULL DEFAULT 0,
-    [Row]     int            NOT NULL DEFAULT 0,
-    [Col]     int            NOT NULL DEFAULT 0,
-    Width     int            NOT NULL DEFAULT 0,
+    ItemType  int            NULL DEFAULT 0,
+    [Row]     int            NULL DEFAULT 0,
+    [Col]     int            NULL DEFAULT 0,
+    Width     int            NULL DEFAULT 0,
     PRIMARY KEY (RTP_Id, ItemCode)
 )
 GO
@@ -836,13 +839,13 @@ CREATE TABLE DesignerExpMain (
     ExpressModuleName  nvarchar(100)  NOT NULL,
     AppName            nvarchar(50)   NULL,
     ModuleName         nvarchar(50)   NULL,
-    IsDefault          bit            NOT NULL DEFAULT 0,
-    PageWidth          decimal(18,2)  NOT NULL DEFAULT 0,
-    PageHeight         decimal(18,2)  NOT NULL DEFAULT 0,
-    MarginLeft         decimal(18,2)  NOT NULL DEFAULT 0,
-    MarginRight        decimal(18,2)  NOT NULL DEFAULT 0,
-    MarginTop          decimal(18,2)  NOT NULL DEFAULT 0,
-    MarginBottom       decimal(18,2)  NOT NULL DEFAULT 0,
+    IsDefault          bit            NULL DEFAULT 0,
+    PageWidth          decimal(18,2)  NULL DEFAULT 0,
+    PageHeight         decimal(18,2)  NULL DEFAULT 0,
+    MarginLeft         decimal(18,2)  NULL DEFAULT 0,
+    MarginRight        decimal(18,2)  NULL DEFAULT 0,
+    MarginTop          decimal(18,2)  NULL DEFAULT 0,
+    MarginBottom       decimal(18,2)  NULL DEFAULT 0,
     BackgroundImage    nvarchar(500)  NULL,
     ModifyTime         datetime       NULL,
     CEXPTYPE           nvarchar(20)   NULL
@@ -854,12 +857,12 @@ CREATE TABLE DesignerExpDetail (
     ExpId          int            NOT NULL,
     ccarditemcode  int            NOT NULL,
     ItemText       nvarchar(500)  NULL,
-    PosLeft        decimal(18,2)  NOT NULL DEFAULT 0,
-    PosTop         decimal(18,2)  NOT NULL DEFAULT 0,
-    Width          decimal(18,2)  NOT NULL DEFAULT 0,
-    Height         decimal(18,2)  NOT NULL DEFAULT 0,
+    PosLeft        decimal(18,2)  NULL DEFAULT 0,
+    PosTop         decimal(18,2)  NULL DEFAULT 0,
+    Width          decimal(18,2)  NULL DEFAULT 0,
+    Height         decimal(18,2)  NULL DEFAULT 0,
     FontName       nvarchar(50)   NULL,
-    FontSize       decimal(8,2)   NOT NULL DEFAULT 9,
+    FontSize       decimal(8,2)   NULL DEFAULT 9,
     PRIMARY KEY (ExpId, ccarditemcode)
 )
 GO
@@ -921,53 +924,55 @@ GO
 CREATE TABLE FlowMainType (
     FlowId      int IDENTITY(10000,1) NOT NULL PRIMARY KEY,
     FlowName    nvarchar(100)  NOT NULL,
-    FlowType    int            NOT NULL DEFAULT 0,
-    ShowIndex   int            NOT NULL DEFAULT 0,
+    FlowType    int            NULL DEFAULT 0,
+    ShowIndex   int            NULL DEFAULT 0,
     SubId       nvarchar(10)   NULL,
     RoleCode    nvarchar(20)   NULL,
     UserId      int            NULL,
-    IsPublic    bit            NOT NULL DEFAULT 0,
+    IsPublic    bit            NULL DEFAULT 0,
     CreateDate  datetime       NULL,
-    IsStop      bit            NOT NULL DEFAULT 0
+    IsStop      bit            NULL DEFAULT 0
 )
 GO
 
+-- ItemId numbers the steps within a flow (the designer gives the next one).
 CREATE TABLE FlowItemType (
-    ItemId                       int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     FlowId                       int            NOT NULL,
+    ItemId                       int            NOT NULL,
     ItemCode                     nvarchar(50)   NULL,
     ItemName                     nvarchar(100)  NULL,
-    ShowIndex                    int            NOT NULL DEFAULT 0,
-    CheckSummaryId               int            NOT NULL DEFAULT 0,
+    ShowIndex                    int            NULL DEFAULT 0,
+    CheckSummaryId               int            NULL DEFAULT 0,
     OrderTypeCode                nvarchar(50)   NULL,
-    ResultInNumber               int            NOT NULL DEFAULT 0,
-    ResultOutNumber              int            NOT NULL DEFAULT 0,
-    ResultDataType               int            NOT NULL DEFAULT 0,
-    ResultPrint                  bit            NOT NULL DEFAULT 0,
-    IsPublic                     bit            NOT NULL DEFAULT 0,
+    ResultInNumber               int            NULL DEFAULT 0,
+    ResultOutNumber              int            NULL DEFAULT 0,
+    ResultDataType               int            NULL DEFAULT 0,
+    ResultPrint                  bit            NULL DEFAULT 0,
+    IsPublic                     bit            NULL DEFAULT 0,
     PrintFileName                nvarchar(200)  NULL,
-    AutoQuality                  bit            NOT NULL DEFAULT 0,
-    IsMasterCheck                bit            NOT NULL DEFAULT 0,
+    AutoQuality                  bit            NULL DEFAULT 0,
+    IsMasterCheck                bit            NULL DEFAULT 0,
     MasterQueueCode              nvarchar(50)   NULL,
-    ResultInCount                int            NOT NULL DEFAULT 0,
-    ResultInSort                 int            NOT NULL DEFAULT 0,
-    ResultInSurface              int            NOT NULL DEFAULT 0,
+    ResultInCount                int            NULL DEFAULT 0,
+    ResultInSort                 int            NULL DEFAULT 0,
+    ResultInSurface              int            NULL DEFAULT 0,
     HttpPath                     nvarchar(200)  NULL,
-    CanOperReturnType            int            NOT NULL DEFAULT 0,
-    ComputeType                  int            NOT NULL DEFAULT 0,
-    StartTimeComputeType         int            NOT NULL DEFAULT 0,
-    EndTimeComputeType           int            NOT NULL DEFAULT 0,
-    TimeComputeInterval          int            NOT NULL DEFAULT 0,
-    TimeoutInterval              int            NOT NULL DEFAULT 0,
+    CanOperReturnType            int            NULL DEFAULT 0,
+    ComputeType                  int            NULL DEFAULT 0,
+    StartTimeComputeType         int            NULL DEFAULT 0,
+    EndTimeComputeType           int            NULL DEFAULT 0,
+    TimeComputeInterval          int            NULL DEFAULT 0,
+    TimeoutInterval              int            NULL DEFAULT 0,
     MasterQueueCodeProdTypeCode  nvarchar(50)   NULL,
     ProdTypeCode                 nvarchar(50)   NULL,
-    OpenPaperMode                int            NOT NULL DEFAULT 0,
-    ImageIndex                   int            NOT NULL DEFAULT 0,
-    [Left]                       int            NOT NULL DEFAULT 0,
-    [Top]                        int            NOT NULL DEFAULT 0,
-    [Right]                      int            NOT NULL DEFAULT 0,
-    [Bottom]                     int            NOT NULL DEFAULT 0,
-    PagesCount                   int            NOT NULL DEFAULT 0
+    OpenPaperMode                int            NULL DEFAULT 0,
+    ImageIndex                   int            NULL DEFAULT 0,
+    [Left]                       int            NULL DEFAULT 0,
+    [Top]                        int            NULL DEFAULT 0,
+    [Right]                      int            NULL DEFAULT 0,
+    [Bottom]                     int            NULL DEFAULT 0,
+    PagesCount                   int            NULL DEFAULT 0,
+    PRIMARY KEY (FlowId, ItemId)
 )
 GO
 
@@ -1119,7 +1124,7 @@ CREATE TABLE CL_EA_Flow (
     EAFCode      nvarchar(20)   NOT NULL,
     EAFName      nvarchar(100)  NOT NULL,
     EAFOneState  nvarchar(10)   NULL,
-    EAFFlag      nvarchar(10)   NOT NULL DEFAULT '00000'
+    EAFFlag      nvarchar(10)   NULL DEFAULT '00000'
 )
 GO
 
@@ -1129,7 +1134,7 @@ CREATE TABLE CL_EA_Position (
     EAFID         int            NOT NULL,
     EAPLevel      int            NOT NULL,
     EAPName       nvarchar(50)   NULL,
-    EAPBackLevel  int            NOT NULL DEFAULT 1
+    EAPBackLevel  int            NULL DEFAULT 1
 )
 GO
 
@@ -1138,7 +1143,7 @@ CREATE TABLE CL_EA_Position_Constraint (
     EAPCID   int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     EAPID    int            NOT NULL,
     ECCode   nvarchar(20)   NOT NULL,
-    ECValue  decimal(18,4)  NOT NULL DEFAULT -1
+    ECValue  decimal(18,4)  NULL DEFAULT -1
 )
 GO
 
@@ -1158,14 +1163,14 @@ CREATE TABLE CL_EA_Audit_Person_Constraint (
     EAUPCID  int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     EAUPID   int            NOT NULL,
     ECCode   nvarchar(20)   NOT NULL,
-    ECValue  decimal(18,4)  NOT NULL DEFAULT -1
+    ECValue  decimal(18,4)  NULL DEFAULT -1
 )
 GO
 
 CREATE TABLE CL_EA_Notify_Person (
     EANPID     int            NOT NULL PRIMARY KEY,
     EAFID      int            NOT NULL,
-    EAPID      int            NOT NULL DEFAULT 0,
+    EAPID      int            NULL DEFAULT 0,
     EANPCode   nvarchar(20)   NOT NULL,
     EANPType   nvarchar(10)   NULL
 )

@@ -231,7 +231,6 @@ namespace SqlServerStandIn
         {
             string a = Translator.Quote(alias);
             bool temp = alias == "temp";
-            if (temp) Db.Exec("CREATE TABLE IF NOT EXISTS temp.__identity (tbl TEXT PRIMARY KEY COLLATE NOCASE, col TEXT, seed INTEGER, inc INTEGER, cur INTEGER)");
             if (reset) Db.Exec("INSERT OR REPLACE INTO " + a + ".__identity (tbl, col, seed, inc, cur) VALUES (@t, @c, @s, @i, NULL)", "@t", table, "@c", col, "@s", seed, "@i", inc);
             string tq = Translator.Quote(table), cq = Translator.Quote(col), tl = Translator.Literal(table);
             string prefix = temp ? "CREATE TEMP TRIGGER " : "CREATE TRIGGER " + a + ".";
@@ -271,8 +270,7 @@ namespace SqlServerStandIn
             TableSpec spec = ReadSpec(alias, table);
             if (spec.Columns.Count == 0) throw new TsqlException(4902, "Cannot find the object \"" + table + "\" because it does not exist or you do not have permissions.");
             List<string> oldCols = spec.Columns.Select(c => c.Name).ToList();
-            object identityCur = alias == "temp" && Db.Scalar("SELECT 1 FROM temp.sqlite_master WHERE name = '__identity'") == null ? null
-                : Db.Scalar("SELECT cur FROM " + a + ".__identity WHERE tbl = @t", "@t", table);
+            object identityCur = Db.Scalar("SELECT cur FROM " + a + ".__identity WHERE tbl = @t", "@t", table);
             change(spec);
             List<string> copy = spec.Columns.Select(c => c.Name).Where(n => oldCols.Contains(n, StringComparer.OrdinalIgnoreCase)).ToList();
             List<string> indexSql = Db.Query("SELECT sql FROM " + a + ".sqlite_master WHERE type = 'index' AND tbl_name = @t COLLATE NOCASE AND sql IS NOT NULL", "@t", table).Select(r => (string)r[0]).ToList();
@@ -284,7 +282,6 @@ namespace SqlServerStandIn
                 {
                     Db.Exec("PRAGMA legacy_alter_table = ON");
                     string tmp = "__rebuild_" + table;
-                    TableSpec plain = spec;
                     CreateFromSpec(alias, tmp, spec, null);
                     Db.Exec("DROP TRIGGER IF EXISTS " + a + "." + Translator.Quote("__idn_" + tmp));
                     Db.Exec("DROP TRIGGER IF EXISTS " + a + "." + Translator.Quote("__idv_" + tmp));
@@ -503,8 +500,7 @@ namespace SqlServerStandIn
             Run(() =>
             {
                 Db.Exec("DROP TABLE " + a + "." + Translator.Quote(table));
-                if (alias != "temp" || Db.Scalar("SELECT 1 FROM temp.sqlite_master WHERE name = '__identity'") != null)
-                    Db.Exec("DELETE FROM " + a + ".__identity WHERE tbl = @t", "@t", table);
+                Db.Exec("DELETE FROM " + a + ".__identity WHERE tbl = @t", "@t", table);
                 if (alias != "temp") Db.Exec("DELETE FROM " + a + ".__constraints WHERE tbl = @t", "@t", table);
             });
         }
@@ -518,8 +514,7 @@ namespace SqlServerStandIn
             Run(() =>
             {
                 Db.Exec("DELETE FROM " + tn.Sql);
-                if (tn.DbAlias != "temp" || Db.Scalar("SELECT 1 FROM temp.sqlite_master WHERE name = '__identity'") != null)
-                    Db.Exec("UPDATE " + a + ".__identity SET cur = NULL WHERE tbl = @t", "@t", tn.Table);
+                Db.Exec("UPDATE " + a + ".__identity SET cur = NULL WHERE tbl = @t", "@t", tn.Table);
             });
         }
 
@@ -549,7 +544,6 @@ namespace SqlServerStandIn
                 else if (c is BackwardsCompatibleDropIndexClause bc)
                 {
                     ChildObjectName co = bc.Index;
-                    SchemaObjectName table = new SchemaObjectName();
                     // table.index or schema.table.index
                     tn = new Translator(this, f).ResolveTableParts(co);
                     index = co.ChildIdentifier != null ? co.ChildIdentifier.Value : co.BaseIdentifier.Value;
@@ -615,6 +609,7 @@ namespace SqlServerStandIn
             TableName tn = t.ResolveTable(s.Into);
             if (tn.IsCatalog) throw new TsqlException(2714, "There is already an object named '" + tn.Implicit + "' in the database.");
             if (TableExists(tn.DbAlias, tn.Table)) throw new TsqlException(2714, "There is already an object named '" + tn.Implicit + "' in the database.");
+            if (FmtOnly) return;
             string sql = t.SelectStatementSql(s);
             ResultSet rs = RunQuery(sql, t, FmtOnly, false);
             // identity survives when a column is copied straight from its table
@@ -666,7 +661,7 @@ namespace SqlServerStandIn
             });
             if (tn.IsTemp && (f.IsProc || f.IsFunction)) f.TempTables.Add(tn.Table);
             RowCount = rs.Rows.Count;
-            if (_client != null) _client.SendDone(0xC1, NoCount ? -1 : rs.Rows.Count, f.InProc);
+            if (_client != null) _client.SendDone(0xC3, NoCount ? -1 : rs.Rows.Count, f.InProc);
         }
 
         private string DeclOf(string sql, Translator t, int i)

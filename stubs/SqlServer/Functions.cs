@@ -185,6 +185,22 @@ namespace SqlServerStandIn
                 if (a.Length > 1 && a[1] != null) d = d.AddMonths(System.Convert.ToInt32(a[1]));
                 return SqlType.FormatDate(new DateTime(d.Year, d.Month, DateTime.DaysInMonth(d.Year, d.Month)));
             });
+            Add(s, "tsql_to_char", a =>
+            {
+                if (a[0] == null) return null;
+                DateTime d;
+                if (a.Length > 1 && a[1] != null && a[0] is string ds && SqlType.TryParseDate(ds, out d)) return d.ToString(OracleFormat(SqlType.ValueToString(a[1])), CultureInfo.InvariantCulture);
+                return SqlType.ValueToString(a[0]);
+            });
+            Add(s, "tsql_to_date", a =>
+            {
+                if (a[0] == null) return null;
+                DateTime d;
+                string str = SqlType.ValueToString(a[0]).Trim();
+                if (a.Length > 1 && a[1] != null && DateTime.TryParseExact(str, OracleFormat(SqlType.ValueToString(a[1])), CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return SqlType.FormatDate(d);
+                if (SqlType.TryParseDate(str, out d)) return SqlType.FormatDate(d);
+                throw new TsqlException(241, "Conversion failed when converting date and/or time from character string.");
+            });
             Add(s, "tsql_object_id", a =>
             {
                 if (a[0] == null) return null;
@@ -298,6 +314,25 @@ namespace SqlServerStandIn
             });
         }
 
+        /// <summary>An Oracle date format (YYYY-MM-DD HH24:MI:SS) as a .NET one.</summary>
+        private static string OracleFormat(string f)
+        {
+            return Regex.Replace(f, "YYYY|YY|MM|DD|HH24|HH12|HH|MI|SS", m =>
+            {
+                switch (m.Value)
+                {
+                    case "YYYY": return "yyyy";
+                    case "YY": return "yy";
+                    case "MM": return "MM";
+                    case "DD": return "dd";
+                    case "HH24": return "HH";
+                    case "MI": return "mm";
+                    case "SS": return "ss";
+                    default: return "hh";
+                }
+            }, RegexOptions.IgnoreCase);
+        }
+
         private static object ToLongIfWhole(double d)
         {
             if (Math.Abs(d) < 9e18) return (long)d;
@@ -382,6 +417,12 @@ namespace SqlServerStandIn
                     DateTime d;
                     string fmt = st == 112 ? "yyyyMMdd" : st == 103 ? "dd/MM/yyyy" : st == 101 ? "MM/dd/yyyy" : st == 104 ? "dd.MM.yyyy" : st == 105 ? "dd-MM-yyyy" : null;
                     if (fmt != null && DateTime.TryParseExact(sd.Trim(), fmt, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return SqlType.FormatDate(d);
+                }
+                if (t.IsNumeric && fromDate && v is string dv)
+                {
+                    // a date as a number: days since 1900-01-01 (rounded to whole days for integers)
+                    double days = (ToDate(dv) - new DateTime(1900, 1, 1)).TotalDays;
+                    return t.Convert(t.IsInteger ? Math.Round(days, MidpointRounding.AwayFromZero) : days);
                 }
                 if (t.IsInteger && v is string si)
                 {

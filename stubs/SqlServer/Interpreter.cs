@@ -691,8 +691,9 @@ namespace SqlServerStandIn
                 type = Reconcile(type, rows, i);
                 ResultColumn col = new ResultColumn { Name = name != null && name.StartsWith("__expr") ? "" : name, Type = type };
                 string table = st.TableName(i);
-                if (table != null && !table.StartsWith("__cat_"))
+                if (browse && table != null && !table.StartsWith("__cat_"))
                 {
+                    // base table and key of the column, for CommandBehavior.KeyInfo
                     string alias = st.DatabaseName(i);
                     string origin = st.OriginName(i);
                     string key = alias + "." + table;
@@ -703,16 +704,12 @@ namespace SqlServerStandIn
                         colCache[key] = info;
                     }
                     ColumnInfo ci = info.FirstOrDefault(c => string.Equals(c.Name, origin, StringComparison.OrdinalIgnoreCase));
-                    if (ci != null) col.NotNull = ci.NotNull || ci.Pk > 0 || ci.Type.Identity;
-                    if (browse)
-                    {
-                        if (rs.BrowseTables == null) rs.BrowseTables = new List<string>();
-                        int idx = rs.BrowseTables.IndexOf(table);
-                        if (idx < 0) { rs.BrowseTables.Add(table); idx = rs.BrowseTables.Count - 1; }
-                        col.BrowseTable = idx + 1;
-                        col.BaseColumn = origin;
-                        col.IsKey = ci != null && ci.Pk > 0;
-                    }
+                    if (rs.BrowseTables == null) rs.BrowseTables = new List<string>();
+                    int idx = rs.BrowseTables.IndexOf(table);
+                    if (idx < 0) { rs.BrowseTables.Add(table); idx = rs.BrowseTables.Count - 1; }
+                    col.BrowseTable = idx + 1;
+                    col.BaseColumn = origin;
+                    col.IsKey = ci != null && ci.Pk > 0;
                 }
                 rs.Columns.Add(col);
             }
@@ -817,7 +814,7 @@ namespace SqlServerStandIn
                     {
                         foreach (object[] row in rs.Rows)
                         {
-                            raw_reset(st);
+                            st.Reset();
                             for (int i = 0; i < row.Length; i++) st.BindIfPresent("@v" + i, row[i]);
                             while (st.Step()) { }
                             count++;
@@ -827,11 +824,6 @@ namespace SqlServerStandIn
             }
             RowCount = count;
             if (_client != null) _client.SendDone(0xC3, NoCount ? -1 : count, f.InProc);
-        }
-
-        private static void raw_reset(Stmt st)
-        {
-            st.Reset();
         }
         #endregion
 

@@ -267,7 +267,8 @@ namespace SqlServerStandIn
                 if (given.Contains(vars[i].Name)) continue;
                 if (ps[i].Value == null)
                 {
-                    if (proc || !proc) throw new TsqlException(201, "Procedure or function '" + name + "' expects parameter '" + vars[i].Name + "', which was not supplied.");
+                    throw new TsqlException(proc ? 201 : 313, proc ? "Procedure or function '" + name + "' expects parameter '" + vars[i].Name + "', which was not supplied."
+                        : "An insufficient number of arguments were supplied for the procedure or function " + name + ".");
                 }
                 vars[i].Value = vars[i].Type.Convert(Eval(ps[i].Value, pf));
             }

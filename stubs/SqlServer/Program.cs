@@ -28,7 +28,15 @@ namespace SqlServerStandIn
             string schemaFolder = args.Length > 2 ? Path.GetFullPath(args[2]) : FindSchemaFolder();
             SQLitePCL.Batteries_V2.Init();
             Server server = new Server(dataFolder, schemaFolder);
-            server.Start();
+            try
+            {
+                server.Start();
+            }
+            catch (TsqlException ex)
+            {
+                Console.Error.WriteLine("SQL Server stand-in: " + ex.Message);
+                return 1;
+            }
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Console.WriteLine("SQL Server stand-in listening on 127.0.0.1," + ((IPEndPoint)listener.LocalEndpoint).Port + ", data in " + dataFolder);

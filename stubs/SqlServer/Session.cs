@@ -52,6 +52,7 @@ namespace SqlServerStandIn
             }
             Db = Sqlite.Open(":memory:");
             Functions.Register(this);
+            CreateTempSupport();
             Database = name;
             _generation = server.Generation;
             Alias(name);
@@ -76,6 +77,7 @@ namespace SqlServerStandIn
             {
                 try { Db.Exec("DROP TABLE temp." + Translator.Quote((string)row[0])); } catch (SqliteFailure) { }
             }
+            CreateTempSupport();
             CatalogStamps.Clear();
             _cursors.Clear();
             Database = LoginDatabase ?? Database;
@@ -83,6 +85,12 @@ namespace SqlServerStandIn
             RowCountLimit = 0;
             IdentityInsertTable = null;
             LastIdentity = null;
+        }
+
+        /// <summary>Identity counters of #temp tables.</summary>
+        private void CreateTempSupport()
+        {
+            Db.Exec("CREATE TABLE IF NOT EXISTS temp.__identity (tbl TEXT PRIMARY KEY COLLATE NOCASE, col TEXT, seed INTEGER, inc INTEGER, cur INTEGER)");
         }
 
         #region databases

@@ -332,7 +332,8 @@ namespace SqlServerStandIn
             foreach (ResultColumn c in rs.Columns)
             {
                 WriteUInt(_out, 0);
-                // nullable, updatability "unknown" (read/write for the client)
+                // nullable (Mono's SqlClient misreads rows when a column is flagged NOT NULL),
+                // updatability "unknown", which the client takes as writable
                 int flags = 0x0001 | 0x0008;
                 if (c.Type.Identity) flags |= 0x0010;
                 if (c.Hidden) flags |= 0x2000;
@@ -542,7 +543,6 @@ namespace SqlServerStandIn
         public string Name;
         public SqlType Type;
         public bool IsKey;
-        public bool NotNull;
         public bool Hidden;
         public int BrowseTable;
         public string BaseColumn;

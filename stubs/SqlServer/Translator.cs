@@ -119,8 +119,8 @@ namespace SqlServerStandIn
         {
             if (n.ServerIdentifier != null) throw NotSupported(n, "linked servers");
             string baseName = n.BaseIdentifier.Value;
-            string schema = n.SchemaIdentifier == null ? null : n.SchemaIdentifier.Value;
-            string dbName = n.DatabaseIdentifier == null ? F.Database : n.DatabaseIdentifier.Value;
+            string schema = n.SchemaIdentifier == null || n.SchemaIdentifier.Value.Length == 0 ? null : n.SchemaIdentifier.Value;
+            string dbName = n.DatabaseIdentifier == null || n.DatabaseIdentifier.Value.Length == 0 ? F.Database : n.DatabaseIdentifier.Value;
             if (baseName.StartsWith("#"))
             {
                 return new TableName { DbAlias = "temp", Table = baseName, Implicit = baseName, IsTemp = true, DbName = "tempdb" };
@@ -459,8 +459,12 @@ namespace SqlServerStandIn
             }
             if (top != null)
             {
-                if (top.Percent) throw NotSupported(top, "TOP PERCENT");
-                sb.Append(" LIMIT " + Expr(top.Expression));
+                if (top.Percent)
+                {
+                    // TOP 100 PERCENT (all rows, kept for its ORDER BY) is the only percent form in use
+                    if (!(top.Expression is IntegerLiteral il && il.Value == "100")) throw NotSupported(top, "TOP n PERCENT below 100");
+                }
+                else sb.Append(" LIMIT " + Expr(top.Expression));
             }
             else if (q.OffsetClause != null)
             {
@@ -497,9 +501,9 @@ namespace SqlServerStandIn
                                 string name = alias;
                                 if (name == null && se.Expression is ColumnReferenceExpression cr && cr.MultiPartIdentifier != null && cr.ColumnType == ColumnType.Regular)
                                 {
+                                    // a bare column keeps its name; SYSDATE printed as a function is named explicitly
                                     name = cr.MultiPartIdentifier.Identifiers[cr.MultiPartIdentifier.Count - 1].Value;
-                                    if (ColumnTypeOf(cr.MultiPartIdentifier) == null && string.Equals(name, "SYSDATE", StringComparison.OrdinalIgnoreCase)) alias = name;
-                                    else sql += "";
+                                    if (!sql.StartsWith("\"")) alias = name;
                                 }
                                 else if (name == null)
                                 {
@@ -617,6 +621,13 @@ namespace SqlServerStandIn
                                 _scope.Sources.Add(cs);
                                 return Quote(so.BaseIdentifier.Value) + (alias != null ? " AS " + Quote(alias) : "");
                             }
+                        }
+                        if (so.SchemaIdentifier == null && so.DatabaseIdentifier == null && string.Equals(so.BaseIdentifier.Value, "dual", StringComparison.OrdinalIgnoreCase)
+                            && S.TableColumns(S.Alias(F.Database), "dual").Count == 0)
+                        {
+                            // Oracle's one-row table
+                            _scope.Sources.Add(new Source { Name = alias ?? "dual", Columns = new Dictionary<string, SqlType>(StringComparer.OrdinalIgnoreCase) { { "DUMMY", SqlType.NVarChar(1) } } });
+                            return "(SELECT 'X' AS \"DUMMY\") AS " + Quote(alias ?? "dual");
                         }
                         TableName tn = ResolveTable(so);
                         string name = alias ?? tn.Implicit;

@@ -379,7 +379,19 @@ namespace SqlServerStandIn
                 case "DATEPART": return "tsql_datepart(" + DatePart(p[0]) + ", " + DateArg(p[1]) + ")";
                 case "DATENAME": return "tsql_datename(" + DatePart(p[0]) + ", " + DateArg(p[1]) + ")";
                 case "EOMONTH": return "tsql_eomonth(" + DateArg(p[0]) + (p.Count > 1 ? ", " + a(1) : "") + ")";
-                case "TO_DATE": return "tsql_convert('datetime', " + a(0) + ", NULL, 0, 0)";
+                case "TO_DATE": return "tsql_to_date(" + a(0) + (p.Count > 1 ? ", " + a(1) : "") + ")";
+                case "TO_CHAR": return "tsql_to_char(" + a(0) + (p.Count > 1 ? ", " + a(1) : "") + ")";
+                case "INSTR": return "instr(" + a(0) + ", " + a(1) + ")";
+                case "DECODE":
+                    {
+                        // Oracle DECODE(x, s1, r1, ..., default): NULL matches NULL
+                        StringBuilder sb = new StringBuilder("CASE");
+                        string x = a(0);
+                        int i = 1;
+                        for (; i + 1 < p.Count; i += 2) sb.Append(" WHEN " + x + " IS " + a(i) + " THEN " + a(i + 1));
+                        if (i < p.Count) sb.Append(" ELSE " + a(i));
+                        return sb.Append(" END").ToString();
+                    }
                 case "OBJECT_ID": return "tsql_object_id(" + string.Join(", ", p.Select(Expr)) + ")";
                 case "OBJECT_NAME": return "tsql_object_name(" + a(0) + ")";
                 case "OBJECTPROPERTY": return "tsql_objectproperty(" + a(0) + ", " + a(1) + ")";
@@ -418,7 +430,7 @@ namespace SqlServerStandIn
             switch (u)
             {
                 case "COUNT": case "LEN": case "DATALENGTH": case "CHARINDEX": case "PATINDEX": case "DATEDIFF": case "DATEPART": case "YEAR": case "MONTH": case "DAY":
-                case "ROW_NUMBER": case "RANK": case "DENSE_RANK": case "NTILE": case "ASCII": case "UNICODE": case "OBJECT_ID": case "DB_ID": case "ISNUMERIC": case "ISDATE":
+                case "ROW_NUMBER": case "RANK": case "DENSE_RANK": case "NTILE": case "ASCII": case "UNICODE": case "OBJECT_ID": case "DB_ID": case "ISNUMERIC": case "ISDATE": case "INSTR":
                 case "OBJECTPROPERTY": case "COLUMNPROPERTY": case "ERROR_NUMBER": case "ERROR_SEVERITY": case "ERROR_STATE": case "ERROR_LINE": case "XACT_STATE": case "TYPE_ID": case "SIGN":
                     return SqlType.Int;
                 case "COUNT_BIG": return SqlType.BigInt;
@@ -437,6 +449,7 @@ namespace SqlServerStandIn
                 case "SUBSTRING": case "SUBSTR": case "UPPER": case "LOWER": case "LTRIM": case "RTRIM": case "TRIM": case "REVERSE":
                     return arg0 != null && arg0.IsString ? arg0 : SqlType.NVarChar(4000);
                 case "REPLACE": case "REPLICATE": case "SPACE": case "STUFF": case "STR": case "CHAR": case "NCHAR": case "CHR": case "QUOTENAME": case "CONCAT": case "DATENAME":
+                case "TO_CHAR":
                 case "OBJECT_NAME": case "DB_NAME": case "TYPE_NAME": case "USER_NAME": case "SUSER_SNAME": case "SUSER_NAME": case "HOST_NAME": case "APP_NAME": case "ERROR_MESSAGE":
                 case "ERROR_PROCEDURE": case "CURRENT_USER": case "SYSTEM_USER": case "ORIGINAL_LOGIN": case "SERVERPROPERTY":
                     return SqlType.NVarChar(4000);
@@ -472,6 +485,8 @@ namespace SqlServerStandIn
         {
             if (p is ColumnReferenceExpression c && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count == 1) return Literal(c.MultiPartIdentifier.Identifiers[0].Value.ToLowerInvariant());
             if (p is StringLiteral s) return Literal(s.Value.ToLowerInvariant());
+            string text = Text(p).Trim();
+            if (System.Text.RegularExpressions.Regex.IsMatch(text, "^[A-Za-z_]+$")) return Literal(text.ToLowerInvariant());
             throw NotSupported(p, "this date part");
         }
 

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using TALVITOR.DAL;
 using TALVITOR.DAL.Sys;
 using TALVITOR.DAL.User;
@@ -15,42 +11,15 @@ using Xunit;
 
 namespace TALVITOR.Tests
 {
-    // TEMPORARY until SqlServerFixture exists.
-    public class DalTempSqlServerFixture : IDisposable
-    {
-        public readonly int Port;
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "sqltest_" + Guid.NewGuid().ToString("N"));
-        private readonly Process process;
-        public DalTempSqlServerFixture()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            process = Process.Start(new ProcessStartInfo("dotnet", "/tmp/sqlsrv/SqlServer.dll " + Port + " " + dir + " /work/main/db") { UseShellExecute = false });
-            for (int i = 0; i < 300; i++)
-            {
-                try { new TcpClient("127.0.0.1", Port).Close(); return; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-            throw new InvalidOperationException("no server");
-        }
-        public void Dispose()
-        {
-            if (!process.HasExited) { process.Kill(); process.WaitForExit(); }
-        }
-    }
-
     /// <summary>
     /// Points the operation and system databases at the stand-in's seeded TALVITOR_001 and
     /// TALVITOR_SYS (administrator admin/admin, account set 001).
     /// </summary>
     internal static class DalDb
     {
-        public static void Use(int port)
+        public static void Use(SqlServerFixture server)
         {
-            PubConstant.BuildSqlConnectionString(DatabaseType.SystemDB, "TALVITOR_SYS", "127.0.0.1", port, "sa", "sa");
-            PubConstant.BuildSqlConnectionString(DatabaseType.OperationDB, "TALVITOR_001", "127.0.0.1", port, "sa", "sa");
+            server.UsePubConstant();
             LoginInformation.AccountCode = "001";
             LoginInformation.IsAdmin = false;
             LoginInformation.IsShop = false;
@@ -65,18 +34,17 @@ namespace TALVITOR.Tests
             new UserInfo().ChangePassword(id, password);
             return id;
         }
-
     }
 
     /// <summary>
     /// 003 core and Sys jobs against the SQL Server stand-in.
     /// </summary>
     [Collection("PubConstant")]
-    public class DalCoreTests : IClassFixture<DalTempSqlServerFixture>
+    public class DalCoreTests : IClassFixture<SqlServerFixture>
     {
-        public DalCoreTests(DalTempSqlServerFixture server)
+        public DalCoreTests(SqlServerFixture server)
         {
-            DalDb.Use(server.Port);
+            DalDb.Use(server);
         }
 
         [Fact]
@@ -144,6 +112,7 @@ namespace TALVITOR.Tests
             Assert.True(task.CreateNewExchangeTask("7", DataActionEnum.Insert));
             Assert.True(task.CreateNewExchangeTask("7", DataActionEnum.Insert));
             Assert.True(task.ExistExchangeTask("7", DataActionEnum.Insert));
+            Assert.Throws<Exception>(() => task.CreateNewExchangeTask("", DataActionEnum.Update));
             Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("select count(*) from GNDataExchangeTaskInfo_Auto where BaseItemPrimaryValue='7'")));
             Assert.True(task.RemoveExchangeTask("7", DataActionEnum.Insert));
             Assert.False(task.ExistExchangeTask("7", DataActionEnum.Insert));
@@ -240,6 +209,18 @@ namespace TALVITOR.Tests
             Assert.Throws<Exception>(() => dal.UnaccountPeriod("35", 202402));
             dal.UnaccountPeriod("35", 202401);
             Assert.Equal("期间反结账", db.ExecuteScalar("select objectname from z_log where objectvalue='202401'"));
+        }
+
+        [Fact]
+        public void MonthEnd_CreatesTheMonthsOfAYearFollowingTheLastOne()
+        {
+            MonthEnd dal = new MonthEnd();
+            Assert.Equal(202403, dal.GetPeriod(new DateTime(2024, 3, 15)));
+            Assert.True(dal.ExistPeriodOfYear(2024));
+            DateTime start, end;
+            dal.GetPeriodAccDate(202412, out start, out end);
+            Assert.Equal(new DateTime(2024, 12, 1), start);
+            Assert.Throws<Exception>(() => dal.CreatePeriod(2026));
         }
 
         [Fact]

@@ -14,11 +14,11 @@ namespace TALVITOR.Tests
     /// 003 User jobs (login, passwords, menu rights, roles) against the SQL Server stand-in.
     /// </summary>
     [Collection("PubConstant")]
-    public class DalUserTests : IClassFixture<DalTempSqlServerFixture>
+    public class DalUserTests : IClassFixture<SqlServerFixture>
     {
-        public DalUserTests(DalTempSqlServerFixture server)
+        public DalUserTests(SqlServerFixture server)
         {
-            DalDb.Use(server.Port);
+            DalDb.Use(server);
         }
 
         [Fact]
@@ -73,6 +73,8 @@ namespace TALVITOR.Tests
             grant.UpdateUserMenuGrant("001", id, "1102", new List<string> { "仅浏览" });
             Assert.True(Grant.HasMenuGrant(id, "1102", "仅浏览", false));
             Assert.False(Grant.HasMenuGrant(id, "1102", "修改", false));
+            // without an account set the rights come from the role and user grant views
+            Assert.Equal(new List<string> { "仅浏览" }, grant.GetUserGrantOfMenu(id, "", "1102"));
             Assert.Throws<Exception>(() => Grant.HasMenuGrant(id, "1101", "", true));
             // the administrator holds every operation the menu defines, and only those
             Assert.True(Grant.HasMenuGrant(1, "1102", "修改", false));

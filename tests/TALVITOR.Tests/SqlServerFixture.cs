@@ -100,7 +100,7 @@ namespace TALVITOR.Tests
                 }
             }
             catch (InvalidOperationException) { }
-            try { Directory.Delete(DataFolder, true); } catch (IOException) { }
+            try { Directory.Delete(DataFolder, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
         }
     }
 }

@@ -123,11 +123,11 @@ namespace TALVITOR.Tests
             using (CLConnection conn = Open())
             {
                 DataTable t = SqlHelper.ExecuteDataTable((SqlConnection)conn.Connection, CommandType.Text,
-                    "SELECT TOP 2 USERCODE, ISNULL(NULL, LEN(USERNAME + 'xy ')) AS n INTO #u FROM dbo.C_USER WITH (NOLOCK) ORDER BY USERID " +
-                    "IF EXISTS (SELECT * FROM #u WHERE USERCODE = 'ADMIN') " +
-                    "SELECT [USERCODE] + '/' + CONVERT(varchar(8), n) AS v, CHARINDEX('MIN', USERCODE) AS p, CONVERT(varchar(10), CAST('2024-03-01' AS datetime), 112) AS d FROM #u " +
+                    "SELECT code, name INTO #v FROM (SELECT 'admin' AS code, N'管理员' AS name UNION ALL SELECT 'zz', NULL) x " +
+                    "IF EXISTS (SELECT * FROM #v WHERE code = 'ADMIN') " +
+                    "SELECT TOP 1 [code] + '/' + CONVERT(varchar(8), LEN(ISNULL(name, '') + 'xy ')) AS v, CHARINDEX('MIN', code) AS p, CONVERT(varchar(10), CAST('2024-03-01' AS datetime), 112) AS d FROM #v WITH (NOLOCK) ORDER BY code " +
                     "ELSE SELECT 'none' AS v");
-                Assert.Equal("admin/7", t.Rows[0]["v"]);
+                Assert.Equal("admin/5", t.Rows[0]["v"]);
                 Assert.Equal(3, t.Rows[0]["p"]);
                 Assert.Equal("20240301", t.Rows[0]["d"]);
             }

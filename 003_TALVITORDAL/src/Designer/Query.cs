@@ -887,9 +887,8 @@ namespace TALVITOR.DAL.Designer
         /// <returns></returns>
         private DataRow[] LoadQueryParaItemRows()
         {
-            // Parameter items are the rows whose IsSortTotalField is 1. New parameter rows below
-            // are saved with that flag false, so a later call does not pick them up as parameter
-            // rows.
+            // Parameter items are the rows whose IsSortTotalField is 1; UpdateParaItems saves them
+            // with that flag set.
             DataRow[] ItemRows = this._tblItem.Select(PubSQLColumn.QueryItem_IsSortTotalField + "=1", PubSQLColumn.QueryItem_SortIndex);
 
             return ItemRows;
@@ -936,7 +935,7 @@ namespace TALVITOR.DAL.Designer
                 row[PubSQLColumn.QueryItem_SQLString] = string.Empty;
                 row[PubSQLColumn.QueryItem_ItemName] = para.ItemName;
                 row[PubSQLColumn.QueryItem_ItemDataIndex] = 1;
-                row[PubSQLColumn.QueryItem_IsSortTotalField] = false;
+                row[PubSQLColumn.QueryItem_IsSortTotalField] = true;
                 row[PubSQLColumn.QueryItem_IsNameField] = false;
                 row[PubSQLColumn.QueryItem_IsData] = true;
                 row[PubSQLColumn.QueryItem_IsParameter] = false;

@@ -23,9 +23,9 @@ namespace TALVITOR.DAL.Designer
             // literal. A null name is treated as an empty string.
             DataTable dt = ExecuteTable(
                 @"select c.name as parameter_name, 
-                c.type_name(c.user_type_id) as type_name,
+                c.system_type_id as type_name,
                 c.max_length as max_length,
-                c.is_output
+                c.is_output,c.name,c.precision,c.user_type_id
 				from sys.objects pr 
 				join sys.parameters c on pr.object_id=c.object_id
 				where pr.name= '" + (procName ?? string.Empty).Replace("'", "''") + "'");

@@ -69,8 +69,9 @@ namespace TALVITOR.DAL.Designer
         {
             SqlParameter p = new SqlParameter("@code", SqlDbType.NVarChar, 50);
             p.Value = cardCode;
-            DataTable tblCard = ExecuteTable("SELECT TOP 1 CardID,DetailTable FROM Card WHERE CardType=@code ORDER BY IsDefault DESC,CardID",
-                CommandType.Text, new SqlParameter[] { p });
+            // 项目取默认表单的；明细表取基准表单(编号最小的表单)的，复制出的表单与其相同
+            DataTable tblCard = ExecuteTable("SELECT TOP 1 c.CardID,b.DetailTable FROM Card c,Card b WHERE c.CardType=@code"
+                + " AND b.CardID=(SELECT MIN(CardID) FROM Card WHERE CardType=@code) ORDER BY c.IsDefault DESC,c.CardID", CommandType.Text, new SqlParameter[] { p });
             if (tblCard.Rows.Count == 0)
                 throw new Exception("表单类型[" + cardCode + "]没有表单！");
 

@@ -47,7 +47,7 @@ namespace TALVITOR.DAL.Designer
             {
                 //创建鉴别表
                 dataAdapter = CreateDataAdapter("FlowMainType", String.Empty, false);
-                _daItem = CreateDataAdapter("FlowItemType", "SELECT * FROM FlowItemType WHERE FlowId = -1", false);
+                _daItem = CreateDataAdapter("FlowItemType", "FlowId", false);
 
                 dataSet = new DataSet();
                 // Loading flow 0 fills both tables so that their schema exists. The tables are

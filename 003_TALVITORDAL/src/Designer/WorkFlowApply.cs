@@ -91,9 +91,9 @@ namespace TALVITOR.DAL.Designer
         /// </summary>
         public int AddMyWorkFlow(int userId)
         {
-            // A positive result is returned as it is and nothing is inserted; any other result
-            // falls through to create the desktop flow.
-            int code = TypeConvert.ToInt(ExecuteScalar("SELECT MIN(FLOW_CODE-1) FROM CL_WORK_FLOW WHERE  USER_ID=" + userId.ToString() + " AND FLOW_TYPE=10"));
+            // The user's existing desktop flow is returned as it is and nothing is inserted;
+            // without one the desktop flow is created.
+            int code = TypeConvert.ToInt(ExecuteScalar("SELECT MIN(FLOW_ID) FROM CL_WORK_FLOW WHERE  USER_ID=" + userId.ToString() + " AND FLOW_TYPE=10"));
             if (code > 0)
             {
                 return code;
@@ -139,7 +139,7 @@ namespace TALVITOR.DAL.Designer
                     // role condition is added.
                     if (dtbData.Rows.Count == 1)
                     {
-                        strinlist = "WF.ROLE_ID = '" + dtbData.Rows[0]["ROLE_ID"].ToString() + "'";
+                        strinlist = "WF.ROLE_ID = '" + dtbData.Rows[0]["RoleCode"].ToString() + "'";
                     }
                     else
                     {
@@ -149,7 +149,7 @@ namespace TALVITOR.DAL.Designer
                             {
                                 strinlist += ",";
                             }
-                            strinlist += "'" + dr["ROLE_ID"].ToString() + "'";
+                            strinlist += "'" + dr["RoleCode"].ToString() + "'";
                         }
                         strinlist = "WF.ROLE_ID in (" + strinlist + ")";
                     }

@@ -144,13 +144,13 @@ namespace TALVITOR.DAL.EA
                     UserInfo roleInfo = new UserInfo();
                     tblRole = roleInfo.LoadRoles();
                     #region set primary key
-                    tblRole.PrimaryKey = new DataColumn[] { tblRole.Columns["#UserId"] };
+                    tblRole.PrimaryKey = new DataColumn[] { tblRole.Columns["crolecode"] };
                     #endregion
                 }
                 DataRow roleRow = tblRole.Rows.Find(userId);
                 if (roleRow == null)
                     return String.Empty;
-                return roleRow["#UserName"].ToString();
+                return roleRow["crolename"].ToString();
             }
             else
             {
@@ -161,7 +161,7 @@ namespace TALVITOR.DAL.EA
                    
                     #region set primary key
 
-                    tblUser.PrimaryKey = new DataColumn[] { tblUser.Columns["UserId"] };
+                    tblUser.PrimaryKey = new DataColumn[] { tblUser.Columns["cusercode"] };
                                        
                     #endregion
                 }
@@ -169,7 +169,7 @@ namespace TALVITOR.DAL.EA
                 if (userRow == null)
                     return String.Empty;
                 else
-                    return userRow["UserName"].ToString();
+                    return userRow["cusername"].ToString();
 
             }
 

@@ -1204,7 +1204,7 @@ namespace TALVITOR.Win.BaseItem
                         // empty first entry, so "|A|B" gives the items "", "A" and "B".
                         if (sValue.StartsWith("|"))
                         {
-                            txt.TextEditStyle = TextEditStyles.TextEditor;
+                            txt.TextEditStyle = TextEditStyles.Standard;
                         }
                         else
                         {

@@ -157,7 +157,7 @@ namespace TALVITOR.Win.BaseItem
 
 
             //设置网格编辑模板
-            if (!User.Grant.HasMenuWriteGrant(_menuId, false))
+            if (!TALVITOR.DAL.User.Grant.HasMenuWriteGrant(_menuId, false))
             {
                 barInsertRow.Enabled = false;
                 barCopyRow.Enabled = false;

@@ -14,7 +14,7 @@ namespace TALVITOR.Win.Query
 {
     public partial class QueryTableEdit : XtraUserControl
     {
-        Query _dalQuery;
+        TALVITOR.DAL.Designer.Query _dalQuery;
         DataRow _rowItem;
         bool _isNewItem = false;
         bool _isloading = false;
@@ -54,7 +54,7 @@ namespace TALVITOR.Win.Query
             InitializeComponent();
         }
 
-        public void Init(Query dalQuery)
+        public void Init(TALVITOR.DAL.Designer.Query dalQuery)
         {
             _isloading = true;
             _dalQuery = dalQuery;

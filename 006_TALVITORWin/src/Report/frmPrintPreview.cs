@@ -56,6 +56,8 @@ namespace TALVITOR.Report
             picPage.Image = count > 0 ? _ps.RenderPageImage(_pageIndex, _zoom) : null;
             if (old != null)
                 old.Dispose();
+            if (picPage.Image != null)
+                picPage.Size = picPage.Image.Size;
             CenterPage();
         }
 
@@ -171,16 +173,14 @@ namespace TALVITOR.Report
             this.pnlView.Dock = DockStyle.Fill;
             this.pnlView.Controls.Add(this.picPage);
             this.pnlView.Resize += delegate { CenterPage(); };
-            this.picPage.SizeMode = PictureBoxSizeMode.AutoSize;
             // 
             // frmPrintPreview
             // 
-            this.ClientSize = new Size(900, 700);
+            this.StartPosition = FormStartPosition.Manual;
+            this.Bounds = Screen.PrimaryScreen.WorkingArea;
             this.Controls.Add(this.pnlView);
             this.Controls.Add(this.toolStrip1);
             this.KeyPreview = true;
-            this.StartPosition = FormStartPosition.CenterScreen;
-            this.WindowState = FormWindowState.Maximized;
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
             this.pnlView.ResumeLayout(false);

@@ -68,9 +68,10 @@ namespace TALVITOR.Win.Sys
 
             DataTable tblGrant = null;
             bool multiGrade = false;
+            string grantEnums = string.Empty;
             // multiGrade chooses between the coded hierarchy and a flat list; a null table leaves
             // the list as it was.
-            _dalGrant.LoadDataGrantSourceTable(lstGrant[cmbGrants.SelectedIndex], ref tblGrant, ref multiGrade);
+            _dalGrant.LoadDataGrantSourceTable(lstGrant[cmbGrants.SelectedIndex], ref tblGrant, ref multiGrade, ref grantEnums);
             if (tblGrant == null)
                 return;
 

@@ -1,0 +1,331 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Threading;
+using TALVITOR.DAL;
+using TALVITOR.DAL.Designer;
+using TALVITOR.DAL.EA;
+using TALVITOR.DAL.Msg;
+using TALVITOR.DBUtility;
+using TALVITOR.Entity;
+using Xunit;
+
+namespace TALVITOR.Tests
+{
+    /// <summary>
+    /// 003 Designer, EA and Msg jobs against the SQL Server stand-in's seeded account database
+    /// (account.sql with its parts, db/account.designer.sql among them).
+    /// </summary>
+    [Collection("PubConstant")]
+    public class DalDesignerTests : IClassFixture<SqlServerFixture>
+    {
+        readonly BaseData _db;
+
+        public DalDesignerTests(SqlServerFixture server)
+        {
+            server.UsePubConstant();
+            LoginInformation.LoginUserId = 1;
+            LoginInformation.LoginUserShowName = "admin";
+            LoginInformation.IsAdmin = true;
+            _db = new BaseData();
+        }
+
+        [Fact]
+        public void Query_DesignIsSavedLoadedAndCopiedWithItsParameters()
+        {
+            Query q = new Query();
+            int id = q.NewQueryId();
+            DataRow m = q.TblMain.NewRow();
+            m["QueryId"] = id; m["QueryCode"] = "q" + id; m["SubId"] = "11";
+            q.TblMain.Rows.Add(m);
+            q.UpdateQuery();
+            q.UpdateParaItems(new List<ParameterInfo> { new ParameterInfo("2", "年度", "2024") });
+
+            Query copy = new Query();
+            int copyId = copy.CopyQuery(id, "copy" + id);
+            copy.LoadQuery(copyId);
+            Assert.True(copyId > id);
+            ParameterInfo p = Assert.Single(copy.LoadQueryParaItems());
+            Assert.Equal("年度", p.ItemName);
+            Assert.Equal("2024", p.ItemValue);
+            Assert.Equal("2", p.ParaType);
+        }
+
+        [Fact]
+        public void QueryApply_RunsTheDesignedQueryWithItsWhereFilter()
+        {
+            _db.ExecuteNonQuery("INSERT INTO qrydict (iQryId, cQueryName, cSub, iCommandType, cCommandText) VALUES (1, 'Tables', '11', 0, 'select a.TableName from Sys_AllTables a {0} order by a.SortIndex')"
+                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode) VALUES (1, 1, 'TableName', 'Select', 'a.TableName')"
+                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode, cTableAlias, cValue1, cValue2) VALUES (1, 2, 'IsVoucherClass', 'WhereClause', 'IsVoucherClass', 'a', '=1', '=0')"
+                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode, cTableAlias, cValue1) VALUES (1, 3, 'SortIndex', 'WhereClause', 'SortIndex', 'a', '<4')");
+            QueryApply qa = new QueryApply();
+            qa.LoadQuery("Tables", "11");
+            qa.CreateSelectSql(false);
+            string where = qa.CreateFilterSql(FilterPart.WhereClause);
+
+            Assert.Equal(" where ((a.IsVoucherClass =1 and a.SortIndex <4) or (a.IsVoucherClass =0))", where);
+            DataTable t = qa.ExecuteTable(string.Format(qa.SelectSqlString, where, ""));
+            Assert.Equal(new[] { "C_USER", "CL_ROLE", "Card" }, ToArray(t, 0));
+        }
+
+        [Fact]
+        public void QueryApply_BuildsJoinsOnlyForUsedSourceTables()
+        {
+            _db.ExecuteNonQuery("INSERT INTO qrydict (iQryId, cQueryName, cSub, iCommandType) VALUES (2, 'Rel', '11', 2)"
+                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode, iOrder, cSortFlag) VALUES (2, 1, 'TableName', 'Select', 'a.TableName', 1, 'desc')"
+                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode, iOrder) VALUES (2, 2, 'Parent', 'Select', 'r.ParentTable', 2)"
+                + " INSERT INTO qrydict_table (iQryId, iOrder, cFieldName, cAlias, cJoinType, cJoinTable, cJoinAlias, cJoinColumn1, cJoinColumn2) VALUES (2, 1, 'Sys_AllTables', 'a', 'inner join', 'Sys_TableRelationShips', 'r', 'TableName', 'TableName')"
+                + " INSERT INTO qrydict_table (iQryId, iOrder, cFieldName, cAlias, cJoinType, cJoinTable, cJoinAlias, cJoinColumn1, cJoinColumn2) VALUES (2, 2, 'Card', 'a', 'left join', 'Card', 'cd', 'TableName', 'CardType')");
+            QueryApply qa = new QueryApply();
+            qa.LoadQuery(2);
+            qa.CreateSelectSql(false);
+
+            Assert.DoesNotContain("Card", qa.SelectSqlString);
+            Assert.EndsWith("order by a.TableName desc", qa.SelectSqlString.Trim());
+            DataTable t = qa.ExecuteTable(qa.SelectSqlString);
+            Assert.Equal(new[] { "CardItem" }, ToArray(t, 0));
+            Assert.Equal("Card", t.Rows[0]["Parent"]);
+        }
+
+        [Fact]
+        public void QueryDataAsync_ReturnsRowsInChunksAndTheRestOnCompletion()
+        {
+            List<int> chunks = new List<int>();
+            int rest = -1;
+            Exception error = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            SynchronizationContext.SetSynchronizationContext(null);
+            QueryDataAsync q = new QueryDataAsync(DatabaseType.OperationDB);
+            q.SQLString = "select TableName from Sys_AllTables";
+            q.QueryChunkSize = 2;
+            q.QueryChunkCompleted += (s, e) => chunks.Add(e.Results.Count);
+            q.OnQueryError += (s, e) => error = e.ex;
+            q.QueryCompleted += (s, e) => { rest = e.Results.Count; done.Set(); };
+            q.StartQueryExecution();
+
+            Assert.True(done.WaitOne(30000));
+            Assert.Null(error);
+            Assert.Equal(new[] { 2, 2 }, chunks);
+            Assert.Equal(1, rest);
+
+            done.Reset();
+            q.SQLString = "select nothing from NoSuchTable";
+            q.StartQueryExecution();
+            Assert.True(done.WaitOne(30000));
+            Assert.NotNull(error);
+        }
+
+        [Fact]
+        public void VoucherType_IsSavedAndLoadedByName()
+        {
+            VoucherType vt = new VoucherType();
+            DataTable t = vt.LoadVoucherTypeRowByName("SO");
+            DataRow r = t.NewRow();
+            r["cVoucherName"] = "SO"; r["cVouchershowname"] = "销售订单"; r["cCodePrefix0"] = "SO"; r["iSerialDecimal"] = 5; r["cSubId"] = "21x";
+            t.Rows.Add(r);
+            vt.SaveVoucherType(t);
+
+            VoucherType loaded = new VoucherType("SO", new BaseData().Connect);
+            Assert.Equal("销售订单", loaded.VoucherShowName);
+            Assert.Equal("SO", loaded.CodePrefix0);
+            Assert.Equal(5, loaded.SerialDecimal);
+            Assert.Equal("21", loaded.GetSubId("销售订单", "00"));
+            Assert.Throws<Exception>(() => loaded.LoadVoucherTypeItem("NoSuchVoucher"));
+        }
+
+        [Fact]
+        public void Voucher_CopiesTheBaseCardAndVoucherApplySelectsItsBody()
+        {
+            _db.ExecuteNonQuery("SET IDENTITY_INSERT Card ON INSERT INTO Card (CardID, CardType, CardCaption, DetailTable) VALUES (1, 'PO', '采购订单', 'CardItem') SET IDENTITY_INSERT Card OFF"
+                + " INSERT INTO CardItem (CardID, ItemCode, ItemName, CardSection, TabIndex, FieldName) VALUES (1, 'Name', '名称', 'B', 1, 'ItemName')"
+                + " INSERT INTO CardItem (CardID, ItemCode, ItemName, CardSection, TabIndex, Expression) VALUES (1, 'Twice', '二倍', 'B', 2, 'CardItem.TabIndex*2')");
+            int id = new Voucher().AddNewVoucher("PO", "采购订单2", true, false, false, 1, "", 0);
+
+            VoucherApply va = new VoucherApply(new BaseData().Connect);
+            va.LoadVoucherItems(va.GetCardCodeByCardName("采购订单2"));
+            DataTable t = va.ExecuteTable(va.CreateDetailSelectSql(CardSection.BillView_Tag, false) + " where CardID=" + id + " order by TabIndex");
+            Assert.Equal(new[] { "名称", "二倍" }, ToArray(t, 0));
+            Assert.Equal(4, Convert.ToInt32(t.Rows[1]["Twice"]));
+            Assert.Throws<Exception>(() => new Voucher().DeleteVoucher(1));
+        }
+
+        [Fact]
+        public void VoucherReport_IsSavedAndLoaded()
+        {
+            VoucherReport vr = new VoucherReport();
+            DataRow m = vr.TblMain.NewRow();
+            m["CardCode"] = "PO"; m["RDNAME"] = "采购单";
+            vr.TblMain.Rows.Add(m);
+            vr.UpdateData();
+            long id = Convert.ToInt64(ScalarOf("SELECT MAX(RDID) FROM tblreportdesigner"));
+            vr.LoadReport(id);
+            DataRow item = vr.TblItem.NewRow();
+            item["RDID"] = id; item["Code"] = "F1"; item["ITEMNAME"] = "单号";
+            vr.TblItem.Rows.Add(item);
+            vr.UpdateData();
+
+            VoucherReport loaded = new VoucherReport();
+            loaded.LoadReport(id);
+            Assert.Equal("采购单", loaded.TblMain.Rows[0]["RDNAME"]);
+            Assert.Equal("单号", loaded.FindItemRow("F1")["ITEMNAME"]);
+        }
+
+        [Fact]
+        public void WorkFlow_IsAddedWithStepsAndLoadedAgain()
+        {
+            WorkFlow wf = new WorkFlow(WorkFlowType.Normal);
+            int id = wf.AddNewWorkFlow("进货流程", "", 1, 1, "", true);
+            wf.LoadWorkFlow(id);
+            DataRow step = wf.TblItem.NewRow();
+            step["FlowId"] = id; step["ItemId"] = 1; step["ItemCode"] = "1201"; step["ItemName"] = "采购订单";
+            wf.TblItem.Rows.Add(step);
+            wf.UpdateData();
+
+            WorkFlow loaded = new WorkFlow(WorkFlowType.Normal);
+            loaded.LoadWorkFlow(id);
+            Assert.Equal("进货流程", loaded.TblMain.Rows[0]["FlowName"]);
+            Assert.Equal("采购订单", loaded.TblItem.Rows[0]["ItemName"]);
+            Assert.Throws<Exception>(() => wf.DeleteWorkFlow(9999));
+        }
+
+        [Fact]
+        public void WorkFlowApply_KeepsOneDesktopPerUser()
+        {
+            WorkFlowApply wa = new WorkFlowApply(WorkFlowType.MY_DESKTOP);
+            int id = wa.AddMyWorkFlow(3);
+            Assert.True(id > 0);
+            Assert.Equal(id, wa.AddMyWorkFlow(3));
+            Assert.True(wa.CheckhHadMyDestop(3));
+        }
+
+        [Fact]
+        public void ExpressPrint_DesignedTemplateIsCopiedAndReadByThePrintSide()
+        {
+            ExpressPrint ep = new ExpressPrint();
+            long id = ep.AddExpressPrintModule("PO", "快递", "EMS面单", "", "", "", 230, 127, 5, 5, 5, 5, "ems.png");
+            ep.LoadExpressPrintModule(id);
+            DataRow r = ep.TblItem.NewRow();
+            r["ExpId"] = id; r["ccarditemcode"] = 1; r["ItemText"] = "[单号]";
+            ep.TblItem.Rows.Add(r);
+            ep.UpdateData();
+            long copy = ep.AddExpressPrintModule("PO", "快递", "EMS面单2", "", "", "", 100, 100, 0, 0, 0, 0, null);
+            ep.CopyExpressPrintModule(id, copy);
+            Assert.True(id >= 10000);
+            Assert.Throws<Exception>(() => ep.DeleteExpressPrintModule(9999));
+
+            ExpressPrintApply pa = new ExpressPrintApply();
+            Assert.True(pa.LoadExpressPrintModule("EMS面单2"));
+            Assert.Equal(230m, pa.PageWidth);
+            Assert.Equal("[单号]", pa.tblReportItem.Rows[0]["itemtext"]);
+            Assert.False(pa.LoadExpressPrintModule("none"));
+        }
+
+        [Fact]
+        public void GridReport_IsAddedAndOffersTheItemsOfItsQuery()
+        {
+            _db.ExecuteNonQuery("INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cCaption, cField) VALUES (3, 1, 'cinvcode', '存货编码', 'Select')");
+            GridReport gr = new GridReport();
+            long id = gr.AddPrintModule("INV", "存货表", "", "", true, false, false, "", 20, true, "", "");
+            gr.LoadReport(id);
+            gr.TblMain.Rows[0]["QryId"] = 3;
+            gr.UpdateData();
+
+            GridReport loaded = new GridReport();
+            loaded.LoadReport(id);
+            Assert.Equal("存货表", loaded.TblMain.Rows[0]["RepeortName"]);
+            Assert.Equal("cinvcode", loaded.GetVoucherItemCode("存货编码", ""));
+        }
+
+        [Fact]
+        public void EAFlow_TakesADesignedFlowFromSubmitToAudit()
+        {
+            EAFlowDesigner d = new EAFlowDesigner();
+            d.LoadFlowTables(0);
+            AddRow(d.tbl_Flow, 1, "F1", "采购审批", "", "00000");
+            AddRow(d.tbl_Position, 11, 1, 1, "主管", 1);
+            AddRow(d.tbl_Position, 12, 1, 2, "经理", 1);
+            AddRow(d.tbl_AuditPerson, 21, 1, 11, "u1");
+            AddRow(d.tbl_AuditPerson, 22, 1, 12, "u2");
+            d.UpdateFlowTables();
+            _db.ExecuteNonQuery("INSERT INTO CL_EA_Order_Object (EAOID, EAOValue, EAOType, EAFID) VALUES ('PO', '采购订单', 'Voucher', 1)");
+
+            EAFlow ea = new EAFlow("采购订单");
+            ea.InsertEAStream(1, 0, "PO001", "", "PO001", 10, 100, 0, "u0", "2024-01-02");
+            Assert.Throws<Exception>(() => ea.CheckUserHadAuditGrant("PO001", "u2"));
+            ea.CheckUserHadAuditGrant("PO001", "u1");
+            Assert.Equal("40318", ea.AuditEAStream("PO001", "PO001", "u1", "01", "ok", "2024-01-03"));
+            Assert.Equal("40326", ea.AuditEAStream("PO001", "PO001", "u2", "01", "ok", "2024-01-04"));
+            Assert.Equal("40326", ea.GetEAStreamStatus("PO001"));
+        }
+
+        [Fact]
+        public void MessgeHelper_CreatesMessagesFromATemplateAndOnATrigger()
+        {
+            _db.ExecuteNonQuery("INSERT INTO CL_sys_CLMsgTemplate (TemplateId, TemplateType, ConditionSql, MessageTemplate, Repeatable, AllRows) VALUES ('T1', 0, 'select TableName, TableNameCN from Sys_AllTables where IsVoucherClass=1', '表[TableName]:[TableNameCN]', 1, 1)"
+                + " INSERT INTO CL_sys_CLMsgTemplate (TemplateId, TemplateType, [Source], ActionType, MessageTemplate, SubjectTemplate) VALUES ('T2', 1, 'Sys_Account', " + (int)DataActionEnum.Insert + ", '新账户[AccountName]', '账户')"
+                + " INSERT INTO CL_sys_CLMsgTemplateUser (TemplateId, receiver, FilterSql) VALUES ('T2', 7, '')");
+            MessgeHelper mh = new MessgeHelper();
+            Assert.True(mh.CreateMessage(mh.LoadMessageTemplate(0, 0).Rows[0], 5, ""));
+            Assert.Equal(3, mh.LoadMyMessageList(5).Rows.Count);
+            Assert.Equal("表Card:表单", ScalarOf("SELECT description FROM CL_sys_CLMessage WHERE receiver='5' AND description LIKE '%Card:%'"));
+
+            MessgeHelper trigger = new MessgeHelper(new BaseData().Connect, "Sys_Account");
+            Assert.True(trigger.NeedAutoCreateMessage);
+            DataTable acc = _db.ExecuteTable("SELECT * FROM Sys_Account WHERE 1=0");
+            DataRow a = acc.NewRow(); a["AccountCode"] = "A1"; a["AccountName"] = "甲";
+            acc.Rows.Add(a);
+            trigger.CreateTriggerMessage(acc);
+            Assert.Equal("新账户甲", ScalarOf("SELECT description FROM CL_sys_CLMessage WHERE receiver='7'"));
+        }
+
+        [Fact]
+        public void PhoneMessage_QueuesAndSendsThroughTheHandler()
+        {
+            PhoneMessage pm = new PhoneMessage();
+            Assert.Equal(1, pm.CreateMessage("", "您好", "13800138000"));
+            Assert.Equal(0, pm.CreateMessage("", "您好", "13800138000"));
+            List<string> sent = new List<string>();
+            pm.OnSendMessage += (s, e) => { sent.Add(e.Phone + ":" + e.Content); e.Success = true; };
+            pm.LoadMessageToWaitList();
+
+            Assert.True(pm.SendMessageFromWaitList());
+            Assert.Equal(new[] { "13800138000:您好" }, sent);
+            Assert.Null(ScalarOf("SELECT ID FROM tm_msg"));
+            Assert.Equal("成功", ScalarOf("SELECT Status FROM tm_MsgTask_Log WHERE Phone='13800138000'"));
+        }
+
+        [Fact]
+        public void PhoneMessage_TriesAFailingMessageThreeTimes()
+        {
+            PhoneMessage pm = new PhoneMessage();
+            pm.CreateMessage("", "再见", "13900139000");
+            int calls = 0;
+            pm.OnSendMessage += (s, e) => { calls++; e.Success = false; };
+            pm.LoadMessageToWaitList();
+
+            Assert.False(pm.SendMessageFromWaitList());
+            Assert.Equal(3, calls);
+        }
+
+        object ScalarOf(string sql)
+        {
+            return _db.ExecuteScalar(sql);
+        }
+
+        static void AddRow(DataTable t, params object[] values)
+        {
+            DataRow r = t.NewRow();
+            for (int i = 0; i < values.Length; i++)
+                r[i] = values[i];
+            t.Rows.Add(r);
+        }
+
+        static string[] ToArray(DataTable t, int col)
+        {
+            List<string> l = new List<string>();
+            foreach (DataRow r in t.Rows)
+                l.Add(Convert.ToString(r[col]));
+            return l.ToArray();
+        }
+    }
+}
