@@ -122,7 +122,14 @@ CREATE TABLE hfloginform (
     cstopflagfield  nvarchar(50)  NULL DEFAULT '',
     ceditform       nvarchar(100) NULL,
     iformwidth      int           NULL DEFAULT 0,
-    iformheight     int           NULL DEFAULT 0
+    iformheight     int           NULL DEFAULT 0,
+    -- Parent data of the picker (Designer.ColumnSet.LoadRefTableParentData): a query, or the id
+    -- and caption fields of TableCode; LinkType 1 reads the public-data database.
+    RefLinkTableCode       nvarchar(1000) NULL DEFAULT '',
+    LinkType               int            NULL DEFAULT 0,
+    RefCaptionFieldIDName  nvarchar(50)   NULL DEFAULT '',
+    RefCaptionFieldName    nvarchar(50)   NULL,
+    TableCode              nvarchar(50)   NULL
 )
 GO
 

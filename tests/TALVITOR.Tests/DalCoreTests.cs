@@ -23,6 +23,14 @@ namespace TALVITOR.Tests
             LoginInformation.AccountCode = "001";
             LoginInformation.IsAdmin = false;
             LoginInformation.IsShop = false;
+            // A test module Z1: Z101 (operations 仅浏览, 修改) and Z102, in both catalogs.
+            new BaseData().ExecuteNonQuery("IF NOT EXISTS (SELECT 1 FROM T_Open_Menu_1 WHERE MENU_ID='Z1') BEGIN "
+                + "INSERT INTO T_Open_Menu_1(MENU_ID,MENU_NAME,MENU_PARENT_ID,MENU_GRADE,SHOW_INDEX,END_FLAG) VALUES('Z1','测试','Z1',0,1,0) "
+                + "INSERT INTO T_Open_Menu_1(MENU_ID,MENU_NAME,MENU_PARENT_ID,MENU_GRADE,SHOW_INDEX,END_FLAG) VALUES('Z101','单据','Z1',1,1,1) "
+                + "INSERT INTO T_Open_Menu_1(MENU_ID,MENU_NAME,MENU_PARENT_ID,MENU_GRADE,SHOW_INDEX,END_FLAG) VALUES('Z102','报表','Z1',1,2,1) "
+                + "INSERT INTO T_Open_Menu_1_Grant(MENU_ID,OPERATE) VALUES('Z101','仅浏览') "
+                + "INSERT INTO T_Open_Menu_1_Grant(MENU_ID,OPERATE) VALUES('Z101','修改') "
+                + "INSERT INTO TALVITOR_SYS.dbo.CMENUDATA(MENUID,MENUNAME,MENUNAMECAPTION,SUBID,MENUTYPE,OPERATE) SELECT MENUID,MENUNAME,MENUNAMECAPTION,SUBID,MENUTYPE,OPERATE FROM CMENUDATA WHERE MENUID='Z101' END");
         }
 
         /// <summary>A new user with a password.</summary>
@@ -142,7 +150,9 @@ namespace TALVITOR.Tests
             mgr.DeleteDatabase("TALVITOR_T2");
             Assert.False(mgr.ExistDBName("TALVITOR_T2"));
             Assert.Equal("001", acc.GetDefaultAccountCode());
+            Directory.Delete(dir, true);
         }
+
         [Fact]
         public void Account_RebuildsInitialisesAndClosesTheAccountSet()
         {
@@ -160,13 +170,13 @@ namespace TALVITOR.Tests
         public void MenuItem_CreatesTheNextMenuOfAParent()
         {
             MenuItem dal = new MenuItem();
-            Assert.Equal("1103", dal.NewMenuID("11"));
-            Assert.Equal(3, dal.NewMenuOrderIndex("11"));
-            dal.CreateMyMenu("1103", "我的菜单", true, 0, false, 3);
-            Assert.True(dal.ExistMenuId("1103"));
-            Assert.True(dal.ExistsMenuName("1104", "我的菜单"));
-            dal.DeleteMyMenu("1103");
-            Assert.Equal(new[] { "11", "1101", "1102" }, Column(dal.LoadMenuList("11", false), "MENU_ID"));
+            Assert.Equal("Z103", dal.NewMenuID("Z1"));
+            Assert.Equal(3, dal.NewMenuOrderIndex("Z1"));
+            dal.CreateMyMenu("Z103", "我的菜单", true, 0, false, 3);
+            Assert.True(dal.ExistMenuId("Z103"));
+            Assert.True(dal.ExistsMenuName("Z104", "我的菜单"));
+            dal.DeleteMyMenu("Z103");
+            Assert.Equal(new[] { "Z1", "Z101", "Z102" }, Column(dal.LoadMenuList("Z1", false), "MENU_ID"));
         }
 
         private static string[] Column(DataTable t, string name)
@@ -284,12 +294,12 @@ namespace TALVITOR.Tests
         public void MainDetailTableData_LoadsADocumentWithItsLinesAndNumbersVouchers()
         {
             MainDetailTableData dal = new MainDetailTableData("T_Open_Menu_1", "T_Open_Menu_1_Grant");
-            dal.LoadVoucher("1102");
-            Assert.Equal("用户授权", dal.RowMain["MENU_NAME"]);
+            dal.LoadVoucher("Z101");
+            Assert.Equal("单据", dal.RowMain["MENU_NAME"]);
             Assert.Equal(2, dal.tblDetailUpdate.Rows.Count);
             dal.tblDetailUpdate.Rows[0].Delete();
             dal.UpdateDataSet();
-            Assert.Equal(1, Convert.ToInt32(new BaseData().ExecuteScalar("select count(*) from T_Open_Menu_1_Grant where MENU_ID='1102'")));
+            Assert.Equal(1, Convert.ToInt32(new BaseData().ExecuteScalar("select count(*) from T_Open_Menu_1_Grant where MENU_ID='Z101'")));
             long id = dal.NewVoucherID();
             Assert.Equal(id + 2, dal.NewVoucherID(2));
         }

@@ -70,15 +70,15 @@ namespace TALVITOR.Tests
         {
             int id = DalDb.NewUser("gr1", "x");
             Grant grant = new Grant();
-            grant.UpdateUserMenuGrant("001", id, "1102", new List<string> { "仅浏览" });
-            Assert.True(Grant.HasMenuGrant(id, "1102", "仅浏览", false));
-            Assert.False(Grant.HasMenuGrant(id, "1102", "修改", false));
+            grant.UpdateUserMenuGrant("001", id, "Z101", new List<string> { "仅浏览" });
+            Assert.True(Grant.HasMenuGrant(id, "Z101", "仅浏览", false));
+            Assert.False(Grant.HasMenuGrant(id, "Z101", "修改", false));
             // without an account set the rights come from the role and user grant views
-            Assert.Equal(new List<string> { "仅浏览" }, grant.GetUserGrantOfMenu(id, "", "1102"));
-            Assert.Throws<Exception>(() => Grant.HasMenuGrant(id, "1101", "", true));
+            Assert.Equal(new List<string> { "仅浏览" }, grant.GetUserGrantOfMenu(id, "", "Z101"));
+            Assert.Throws<Exception>(() => Grant.HasMenuGrant(id, "Z102", "", true));
             // the administrator holds every operation the menu defines, and only those
-            Assert.True(Grant.HasMenuGrant(1, "1102", "修改", false));
-            Assert.False(Grant.HasMenuGrant(1, "1102", "删除", false));
+            Assert.True(Grant.HasMenuGrant(1, "Z101", "修改", false));
+            Assert.False(Grant.HasMenuGrant(1, "Z101", "删除", false));
         }
 
         [Fact]
@@ -86,14 +86,14 @@ namespace TALVITOR.Tests
         {
             int id = DalDb.NewUser("mn1", "x");
             Grant grant = new Grant();
-            grant.UpdateUserMenuGrant("001", id, "1102", new List<string> { "修改" });
+            grant.UpdateUserMenuGrant("001", id, "Z101", new List<string> { "修改" });
             DataTable menus;
             UserEnum grade;
-            grant.LoadUserMenuList("001", id, "11", out menus, out grade);
-            Assert.Equal(new[] { "1102" }, Ids(menus));
-            grant.LoadUserMenuList("001", 1, "11", out menus, out grade);
-            Assert.Equal(new[] { "1101", "1102" }, Ids(menus));
-            grant.LoadUserMenuList("002", id, "11", out menus, out grade);
+            grant.LoadUserMenuList("001", id, "Z1", out menus, out grade);
+            Assert.Equal(new[] { "Z101" }, Ids(menus));
+            grant.LoadUserMenuList("001", 1, "Z1", out menus, out grade);
+            Assert.Equal(new[] { "Z101", "Z102" }, Ids(menus));
+            grant.LoadUserMenuList("002", id, "Z1", out menus, out grade);
             Assert.Empty(Ids(menus));
         }
 
@@ -103,9 +103,9 @@ namespace TALVITOR.Tests
             LoginInformation.IsAdmin = true;
             try
             {
-                Assert.True(Grant.HasMenuGrant("1102", "修改", false));
-                Assert.False(Grant.HasMenuGrant("1102", "删除", false));
-                Assert.Throws<Exception>(() => Grant.HasMenuGrant("1102", "删除", true));
+                Assert.True(Grant.HasMenuGrant("Z101", "修改", false));
+                Assert.False(Grant.HasMenuGrant("Z101", "删除", false));
+                Assert.Throws<Exception>(() => Grant.HasMenuGrant("Z101", "删除", true));
             }
             finally
             {
@@ -118,9 +118,9 @@ namespace TALVITOR.Tests
         {
             int from = DalDb.NewUser("cp1", "x"), to = DalDb.NewUser("cp2", "x");
             Grant grant = new Grant();
-            grant.UpdateUserMenuGrant("001", from, "1102", new List<string> { "修改" });
+            grant.UpdateUserMenuGrant("001", from, "Z101", new List<string> { "修改" });
             grant.CopyUserGrantFromUser("001", to, from);
-            Assert.Equal(new List<string> { "修改" }, grant.GetUserGrantOfMenu(to, "001", "1102"));
+            Assert.Equal(new List<string> { "修改" }, grant.GetUserGrantOfMenu(to, "001", "Z101"));
         }
 
         [Fact]

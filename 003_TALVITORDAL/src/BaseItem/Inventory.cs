@@ -121,7 +121,7 @@ namespace TALVITOR.DAL.BaseItem
         /// </summary>
         public DataTable LoadSizeList()
         {
-            return this.ExecuteTable("select distinct SizeCode as Code,Size.SizeName as Name from Size_Colors,Size where Size.SizeCode=Size_Colors.SizeCode");
+            return this.ExecuteTable("select distinct Size.SizeCode as Code,Size.SizeName as Name from Size_Colors,Size where Size.SizeCode=Size_Colors.SizeCode");
         }
 
         /// <summary>

@@ -1253,6 +1253,16 @@ namespace TALVITOR.DAL.Designer
             }
         }
 
+        /// <summary>
+        /// 分解图形报表参数(图形类型、系列方式、系列字段、X轴字段、X轴与Y轴标题、数据系列)
+        /// </summary>
+        public void GetChartParameters(string paraString, ref int chartType, ref int seriesObj, ref string seriesColName, ref string xcolData, ref string xcolCaption, ref string ycolCaption, ref List<string> lstDataCols)
+        {
+            int showType = 0;
+            int dataRate = 1;
+            GetChartParameters(paraString, ref chartType, ref showType, ref seriesObj, ref seriesColName, ref xcolData, ref xcolCaption, ref ycolCaption, ref dataRate, ref lstDataCols);
+        }
+
         #region 设置查询项
 
         public void SetItemVisible(int index, bool visible)

@@ -40,6 +40,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
             this.grid.TabIndex = 0;
             this.grid.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvFlow});
+            this.grid.DoubleClick += new System.EventHandler(this.grid_DoubleClick);
             // 
             // gvFlow
             // 
@@ -51,7 +52,6 @@ namespace TALVITOR.Win.DesignerWorkFlow
             this.gvFlow.Name = "gvFlow";
             this.gvFlow.OptionsBehavior.Editable = false;
             this.gvFlow.OptionsView.ShowGroupPanel = false;
-            this.gvFlow.DoubleClick += new System.EventHandler(this.gvFlow_DoubleClick);
             // 
             // gcFlowName
             // 

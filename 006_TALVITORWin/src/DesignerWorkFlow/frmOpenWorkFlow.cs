@@ -44,7 +44,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
             }
         }
 
-        private void gvFlow_DoubleClick(object sender, EventArgs e)
+        private void grid_DoubleClick(object sender, EventArgs e)
         {
             if (grid.MouseRow >= 0)
             {
@@ -54,7 +54,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
 
         private void btnEnter_Click(object sender, EventArgs e)
         {
-            DataRow dr = gvFlow.GetFocusedDataRow();
+            DataRow dr = gvFlow.GetDataRow(gvFlow.FocusedRowHandle);
             if (dr == null)
             {
                 MsgBox.ShowErrorMessage("请选择要打开的流程！", this.Text);

@@ -62,7 +62,6 @@ namespace TALVITOR.Win.Query
             this.tabDesigner.TabPages.AddRange(new DevExpress.XtraTab.XtraTabPage[] {
             this.pageItem,
             this.pageTable});
-            this.tabDesigner.SelectedPageChanged += new DevExpress.XtraTab.TabPageChangedEventHandler(this.tabDesigner_SelectedPageChanged);
             // 
             // pageItem
             // 
@@ -247,6 +246,7 @@ namespace TALVITOR.Win.Query
             this.queryTableEdit1.Name = "queryTableEdit1";
             this.queryTableEdit1.Size = new System.Drawing.Size(526, 400);
             this.queryTableEdit1.TabIndex = 2;
+            this.queryTableEdit1.UpdatedItem += new System.EventHandler(this.queryTableEdit1_UpdatedItem);
             // 
             // btnEnter
             // 

@@ -54,7 +54,7 @@ namespace TALVITOR.Win.Query
 
         private void LoadFocusedItem()
         {
-            DataRow dr = gvItem.GetFocusedDataRow();
+            DataRow dr = gvItem.GetDataRow(gvItem.FocusedRowHandle);
             if (dr != null)
             {
                 queryItemEdit1.LoadItem(dr);
@@ -137,7 +137,7 @@ namespace TALVITOR.Win.Query
 
         private void LoadFocusedTable()
         {
-            DataRow dr = gvTable.GetFocusedDataRow();
+            DataRow dr = gvTable.GetDataRow(gvTable.FocusedRowHandle);
             if (dr != null)
             {
                 queryTableEdit1.LoadItem(TypeConvert.ToString(dr["ctblname"]), TypeConvert.ToString(dr["ctblalias"]));
@@ -193,14 +193,10 @@ namespace TALVITOR.Win.Query
             }
         }
 
-        private void tabDesigner_SelectedPageChanged(object sender, DevExpress.XtraTab.TabPageChangedEventArgs e)
+        private void queryTableEdit1_UpdatedItem(object sender, EventArgs e)
         {
-            // Items pick their table from the source tables, which may have changed on the other
-            // page.
-            if (e.Page == pageItem)
-            {
-                queryItemEdit1.InitSourceTables();
-            }
+            // Items pick their table from the source tables, which have just changed.
+            queryItemEdit1.InitSourceTables();
         }
 
         #endregion

@@ -84,7 +84,7 @@ namespace TALVITOR.Win.Query
                 : "cfieldname like '%" + text + "%' or cfieldnamecn like '%" + text + "%'";
         }
 
-        private void gvData_DoubleClick(object sender, EventArgs e)
+        private void grid_DoubleClick(object sender, EventArgs e)
         {
             if (grid.MouseRow >= 0)
             {
@@ -94,7 +94,7 @@ namespace TALVITOR.Win.Query
 
         private void btnEnter_Click(object sender, EventArgs e)
         {
-            DataRow dr = gvData.GetFocusedDataRow();
+            DataRow dr = gvData.GetDataRow(gvData.FocusedRowHandle);
             if (dr == null)
             {
                 MsgBox.ShowErrorMessage("请选择字段！", this.Text);

@@ -58,6 +58,7 @@ namespace TALVITOR.Win.Query
             this.grid.TabIndex = 2;
             this.grid.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvData});
+            this.grid.DoubleClick += new System.EventHandler(this.grid_DoubleClick);
             // 
             // gvData
             // 
@@ -68,7 +69,6 @@ namespace TALVITOR.Win.Query
             this.gvData.Name = "gvData";
             this.gvData.OptionsBehavior.Editable = false;
             this.gvData.OptionsView.ShowGroupPanel = false;
-            this.gvData.DoubleClick += new System.EventHandler(this.gvData_DoubleClick);
             // 
             // gcTableName
             // 

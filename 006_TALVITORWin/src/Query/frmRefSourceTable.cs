@@ -55,7 +55,7 @@ namespace TALVITOR.Win.Query
                 : "TableName like '%" + text + "%' or TableNameCN like '%" + text + "%'";
         }
 
-        private void gvData_DoubleClick(object sender, EventArgs e)
+        private void grid_DoubleClick(object sender, EventArgs e)
         {
             if (grid.MouseRow >= 0)
             {
@@ -65,7 +65,7 @@ namespace TALVITOR.Win.Query
 
         private void btnEnter_Click(object sender, EventArgs e)
         {
-            DataRow dr = gvData.GetFocusedDataRow();
+            DataRow dr = gvData.GetDataRow(gvData.FocusedRowHandle);
             if (dr == null)
             {
                 MsgBox.ShowErrorMessage("请选择来源表！", this.Text);

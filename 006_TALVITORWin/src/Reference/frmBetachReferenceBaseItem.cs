@@ -120,7 +120,7 @@ namespace TALVITOR.Win.Reference
 
         private static void RemoveItem(DevExpress.XtraGrid.Views.Grid.GridView view)
         {
-            DataRow dr = view.GetFocusedDataRow();
+            DataRow dr = view.GetDataRow(view.FocusedRowHandle);
             if (dr != null)
             {
                 dr.Table.Rows.Remove(dr);

@@ -168,6 +168,7 @@ namespace TALVITOR.Win.Reference
             this.grid.TabIndex = 2;
             this.grid.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvData});
+            this.grid.DoubleClick += new System.EventHandler(this.grid_DoubleClick);
             this.grid.KeyDown += new System.Windows.Forms.KeyEventHandler(this.grid_KeyDown);
             // 
             // gvData
@@ -181,7 +182,6 @@ namespace TALVITOR.Win.Reference
             this.gvData.OptionsView.EnableAppearanceEvenRow = true;
             this.gvData.OptionsView.ShowGroupPanel = false;
             this.gvData.RowHeight = 23;
-            this.gvData.DoubleClick += new System.EventHandler(this.gvData_DoubleClick);
             // 
             // frmReferenceBaseItem
             // 

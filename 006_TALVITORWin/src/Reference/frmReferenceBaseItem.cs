@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using TALVITOR.DAL.BaseItem;
@@ -113,13 +112,16 @@ namespace TALVITOR.Win.Reference
                     return;
                 }
                 _multiSelect = value;
+                // The check column is made once and then only shown or hidden.
                 if (_multiSelect)
                 {
                     grid.CreateSelectColumnToGrid(false);
+                    gvData.Columns["bselected"].Visible = true;
+                    gvData.Columns["bselected"].VisibleIndex = 0;
                 }
                 else if (gvData.Columns["bselected"] != null)
                 {
-                    gvData.Columns.Remove(gvData.Columns["bselected"]);
+                    gvData.Columns["bselected"].Visible = false;
                 }
             }
         }
@@ -303,10 +305,6 @@ namespace TALVITOR.Win.Reference
                 }
             }
             grid.DataSource = _tblData;
-            if (gvData.Columns.Count == 0)
-            {
-                gvData.PopulateColumns();
-            }
             lblCount.Text = "共" + _tblData.Rows.Count.ToString() + "条";
         }
 
@@ -423,7 +421,7 @@ namespace TALVITOR.Win.Reference
             }
         }
 
-        private void gvData_DoubleClick(object sender, EventArgs e)
+        private void grid_DoubleClick(object sender, EventArgs e)
         {
             // In single selection a double-clicked data row is taken at once.
             if (!_multiSelect && grid.MouseRow >= 0)
@@ -464,7 +462,7 @@ namespace TALVITOR.Win.Reference
             // With nothing ticked, the focused row is the choice.
             if (_selectedRows.Count == 0)
             {
-                DataRow dr = gvData.GetFocusedDataRow();
+                DataRow dr = gvData.GetDataRow(gvData.FocusedRowHandle);
                 if (dr != null)
                 {
                     _selectedRows.Add(dr);

@@ -53,6 +53,7 @@ namespace TALVITOR.Win.User
             this.grid.TabIndex = 1;
             this.grid.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvSource});
+            this.grid.DoubleClick += new System.EventHandler(this.grid_DoubleClick);
             // 
             // gvSource
             // 
@@ -63,7 +64,6 @@ namespace TALVITOR.Win.User
             this.gvSource.Name = "gvSource";
             this.gvSource.OptionsBehavior.Editable = false;
             this.gvSource.OptionsView.ShowGroupPanel = false;
-            this.gvSource.DoubleClick += new System.EventHandler(this.gvSource_DoubleClick);
             // 
             // gcCode
             // 

@@ -74,7 +74,7 @@ namespace TALVITOR.Win.User
             ShowSourceList();
         }
 
-        private void gvSource_DoubleClick(object sender, EventArgs e)
+        private void grid_DoubleClick(object sender, EventArgs e)
         {
             if (grid.MouseRow >= 0)
             {
@@ -84,7 +84,7 @@ namespace TALVITOR.Win.User
 
         private void btnEnter_Click(object sender, EventArgs e)
         {
-            DataRow dr = gvSource.GetFocusedDataRow();
+            DataRow dr = gvSource.GetDataRow(gvSource.FocusedRowHandle);
             if (dr == null)
             {
                 MsgBox.ShowErrorMessage("请选择复制权限的来源！", this.Text);

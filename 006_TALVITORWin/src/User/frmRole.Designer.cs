@@ -39,6 +39,7 @@ namespace TALVITOR.Win.User
             this.grid.TabIndex = 0;
             this.grid.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvRole});
+            this.grid.DoubleClick += new System.EventHandler(this.grid_DoubleClick);
             // 
             // gvRole
             // 
@@ -53,7 +54,6 @@ namespace TALVITOR.Win.User
             this.gvRole.OptionsView.EnableAppearanceEvenRow = true;
             this.gvRole.OptionsView.ShowGroupPanel = false;
             this.gvRole.RowHeight = 23;
-            this.gvRole.DoubleClick += new System.EventHandler(this.gvRole_DoubleClick);
             // 
             // gcRoleCode
             // 

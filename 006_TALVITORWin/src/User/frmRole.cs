@@ -71,7 +71,7 @@ namespace TALVITOR.Win.User
 
         private void btnModify_Click(object sender, EventArgs e)
         {
-            DataRow dr = gvRole.GetFocusedDataRow();
+            DataRow dr = gvRole.GetDataRow(gvRole.FocusedRowHandle);
             if (dr == null)
             {
                 return;
@@ -86,7 +86,7 @@ namespace TALVITOR.Win.User
             }
         }
 
-        private void gvRole_DoubleClick(object sender, EventArgs e)
+        private void grid_DoubleClick(object sender, EventArgs e)
         {
             if (grid.MouseRow >= 0)
             {
@@ -96,7 +96,7 @@ namespace TALVITOR.Win.User
 
         private void btnDelete_Click(object sender, EventArgs e)
         {
-            DataRow dr = gvRole.GetFocusedDataRow();
+            DataRow dr = gvRole.GetDataRow(gvRole.FocusedRowHandle);
             if (dr == null)
             {
                 return;

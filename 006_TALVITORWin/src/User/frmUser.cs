@@ -53,7 +53,7 @@ namespace TALVITOR.Win.User
 
         private void ShowFocusedUser()
         {
-            DataRow dr = gvUser.GetFocusedDataRow();
+            DataRow dr = gvUser.GetDataRow(gvUser.FocusedRowHandle);
             txtPassword0.Text = txtPassword1.Text = string.Empty;
             if (dr == null)
             {
