@@ -451,6 +451,172 @@ GO
 CREATE TABLE Sys_RecNo (TableName nvarchar(50) NOT NULL, TableID nvarchar(50) NOT NULL, InDate datetime NULL, PRIMARY KEY (TableName, TableID))
 GO
 
+CREATE TABLE Sys_PeriodMonth (SubID nvarchar(2) NOT NULL, YearMonth int NOT NULL, IsEnd bit NOT NULL DEFAULT 0, PRIMARY KEY (SubID, YearMonth))
+GO
+
+-- Reserves @Count ids above the larger of the table's highest id and the ids reserved in
+-- Sys_RecNo; returns the highest in @RetRecNo.
+CREATE PROCEDURE p_GetMaxID
+    @TableName nvarchar(30), @IDColumnName nvarchar(30), @Count int, @RetRecNo bigint OUTPUT
+AS
+BEGIN
+    DECLARE @max bigint, @sql nvarchar(400)
+    SET @sql = N'SELECT @m = MAX(' + @IDColumnName + N') FROM ' + @TableName
+    EXEC sp_executesql @sql, N'@m bigint OUTPUT', @max OUTPUT
+    SELECT @RetRecNo = ISNULL(MAX(CAST(TableID AS bigint)), 0) FROM Sys_RecNo WHERE TableName = @TableName
+    IF ISNULL(@max, 0) > @RetRecNo SET @RetRecNo = ISNULL(@max, 0)
+    SET @RetRecNo = @RetRecNo + @Count
+    INSERT INTO Sys_RecNo (TableName, TableID, InDate) VALUES (@TableName, CAST(@RetRecNo AS nvarchar(50)), GETDATE())
+END
+GO
+
+-- Next code @PrefixCode + number padded to @CodeLength digits (at least @StrartID), above the
+-- codes reserved in Sys_RecNo; the new code is reserved too.
+CREATE PROCEDURE p_GetNewCode_CustomSerial
+    @TableName nvarchar(30), @PrefixCode nvarchar(30), @CodeLength int, @StrartID int, @NewCode nvarchar(30) OUTPUT
+AS
+BEGIN
+    DECLARE @max nvarchar(50), @n int
+    SELECT @max = MAX(TableID) FROM Sys_RecNo
+     WHERE TableName = @TableName AND LEN(TableID) = LEN(@PrefixCode) + @CodeLength
+       AND SUBSTRING(TableID, 1, LEN(@PrefixCode)) = @PrefixCode
+    IF @max IS NULL
+        SET @n = @StrartID
+    ELSE
+        SET @n = CAST(SUBSTRING(@max, LEN(@PrefixCode) + 1, @CodeLength) AS int) + 1
+    IF @n < @StrartID SET @n = @StrartID
+    SET @NewCode = @PrefixCode + RIGHT(REPLICATE('0', @CodeLength) + CAST(@n AS nvarchar(20)), @CodeLength)
+    INSERT INTO Sys_RecNo (TableName, TableID, InDate) VALUES (@TableName, @NewCode, GETDATE())
+END
+GO
+
+-- Whether the month of @Date is closed for subsystem @SubID.
+CREATE PROCEDURE p_SubSys_MonthIsEnd
+    @SubID nvarchar(2), @Date datetime, @IsEnd bit OUTPUT
+AS
+SELECT @IsEnd = ISNULL(MAX(CAST(IsEnd AS int)), 0) FROM Sys_PeriodMonth
+ WHERE SubID = @SubID AND YearMonth = YEAR(@Date) * 100 + MONTH(@Date)
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Import and export of data items and documents (Sys.DataItemIO)
+-- ---------------------------------------------------------------------------------------------
+CREATE TABLE base_sysControl (iid int NOT NULL PRIMARY KEY, control_value nvarchar(50) NULL)
+GO
+CREATE TABLE STO_inventoryClass (iid int IDENTITY(1,1) NOT NULL PRIMARY KEY, code nvarchar(20) NOT NULL, name nvarchar(50) NOT NULL, isSysOnly int NULL DEFAULT 0, valid_flag int NULL DEFAULT 1)
+GO
+CREATE TABLE STO_warehouse (iid int IDENTITY(1,1) NOT NULL PRIMARY KEY, code nvarchar(20) NOT NULL, name nvarchar(50) NOT NULL, isSysOnly int NULL DEFAULT 0, valid_flag int NULL DEFAULT 1)
+GO
+CREATE TABLE CW_settleStyle (iid int IDENTITY(1,1) NOT NULL PRIMARY KEY, code nvarchar(20) NOT NULL, name nvarchar(50) NOT NULL, isSysOnly int NULL DEFAULT 0, valid_flag int NULL DEFAULT 1)
+GO
+CREATE TABLE base_customerClass (iid int IDENTITY(1,1) NOT NULL PRIMARY KEY, code nvarchar(20) NOT NULL, name nvarchar(50) NOT NULL)
+GO
+CREATE TABLE base_voucherType (iid int IDENTITY(1,1) NOT NULL PRIMARY KEY, code nvarchar(20) NOT NULL, name nvarchar(50) NOT NULL, voucher_type nvarchar(20) NULL)
+GO
+CREATE TABLE STO_unitGroup (iid nvarchar(20) NOT NULL PRIMARY KEY, name nvarchar(50) NOT NULL, order_no nvarchar(50) NULL, isSales int NULL DEFAULT 1, isSupply int NULL DEFAULT 1)
+GO
+CREATE TABLE STO_unit (com nvarchar(20) NULL, iid nvarchar(20) NOT NULL, name nvarchar(50) NOT NULL, ch_rate decimal(18,4) NULL, en_rate decimal(18,4) NULL, is_basicUnit int NULL)
+GO
+-- Optional codes offered for an export (codeName = the code list) and the ones chosen.
+CREATE TABLE base_codeTable (codeName nvarchar(50) NOT NULL, code nvarchar(20) NOT NULL, name nvarchar(50) NOT NULL, PRIMARY KEY (codeName, code))
+GO
+CREATE TABLE exp_tempBaseCode (codeName nvarchar(50) NOT NULL, code nvarchar(20) NOT NULL, name nvarchar(50) NOT NULL)
+GO
+-- Base-code tables that may be exported, and the tables an import may fill.
+CREATE TABLE base_codeList (listid int NOT NULL PRIMARY KEY, name nvarchar(50) NOT NULL, tablename nvarchar(50) NOT NULL, isSystem int NULL DEFAULT 1)
+GO
+CREATE TABLE base_tableName (code nvarchar(50) NOT NULL PRIMARY KEY, name nvarchar(50) NOT NULL)
+GO
+-- Excel import templates: the main tables (codeType '主表') and the columns of each.
+CREATE TABLE FND_ExcellInterPortCode (
+    codeType     nvarchar(50)  NOT NULL,
+    COLUMN_NAME  nvarchar(50)  NOT NULL,
+    Description  nvarchar(100) NULL,
+    DATA_DEFAULT nvarchar(200) NULL,
+    SORTID       int           NULL,
+    RELATIONTYPE nvarchar(50)  NULL,
+    NAMEVAL      nvarchar(50)  NULL,
+    CODEVAL      nvarchar(50)  NULL
+)
+GO
+
+-- Documents the operation export carries: sales deliveries (get_getincomebill with lines),
+-- sales discounts (get_getIncomeSA), purchase receipts (pay_pushBill with lines), and the
+-- receipts/payments maintained against them.
+CREATE TABLE get_getincomebill (billcode nvarchar(30) NOT NULL PRIMARY KEY, billdate datetime NULL, cuscode nvarchar(20) NULL, goods_amount decimal(18,2) NULL, acctualReceiveMoney decimal(18,2) NULL)
+GO
+CREATE TABLE get_getincomebill_sub (billcode nvarchar(30) NOT NULL, rowno int NOT NULL, invcode nvarchar(30) NULL, whcode nvarchar(20) NULL, qty decimal(18,4) NULL, price decimal(18,4) NULL, PRIMARY KEY (billcode, rowno))
+GO
+CREATE TABLE get_getincomemaintain (billcode nvarchar(30) NOT NULL, maintaindate datetime NULL, money decimal(18,2) NULL)
+GO
+CREATE TABLE get_getIncomeSA (billcode nvarchar(30) NOT NULL PRIMARY KEY, billdate datetime NULL, cuscode nvarchar(20) NULL, Fs_goods_amount decimal(18,2) NULL, acctualReceiveMoney decimal(18,2) NULL, localprice decimal(18,4) NULL)
+GO
+CREATE TABLE pay_pushBill (billcode nvarchar(30) NOT NULL PRIMARY KEY, billdate datetime NULL, vendorcode nvarchar(20) NULL, goods_amount decimal(18,2) NULL, acctualTakeMoney decimal(18,2) NULL)
+GO
+CREATE TABLE pay_pushBillDetail (billcode nvarchar(30) NOT NULL, rowno int NOT NULL, invcode nvarchar(30) NULL, qty decimal(18,4) NULL, price decimal(18,4) NULL, PRIMARY KEY (billcode, rowno))
+GO
+CREATE TABLE STO_TYCorrespondent (code nvarchar(20) NOT NULL PRIMARY KEY, name nvarchar(50) NOT NULL)
+GO
+-- Work tables of one export run.
+CREATE TABLE exp_getIncomeBill (billcode nvarchar(30) NOT NULL, billdate datetime NULL, cuscode nvarchar(20) NULL, goods_amount decimal(18,2) NULL, acctualReceiveMoney decimal(18,2) NULL)
+GO
+CREATE TABLE exp_tempBill (billcode nvarchar(30) NOT NULL, billtype nvarchar(20) NULL)
+GO
+CREATE TABLE tmpBillExportStatus (billcode nvarchar(30) NOT NULL, status nvarchar(20) NULL)
+GO
+CREATE TABLE exp_pushBillDetail (billcode nvarchar(30) NOT NULL, rowno int NOT NULL)
+GO
+CREATE TABLE exp_pushbill_detailTemp (billcode nvarchar(30) NOT NULL, rowno int NOT NULL)
+GO
+CREATE TABLE exp_pushBill (billcode nvarchar(30) NOT NULL)
+GO
+CREATE VIEW view_exportGetIncomeBill AS
+SELECT billcode, billdate, cuscode, goods_amount, acctualReceiveMoney FROM get_getincomebill
+GO
+CREATE VIEW view_exportGetIncomeBillSubStock AS
+SELECT billcode, rowno, invcode, whcode, qty FROM get_getincomebill_sub
+GO
+CREATE VIEW view_exportGetIncomeBillSubAll AS
+SELECT billcode, rowno, invcode, whcode, qty, price FROM get_getincomebill_sub
+GO
+CREATE VIEW view_exportGetIncomeOrPayMaintain AS
+SELECT m.billcode, m.maintaindate, m.money FROM get_getincomemaintain m JOIN exp_getIncomeBill e ON e.billcode = m.billcode
+GO
+CREATE VIEW view_exportStatusList AS
+SELECT billcode, status FROM tmpBillExportStatus
+GO
+CREATE VIEW view_expTempBill AS
+SELECT billcode, billtype FROM exp_tempBill
+GO
+CREATE VIEW Exp_GetInComeSALocalPriceMax AS
+SELECT cuscode, MAX(localprice) AS localprice FROM get_getIncomeSA GROUP BY cuscode
+GO
+CREATE VIEW get_getincomesabill_exp AS
+SELECT billcode, billdate, cuscode, Fs_goods_amount, acctualReceiveMoney FROM get_getIncomeSA
+GO
+CREATE VIEW view_exportpushbill_addMainDetail AS
+SELECT b.billcode, b.billdate, b.vendorcode, d.rowno, d.invcode, d.qty, d.price FROM pay_pushBill b JOIN pay_pushBillDetail d ON d.billcode = b.billcode
+GO
+CREATE VIEW pay_pushbill_exp AS
+SELECT billcode, billdate, vendorcode, goods_amount, acctualTakeMoney FROM pay_pushBill
+GO
+CREATE VIEW pay_pushbilldetailall_exp AS
+SELECT billcode, rowno, invcode, qty, price FROM pay_pushBillDetail
+GO
+
+-- Clears the documents (the base data stays).
+CREATE PROCEDURE SYS_clearData
+AS
+BEGIN
+    DELETE FROM get_getincomebill_sub
+    DELETE FROM get_getincomebill
+    DELETE FROM get_getincomemaintain
+    DELETE FROM get_getIncomeSA
+    DELETE FROM pay_pushBillDetail
+    DELETE FROM pay_pushBill
+END
+GO
+
 -- ---------------------------------------------------------------------------------------------
 -- Account-set maintenance (Sys.Account: usp_RepairGAIA, usp_Audit, USRGAIAPARAM)
 -- ---------------------------------------------------------------------------------------------

@@ -137,6 +137,20 @@ namespace TALVITOR.DAL
         #endregion
 
         /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="mainTableName">主表名</param>
+        /// <param name="detailTableName">明细表名，没有明细时为空</param>
+        /// <param name="voucherName">单据名称，为空时不加载单据定义类型</param>
+        public VoucherTableData(string mainTableName, string detailTableName, string voucherName)
+        {
+            _tableName = _mainTableName = mainTableName;
+            _detailTableName = detailTableName;
+            _voucherName = voucherName;
+            _Init();
+        }
+
+        /// <summary>
         /// 初始化
         /// </summary>
         private void _Init()

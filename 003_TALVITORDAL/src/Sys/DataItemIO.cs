@@ -238,7 +238,7 @@ namespace TALVITOR.DAL.Sys
             #region 取出数据 导出到dsExport中
             // The export work table is emptied first, so only the rows inserted later for this run
             // are present.
-            ExecuteNonQuery("delete from exp_getIncomeBill", array);
+            ExecuteNonQuery("delete from exp_getIncomeBill", CommandType.Text, array);
             dt = null;
             if (expstock)
             {
@@ -312,7 +312,7 @@ namespace TALVITOR.DAL.Sys
         /// <returns></returns>
         public DataTable LoadTableList()
         {
-            return ExecuteTable("select cast(''excel'' as sysname) as TABLE_QUALIFIER,cast(''dbo'' as sysname) as TABLE_OWNER,T.code AS TABLE_NAME,T.name,0 AS IS_UPDATABLE,1 as TABLE_TYPE,'+cast(T.code as varchar) AS DESCRIPTION   from base_tableName T"
+            return ExecuteTable("select cast('excel' as sysname) as TABLE_QUALIFIER,cast('dbo' as sysname) as TABLE_OWNER,T.code AS TABLE_NAME,T.name,0 AS IS_UPDATABLE,1 as TABLE_TYPE,cast(T.code as varchar) AS DESCRIPTION   from base_tableName T"
                 );
         }
 
@@ -876,7 +876,7 @@ UPDATE cw_discount_bill
         /// <returns></returns>
         public DataTable LoadTableListForImportFromExcel()
         {
-            return ExecuteTable("select cast(''excel'' as sysname) as TABLE_QUALIFIER,cast(''dbo'' as sysname) as TABLE_OWNER,c.code AS TABLE_NAME,C.name,0 AS IS_UPDATABLE,1 as TABLE_TYPE,'+cast(c.code as varchar) AS DESCRIPTION  from (select distinct codeval as code,Description as name from FND_ExcellInterPortCode where codeType='主表' ) c"
+            return ExecuteTable("select cast('excel' as sysname) as TABLE_QUALIFIER,cast('dbo' as sysname) as TABLE_OWNER,c.code AS TABLE_NAME,C.name,0 AS IS_UPDATABLE,1 as TABLE_TYPE,cast(c.code as varchar) AS DESCRIPTION  from (select distinct codeval as code,Description as name from FND_ExcellInterPortCode where codeType='主表' ) c"
                 );
         }
 
