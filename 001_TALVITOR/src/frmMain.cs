@@ -51,22 +51,28 @@ namespace TALVITOR
         /// </summary>
         public void LoadModuleMenu(string subId)
         {
+            BarSubItem subItem = null;
             foreach (BarItem item in barManager.Items)
             {
                 if (item is BarSubItem && item.Name == subId)
                 {
-                    BarSubItem subItem = item as BarSubItem;
-                    subItem.LinksPersistInfo.Clear();
-                    try
-                    {
-                        FunHelper.StartModule(subItem);
-                        subItem.Visibility = BarItemVisibility.Always;
-                    }
-                    catch
-                    {
-                        subItem.Visibility = BarItemVisibility.Never;
-                    }
+                    subItem = item as BarSubItem;
+                    break;
                 }
+            }
+            if (subItem == null)
+            {
+                return;
+            }
+            subItem.LinksPersistInfo.Clear();
+            try
+            {
+                FunHelper.StartModule(subItem);
+                subItem.Visibility = BarItemVisibility.Always;
+            }
+            catch
+            {
+                subItem.Visibility = BarItemVisibility.Never;
             }
         }
 

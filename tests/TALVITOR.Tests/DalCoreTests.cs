@@ -320,5 +320,75 @@ namespace TALVITOR.Tests
             db.ExecuteNonQuery(ddl.DropTable("t_ddl"));
             Assert.False(db.ExistTable("t_ddl"));
         }
+        [Fact]
+        public void VoucherTableData_NumbersDocumentsAndChecksClosedMonths()
+        {
+            VoucherTableData dal = new VoucherTableData("tbl_OrderMain", "", "");
+            DataRow row = dal.NewMainRow();
+            row["IsAudit"] = 0;
+            dal.UpdateDataSet();
+            long id = Convert.ToInt64(dal.ExecuteScalar("select max(ID) from tbl_OrderMain"));
+            Assert.Equal(id + 1, dal.NewVoucherID());
+            Assert.Equal(id + 3, dal.NewVoucherID(2));
+            Assert.Equal("SO0001", dal.NewCode("SO", 4, 1));
+            Assert.Equal("SO0002", dal.NewCode("SO", 4, 1));
+            dal.RemoveNewCode("SO0002");
+            Assert.Equal("SO0002", dal.NewCode("SO", 4, 1));
+            Assert.False(dal.MonthIsEnd(new DateTime(2024, 3, 5), "31"));
+            dal.ExecuteNonQuery("insert into Sys_PeriodMonth(SubID,YearMonth,IsEnd) values('31',202403,1)");
+            Assert.True(dal.MonthIsEnd(new DateTime(2024, 3, 5), "31"));
+            dal.LoadVoucher(id);
+            Assert.Equal(0, Convert.ToInt32(dal.RowMain["IsAudit"]));
+        }
+
+        [Fact]
+        public void DataItemIO_ExportsTheDocumentsAndClearsThem()
+        {
+            DataItemIO dal = new DataItemIO();
+            dal.ExecuteNonQuery("insert into get_getincomebill(billcode,billdate,goods_amount) values('XS1','2024-02-01',100)");
+            dal.ExecuteNonQuery("insert into get_getincomebill_sub(billcode,rowno,invcode,qty) values('XS1',1,'A',2)");
+            dal.ExecuteNonQuery("insert into pay_pushBill(billcode,billdate) values('CG1','2024-02-02')");
+            dal.ExecuteNonQuery("insert into pay_pushBillDetail(billcode,rowno,invcode,qty) values('CG1',1,'A',5)");
+            DataSet ds = new DataSet();
+            dal.LoadOperateDataForExport(ds, "2024-01-01", "2024-12-31", true, true, true, true, true);
+            Assert.Equal(11, ds.Tables.Count);
+            Assert.Equal(1, ds.Tables["view_exportGetIncomeBillSubStock"].Rows.Count);
+            Assert.Equal("CG1", ds.Tables["exp_pushBill"].Rows[0]["billcode"]);
+            Assert.Equal(1, Convert.ToInt32(dal.ExecuteScalar("select count(*) from exp_getIncomeBill")));
+            dal.ClearData();
+            Assert.Equal(0, Convert.ToInt32(dal.ExecuteScalar("select count(*) from get_getincomebill")));
+        }
+
+        [Fact]
+        public void DataItemIO_ImportMergesRowsByKey()
+        {
+            DataItemIO dal = new DataItemIO();
+            dal.ExecuteNonQuery("insert into base_codeTable(codeName,code,name) values('area','01','N')");
+            dal.ExecuteNonQuery("insert into base_codeTable(codeName,code,name) values('area','02','S')");
+            DataTable t = dal.CreateEmptyImportExcelDataTable("base_codeTable");
+            t.TableName = "base_codeTable";
+            t.Rows.Add("area", "01", "N1");
+            t.Rows.Add("area", "03", "E");
+            DataSet ds = new DataSet();
+            ds.Tables.Add(t);
+            Assert.Equal("删除记录数：1；新增记录数：1；修改记录数：1；", dal.ImportItemData(ds, "base_codeTable", true));
+            Assert.Equal(new[] { "E", "N1" }, Column(dal.LoadExpSelectCode("area"), "name"));
+            Assert.Equal("", dal.ImportItemData(ds, "base_codeTable", true));
+        }
+
+        [Fact]
+        public void DataItemIO_SavesTheExcelImportTemplate()
+        {
+            DataItemIO dal = new DataItemIO();
+            DataTable fields = dal.LoadImportExcelFields("base_codeTable");
+            fields.Columns.Add("COL_REMARK");
+            fields.Columns.Add("COL_SORTID", typeof(int));
+            fields.Columns.Add("IS_SELECTED", typeof(int));
+            foreach (DataRow r in fields.Rows) r["IS_SELECTED"] = r["COLUMN_NAME"].ToString() == "name" ? 0 : 1;
+            dal.UpdateImportExcelFields("base_codeTable", fields);
+            Assert.Equal(new[] { "codeName", "code" }, Column(dal.ExecuteTable("select COLUMN_NAME from FND_ExcellInterPortCode where codeType='base_codeTable'"), "COLUMN_NAME"));
+            dal.ExecuteNonQuery("insert into base_tableName(code,name) values('base_codeTable','自选条件')");
+            Assert.Equal("自选条件", dal.LoadTableList().Rows[0]["name"]);
+        }
     }
 }

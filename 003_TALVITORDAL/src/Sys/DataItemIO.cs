@@ -442,6 +442,8 @@ namespace TALVITOR.DAL.Sys
             BeginTran();
             try
             {
+                // The adapter was made before the transaction began, so its commands join it here.
+                RepaireDataAdapterTransaction(da);
                 // Update runs on the GetChanges copy, so newTal keeps its row states, and the
                 // counts below are read from it after the commit. For example, 2 deleted, 5 added
                 // and 3 modified rows give the text for "删除记录数：2；新增记录数：5；修改记录数：3；".

@@ -1829,7 +1829,7 @@ namespace TALVITOR.Win.BaseItem
                 bool checkRowidDataGrant = false;
                 // The out values are not used here. Only the row-level data grant filter obtained
                 // on the next line is kept for non-admin users.
-                _dalQuery.CheckPrintDataGrant(LoginInformation.LoginUserId,out checkPrintBtnGrant,out checkRowidDataGrant);
+                _dalQuery.CheckPrintDataGrant(LoginInformation.LoginUserId,ref checkPrintBtnGrant,ref checkRowidDataGrant);
                 _filterDataGrant = _dalQuery.GetDataGrandSql();
             }
             

@@ -120,8 +120,8 @@ namespace TALVITOR.Win.BaseItem
             // designer set them.
             if (!LoginInformation.IsAdmin)
             {
-                bool allowPrint,allowExport;
-                _dalQuery.CheckPrintDataGrant(LoginInformation.LoginUserId, out allowPrint, out allowExport);
+                bool allowPrint = false, allowExport = false;
+                _dalQuery.CheckPrintDataGrant(LoginInformation.LoginUserId, ref allowPrint, ref allowExport);
 
                 barPrint.Visibility = barPrintview.Visibility = allowPrint ? BarItemVisibility.Always : BarItemVisibility.Never;
 
@@ -151,7 +151,7 @@ namespace TALVITOR.Win.BaseItem
             }
 
             //设置网格显示行列
-            grid.CreateGridColumns(_dalQuery.tblColsSetting, _dalQuery.FixRows);
+            grid.CreateGridColumns(_dalQuery.tblColsSetting, _dalQuery.FixRows, false);
             grid.DrawRowIndex = true;
             grid.BestIndicatorWidth();
 

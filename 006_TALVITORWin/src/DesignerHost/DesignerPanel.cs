@@ -21,7 +21,7 @@ namespace TALVITOR.Win.DesignerHost
     {
         ServiceContainer _serviceContainer;
         MenuCommandService _menuService;
-        TALVITOR.Win.DesignerHost.DesignerHost _host;
+        DesignerHost _host;
         Form _frmPanel;
         bool _IsLoading;
         ToolboxService lstToolbox;
@@ -52,7 +52,7 @@ namespace TALVITOR.Win.DesignerHost
             _serviceContainer.AddService(typeof(INameCreationService), new NameCreationService());
             _serviceContainer.AddService(typeof(IUIService), new UIService(this));
 
-            _host = new TALVITOR.Win.DesignerHost.DesignerHost(_serviceContainer);
+            _host = new DesignerHost(_serviceContainer);
             // Every property change made through the designer arrives here and is filtered by
             // OnComponentChanged before it reaches the host screen's events.
             _host.ComponentChanged += new ComponentChangedEventHandler(OnComponentChanged);

@@ -378,7 +378,7 @@ namespace TALVITOR.Win.Query
         {
             if(sqlSelect.IndexOf('@')>0)
             {
-                DataRow[] rows = _dalQuery.GetQueryFilterItem(FilterPart.Where, false);
+                DataRow[] rows = _dalQuery.GetQueryFilterItem(FilterPart.WhereClause, false);
                 foreach (DataRow r in rows)
                 {
                     if (sqlSelect.IndexOf("@" + r["cfldcode"].ToString()) > 0)

@@ -1,0 +1,85 @@
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Views.Grid;
+using TALVITOR.Entity;
+using TALVITOR.Win;
+using TALVITOR.Win.Forms;
+using Xunit;
+
+namespace TALVITOR.Tests
+{
+    // Screens of TALVITOR.Win; run under Xvfb (.ci/run).
+    public class WinTests
+    {
+        [Fact]
+        public void MsgBox_InputForm_ReturnsTypedText()
+        {
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += delegate
+            {
+                Form f = Application.OpenForms.OfType<InputSingleTextForm>().FirstOrDefault();
+                if (f == null || !f.Visible) return;
+                t.Stop();
+                f.Controls.Find("txt", true)[0].Text = "新值";
+                ((CLButton)f.Controls.Find("btnEnter", true)[0]).PerformClick();
+            };
+            t.Start();
+            string content = "旧值";
+            Assert.Equal(DialogResult.OK, MsgBox.ShowInputForm(ref content, "输入"));
+            Assert.Equal("新值", content);
+        }
+
+        [Fact]
+        public void CLGrid_BuildsColumnsAndSumsFromSettings()
+        {
+            DataTable set = new DataTable();
+            foreach (string c in "cfldcode,ccaption,cformat".Split(',')) set.Columns.Add(c);
+            foreach (string c in "icolpos,icolwidth,itextalign".Split(',')) set.Columns.Add(c, typeof(int));
+            foreach (string c in "bvisible,bsysflag,bfixed,bmergerow,bprint,bneedsum,bneedsubsum".Split(',')) set.Columns.Add(c, typeof(bool));
+            set.Rows.Add("qty", "数量", "", 2, 80, 7, true, false, false, false, true, true, false);
+            set.Rows.Add("code", "编码", "", 1, 100, 1, true, false, false, false, false, false, false);
+            set.Rows.Add("memo", "备注", "", 3, 100, 1, false, false, false, false, true, false, false);
+            set.Rows.Add("id", "ID", "", 0, 100, 1, false, true, false, false, false, false, false);
+
+            CLGrid grid = new CLGrid();
+            grid.MainView = new GridView();
+            grid.CreateGridColumns(set);
+            grid.CreateSummaryByColumnSettings(set);
+            GridView v = (GridView)grid.MainView;
+
+            // Hidden columns are left out unless they are system columns, which stay hidden.
+            Assert.Equal(new[] { "id", "code", "qty" }, v.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Select(c => c.FieldName));
+            Assert.False(v.Columns["id"].Visible);
+            Assert.Equal("数量", v.Columns["qty"].Caption);
+            Assert.True(((GridColumnOption)v.Columns["qty"].Tag).AllowSum);
+            Assert.Equal(SummaryItemType.Sum, v.Columns["qty"].SummaryItem.SummaryType);
+            // The first visible column carries the "合计:" caption of the footer.
+            Assert.Equal(SummaryItemType.Custom, v.Columns["code"].SummaryItem.SummaryType);
+            Assert.Equal("合计:", v.Columns["code"].SummaryItem.DisplayFormat);
+            Assert.True(v.OptionsView.ShowFooter);
+        }
+
+        [Fact]
+        public void CLButtonEdit_ModesSwitchEditorAndFormat()
+        {
+            CLButtonEdit ed = new CLButtonEdit();
+            ed.AddComboItems("[1]正式|[2]临时");
+            Assert.IsType<ComboBoxEdit>(ed.TextEditControl);
+            ed.SelectComboItem("2");
+            Assert.Equal("2", ed.GetKeyFromComboItem());
+            Assert.Equal("临时", ed.GetNameFromComboItem());
+
+            ed.AsTextEditType = TextEditTypeEnum.DateEdit;
+            Assert.IsType<DateEdit>(ed.TextEditControl);
+
+            ed.AsTextEditType = TextEditTypeEnum.TextEdit;
+            ed.DataType = DataTypeEnum.Numeric;
+            ed.FormatString = "0.00";
+            ed.Text = "3.5";
+            Assert.Equal("3.50", ed.Text);
+        }
+    }
+}
