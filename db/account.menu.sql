@@ -5,6 +5,22 @@
 -- Operations a menu defines are its T_Open_Menu_1_Grant rows. To be merged into account.sql.
 -- Plain T-SQL; batches end with GO.
 
+-- A menu's SUBID in CMENUDATA is its module (the first two characters of its id), as
+-- Grant.GetMenuIdbyName and LoadMenuDirectory read it; a module keeps '-1'.
+DROP VIEW CMENUDATA
+GO
+CREATE VIEW CMENUDATA AS
+SELECT MENU_ID AS MENUID, MENU_NAME AS MENUNAME, MENU_NAME AS MENUNAMECAPTION,
+       CASE WHEN MENU_PARENT_ID = MENU_ID THEN '-1' ELSE SUBSTRING(MENU_ID, 1, 2) END AS SUBID,
+       CASE WHEN END_FLAG = 1 THEN '2' ELSE '1' END AS MENUTYPE,
+       MENU_ICON AS MENUIMAGE, MENU_ICON AS MENUFACE, SHOW_DIALOG AS OPENDIALOG, MENU_COMMAND AS COMMAND,
+       0 AS ITEMTYPE, NULL AS JSONGRANTDATALIST, NULL AS GRANTDATANAMES, NULL AS OPERATE
+FROM T_Open_Menu_1
+UNION ALL
+SELECT g.MENU_ID, m.MENU_NAME, g.OPERATE, g.MENU_ID, '3', NULL, NULL, 0, NULL, 0, g.OPERATE, g.OPERATE, g.OPERATE
+FROM T_Open_Menu_1_Grant g JOIN T_Open_Menu_1 m ON m.MENU_ID = g.MENU_ID
+GO
+
 -- The first menus of account.sql get commands that open their screens.
 UPDATE T_Open_Menu_1 SET MENU_COMMAND = 'TALVITOR.Win.User.frmChangeUserPassword()', SUB_MENU_ID = '11' WHERE MENU_ID = '1101'
 UPDATE T_Open_Menu_1 SET MENU_COMMAND = 'TALVITOR.Win.User.frmGrant()', SUB_MENU_ID = '11' WHERE MENU_ID = '1102'
@@ -50,8 +66,7 @@ INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2801', '数量输入', '28', 1, 1, 1, 1, 0, '28', 'TALVITOR.Win.POSControls.frmInputNumber(数量,2)')
 GO
 
--- Operations: read and write on every command menu; the base-item screens also check write,
--- audit and unau.
-INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) SELECT MENU_ID, '仅浏览' FROM T_Open_Menu_1 WHERE END_FLAG = 1 AND MENU_ID NOT IN (SELECT MENU_ID FROM T_Open_Menu_1_Grant)
-INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) SELECT MENU_ID, '修改' FROM T_Open_Menu_1 WHERE END_FLAG = 1 AND MENU_ID NOT IN (SELECT MENU_ID FROM T_Open_Menu_1_Grant WHERE OPERATE = '修改')
+-- Operations, named as frmGrant's columns: read and write on every command menu.
+INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) SELECT MENU_ID, 'read' FROM T_Open_Menu_1 WHERE END_FLAG = 1
+INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) SELECT MENU_ID, 'write' FROM T_Open_Menu_1 WHERE END_FLAG = 1
 GO

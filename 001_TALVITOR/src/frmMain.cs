@@ -32,12 +32,12 @@ namespace TALVITOR
             {
                 // FunHelper.StartModule reads the sub id from the first two characters of the name.
                 string subId = ModuleHelper.GetSubId(module);
-                DataRow[] rows = tblModule.Select("menuid='" + subId + "'");
+                DataRow[] rows = tblModule.Select("cmenuid='" + subId + "'");
                 if (subId.Length < 2 || rows.Length == 0)
                 {
                     continue;
                 }
-                BarSubItem subItem = new BarSubItem(barManager, TypeConvert.ToString(rows[0]["menuname"]));
+                BarSubItem subItem = new BarSubItem(barManager, TypeConvert.ToString(rows[0]["cmenuname"]));
                 subItem.Name = subId;
                 subItem.Id = barManager.GetNewItemId();
                 barMainMenu.LinksPersistInfo.Add(new LinkPersistInfo(subItem));

@@ -49,7 +49,8 @@ namespace TALVITOR.DAL.Sys
 		/// <returns>返回菜单DataTable(菜单ID,菜单名称,菜单命令,父菜单ID,图标索引)</returns>
 		public DataTable LoadMenuItem(string menuid)
 		{
-			return this.ExecuteTable("SELECT MENU_ID, MENU_PARENT_ID, MENU_NAME,COMMAND_TEXT, DEFAULT_IMAGE_INDEX, MENU_ICON, MENU_COMMAND, STOP_FLAG, SHOW_INDEX,IS_PROHIBIT,BEGIN_GROUP FROM T_Open_Menu_1 WHERE MENU_ID='"+SqlText(menuid.ToString())+"'");
+			// The columns carry the names FunHelper and frmMenuEdit read.
+			return this.ExecuteTable("SELECT MENU_ID AS cmenuid, MENU_PARENT_ID AS cparentmenuid, MENU_NAME AS cmenuname,COMMAND_TEXT, DEFAULT_IMAGE_INDEX, MENU_ICON, MENU_COMMAND AS ccommand, STOP_FLAG, SHOW_INDEX AS iorder,IS_PROHIBIT,BEGIN_GROUP AS bbegingroup,SHOW_DIALOG AS bshowdialog,END_FLAG AS bendgrade,MENU_GRADE AS igrade FROM T_Open_Menu_1 WHERE MENU_ID='"+SqlText(menuid.ToString())+"'");
 		}
 
 		/// <summary>
@@ -245,7 +246,7 @@ namespace TALVITOR.DAL.Sys
 		{
 			// A module is a row whose parent id equals the first two characters of its own id,
 			// which makes it a top-level node.
-			return this.ExecuteTable("SELECT  MENU_NAME, MENU_ID,IS_PROHIBIT FROM T_Open_Menu_1 WHERE MENU_PARENT_ID=SUBSTRING(MENU_ID,1,2) "+(includeStopModule?"":" AND STOP_FLAG="+GetBooleanValueInSql(false))+" ORDER BY SHOW_INDEX");
+			return this.ExecuteTable("SELECT  MENU_NAME AS cmenuname, MENU_ID AS cmenuid,IS_PROHIBIT FROM T_Open_Menu_1 WHERE MENU_PARENT_ID=SUBSTRING(MENU_ID,1,2) "+(includeStopModule?"":" AND STOP_FLAG="+GetBooleanValueInSql(false))+" ORDER BY SHOW_INDEX");
 		}
 
 		/// <summary>

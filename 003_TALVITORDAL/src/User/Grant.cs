@@ -139,7 +139,7 @@ namespace TALVITOR.DAL.User
         /// </summary>
         public DataTable LoadModule()
         {
-            string strSql = "select menuid,menuNameCaption,subid,menuNameCaption as menuname,'0' as rolecode,2 as itype,menuFace from " + TableNameOfMenu + " where subid='-1' order by menuid";
+            string strSql = "select menuid as cmenuid,menuNameCaption as cmenuname,subid,menuNameCaption as menuname,'0' as rolecode,2 as itype,menuFace from " + TableNameOfMenu + " where subid='-1' order by menuid";
             return ExecuteTable(strSql);
         }
 
@@ -148,7 +148,9 @@ namespace TALVITOR.DAL.User
         /// </summary>
         public DataTable LoadMenuDirectory()
         {
-            string strSql = "select menuid,menuNameCaption,subid,menuNameCaption + menuname as menuname,'0' as rolecode,0 as itype,menuFace from " + TableNameOfMenu + " where MENUTYPE<>'3' order by menuid";
+            // A menu's subid is its module, so ordering by cparentmenuid and iorder (the id) lists a
+            // module's menus depth first, as frmGrant builds its tree.
+            string strSql = "select menuid as cmenuid,menuNameCaption as cmenuname,subid as cparentmenuid,menuid as iorder,'0' as rolecode,0 as itype,menuFace from " + TableNameOfMenu + " where MENUTYPE<>'3' order by menuid";
             return ExecuteTable(strSql);
         }
 
@@ -159,8 +161,27 @@ namespace TALVITOR.DAL.User
         /// <returns></returns>
         public DataTable LoadSystemGrantsCross(string parentMenuId)
         {
-            string strSql = "select menuid,jsongrantdatalist as sgrantcode,GRANTDATANAMES as sgrantname,'0' as rolecode,0 as itemtype from " + TableNameOfMenu + " where subid='" + SqlText(parentMenuId) + "' and menutype='3' order by menuid";
-            return ExecuteTable(strSql);
+            // frmGrant's cross table: a row per menu under parentMenuId (every menu when it is
+            // empty) and a column per operation, empty where the menu defines the operation and
+            // DBNull where it does not.
+            DataTable tblCross = ExecuteTable("select menuid as cmenuid,menuNameCaption as cmenuname,subid as cparentmenuid,case when menutype='2' then 1 else 0 end as bendgrade from " + TableNameOfMenu + " where menutype<>'3' and menuid like '" + SqlText(parentMenuId) + "%' order by menuid");
+            DataColumn colSelected = new DataColumn("bselected", typeof(bool));
+            colSelected.DefaultValue = false;
+            tblCross.Columns.Add(colSelected);
+            DataTable tblOperate = ExecuteTable("select menuid,operate from " + TableNameOfMenu + " where menutype='3' and menuid like '" + SqlText(parentMenuId) + "%'");
+            foreach (DataRow rowOperate in tblOperate.Rows)
+            {
+                string operate = TypeConvert.ToString(rowOperate["operate"]);
+                if (!tblCross.Columns.Contains(operate))
+                {
+                    tblCross.Columns.Add(operate, typeof(string));
+                }
+                foreach (DataRow rowMenu in tblCross.Select("cmenuid='" + SqlText(TypeConvert.ToString(rowOperate["menuid"])) + "'"))
+                {
+                    rowMenu[operate] = string.Empty;
+                }
+            }
+            return tblCross;
         }
 
         /// <summary>
@@ -170,8 +191,8 @@ namespace TALVITOR.DAL.User
         {
             // An empty accCode drops the account filter, so grants from all accounts are returned.
             // A null accCode throws on .Length.
-            string strSql = "select * from " + TableNameOfGrant + " where userid=" + userId.ToString() +
-                ((accCode.Length > 0) ? " and accCode='" + SqlText(accCode) + "'" : "") + " and isrole=1 ";
+            string strSql = "select menuid as cmenuid,operate as coperate from " + TableNameOfGrant + " where userid=" + userId.ToString() +
+                ((accCode.Length > 0) ? " and accCode='" + SqlText(accCode) + "'" : "") + " and isrole=0 ";
             return ExecuteTable(strSql);
         }
 
@@ -183,7 +204,7 @@ namespace TALVITOR.DAL.User
         public DataTable LoadRoleGrant(string roleCode, string accCode)
         {
             // Same rule as LoadUserGrant: an empty accCode matches every account.
-            string strSql = "select * from " + TableNameOfGrant + " where roleCode='" + SqlText(roleCode) + "'" +
+            string strSql = "select menuid as cmenuid,operate as coperate from " + TableNameOfGrant + " where roleCode='" + SqlText(roleCode) + "'" +
                 ((accCode.Length > 0) ? " and accCode='" + SqlText(accCode) + "'" : "") + " and isrole=0 ";
             return ExecuteTable(strSql);
         }
@@ -235,7 +256,7 @@ namespace TALVITOR.DAL.User
                     strSql = "insert into " + TableNameOfGrant + "(" +
                     ((hadaccInRole && accCode.Length > 0) ? "accCode," : "") + "roleCode,menuid,operate,isrole) values(" +
                     ((hadaccInRole && accCode.Length > 0) ? "'" + SqlText(accCode) + "'," : "") +
-                    "'" + SqlText(roleCode) + "','" + SqlText(menuid) + "','" + SqlText(operate) + "',1)";
+                    "'" + SqlText(roleCode) + "','" + SqlText(menuid) + "','" + SqlText(operate) + "',0)";
                     ExecuteNonQuery(strSql);
                 }
 
