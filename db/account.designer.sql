@@ -361,6 +361,7 @@ CREATE TABLE BDTableColumn (
     Change_User_ID     nvarchar(50)   NULL,
     Update_User_ID     nvarchar(50)   NULL,
     qryId              int            NULL,
+    cdefaultvalue      nvarchar(200)  NULL,
     id                 int IDENTITY(1,1) NOT NULL PRIMARY KEY
 )
 GO

@@ -146,7 +146,7 @@ namespace TALVITOR.DAL.Designer
 
             if (sbSql.Length == 0) return "";
 
-            return string.Concat(sbSql.ToString(), sbFrom.ToString(), " ", sbOrder.ToString());
+            return string.Concat(sbSql.ToString(), sbFrom.ToString(), " {0} ", sbOrder.ToString()); // {0}: 调用者填入的 WHERE 子句
         }
 
         public bool ExistColumnSet(string tblCode)

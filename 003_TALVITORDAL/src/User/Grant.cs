@@ -429,7 +429,7 @@ namespace TALVITOR.DAL.User
                                     ((hadaccInRole && this.GetAccCodeForSql(accCode).Length > 0) ? " '" + accCode + "'," : "") + "'" + roleCode + "',MENUID,OPERATE,0 as isrole FROM " +
                                     TableNameOfGrant + " WHERE" +
                                     ((hadaccInRole && this.GetAccCodeForSql(accCode).Length > 0) ? " " + this.GetAccCodeForSql(accCode) : "") + " and userId=" + sourceUserId.ToString() +
-                                    ((hadaccInRole && this.GetAccCodeForSql(accCode).Length > 0) ? " and " + this.GetAccCodeForSql(accCode) : "") + " and isrole=1)";
+                                    ((hadaccInRole && this.GetAccCodeForSql(accCode).Length > 0) ? " and " + this.GetAccCodeForSql(accCode) : "") + " and isrole=0)";
                     ExecuteNonQuery(strSql);
                 }
                 else
@@ -443,7 +443,7 @@ namespace TALVITOR.DAL.User
                                    "'" + roleCode + "',MENUID,OPERATE,0 as isrole FROM " +
                                    TableNameOfGrant + " WHERE " +
                                    ((hadaccInRole && this.GetAccCodeForSql(accCode).Length > 0) ? " " + this.GetAccCodeForSql(accCode) : "root = 1" ) + " and userId=" + sourceUserId.ToString() +
-                                   ((hadaccInRole && this.GetAccCodeForSql(accCode).Length > 0) ? " and " + this.GetAccCodeForSql(accCode) : "") + " and isrole=1 ";
+                                   ((hadaccInRole && this.GetAccCodeForSql(accCode).Length > 0) ? " and " + this.GetAccCodeForSql(accCode) : "") + " and isrole=0 ";
                     ExecuteNonQuery(strSql);
 
                 }

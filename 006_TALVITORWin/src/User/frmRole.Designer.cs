@@ -58,7 +58,7 @@ namespace TALVITOR.Win.User
             // gcRoleCode
             // 
             this.gcRoleCode.Caption = "角色编码";
-            this.gcRoleCode.FieldName = "crolecode";
+            this.gcRoleCode.FieldName = "ROLE_CODE";
             this.gcRoleCode.Name = "gcRoleCode";
             this.gcRoleCode.Visible = true;
             this.gcRoleCode.VisibleIndex = 0;
@@ -67,7 +67,7 @@ namespace TALVITOR.Win.User
             // gcRoleName
             // 
             this.gcRoleName.Caption = "角色名称";
-            this.gcRoleName.FieldName = "crolename";
+            this.gcRoleName.FieldName = "ROLE_NAME";
             this.gcRoleName.Name = "gcRoleName";
             this.gcRoleName.Visible = true;
             this.gcRoleName.VisibleIndex = 1;
@@ -76,7 +76,7 @@ namespace TALVITOR.Win.User
             // gcMemo
             // 
             this.gcMemo.Caption = "备注";
-            this.gcMemo.FieldName = "cmemo";
+            this.gcMemo.FieldName = "DESCRIPTION";
             this.gcMemo.Name = "gcMemo";
             this.gcMemo.Visible = true;
             this.gcMemo.VisibleIndex = 2;

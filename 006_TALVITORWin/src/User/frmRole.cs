@@ -101,13 +101,13 @@ namespace TALVITOR.Win.User
             {
                 return;
             }
-            string roleCode = TypeConvert.ToString(dr["crolecode"]);
+            string roleCode = TypeConvert.ToString(dr["ROLE_CODE"]);
             if (IsManagerRole(roleCode))
             {
                 MsgBox.ShowErrorMessage("系统角色不能删除！", this.Text);
                 return;
             }
-            if (MsgBox.ShowQuestionMessage("确定要删除角色[" + TypeConvert.ToString(dr["crolename"]) + "]吗？", this.Text) != DialogResult.Yes)
+            if (MsgBox.ShowQuestionMessage("确定要删除角色[" + TypeConvert.ToString(dr["ROLE_NAME"]) + "]吗？", this.Text) != DialogResult.Yes)
             {
                 return;
             }
