@@ -919,9 +919,10 @@ CREATE TABLE articlelist (
 GO
 
 -- ---------------------------------------------------------------------------------------------
--- Work flows (Designer.WorkFlow design: FlowMainType/FlowItemType; WorkFlowApply: CL_WORK_FLOW)
+-- Work flows (Designer.WorkFlow designs FlowMainType/FlowItemType, WorkFlowApply shows them)
 -- ---------------------------------------------------------------------------------------------
--- System flows have ids below 10000 (WorkFlow.DeleteWorkFlow refuses them).
+-- System flows have ids below 10000 (WorkFlow.DeleteWorkFlow refuses them); FlowType 10 is a
+-- user's desktop ("0#").
 CREATE TABLE FlowMainType (
     FlowId      int IDENTITY(10000,1) NOT NULL PRIMARY KEY,
     FlowName    nvarchar(100)  NOT NULL,
@@ -932,7 +933,8 @@ CREATE TABLE FlowMainType (
     UserId      int            NULL,
     IsPublic    bit            NULL DEFAULT 0,
     CreateDate  datetime       NULL,
-    IsStop      bit            NULL DEFAULT 0
+    IsStop      bit            NULL DEFAULT 0,
+    bsystem     bit            NULL DEFAULT 0
 )
 GO
 
@@ -973,6 +975,25 @@ CREATE TABLE FlowItemType (
     [Right]                      int            NULL DEFAULT 0,
     [Bottom]                     int            NULL DEFAULT 0,
     PagesCount                   int            NULL DEFAULT 0,
+    -- The flow screens' own columns: section (F flow, B base data, Q query), kind (0 menu button,
+    -- 1 line, 2 arrow, 3 text or picture), size, look and image.
+    citemsection                 nvarchar(1)    NULL DEFAULT 'F',
+    iitemtype                    int            NULL DEFAULT 0,
+    citemcaption                 nvarchar(100)  NULL,
+    iwidth                       int            NULL DEFAULT 0,
+    iheight                      int            NULL DEFAULT 0,
+    bresourceimage               bit            NULL DEFAULT 0,
+    cresourceimagename           nvarchar(100)  NULL,
+    pimage                       varbinary(max) NULL,
+    bimgfromftp                  bit            NULL DEFAULT 0,
+    bstretch                     bit            NULL DEFAULT 0,
+    iforecolor                   int            NULL DEFAULT 0,
+    ilinewidth                   int            NULL DEFAULT 0,
+    iarrowdirect                 int            NULL DEFAULT 0,
+    cfontfamily                  nvarchar(200)  NULL,
+    ctext                        nvarchar(500)  NULL,
+    itextalign                   int            NULL DEFAULT 0,
+    iborder                      int            NULL DEFAULT 0,
     PRIMARY KEY (FlowId, ItemId)
 )
 GO
@@ -994,34 +1015,6 @@ GO
 CREATE TABLE ProductImages (
     imageIndex    int             NOT NULL PRIMARY KEY,
     imageContent  varbinary(max)  NULL
-)
-GO
-
--- FLOW_TYPE 10 is a user's desktop ("0#"); ENDED 1 marks a flow in use.
-CREATE TABLE CL_WORK_FLOW (
-    FLOW_ID               int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    FLOW_CODE             nvarchar(20)   NOT NULL,
-    FLOW_NAME             nvarchar(100)  NOT NULL,
-    FLOW_TYPE             int            NOT NULL DEFAULT 0,
-    USER_ID               int            NULL,
-    ROLE_ID               nvarchar(20)   NULL,
-    SOURCE_MENU           nvarchar(50)   NULL,
-    USE_INDEX_MODE        int            NOT NULL DEFAULT 0,
-    WHETHER_FTP_RESOURCE  int            NOT NULL DEFAULT 0,
-    WORK_ORDER_STYLE      int            NOT NULL DEFAULT 0,
-    ENDED                 int            NOT NULL DEFAULT 1
-)
-GO
-
-CREATE TABLE CL_WORK_FLOW_ITEM (
-    ITEM_ID       int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    FLOW_ID       int            NOT NULL,
-    ITEM_CODE     nvarchar(50)   NULL,
-    ITEM_NAME     nvarchar(100)  NULL,
-    MENU_ID       nvarchar(20)   NULL,
-    IMAGE_INDEX   int            NOT NULL DEFAULT 0,
-    POS_LEFT      int            NOT NULL DEFAULT 0,
-    POS_TOP       int            NOT NULL DEFAULT 0
 )
 GO
 
@@ -1573,6 +1566,11 @@ BEGIN
       AND EXISTS (SELECT 1 FROM TB_SYSTEM_CLMsgTemplateUser u WHERE u.TemplateId = t.TemplateId AND u.receiver = @UserID)
     ORDER BY t.TemplateId
 END
+GO
+
+-- Captions of the template tables (CommonBaseItem.GetTableCNName, for the change log).
+INSERT INTO pk_data (OID, InfoName) VALUES ('CL_sys_CLMsgTemplate', N'系统消息模版')
+INSERT INTO pk_data (OID, InfoName) VALUES ('TB_SYSTEM_CLMsgTemplate', N'门店消息模版')
 GO
 
 -- Business tables (TableName) and their class names, and the key field of each class.

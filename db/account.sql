@@ -110,6 +110,7 @@ FROM T_Open_Menu_1_Grant g JOIN T_Open_Menu_1 m ON m.MENU_ID = g.MENU_ID
 GO
 
 -- Menu rights of roles (roleCode) and users (userId), per account set (accCode).
+-- User.Grant writes isrole 0 on both kinds of row and reads them back with isrole=0.
 CREATE TABLE CROLEGRANTPOWERSET (
     dataid    int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     accCode   nvarchar(20)  NULL,

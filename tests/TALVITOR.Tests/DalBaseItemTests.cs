@@ -206,6 +206,28 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void ReferenceBaseItem_PickerLoadsTheSeededColumnsOfRowsMatchingTheFindText()
+        {
+            Exec("insert into Customer(CusCode,CusName,Phone) values('QZ2','Quartz','1');insert into Customer(CusCode,CusName) values('QA1','Aqz');insert into Customer(CusCode,CusName) values('QB1','Other')");
+            LoginInformation.LoginUserCode = "admin";
+            ReferenceBaseItem dal = new ReferenceBaseItem("Customer");
+            dal.InitRefTablePara();
+            Assert.Equal("客户名称", dal.TblColsSetting.Rows.Find("CusName")["ColumCaption"]);
+            DataTable t = dal.LoadBaseItemData("qz", false, false);
+            Assert.Equal(new[] { "QA1", "QZ2" }, Codes(t, "CusCode"));
+            Assert.Equal(3, t.Columns.Count);
+            dal.FilterSqlByUser = "Phone='1'";
+            Assert.Equal(new[] { "QZ2" }, Codes(dal.LoadBaseItemData("qz", false, false), "CusCode"));
+        }
+
+        private static string[] Codes(DataTable t, string column)
+        {
+            List<string> l = new List<string>();
+            foreach (DataRow r in t.Rows) l.Add(r[column].ToString());
+            return l.ToArray();
+        }
+
+        [Fact]
         public void BaseItemRelation_SavesAddedAndDeletedPairs()
         {
             Exec("insert into Size_Colors(SizeCode,ColorCode) values('S','OLD')");

@@ -20,9 +20,11 @@ namespace TALVITOR.Tests
     public class DalDesignerTests : IClassFixture<SqlServerFixture>
     {
         readonly BaseData _db;
+        readonly SqlServerFixture _server;
 
         public DalDesignerTests(SqlServerFixture server)
         {
+            _server = server;
             server.UsePubConstant();
             LoginInformation.LoginUserId = 1;
             LoginInformation.LoginUserShowName = "admin";
@@ -305,6 +307,47 @@ namespace TALVITOR.Tests
 
             Assert.False(pm.SendMessageFromWaitList());
             Assert.Equal(3, calls);
+        }
+
+        [Fact]
+        public void GridReportApply_ListsThePrintLogWithThePrintingUser()
+        {
+            GridReportApply dal = new GridReportApply();
+            Assert.True(dal.InsertPrintLog("销售单", "S01", "admin") > 0);
+            DataRow log = dal.LoadOrderPrintLog("销售单", "S01").Rows[0];
+            Assert.Equal("系统管理员", log["USERNAME"]);
+            Assert.Equal(1, dal.GetPrintCountOfVoucher("销售单", "S01"));
+        }
+
+        [Fact]
+        public void ShopMessageTemplate_SavesAndLoadsTheReceivingRoles()
+        {
+            ShopMessageTemplate dal = new ShopMessageTemplate();
+            dal.InsertTemplateRole("M1", "R1", "a='x'", "a is x");
+            Assert.Equal("a='x'", dal.LoadTemplateRoles("M1").Rows[0]["c_condition"]);
+            dal.ClearTemplateRoles("M1");
+            Assert.Equal(0, dal.LoadTemplateRoles("M1").Rows.Count);
+        }
+
+        [Fact]
+        public void SystemMessageTemplate_KeepsItsReceiversInTheAccountDatabaseNamedFgbssBase()
+        {
+            new BaseData(PubConstant.SysConnectionString, PubConstant.SysDBProvider).ExecuteNonQuery("CREATE DATABASE [fgbssBase]");
+            PubConstant.BuildSqlConnectionString(DatabaseType.OperationDB, "fgbssBase", "127.0.0.1", _server.Port, "sa", "sa");
+            try
+            {
+                SystemMessageTemplate dal = new SystemMessageTemplate();
+                dal.InsertTemplateUser("T9", 1, "", "");
+                dal.InsertTemplateRole("T9", "01", "", "");
+                Assert.Equal(new[] { "1" }, ToArray(dal.LoadTemplateUsers("T9"), 0));
+                Assert.Equal(new[] { "01" }, ToArray(dal.LoadTemplateRoles("T9"), 0));
+                dal.ClearTemplateUsers("T9");
+                Assert.Empty(dal.LoadTemplateUsers("T9").Rows);
+            }
+            finally
+            {
+                _server.UsePubConstant();
+            }
         }
 
         object ScalarOf(string sql)

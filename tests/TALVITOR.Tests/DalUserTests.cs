@@ -124,6 +124,26 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void Grant_ShowsTheMenuGrantsSavedForARoleAndForAUser()
+        {
+            int id = DalDb.NewUser("gs1", "x");
+            Grant grant = new Grant();
+            grant.UpdateRoleMenuGrant("001", "R5", "Z101", new List<string> { "修改" });
+            grant.UpdateUserMenuGrant("001", id, "Z101", new List<string> { "仅浏览" });
+            Assert.Equal(new[] { "Z101:修改" }, Grants(grant.LoadRoleGrant("R5", "001")));
+            Assert.Equal(new[] { "Z101:仅浏览" }, Grants(grant.LoadUserGrant(id, "001")));
+            grant.CopyRoleGrantFromUser("001", "R6", id);
+            Assert.Equal(new[] { "Z101:仅浏览" }, Grants(grant.LoadRoleGrant("R6", "001")));
+        }
+
+        private static string[] Grants(DataTable t)
+        {
+            List<string> l = new List<string>();
+            foreach (DataRow r in t.Rows) l.Add(r["cmenuid"] + ":" + r["coperate"]);
+            return l.ToArray();
+        }
+
+        [Fact]
         public void Role_AddsLoadsAndDeletesARole()
         {
             Role role = new Role();

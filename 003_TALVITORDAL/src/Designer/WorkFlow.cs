@@ -48,6 +48,10 @@ namespace TALVITOR.DAL.Designer
                 //创建鉴别表
                 dataAdapter = CreateDataAdapter("FlowMainType", String.Empty, false);
                 _daItem = CreateDataAdapter("FlowItemType", "FlowId", false);
+                // The flow screens read and write the columns under their own names (iflowid, cflowname,
+                // iitemid, icox ...), so the adapters map the table's names to them.
+                MapColumns(dataAdapter, "FlowMainType", "FlowId=iflowid,FlowName=cflowname,ShowIndex=iindex,SubId=csubid,RoleCode=crolecode,UserId=iuserid,IsStop=bstopflag");
+                MapColumns(_daItem, "FlowItemType", "FlowId=iflowid,ItemId=iitemid,ItemCode=cmenuid,ItemName=citemname,ShowIndex=itabindex,ImageIndex=iimgindex,Left=icox,Top=icoy");
 
                 dataSet = new DataSet();
                 // Loading flow 0 fills both tables so that their schema exists. The tables are
@@ -76,7 +80,16 @@ namespace TALVITOR.DAL.Designer
             _tblItem = dataSet.Tables["FlowItemType"];
 
             // FindItemRow depends on this key, because Rows.Find needs a primary key.
-            _tblItem.PrimaryKey = new DataColumn[] { _tblItem.Columns["ItemId"] };
+            _tblItem.PrimaryKey = new DataColumn[] { _tblItem.Columns["iitemid"] };
+        }
+        /// <summary>
+        /// 字段映射: "表字段=数据集字段,..."
+        /// </summary>
+        private static void MapColumns(DbDataAdapter adapter, string tableName, string columns)
+        {
+            DataTableMapping map = adapter.TableMappings.Add(tableName, tableName);
+            foreach (string pair in columns.Split(','))
+                map.ColumnMappings.Add(pair.Split('=')[0], pair.Split('=')[1]);
         }
         /// <summary>
         /// 根据ItemId查找对应的DataRow
@@ -104,7 +117,7 @@ namespace TALVITOR.DAL.Designer
             // Fill can leave the item table without a key, so the ItemId key is set again if it is
             // missing.
             if (dataSet.Tables["FlowItemType"].PrimaryKey.Length == 0)
-                dataSet.Tables["FlowItemType"].PrimaryKey = new DataColumn[] { dataSet.Tables["FlowItemType"].Columns["ItemId"] };
+                dataSet.Tables["FlowItemType"].PrimaryKey = new DataColumn[] { dataSet.Tables["FlowItemType"].Columns["iitemid"] };
         }
         /// <summary>
         /// 更新数据
@@ -272,8 +285,8 @@ namespace TALVITOR.DAL.Designer
                     sb.Append("DECLARE @flowId INT SET @flowId = ");
                     sb.Append(flowId.ToString());
                     sb.Append(" ");
-                    sb.Append("INSERT INTO [FlowItemType] (FlowId, ItemCode, ItemName, ShowIndex, CheckSummaryId, OrderTypeCode, ResultInNumber, ResultOutNumber, ResultDataType, ResultPrint, IsPublic, PrintFileName, AutoQuality, IsMasterCheck, MasterQueueCode, ResultInCount, ResultInSort, ResultInSurface, HttpPath, CanOperReturnType, ComputeType, StartTimeComputeType, EndTimeComputeType, TimeComputeInterval, TimeoutInterval, MasterQueueCodeProdTypeCode, ProdTypeCode, OpenPaperMode, ImageIndex, Left, Top, Right, Bottom, PagesCount) "
-                        + "SELECT @flowId, ItemCode, ItemName, ShowIndex, CheckSummaryId, OrderTypeCode, ResultInNumber, ResultOutNumber, ResultDataType, ResultPrint, IsPublic, PrintFileName, AutoQuality, IsMasterCheck, MasterQueueCode, ResultInCount, ResultInSort, ResultInSurface, HttpPath, CanOperReturnType, ComputeType, StartTimeComputeType, EndTimeComputeType, TimeComputeInterval, TimeoutInterval, MasterQueueCodeProdTypeCode, ProdTypeCode, OpenPaperMode, ImageIndex, Left, Top, Right, Bottom, PagesCount "
+                    sb.Append("INSERT INTO [FlowItemType] (FlowId, ItemId, ItemCode, ItemName, ShowIndex, CheckSummaryId, OrderTypeCode, ResultInNumber, ResultOutNumber, ResultDataType, ResultPrint, IsPublic, PrintFileName, AutoQuality, IsMasterCheck, MasterQueueCode, ResultInCount, ResultInSort, ResultInSurface, HttpPath, CanOperReturnType, ComputeType, StartTimeComputeType, EndTimeComputeType, TimeComputeInterval, TimeoutInterval, MasterQueueCodeProdTypeCode, ProdTypeCode, OpenPaperMode, ImageIndex, Left, Top, Right, Bottom, PagesCount, citemsection, iitemtype, citemcaption, iwidth, iheight, bresourceimage, cresourceimagename, pimage, bimgfromftp, bstretch, iforecolor, ilinewidth, iarrowdirect, cfontfamily, ctext, itextalign, iborder) "
+                        + "SELECT @flowId, ItemId, ItemCode, ItemName, ShowIndex, CheckSummaryId, OrderTypeCode, ResultInNumber, ResultOutNumber, ResultDataType, ResultPrint, IsPublic, PrintFileName, AutoQuality, IsMasterCheck, MasterQueueCode, ResultInCount, ResultInSort, ResultInSurface, HttpPath, CanOperReturnType, ComputeType, StartTimeComputeType, EndTimeComputeType, TimeComputeInterval, TimeoutInterval, MasterQueueCodeProdTypeCode, ProdTypeCode, OpenPaperMode, ImageIndex, Left, Top, Right, Bottom, PagesCount, citemsection, iitemtype, citemcaption, iwidth, iheight, bresourceimage, cresourceimagename, pimage, bimgfromftp, bstretch, iforecolor, ilinewidth, iarrowdirect, cfontfamily, ctext, itextalign, iborder "
                         + "FROM [FlowItemType] WHERE FlowId = @sourceFlowId");
 
                     ExecuteNonQuery(sb.ToString());
@@ -416,9 +429,9 @@ namespace TALVITOR.DAL.Designer
         /// <returns>图标索引</returns>
         public string GetMenuImageName(string menuId)
         {
-            // Every type other than Normal takes its menus from POSMenuItem, and Normal takes them
-            // from Grant.
-            if (_flowType != WorkFlowType.Normal)
+            // Normal flows and the desktop (which runs the main menus, as WorkFlowApply does) take
+            // their menus from Grant; every other type takes them from POSMenuItem.
+            if (_flowType != WorkFlowType.Normal && _flowType != WorkFlowType.MY_DESKTOP)
             {
                 if (dalPOSGrant == null)
                     dalPOSGrant = new POSMenuItem();
@@ -440,7 +453,7 @@ namespace TALVITOR.DAL.Designer
         /// <returns>用户能够操作的所有菜单项行集</returns>
         public DataTable LoadUserAllMenuList(int userId)
         {
-            if (_flowType != WorkFlowType.Normal)
+            if (_flowType != WorkFlowType.Normal && _flowType != WorkFlowType.MY_DESKTOP)
             {
                 if (dalPOSGrant == null)
                     dalPOSGrant = new POSMenuItem();
@@ -476,7 +489,7 @@ namespace TALVITOR.DAL.Designer
         /// <returns>工作流操作的所有步骤行集</returns>
         public DataTable LoadUserBaseCodeMenuList(int userId)
         {
-            if (_flowType != WorkFlowType.Normal)
+            if (_flowType != WorkFlowType.Normal && _flowType != WorkFlowType.MY_DESKTOP)
             {
                 if (dalPOSGrant == null)
                     dalPOSGrant = new POSMenuItem();

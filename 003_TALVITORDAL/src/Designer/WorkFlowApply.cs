@@ -57,12 +57,12 @@ namespace TALVITOR.DAL.Designer
         /// </summary>
         public void LoadWorkFlow(int flowId)
         {
-            _tblmain = base.ExecuteTable("SELECT * FROM CL_WORK_FLOW WHERE  FLOW_ID =" + flowId.ToString());
-            _tblitem = base.ExecuteTable("SELECT * FROM CL_WORK_FLOW_ITEM WHERE  FLOW_ID =" + flowId.ToString());
+            // The flows designed by WorkFlow, under the names the desktop reads (as WorkFlow maps them).
+            _tblmain = base.ExecuteTable("SELECT *, FlowName AS cflowname FROM FlowMainType WHERE  FlowId =" + flowId.ToString());
+            _tblitem = base.ExecuteTable("SELECT *, ItemId AS iitemid, ItemCode AS cmenuid, ShowIndex AS itabindex, ImageIndex AS iimgindex, [Left] AS icox, [Top] AS icoy FROM FlowItemType WHERE  FlowId =" + flowId.ToString());
 
-            // The key on ITEM_ID is what lets FindItemRow use Rows.Find; without it Find throws.
-            // Duplicate ITEM_ID values in the loaded rows would make setting the key throw.
-            _tblitem.PrimaryKey = new DataColumn[] { _tblitem.Columns["ITEM_ID"] };
+            // The key on iitemid is what lets FindItemRow use Rows.Find; without it Find throws.
+            _tblitem.PrimaryKey = new DataColumn[] { _tblitem.Columns["iitemid"] };
 
         }
 
@@ -83,7 +83,7 @@ namespace TALVITOR.DAL.Designer
         {
             // A flow of type 10 for this user counts as having the desktop, and a null scalar
             // result is taken as none.
-            return null != ExecuteScalar("SELECT FLOW_ID FROM CL_WORK_FLOW WHERE  USER_ID=" + userId.ToString() + " AND FLOW_TYPE=10");
+            return null != ExecuteScalar("SELECT FlowId FROM FlowMainType WHERE  UserId=" + userId.ToString() + " AND FlowType=10");
         }
 
         /// <summary>
@@ -93,21 +93,20 @@ namespace TALVITOR.DAL.Designer
         {
             // The user's existing desktop flow is returned as it is and nothing is inserted;
             // without one the desktop flow is created.
-            int code = TypeConvert.ToInt(ExecuteScalar("SELECT MIN(FLOW_ID) FROM CL_WORK_FLOW WHERE  USER_ID=" + userId.ToString() + " AND FLOW_TYPE=10"));
+            int code = TypeConvert.ToInt(ExecuteScalar("SELECT MIN(FlowId) FROM FlowMainType WHERE  UserId=" + userId.ToString() + " AND FlowType=10"));
             if (code > 0)
             {
                 return code;
             }
 
             StringBuilder stb = new StringBuilder();
-            stb.Append("INSERT INTO CL_WORK_FLOW (FLOW_CODE,FLOW_NAME,FLOW_TYPE,USER_ID)");
+            stb.Append("INSERT INTO FlowMainType (FlowName,FlowType,UserId)");
             stb.Append(" VALUES(");
-            stb.Append("'0#',");//工作流编号
             stb.Append("'0#',");//工作流名称
             stb.Append(((int)_flowType).ToString() + ",");
             // A userId of zero or less is stored as NULL rather than as the number.
             stb.Append((userId > 0 ? userId.ToString() : "null") + ")");
-            // The new FLOW_ID is read back in the same batch.
+            // The new FlowId is read back in the same batch.
             stb.Append(";SELECT @@IDENTITY");
 
             return TypeConvert.ToInt(ExecuteScalar(stb.ToString()));
@@ -135,11 +134,11 @@ namespace TALVITOR.DAL.Designer
                 if (dtbData.Rows.Count > 0)
                 {
                     // One role uses an equality test and several use an IN list, so roles 3 and 5
-                    // give "WF.ROLE_ID in ('3','5')". With no roles the string stays empty and no
+                    // give "WF.RoleCode in ('3','5')". With no roles the string stays empty and no
                     // role condition is added.
                     if (dtbData.Rows.Count == 1)
                     {
-                        strinlist = "WF.ROLE_ID = '" + dtbData.Rows[0]["RoleCode"].ToString() + "'";
+                        strinlist = "WF.RoleCode = '" + dtbData.Rows[0]["RoleCode"].ToString() + "'";
                     }
                     else
                     {
@@ -151,19 +150,19 @@ namespace TALVITOR.DAL.Designer
                             }
                             strinlist += "'" + dr["RoleCode"].ToString() + "'";
                         }
-                        strinlist = "WF.ROLE_ID in (" + strinlist + ")";
+                        strinlist = "WF.RoleCode in (" + strinlist + ")";
                     }
                 }
             }
 
-            return base.ExecuteTable("SELECT WF.FLOW_CODE,WF.FLOW_NAME,  WF.FLOW_TYPE,WF.WHETHER_FTP_RESOURCE,WF.ROLE_ID,WF.USER_ID,WF.WORK_ORDER_STYLE,WF.USE_INDEX_MODE,WF.FLOW_ID , WF.SOURCE_MENU" +
-                " FROM CL_WORK_FLOW WF" +
-                " WHERE WF.FLOW_TYPE = " + ((int)_flowType).ToString() +
-                " and (WF.USER_ID = " + userId.ToString() +
+            return base.ExecuteTable("SELECT WF.FlowName AS FLOW_NAME, WF.FlowType AS FLOW_TYPE, WF.RoleCode AS ROLE_ID, WF.UserId AS USER_ID, WF.FlowId AS FLOW_ID" +
+                " FROM FlowMainType WF" +
+                " WHERE WF.FlowType = " + ((int)_flowType).ToString() +
+                " and (WF.UserId = " + userId.ToString() +
                 (strinlist.Length > 0 ? " or " + strinlist : "") +
                 ")" +
-                (includeStop ? "" : " AND ENDED=1") +
-                " order by FLOW_CODE");
+                (includeStop ? "" : " AND IsStop = 0") +
+                " order by ShowIndex, FlowId");
 
         }
 

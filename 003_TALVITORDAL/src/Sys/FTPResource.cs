@@ -40,7 +40,7 @@ namespace TALVITOR.DAL.Sys
 			/// <returns></returns>
 			public System.Data.DataTable LoadResourceClass()
 			{ 
-				return this.ExecuteTable("select distinct [ClassName] from " + _tablename+" order by [ClassName]");
+				return this.ExecuteTable("select distinct [ClassName] from Sys_FTPResource where TableName='" + _tablename + "' order by [ClassName]");
 			}
 			/// <summary>
 			/// 按照资源索引号加载资源数据
@@ -49,7 +49,7 @@ namespace TALVITOR.DAL.Sys
 			/// <returns></returns>
 			public System.Data.DataTable LoadResource(int resourceIndex)
 			{ 
-				return this.ExecuteTable("select * from Sys_FTPResource where ResourceIndex=" + resourceIndex.ToString());
+				return this.ExecuteTable("select *, ResourceIndex as id, ClassName as cclass, ExtensionName as cextname from Sys_FTPResource where ResourceIndex=" + resourceIndex.ToString());
 			}
 			/// <summary>
 			/// 按照分类名称和资源分类名称加载资源
@@ -71,7 +71,7 @@ namespace TALVITOR.DAL.Sys
 			/// <returns></returns>
 			public System.Data.DataTable LoadResourceList(string className)
 			{
-				string sql = "select * from Sys_FTPResource where TableName='" + _tablename + "'" + (className.Length > 0 ? " and ClassName='" + SqlEscape(className) + "'" : "") + " order by ResourceIndex";
+				string sql = "select *, ResourceIndex as id, ResourceName as cresourcename from Sys_FTPResource where TableName='" + _tablename + "'" + (className.Length > 0 ? " and ClassName='" + SqlEscape(className) + "'" : "") + " order by ResourceIndex";
 
 
 				return this.ExecuteTable(sql);

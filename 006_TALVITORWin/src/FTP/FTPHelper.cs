@@ -47,7 +47,7 @@ namespace TALVITOR.Win.FTP
         {
             get
             {
-                return FileHelper.GetCurrentDirectory() + "\\resourcefile\\";
+                return Path.Combine(FileHelper.GetCurrentDirectory(), "resourcefile") + Path.DirectorySeparatorChar;
             }
         }
 
@@ -207,7 +207,7 @@ namespace TALVITOR.Win.FTP
             }
             // This must name the file Download writes into LocalDirectory, since that file is
             // encrypted and deleted by name below.
-            string sFileName = ftp.LocalDirectory + "\\" + resouceId + extName;
+            string sFileName = Path.Combine(ftp.LocalDirectory, resouceId + extName);
 
             ftp.RemoteDirectory = "resourcefile/" + tableName + "/" + className;
             try
