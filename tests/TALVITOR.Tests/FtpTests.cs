@@ -1,68 +1,122 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Net;
-using TALVITOR.Utility.FTP;
+using System.Reflection;
+using System.Windows.Forms;
+using TALVITOR.DAL.Sys;
+using TALVITOR.DBUtility;
+using TALVITOR.Win.FTP;
 using Xunit;
 
 namespace TALVITOR.Tests
 {
-    public class FtpTests : IClassFixture<FtpServerFixture>, IDisposable
+    // 006's FTP image jobs against vsftpd (and the SQL Server stand-in for the screen); the settings
+    // are PubConstant's, as the program sets them at login.
+    [Collection("PubConstant")]
+    public class FtpTests : IClassFixture<FtpServerFixture>, IClassFixture<SqlServerFixture>, IDisposable
     {
         private readonly FtpServerFixture server;
-        private readonly string dir = Path.Combine(Path.GetTempPath(), "ftpclient_" + Guid.NewGuid().ToString("N"));
+        private readonly string image = Path.Combine(Path.GetTempPath(), "ftpimage_" + Guid.NewGuid().ToString("N") + ".png");
 
-        public FtpTests(FtpServerFixture server)
+        public FtpTests(FtpServerFixture server, SqlServerFixture sql)
         {
             this.server = server;
-            Directory.CreateDirectory(Path.Combine(dir, "up"));
-            Directory.CreateDirectory(Path.Combine(dir, "down"));
+            sql.UsePubConstant();
+            PubConstant.FTPServer = "127.0.0.1";
+            PubConstant.FTPPort = server.Port;
+            PubConstant.FTPUser = FtpServerFixture.User;
+            PubConstant.FTPPassword = FtpServerFixture.Password;
+            using (Bitmap bmp = new Bitmap(40, 30))
+            {
+                bmp.Save(image);
+            }
         }
 
         public void Dispose()
         {
-            Directory.Delete(dir, true);
+            File.Delete(image);
+            PubConstant.FTPServer = PubConstant.FTPPassword = string.Empty;
         }
 
-        private FtpClient NewClient(string remoteDirectory)
+        private string Remote(string path)
         {
-            FtpClient ftp = new FtpClient("127.0.0.1", server.Port, FtpServerFixture.User, FtpServerFixture.Password);
-            ftp.RemoteDirectory = remoteDirectory;
-            return ftp;
+            return Path.Combine(server.Root, "resourcefile", path);
         }
 
-        // The resource job as FTPHelper runs it: create the remote folder, upload, list, download, delete.
+        // Upload keeps a local copy and creates the remote folder; a picture missing from the cache is
+        // downloaded; after the delete a fetch finds nothing (550) and leaves no file.
         [Fact]
-        public void FtpClient_UploadListDownloadDelete()
+        public void FTPHelper_UploadsDownloadsAndDeletesAResource()
         {
-            byte[] image = { 0x89, 0x50, 0x4E, 0x47, 0, 1, 2, 0xFF };
-            File.WriteAllBytes(Path.Combine(dir, "up", "photo.png"), image);
-            FtpClient ftp = NewClient("resourcefile/T/default");
-            ftp.LocalDirectory = Path.Combine(dir, "up");
+            FTPHelper helper = new FTPHelper();
+            string cache = Path.Combine(helper.LocalDirectory, "9101.png");
+            helper.UploadFtpResourceFile(9101, "card", "", image);
+            Assert.Equal(File.ReadAllBytes(image), File.ReadAllBytes(Remote("card/default/9101.png")));
+            Assert.Equal(new[] { "9101.png" }, helper.ftp.ListDirectory("*.png", false));
 
-            Assert.Empty(ftp.ListDirectory("*.abc", true));
-            ftp.Upload("photo.png", "7.png");
-            ftp.Upload("photo.png", "8.jpg");
-            Assert.Equal(new[] { "7.png" }, ftp.ListDirectory("*.png", false));
-            Assert.Equal(image, File.ReadAllBytes(Path.Combine(server.Root, "resourcefile", "T", "default", "7.png")));
+            File.Delete(cache);
+            Assert.Equal(new Size(40, 30), helper.GetFTPImage(9101, "card", "", ".png", Color.White, false).Size);
+            Assert.True(File.Exists(cache));
 
-            ftp.LocalDirectory = Path.Combine(dir, "down");
-            ftp.Download("7.png");
-            Assert.Equal(image, File.ReadAllBytes(Path.Combine(dir, "down", "7.png")));
-
-            ftp.DeleteFile("7.png");
-            Assert.Empty(ftp.ListDirectory("*.png", false));
+            helper.DeleteFtpResourceFile(9101, "card", "", ".png");
+            Assert.Empty(helper.ftp.ListDirectory("*.png", false));
+            File.Delete(cache);
+            Assert.Null(helper.GetFTPImage(9101, "card", "", ".png", Color.White, true));
+            Assert.False(File.Exists(cache));
+            helper.DeleteFtpResourceFile(9101, "card", "", ".png");
         }
 
+        // Only "not found" means no picture; a refused login reaches the caller.
         [Fact]
-        public void FtpClient_MissingFileOrLoginFails()
+        public void FTPHelper_LoginFailureIsNotTakenForAMissingFile()
         {
-            FtpClient ftp = NewClient("nothere");
-            ftp.LocalDirectory = Path.Combine(dir, "down");
-            Assert.Throws<WebException>(() => ftp.Download("1.png"));
-            Assert.False(File.Exists(Path.Combine(dir, "down", "1.png")));
-            Assert.Throws<WebException>(() => ftp.DeleteFile("1.png"));
-            FtpClient wrongPassword = new FtpClient("127.0.0.1", server.Port, FtpServerFixture.User, "wrong");
-            Assert.Throws<WebException>(() => wrongPassword.ListDirectory("*", false));
+            PubConstant.FTPPassword = "wrong";
+            FTPHelper helper = new FTPHelper();
+            Assert.Throws<WebException>(() => helper.GetFTPImage(9102, "card", "", ".png", Color.White, true));
+            Assert.Throws<WebException>(() => helper.DeleteFtpResourceFile(9102, "card", "", ".png"));
+        }
+
+        // The picture library screen: a picture added under a new class is stored and uploaded;
+        // reopened on its id (as the designer does) it is listed, fetched and shown; then deleted.
+        [Fact]
+        public void FtpImageScreen_AddsShowsAndDeletesAPicture()
+        {
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            int id;
+            // The screen reports its errors in message boxes; these are closed, so a fault fails the
+            // asserts instead of waiting for a click.
+            Timer closer = new Timer { Interval = 200 };
+            closer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open.GetType().Name == "MessageBoxForm") { open.Close(); break; }
+                }
+            };
+            closer.Start();
+            using (frmFTPImageResource frm = new frmFTPImageResource("card"))
+            {
+                // As the designer opens it; then what the add button does once its file and property
+                // dialogs are answered.
+                frm.UseInPOS = true;
+                typeof(frmFTPImageResource).GetMethod("AddImage", flags).Invoke(frm, new object[] { "logo", "cola", ".png", image });
+                id = frm.SelectedImageIndex;
+            }
+            Assert.True(File.Exists(Remote("card/logo/" + id + ".png")));
+            File.Delete(Path.Combine(new FTPHelper().LocalDirectory, id + ".png"));
+
+            using (frmFTPImageResource frm = new frmFTPImageResource("card", id))
+            {
+                Assert.False(frm.IsDisposed);
+                Assert.Equal("cola", ((DevExpress.XtraEditors.BaseListBoxControl)typeof(frmFTPImageResource).GetField("lstImage", flags).GetValue(frm)).SelectedItem);
+                Assert.Equal(new Size(40, 30), frm.Image.Size);
+                typeof(frmFTPImageResource).GetMethod("DeleteImage", flags).Invoke(frm, null);
+            }
+            Assert.False(File.Exists(Remote("card/logo/" + id + ".png")));
+            Assert.Equal(0, new FTPResource("card").LoadResourceList("").Rows.Count);
+            File.Delete(Path.Combine(new FTPHelper().LocalDirectory, id + ".png"));
+            closer.Dispose();
         }
     }
 }

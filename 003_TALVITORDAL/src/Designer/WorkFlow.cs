@@ -285,8 +285,8 @@ namespace TALVITOR.DAL.Designer
                     sb.Append("DECLARE @flowId INT SET @flowId = ");
                     sb.Append(flowId.ToString());
                     sb.Append(" ");
-                    sb.Append("INSERT INTO [FlowItemType] (FlowId, ItemId, ItemCode, ItemName, ShowIndex, CheckSummaryId, OrderTypeCode, ResultInNumber, ResultOutNumber, ResultDataType, ResultPrint, IsPublic, PrintFileName, AutoQuality, IsMasterCheck, MasterQueueCode, ResultInCount, ResultInSort, ResultInSurface, HttpPath, CanOperReturnType, ComputeType, StartTimeComputeType, EndTimeComputeType, TimeComputeInterval, TimeoutInterval, MasterQueueCodeProdTypeCode, ProdTypeCode, OpenPaperMode, ImageIndex, Left, Top, Right, Bottom, PagesCount, citemsection, iitemtype, citemcaption, iwidth, iheight, bresourceimage, cresourceimagename, pimage, bimgfromftp, bstretch, iforecolor, ilinewidth, iarrowdirect, cfontfamily, ctext, itextalign, iborder) "
-                        + "SELECT @flowId, ItemId, ItemCode, ItemName, ShowIndex, CheckSummaryId, OrderTypeCode, ResultInNumber, ResultOutNumber, ResultDataType, ResultPrint, IsPublic, PrintFileName, AutoQuality, IsMasterCheck, MasterQueueCode, ResultInCount, ResultInSort, ResultInSurface, HttpPath, CanOperReturnType, ComputeType, StartTimeComputeType, EndTimeComputeType, TimeComputeInterval, TimeoutInterval, MasterQueueCodeProdTypeCode, ProdTypeCode, OpenPaperMode, ImageIndex, Left, Top, Right, Bottom, PagesCount, citemsection, iitemtype, citemcaption, iwidth, iheight, bresourceimage, cresourceimagename, pimage, bimgfromftp, bstretch, iforecolor, ilinewidth, iarrowdirect, cfontfamily, ctext, itextalign, iborder "
+                    sb.Append("INSERT INTO [FlowItemType] (FlowId, ItemId, ItemCode, ItemName, ShowIndex, CheckSummaryId, OrderTypeCode, ResultInNumber, ResultOutNumber, ResultDataType, ResultPrint, IsPublic, PrintFileName, AutoQuality, IsMasterCheck, MasterQueueCode, ResultInCount, ResultInSort, ResultInSurface, HttpPath, CanOperReturnType, ComputeType, StartTimeComputeType, EndTimeComputeType, TimeComputeInterval, TimeoutInterval, MasterQueueCodeProdTypeCode, ProdTypeCode, OpenPaperMode, ImageIndex, [Left], [Top], [Right], [Bottom], PagesCount, citemsection, iitemtype, citemcaption, iwidth, iheight, bresourceimage, cresourceimagename, pimage, bimgfromftp, bstretch, iforecolor, ilinewidth, iarrowdirect, cfontfamily, ctext, itextalign, iborder) "
+                        + "SELECT @flowId, ItemId, ItemCode, ItemName, ShowIndex, CheckSummaryId, OrderTypeCode, ResultInNumber, ResultOutNumber, ResultDataType, ResultPrint, IsPublic, PrintFileName, AutoQuality, IsMasterCheck, MasterQueueCode, ResultInCount, ResultInSort, ResultInSurface, HttpPath, CanOperReturnType, ComputeType, StartTimeComputeType, EndTimeComputeType, TimeComputeInterval, TimeoutInterval, MasterQueueCodeProdTypeCode, ProdTypeCode, OpenPaperMode, ImageIndex, [Left], [Top], [Right], [Bottom], PagesCount, citemsection, iitemtype, citemcaption, iwidth, iheight, bresourceimage, cresourceimagename, pimage, bimgfromftp, bstretch, iforecolor, ilinewidth, iarrowdirect, cfontfamily, ctext, itextalign, iborder "
                         + "FROM [FlowItemType] WHERE FlowId = @sourceFlowId");
 
                     ExecuteNonQuery(sb.ToString());
@@ -414,7 +414,7 @@ namespace TALVITOR.DAL.Designer
         {
             // Only flows created by this user are listed here. Public and role-shared flows are
             // not included.
-            string strSql = "SELECT * FROM [FlowMainType] WHERE FlowType = " + ((int)_flowType).ToString()
+            string strSql = "SELECT *, FlowId AS iflowid, FlowName AS cflowname, ShowIndex AS iindex, IsStop AS bstopflag FROM [FlowMainType] WHERE FlowType = " + ((int)_flowType).ToString()
                           + " AND UserId = " + userId.ToString() + " ORDER BY FlowName";
 
             return ExecuteTable(strSql);

@@ -33,7 +33,7 @@ namespace TALVITOR.Win.FTP
             {
                 _dalImage = dalImage;
                 txtFileName.Text = imageFileName;
-                // Suggests the text between the last directory separator and the last dot as the name, so
+                // Suggests the text between the last path separator and the last dot as the name, so
                 // "C:\img\cola.png" gives "cola"; without a separator past the first character, or
                 // a dot after it, the box stays empty.
                 int index = imageFileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
