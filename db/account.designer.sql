@@ -6,68 +6,10 @@
 -- leaves empty, so their columns other than the keys and required names are nullable.
 
 -- ---------------------------------------------------------------------------------------------
--- Query design (Designer.Query): queries, their items and source tables
+-- Query design (Designer.Query): the queries, items and source tables are the tables QueryApply
+-- runs (qrydict, qrydict_detail, qrydict_table, below)
 -- ---------------------------------------------------------------------------------------------
 CREATE SCHEMA Designer
-GO
-
--- Custom queries get ids from 10001 on (Query.NewQueryId).
-CREATE TABLE Designer.Query (
-    QueryId           int            NOT NULL PRIMARY KEY,
-    QueryCode         nvarchar(50)   NOT NULL,
-    QueryName         nvarchar(100)  NULL,
-    SubId             nvarchar(10)   NULL DEFAULT '',
-    CommandType       int            NULL DEFAULT 0,
-    CommandText       nvarchar(max)  NULL,
-    PrimaryTable      nvarchar(100)  NULL,
-    IsStop            bit            NULL DEFAULT 0,
-    SortIndex         int            NULL DEFAULT 0,
-    ColumnSetId       int            NULL DEFAULT 0,
-    FilterId          int            NULL DEFAULT 0,
-    DataBSAccont      int            NULL DEFAULT 0,
-    RecordCriteriaId  int            NULL DEFAULT 0
-)
-GO
-
--- Rows with IsSortTotalField = 1 are the query's parameter items (Query.LoadQueryParaItems).
-CREATE TABLE Designer.QueryItem (
-    QueryId                int            NOT NULL,
-    ItemNo                 nvarchar(20)   NOT NULL,
-    ItemCode               int            NULL DEFAULT 0,
-    ItemName               nvarchar(100)  NULL,
-    ItemDataIndex          int            NULL DEFAULT 0,
-    SQLString              nvarchar(max)  NULL,
-    ParaType               int            NULL DEFAULT 0,
-    ParaValue              nvarchar(200)  NULL,
-    [Precision]            int            NULL DEFAULT 0,
-    ShowAlign              int            NULL DEFAULT 0,
-    ShowData               bit            NULL DEFAULT 1,
-    ShowOrder              int            NULL DEFAULT 0,
-    ShowZeroIsEmpty        bit            NULL DEFAULT 0,
-    SortIndex              int            NULL DEFAULT 0,
-    UseThousandsSeparator  int            NULL DEFAULT 0,
-    AddNew                 int            NULL DEFAULT 0,
-    Edit                   int            NULL DEFAULT 0,
-    IsData                 bit            NULL DEFAULT 1,
-    IsHide                 bit            NULL DEFAULT 0,
-    IsNameField            bit            NULL DEFAULT 0,
-    IsParameter            bit            NULL DEFAULT 0,
-    IsReadOnly             bit            NULL DEFAULT 0,
-    IsSortTotalField       bit            NULL DEFAULT 0,
-    PRIMARY KEY (QueryId, ItemNo)
-)
-GO
-
-CREATE TABLE Designer.QuerySourceTable (
-    QueryId      int            NOT NULL,
-    SourceIndex  int            NOT NULL,
-    TableName    nvarchar(100)  NOT NULL,
-    AliasName    nvarchar(50)   NULL,
-    ParentIndex  int            NULL DEFAULT 0,
-    JoinType     nvarchar(20)   NULL,
-    JoinFields   nvarchar(500)  NULL,
-    PRIMARY KEY (QueryId, SourceIndex)
-)
 GO
 
 CREATE TABLE Designer.DataType (
@@ -114,21 +56,21 @@ GO
 
 -- Copies a query with its items and source tables under a new code; returns the new id.
 CREATE PROCEDURE Designer.UP_CopyQuery
-    @QueryId_src int, @QueryCode nvarchar(50)
+    @iQryId_src int, @cQueryName nvarchar(50)
 AS
 BEGIN
     DECLARE @newId int
-    SELECT @newId = ISNULL(MAX(QueryId), 0) + 1 FROM Designer.Query
+    SELECT @newId = ISNULL(MAX(iQryId), 0) + 1 FROM qrydict
     IF @newId < 10001 SET @newId = 10001
-    INSERT INTO Designer.Query (QueryId, QueryCode, QueryName, SubId, CommandType, CommandText, PrimaryTable, IsStop, SortIndex, ColumnSetId, FilterId, DataBSAccont, RecordCriteriaId)
-    SELECT @newId, @QueryCode, @QueryCode, SubId, CommandType, CommandText, PrimaryTable, IsStop, SortIndex, 0, 0, 0, 0
-      FROM Designer.Query WHERE QueryId = @QueryId_src
-    INSERT INTO Designer.QueryItem (QueryId, ItemNo, ItemCode, ItemName, ItemDataIndex, SQLString, ParaType, ParaValue, [Precision], ShowAlign, ShowData, ShowOrder, ShowZeroIsEmpty, SortIndex, UseThousandsSeparator, AddNew, Edit, IsData, IsHide, IsNameField, IsParameter, IsReadOnly, IsSortTotalField)
-    SELECT @newId, ItemNo, ItemCode, ItemName, ItemDataIndex, SQLString, ParaType, ParaValue, [Precision], ShowAlign, ShowData, ShowOrder, ShowZeroIsEmpty, SortIndex, UseThousandsSeparator, AddNew, Edit, IsData, IsHide, IsNameField, IsParameter, IsReadOnly, IsSortTotalField
-      FROM Designer.QueryItem WHERE QueryId = @QueryId_src
-    INSERT INTO Designer.QuerySourceTable (QueryId, SourceIndex, TableName, AliasName, ParentIndex, JoinType, JoinFields)
-    SELECT @newId, SourceIndex, TableName, AliasName, ParentIndex, JoinType, JoinFields
-      FROM Designer.QuerySourceTable WHERE QueryId = @QueryId_src
+    SELECT * INTO #q FROM qrydict WHERE iQryId = @iQryId_src
+    UPDATE #q SET iQryId = @newId, cQueryName = @cQueryName, cHjCaption = @cQueryName
+    INSERT INTO qrydict SELECT * FROM #q
+    SELECT * INTO #i FROM qrydict_detail WHERE iqryid = @iQryId_src
+    UPDATE #i SET iqryid = @newId
+    INSERT INTO qrydict_detail SELECT * FROM #i
+    SELECT * INTO #t FROM qrydict_table WHERE iQryId = @iQryId_src
+    UPDATE #t SET iQryId = @newId
+    INSERT INTO qrydict_table SELECT * FROM #t
     SELECT @newId
 END
 GO
@@ -187,95 +129,153 @@ GO
 -- ---------------------------------------------------------------------------------------------
 -- Running a designed query (Designer.QueryApply), print log
 -- ---------------------------------------------------------------------------------------------
--- iCommandType 0 runs cCommandText as it is; any other type builds the select from the items.
+-- iCommandType 0 builds the select from the items, 1 runs the stored procedure cCommandText, 2
+-- runs cCommandText as it is. The designer (Designer.Query) writes cqryname, cqrycaption, csubid,
+-- cprimarytable, bneedpagesum, bneedsum into cQueryName, cHjCaption, cSub, cPrimaryFactTable,
+-- bNeedHjRow, bNeedSumRow.
 CREATE TABLE qrydict (
     iQryId              int            NOT NULL PRIMARY KEY,
     cQueryName          nvarchar(50)   NOT NULL,
-    cSub                nvarchar(10)   NOT NULL DEFAULT '',
+    cSub                nvarchar(10)   NULL DEFAULT '',
     cHjCaption          nvarchar(100)  NULL,
-    iCommandType        int            NOT NULL DEFAULT 0,
+    iCommandType        int            NULL DEFAULT 0,
     cCommandText        nvarchar(max)  NULL,
     cOriginalSelectSql  nvarchar(max)  NULL,
     cPrimaryFactTable   nvarchar(200)  NULL,
     cFactTablename      nvarchar(100)  NULL,
-    bSysflag            bit            NOT NULL DEFAULT 0,
-    bChartReport        bit            NOT NULL DEFAULT 0,
+    bSysflag            bit            NULL DEFAULT 0,
+    bChartReport        bit            NULL DEFAULT 0,
     cChartParas         nvarchar(500)  NULL,
-    bAllowAutoGroup     bit            NOT NULL DEFAULT 1,
+    bAllowAutoGroup     bit            NULL DEFAULT 1,
     cHderFontFamily     nvarchar(50)   NULL,
     cBodyFontFamily     nvarchar(50)   NULL,
     cHeadFontFamily     nvarchar(50)   NULL,
-    iHeaderRows         int            NOT NULL DEFAULT 0,
-    iHeaderCols         int            NOT NULL DEFAULT 0,
-    iTopRows            int            NOT NULL DEFAULT 0,
-    iTopCols            int            NOT NULL DEFAULT 0,
-    iBodyRows           int            NOT NULL DEFAULT 0,
-    iBodyFixRows        int            NOT NULL DEFAULT 0,
-    iBodyCols           int            NOT NULL DEFAULT 0,
-    iBodyPageRows       int            NOT NULL DEFAULT 0,
-    iBottomRows         int            NOT NULL DEFAULT 0,
-    iBottomCols         int            NOT NULL DEFAULT 0,
-    iFooterRows         int            NOT NULL DEFAULT 0,
-    iFooterCols         int            NOT NULL DEFAULT 0,
-    bNeedHjRow          bit            NOT NULL DEFAULT 0,
-    bNeedSumRow         bit            NOT NULL DEFAULT 0,
-    bAllowResetColumn   bit            NOT NULL DEFAULT 0,
-    bRelation           bit            NOT NULL DEFAULT 0,
+    iHeaderRows         int            NULL DEFAULT 0,
+    iHeaderCols         int            NULL DEFAULT 0,
+    iTopRows            int            NULL DEFAULT 0,
+    iTopCols            int            NULL DEFAULT 0,
+    iBodyRows           int            NULL DEFAULT 0,
+    iBodyFixRows        int            NULL DEFAULT 0,
+    iBodyCols           int            NULL DEFAULT 0,
+    iBodyPageRows       int            NULL DEFAULT 0,
+    iBottomRows         int            NULL DEFAULT 0,
+    iBottomCols         int            NULL DEFAULT 0,
+    iFooterRows         int            NULL DEFAULT 0,
+    iFooterCols         int            NULL DEFAULT 0,
+    bNeedHjRow          bit            NULL DEFAULT 0,
+    bNeedSumRow         bit            NULL DEFAULT 0,
+    bAllowResetColumn   bit            NULL DEFAULT 0,
+    bRelation           bit            NULL DEFAULT 0,
     cRelationTable      nvarchar(100)  NULL,
     cRelationColumn     nvarchar(100)  NULL,
     cRelationKeyColumn  nvarchar(100)  NULL,
-    bPrintRowid         bit            NOT NULL DEFAULT 0,
+    bPrintRowid         bit            NULL DEFAULT 0,
     cSumCaption         nvarchar(50)   NULL,
-    iSumRowHeight       int            NOT NULL DEFAULT 0,
-    bSumDefaultFont     bit            NOT NULL DEFAULT 1,
+    iSumRowHeight       int            NULL DEFAULT 0,
+    bSumDefaultFont     bit            NULL DEFAULT 1,
     cSumFontFamily      nvarchar(50)   NULL,
-    iFixRows            int            NOT NULL DEFAULT 1,
-    iFixRowHeight       int            NOT NULL DEFAULT 21,
-    iRowHeight          int            NOT NULL DEFAULT 21,
-    iShowDataTime       int            NOT NULL DEFAULT 0,
-    iDataFrom           int            NOT NULL DEFAULT 0,
-    cParameter          nvarchar(500)  NULL
+    iFixRows            int            NULL DEFAULT 1,
+    iFixRowHeight       int            NULL DEFAULT 21,
+    iRowHeight          int            NULL DEFAULT 21,
+    iShowDataTime       int            NULL DEFAULT 0,
+    iDataFrom           int            NULL DEFAULT 0,
+    cParameter          nvarchar(500)  NULL,
+    IsStop              bit            NULL DEFAULT 0,
+    SortIndex           int            NULL DEFAULT 0
 )
 GO
 
--- cField classes an item: Select, group, Row, Column, DataGrand, QueryFilter, or a filter part
--- named as Designer.FilterPart (WhereClause, Having, Common, ...). Filter items put their
--- conditions in cValue1..4 (each slot one AND chain, the slots OR-ed). The Select items are the
--- query's column settings; icolpos..bfixed lay out the grid.
+-- The items as the query screens name them: bselect marks a column of the select; cgroupby is
+-- 'group' (group by), 'var' (a column per value) or the filter part (Designer.FilterPart: WhereClause,
+-- Having ...) whose condition is cfilter0 (cValue2..4 further OR-ed conditions); cqryfield is the
+-- expression, ctblcode its table alias. QueryApply reads cqryfield, ctblcode, cgroupby, cordertype,
+-- busuallyfilter, cfilter0, iindex as cExpCode, cTableAlias, cField, cSortFlag, bUsually, cValue1, iId.
+-- Rows with IsSortTotalField = 1 are the query's parameter items (Query.LoadQueryParaItems).
 CREATE TABLE qrydict_detail (
-    iQryId       int            NOT NULL,
-    iId          int            NOT NULL,
-    cFldCode     nvarchar(50)   NOT NULL,
-    cCaption     nvarchar(100)  NULL,
-    cField       nvarchar(50)   NOT NULL DEFAULT 'Select',
-    cExpCode     nvarchar(500)  NULL,
-    cTableAlias  nvarchar(50)   NULL,
-    cValue1      nvarchar(500)  NULL,
-    cValue2      nvarchar(500)  NULL,
-    cValue3      nvarchar(500)  NULL,
-    cValue4      nvarchar(500)  NULL,
-    bNoFilter    bit            NOT NULL DEFAULT 0,
-    bUsually     bit            NOT NULL DEFAULT 0,
-    iOrder       int            NOT NULL DEFAULT 0,
-    iPrintPart   int            NOT NULL DEFAULT 0,
-    bVisible     bit            NOT NULL DEFAULT 1,
-    bHidden      bit            NOT NULL DEFAULT 0,
-    bDeleted     bit            NOT NULL DEFAULT 0,
-    bSysflag     bit            NOT NULL DEFAULT 0,
-    cSortFlag    nvarchar(10)   NULL,
-    iGrantCol    int            NOT NULL DEFAULT 0,
-    cParameter   nvarchar(100)  NULL,
-    icolpos      int            NOT NULL DEFAULT 0,
-    icolwidth    int            NOT NULL DEFAULT 80,
-    itextalign   int            NOT NULL DEFAULT 0,
-    cformat      nvarchar(50)   NULL,
-    bfixed       bit            NOT NULL DEFAULT 0,
-    PRIMARY KEY (iQryId, iId)
+    iqryid                 int            NOT NULL,
+    iindex                 int            NOT NULL,
+    cfldcode               nvarchar(50)   NOT NULL,
+    ccaption               nvarchar(100)  NULL,
+    cqryfield              nvarchar(500)  NULL,
+    ctblcode               nvarchar(50)   NULL,
+    idatatype              int            NULL DEFAULT 1,
+    bselect                bit            NULL DEFAULT 0,
+    bvisible               bit            NULL DEFAULT 1,
+    buse                   bit            NULL DEFAULT 1,
+    bprint                 bit            NULL DEFAULT 1,
+    bformula               bit            NULL DEFAULT 0,
+    bsysflag               bit            NULL DEFAULT 0,
+    cformat                nvarchar(50)   NULL,
+    itextalign             int            NULL DEFAULT 0,
+    icolpos                int            NULL DEFAULT 0,
+    icolwidth              int            NULL DEFAULT 80,
+    bfixed                 bit            NULL DEFAULT 0,
+    bmergerow              bit            NULL DEFAULT 0,
+    corder                 nvarchar(10)   NULL,
+    cordertype             nvarchar(10)   NULL,
+    iorderindex            int            NULL DEFAULT 0,
+    cgroupby               nvarchar(50)   NULL,
+    ineedsum               int            NULL DEFAULT 0,
+    bneedsum               bit            NULL DEFAULT 0,
+    bneedsubsum            bit            NULL DEFAULT 0,
+    bfilterbyuser          bit            NULL DEFAULT 0,
+    busuallyfilter         bit            NULL DEFAULT 0,
+    bmustsel               bit            NULL DEFAULT 0,
+    bsingle                bit            NULL DEFAULT 1,
+    cfilter0               nvarchar(500)  NULL,
+    cValue2                nvarchar(500)  NULL,
+    cValue3                nvarchar(500)  NULL,
+    cValue4                nvarchar(500)  NULL,
+    bNoFilter              bit            NULL DEFAULT 0,
+    cdefaultvalue          nvarchar(200)  NULL,
+    irefertype             int            NULL DEFAULT 0,
+    creferqry              nvarchar(100)  NULL,
+    creferfilter           nvarchar(500)  NULL,
+    creferlist             nvarchar(500)  NULL,
+    cdatagrant             nvarchar(50)   NULL,
+    iGrantCol              int            NULL DEFAULT 0,
+    cParameter             nvarchar(100)  NULL,
+    iOrder                 int            NULL DEFAULT 0,
+    bHidden                bit            NULL DEFAULT 0,
+    bDeleted               bit            NULL DEFAULT 0,
+    iPrintPart             int            NULL DEFAULT 0,
+    irow                   int            NULL DEFAULT 0,
+    icol                   int            NULL DEFAULT 0,
+    irowspan               int            NULL DEFAULT 1,
+    icolspan               int            NULL DEFAULT 1,
+    iwidth                 int            NULL DEFAULT 0,
+    iheight                int            NULL DEFAULT 0,
+    iimgindex              int            NULL DEFAULT 0,
+    cfontfamily            nvarchar(200)  NULL,
+    bhasborder             bit            NULL DEFAULT 0,
+    ItemCode               int            NULL DEFAULT 0,
+    ItemName               nvarchar(100)  NULL,
+    ItemDataIndex          int            NULL DEFAULT 0,
+    SQLString              nvarchar(max)  NULL,
+    ParaType               int            NULL DEFAULT 0,
+    ParaValue              nvarchar(200)  NULL,
+    [Precision]            int            NULL DEFAULT 0,
+    ShowAlign              int            NULL DEFAULT 0,
+    ShowData               bit            NULL DEFAULT 1,
+    ShowOrder              int            NULL DEFAULT 0,
+    ShowZeroIsEmpty        bit            NULL DEFAULT 0,
+    UseThousandsSeparator  int            NULL DEFAULT 0,
+    AddNew                 int            NULL DEFAULT 0,
+    Edit                   int            NULL DEFAULT 0,
+    IsData                 bit            NULL DEFAULT 1,
+    IsHide                 bit            NULL DEFAULT 0,
+    IsNameField            bit            NULL DEFAULT 0,
+    IsParameter            bit            NULL DEFAULT 0,
+    IsReadOnly             bit            NULL DEFAULT 0,
+    IsSortTotalField       bit            NULL DEFAULT 0,
+    PRIMARY KEY (iqryid, iindex)
 )
 GO
 
 -- The first row gives the base table (cFieldName cAlias); every row joins cJoinTable cJoinAlias
--- on cJoinColumn1 = cJoinColumn2 [and 3 = 4] [and 5 = 6] [and cJoinCondition].
+-- on cJoinColumn1 = cJoinColumn2 [and 3 = 4] [and 5 = 6] [and cJoinCondition]. The designer writes
+-- irelationindex, cprimarytbl, cprimarytblalias, csubtbl, csubtblalias, crelationfilter, bmustsel into
+-- iOrder, cFieldName, cAlias, cJoinTable, cJoinAlias, cJoinCondition, bMustJoin.
 CREATE TABLE qrydict_table (
     iQryId          int            NOT NULL,
     iOrder          int            NOT NULL,
@@ -292,7 +292,7 @@ CREATE TABLE qrydict_table (
     cJoinColumn5    nvarchar(100)  NULL,
     cJoinColumn6    nvarchar(100)  NULL,
     cJoinCondition  nvarchar(500)  NULL,
-    bMustJoin       bit            NOT NULL DEFAULT 0,
+    bMustJoin       bit            NULL DEFAULT 0,
     PRIMARY KEY (iQryId, iOrder)
 )
 GO
@@ -375,9 +375,9 @@ GO
 
 -- The select items of the designed queries, as ColumnSet.CreateColumnFromQuery registers them.
 CREATE VIEW BDQuery AS
-SELECT iQryId AS ID, iQryId AS Query_id, CAST(iQryId AS nvarchar(20)) AS Code,
-       cFldCode AS AttrCode, cCaption AS AttrCaption, cTableAlias AS TableCode
-FROM qrydict_detail WHERE cField = 'Select'
+SELECT iqryid AS ID, iqryid AS Query_id, CAST(iqryid AS nvarchar(20)) AS Code,
+       cfldcode AS AttrCode, ccaption AS AttrCaption, ctblcode AS TableCode
+FROM qrydict_detail WHERE bselect = 1
 GO
 
 CREATE TABLE HRSetDict (

@@ -14,7 +14,6 @@ namespace TALVITOR
         [STAThread]
         static void Main()
         {
-            Console.Error.WriteLine("DEBUG PN " + System.Diagnostics.Process.GetCurrentProcess().ProcessName);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             try

@@ -38,7 +38,7 @@ namespace TALVITOR.Tests
             Query q = new Query();
             int id = q.NewQueryId();
             DataRow m = q.TblMain.NewRow();
-            m["QueryId"] = id; m["QueryCode"] = "q" + id; m["SubId"] = "11";
+            m["iqryid"] = id; m["cqryname"] = "q" + id; m["csubid"] = "11";
             q.TblMain.Rows.Add(m);
             q.UpdateQuery();
             q.UpdateParaItems(new List<ParameterInfo> { new ParameterInfo("2", "年度", "2024") });
@@ -56,10 +56,10 @@ namespace TALVITOR.Tests
         [Fact]
         public void QueryApply_RunsTheDesignedQueryWithItsWhereFilter()
         {
-            _db.ExecuteNonQuery("INSERT INTO qrydict (iQryId, cQueryName, cSub, iCommandType, cCommandText) VALUES (1, 'Tables', '11', 0, 'select a.TableName from Sys_AllTables a {0} order by a.SortIndex')"
-                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode) VALUES (1, 1, 'TableName', 'Select', 'a.TableName')"
-                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode, cTableAlias, cValue1, cValue2) VALUES (1, 2, 'IsVoucherClass', 'WhereClause', 'IsVoucherClass', 'a', '=1', '=0')"
-                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode, cTableAlias, cValue1) VALUES (1, 3, 'SortIndex', 'WhereClause', 'SortIndex', 'a', '<4')");
+            _db.ExecuteNonQuery("INSERT INTO qrydict (iQryId, cQueryName, cSub, iCommandType, cCommandText) VALUES (1, 'Tables', '11', 2, 'select a.TableName from Sys_AllTables a {0} order by a.SortIndex')"
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, bselect, cqryfield) VALUES (1, 1, 'TableName', 1, 'a.TableName')"
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cgroupby, cqryfield, ctblcode, cfilter0, cValue2) VALUES (1, 2, 'IsVoucherClass', 'WhereClause', 'IsVoucherClass', 'a', '=1', '=0')"
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cgroupby, cqryfield, ctblcode, cfilter0) VALUES (1, 3, 'SortIndex', 'WhereClause', 'SortIndex', 'a', '<4')");
             QueryApply qa = new QueryApply();
             qa.LoadQuery("Tables", "11");
             qa.CreateSelectSql(false);
@@ -73,9 +73,9 @@ namespace TALVITOR.Tests
         [Fact]
         public void QueryApply_BuildsJoinsOnlyForUsedSourceTables()
         {
-            _db.ExecuteNonQuery("INSERT INTO qrydict (iQryId, cQueryName, cSub, iCommandType) VALUES (2, 'Rel', '11', 2)"
-                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode, iOrder, cSortFlag) VALUES (2, 1, 'TableName', 'Select', 'a.TableName', 1, 'desc')"
-                + " INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cField, cExpCode, iOrder) VALUES (2, 2, 'Parent', 'Select', 'r.ParentTable', 2)"
+            _db.ExecuteNonQuery("INSERT INTO qrydict (iQryId, cQueryName, cSub, iCommandType) VALUES (2, 'Rel', '11', 0)"
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, bselect, cqryfield, iOrder, cordertype) VALUES (2, 1, 'TableName', 1, 'a.TableName', 1, 'desc')"
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, bselect, cqryfield, iOrder) VALUES (2, 2, 'Parent', 1, 'r.ParentTable', 2)"
                 + " INSERT INTO qrydict_table (iQryId, iOrder, cFieldName, cAlias, cJoinType, cJoinTable, cJoinAlias, cJoinColumn1, cJoinColumn2) VALUES (2, 1, 'Sys_AllTables', 'a', 'inner join', 'Sys_TableRelationShips', 'r', 'TableName', 'TableName')"
                 + " INSERT INTO qrydict_table (iQryId, iOrder, cFieldName, cAlias, cJoinType, cJoinTable, cJoinAlias, cJoinColumn1, cJoinColumn2) VALUES (2, 2, 'Card', 'a', 'left join', 'Card', 'cd', 'TableName', 'CardType')");
             QueryApply qa = new QueryApply();
@@ -179,14 +179,14 @@ namespace TALVITOR.Tests
             int id = wf.AddNewWorkFlow("进货流程", "", 1, 1, "", true);
             wf.LoadWorkFlow(id);
             DataRow step = wf.TblItem.NewRow();
-            step["FlowId"] = id; step["ItemId"] = 1; step["ItemCode"] = "1201"; step["ItemName"] = "采购订单";
+            step["iflowid"] = id; step["iitemid"] = 1; step["cmenuid"] = "1201"; step["citemname"] = "采购订单";
             wf.TblItem.Rows.Add(step);
             wf.UpdateData();
 
             WorkFlow loaded = new WorkFlow(WorkFlowType.Normal);
             loaded.LoadWorkFlow(id);
-            Assert.Equal("进货流程", loaded.TblMain.Rows[0]["FlowName"]);
-            Assert.Equal("采购订单", loaded.TblItem.Rows[0]["ItemName"]);
+            Assert.Equal("进货流程", loaded.TblMain.Rows[0]["cflowname"]);
+            Assert.Equal("采购订单", loaded.TblItem.Rows[0]["citemname"]);
             Assert.Throws<Exception>(() => wf.DeleteWorkFlow(9999));
         }
 
@@ -225,7 +225,7 @@ namespace TALVITOR.Tests
         [Fact]
         public void GridReport_IsAddedAndOffersTheItemsOfItsQuery()
         {
-            _db.ExecuteNonQuery("INSERT INTO qrydict_detail (iQryId, iId, cFldCode, cCaption, cField) VALUES (3, 1, 'cinvcode', '存货编码', 'Select')");
+            _db.ExecuteNonQuery("INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect) VALUES (3, 1, 'cinvcode', '存货编码', 1)");
             GridReport gr = new GridReport();
             long id = gr.AddPrintModule("INV", "存货表", "", "", true, false, false, "", 20, true, "", "");
             gr.LoadReport(id);

@@ -17,7 +17,7 @@ namespace TALVITOR.DAL.Designer
         /// <summary>
         /// 报表数据来源查询的可选项目(查询的Select项)
         /// </summary>
-        public const string SelectRptItemSql = "SELECT cCaption AS SourceItemName,cFldCode AS ItemCode,iOrder FROM qrydict_detail WHERE cField='Select' AND iQryId=@RTP_ID ORDER BY iOrder";
-        public const string SelectRptqueryLen = "SELECT COUNT(*) FROM qrydict_detail WHERE cField='Select' AND iQryId=@RTP_ID";
+        public const string SelectRptItemSql = "SELECT cCaption AS SourceItemName,cFldCode AS ItemCode,iOrder FROM qrydict_detail WHERE bselect=1 AND iQryId=@RTP_ID ORDER BY iOrder";
+        public const string SelectRptqueryLen = "SELECT COUNT(*) FROM qrydict_detail WHERE bselect=1 AND iQryId=@RTP_ID";
     }
 }

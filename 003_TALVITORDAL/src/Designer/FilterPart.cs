@@ -3,7 +3,7 @@ using System;
 namespace TALVITOR.DAL.Designer
 {
     /// <summary>
-    /// 查询条件项的分类，名称即查询项(qrydict_detail.cField)中的分类值。
+    /// 查询条件项的分类，名称即查询项(qrydict_detail.cgroupby)中的分类值。
     /// 可组合使用，如 FilterByUserCondition | FilterByCustomerLayout。
     /// </summary>
     [Flags]

@@ -5,16 +5,16 @@ namespace TALVITOR.DAL.Designer
     /// </summary>
     public static class PubSQLColumn
     {
-        #region 查询主体(Designer.Query)
-        public const string Query_QueryId = "QueryId";
-        public const string Query_QueryCode = "QueryCode";
-        public const string Query_SubId = "SubId";
+        #region 查询主体(qrydict)
+        public const string Query_QueryId = "iQryId";
+        public const string Query_QueryCode = "cQueryName";
+        public const string Query_SubId = "cSub";
         public const string Query_IsStop = "IsStop";
         public const string Query_SortIndex = "SortIndex";
         #endregion
 
-        #region 查询项目(Designer.QueryItem)
-        public const string QueryItem_ItemNo = "ItemNo";
+        #region 查询项目(qrydict_detail)
+        public const string QueryItem_ItemNo = "cfldcode";
         public const string QueryItem_ItemCode = "ItemCode";
         public const string QueryItem_ItemName = "ItemName";
         public const string QueryItem_ItemDataIndex = "ItemDataIndex";
@@ -26,7 +26,7 @@ namespace TALVITOR.DAL.Designer
         public const string QueryItem_ShowData = "ShowData";
         public const string QueryItem_ShowOrder = "ShowOrder";
         public const string QueryItem_ShowZeroIsEmpty = "ShowZeroIsEmpty";
-        public const string QueryItem_SortIndex = "SortIndex";
+        public const string QueryItem_SortIndex = "iindex";
         public const string QueryItem_UseThousandsSeparator = "UseThousandsSeparator";
         public const string QueryItem_AddNew = "AddNew";
         public const string QueryItem_Edit = "Edit";
@@ -38,8 +38,8 @@ namespace TALVITOR.DAL.Designer
         public const string QueryItem_IsSortTotalField = "IsSortTotalField";
         #endregion
 
-        #region 查询数据源(Designer.QuerySourceTable)
-        public const string QuerySourceTable_SourceIndex = "SourceIndex";
+        #region 查询数据源(qrydict_table)
+        public const string QuerySourceTable_SourceIndex = "irelationindex";
         #endregion
 
         #region 系统表

@@ -117,6 +117,10 @@ namespace TALVITOR.DAL.Designer
 				// parameter. LoadQuery sets it by position.
 				this._daItem = this.CreateDataAdapter(TableOrViewName.Designer.Designer_QueryItem, PubSQLColumn.Query_QueryId, false);
 				this._daTable = this.CreateDataAdapter(TableOrViewName.Designer.Designer_QuerySourceTable, PubSQLColumn.Query_QueryId, false);
+				// The query screens name the query's and its source tables' columns their own way
+				// (the items already carry their names); the adapters map them.
+				MapColumns(dataAdapter, TableOrViewName.Designer.Designer_Query, "cQueryName=cqryname,cHjCaption=cqrycaption,cSub=csubid,cPrimaryFactTable=cprimarytable,bNeedHjRow=bneedpagesum,bNeedSumRow=bneedsum");
+				MapColumns(this._daTable, TableOrViewName.Designer.Designer_QuerySourceTable, "iOrder=irelationindex,cFieldName=cprimarytbl,cAlias=cprimarytblalias,cJoinTable=csubtbl,cJoinAlias=csubtblalias,cJoinCondition=crelationfilter,bMustJoin=bmustsel");
 
 				this.dataSet = new System.Data.DataSet();
 
@@ -156,6 +160,16 @@ namespace TALVITOR.DAL.Designer
 		}
 
 		#endregion
+
+		/// <summary>
+		/// 字段映射: "表字段=数据集字段,..."
+		/// </summary>
+		private static void MapColumns(System.Data.Common.DbDataAdapter adapter, string tableName, string columns)
+		{
+			System.Data.Common.DataTableMapping map = adapter.TableMappings.Add(tableName, tableName);
+			foreach (string pair in columns.Split(','))
+				map.ColumnMappings.Add(pair.Split('=')[0], pair.Split('=')[1]);
+		}
 
 		#region 根据所给ItemCode找出对应的DataRow对象
 
@@ -291,7 +305,7 @@ namespace TALVITOR.DAL.Designer
 		{
 			// An empty table gives 0, and any maximum below 10000 gives 10001, so custom ids never
 			// fall under 10001. The value is not reserved: two callers can get the same id.
-			int queryId = TypeConvert.ToInt(this.ExecuteScalar("SELECT ISNULL(MAX(QueryId),0) FROM Designer.Query"));
+			int queryId = TypeConvert.ToInt(this.ExecuteScalar("SELECT ISNULL(MAX(iQryId),0) FROM qrydict"));
 
 			//自定义查询Id从10001开始
 			if (queryId >= 10000)
@@ -346,9 +360,9 @@ namespace TALVITOR.DAL.Designer
 
 				// The main row, items, source tables, filter rules and column sets are all removed
 				// in one transaction. An unknown id deletes nothing and does not raise.
-				this.ExecuteNonQuery("DELETE FROM Designer.Query WHERE QueryId=" + qryId.ToString());
-				this.ExecuteNonQuery("DELETE FROM Designer.QueryItem WHERE QueryId=" + qryId.ToString());
-                this.ExecuteNonQuery("DELETE FROM Designer.QuerySourceTable WHERE QueryId=" + qryId.ToString());
+				this.ExecuteNonQuery("DELETE FROM qrydict WHERE iQryId=" + qryId.ToString());
+				this.ExecuteNonQuery("DELETE FROM qrydict_detail WHERE iQryId=" + qryId.ToString());
+                this.ExecuteNonQuery("DELETE FROM qrydict_table WHERE iQryId=" + qryId.ToString());
 
 				this.ExecuteNonQuery("DELETE FROM Sys.ColFilterChooseRule WHERE QueryId=" + qryId.ToString());
 				this.ExecuteNonQuery("DELETE FROM Sys.ColumnSet WHERE QueryId=" + qryId.ToString());

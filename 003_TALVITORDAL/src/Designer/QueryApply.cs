@@ -62,6 +62,11 @@ namespace TALVITOR.DAL.Designer
         public DataTable tblColsSetting;
         private string sql_select;
         private string _filterdatagrant;
+        /// <summary>
+        /// The items (qrydict_detail) under the screens' names and, for the code below, as cExpCode,
+        /// cTableAlias, cField, cSortFlag, bUsually, cValue1 and iId.
+        /// </summary>
+        private const string ItemColumns = "*, cqryfield cExpCode, ctblcode cTableAlias, cgroupby cField, cordertype cSortFlag, busuallyfilter bUsually, cfilter0 cValue1, iindex iId";
 
         public DataRow[] GetQueryFilterItem(FilterPart filterPart, bool justGetUsuallyFilterItem)
         {
@@ -83,7 +88,7 @@ namespace TALVITOR.DAL.Designer
 
         public DataRow[] GetQuerySelectItem()
         {
-            return tblitem.Select("cField='Select'");
+            return tblitem.Select("bselect=1");
         }
 
         public DataRow[] GetQueryDataGrandItem()
@@ -584,7 +589,7 @@ namespace TALVITOR.DAL.Designer
                         this.cqryparas = TALVITOR.Utility.TypeConvert.ToString(dr["cParameter"]);
                     }
                     //加载查询项
-                    tblitem = ExecuteTable("select * from qrydict_detail where iQryId=" + _qryId.ToString());
+                    tblitem = ExecuteTable("select " + ItemColumns + " from qrydict_detail where iQryId=" + _qryId.ToString());
 
                     //加载数据源
                     tblsource = ExecuteTable("select * from qrydict_table where iQryId=" + _qryId.ToString()
@@ -645,7 +650,7 @@ namespace TALVITOR.DAL.Designer
         private void LoadColumnSettings()
         {
             // The column settings are the query's select items, keyed by cFldCode like tblitem.
-            tblColsSetting = ExecuteTable("select * from qrydict_detail where cField='Select' and iQryId=" + _qryId.ToString() + " order by iOrder");
+            tblColsSetting = ExecuteTable("select " + ItemColumns + " from qrydict_detail where bselect=1 and iQryId=" + _qryId.ToString() + " order by iOrder");
             tblColsSetting.PrimaryKey = new DataColumn[] { tblColsSetting.Columns["cFldCode"] };
         }
         #endregion
@@ -667,9 +672,10 @@ namespace TALVITOR.DAL.Designer
                 this.LoadColumnSettings();
             }
 
-            // For a raw SQL query the stored command text is used as is. No columns, joins or
-            // data-grant SQL are built, and _filterdatagrant keeps its previous value.
-            if (icommandtype == QueryCommandTypeEnum.Text)
+            // Only a Text query (0, as the designer saves a plain query) is built from its items. For
+            // a stored procedure (1) or any other type the stored command text is used as is: no
+            // columns, joins or data-grant SQL are built, and _filterdatagrant keeps its previous value.
+            if (icommandtype != QueryCommandTypeEnum.Text)
             {
                 sql_select = ccommandtext;
                 return;
@@ -1125,7 +1131,7 @@ namespace TALVITOR.DAL.Designer
 
         private void HiddenNoLimitColumns()
         {
-            DataRow[] drs = this.tblitem.Select("cField='Select'", "cFldCode");
+            DataRow[] drs = this.tblitem.Select("bselect=1", "cFldCode");
             if (drs.Length == 0)
             {
                 return;
@@ -1268,7 +1274,7 @@ namespace TALVITOR.DAL.Designer
         public void SetItemVisible(int index, bool visible)
         {
             ExecuteNonQuery("update qrydict_detail set bVisible=" + (visible ? "1" : "0") + " "
-                            + "where iQryId=" + _qryId.ToString() + " and iId=" + index.ToString());
+                            + "where iQryId=" + _qryId.ToString() + " and iindex=" + index.ToString());
         }
         #endregion
 
@@ -1283,7 +1289,7 @@ namespace TALVITOR.DAL.Designer
         /// <returns></returns>
         public DataTable LoadStoreProcParameters(string procName)
         {
-            DataTable tbl = ExecuteTable("select cParameter from qrydict_detail where cExpCode='" + EscapeSql(procName) + "' and iGrantCol=6");
+            DataTable tbl = ExecuteTable("select cParameter from qrydict_detail where cqryfield='" + EscapeSql(procName) + "' and iGrantCol=6");
             // The parameter name becomes the key, so duplicate names across matching rows make
             // this assignment throw.
             tbl.PrimaryKey = new DataColumn[] { tbl.Columns[0] };

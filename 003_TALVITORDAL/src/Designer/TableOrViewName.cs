@@ -10,9 +10,10 @@ namespace TALVITOR.DAL.Designer
         /// </summary>
         public static class Designer
         {
-            public const string Designer_Query = "Designer.Query";
-            public const string Designer_QueryItem = "Designer.QueryItem";
-            public const string Designer_QuerySourceTable = "Designer.QuerySourceTable";
+            // The designed queries are the ones QueryApply runs.
+            public const string Designer_Query = "qrydict";
+            public const string Designer_QueryItem = "qrydict_detail";
+            public const string Designer_QuerySourceTable = "qrydict_table";
             public const string Designer_DataType = "Designer.DataType";
             public const string Designer_RDRecord = "Designer.RDRecord";
         }

@@ -110,7 +110,7 @@ namespace TALVITOR.DAL.User
         /// <returns></returns>
         public DataTable LoadAccounts()
         {
-            string strSql = "select accCode,accName,ispasswordprotected from  " + this.SysSchema + "tbSystemAccounts where sets='" + TALVITOR.DBUtility.PubConstant.GetConnectionPara("sets") + "' order by isDefault desc,accGuid";
+            string strSql = "select accCode as cacccode,accName as caccname,ispasswordprotected from  " + this.SysSchema + "tbSystemAccounts where sets='" + TALVITOR.DBUtility.PubConstant.GetConnectionPara("sets") + "' order by isDefault desc,accGuid";
             return ExecuteTable(strSql);
         }
        

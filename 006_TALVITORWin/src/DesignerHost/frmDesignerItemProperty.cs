@@ -57,16 +57,17 @@ namespace TALVITOR.Win.DesignerHost
             _control.Top = TypeConvert.ToInt(txtTop.Text);
             _control.Width = TypeConvert.ToInt(txtWidth.Text);
             _control.Height = TypeConvert.ToInt(txtHeight.Text);
-            // An empty font or colour leaves the control's own value.
+            // An empty font leaves the control's own; a colour is set only when it was changed,
+            // since not every control takes a transparent back colour.
             if (txtFont.KeyValue.Length > 0)
             {
                 _control.Font = FontHelper.BuildFontbyFamily(txtFont.KeyValue);
             }
-            if (txtColor.EditValue is Color)
+            if (txtColor.EditValue is Color && (Color)txtColor.EditValue != _control.ForeColor)
             {
                 _control.ForeColor = (Color)txtColor.EditValue;
             }
-            if (txtBackColor.EditValue is Color)
+            if (txtBackColor.EditValue is Color && (Color)txtBackColor.EditValue != _control.BackColor)
             {
                 _control.BackColor = (Color)txtBackColor.EditValue;
             }

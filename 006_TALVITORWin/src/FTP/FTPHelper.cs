@@ -547,7 +547,7 @@ namespace TALVITOR.Win.FTP
             {
                 UploadTaskQueue = new Queue<FtpUploadTaskItem>();
             }
-            string sFileName = FileHelper.GetCurrentDirectory() + "\\FTPUploadTask.xml";
+            string sFileName = Path.Combine(FileHelper.GetCurrentDirectory(), "FTPUploadTask.xml");
             if (File.Exists(sFileName))
             {
                 XMLHelper objHelper = new XMLHelper();
@@ -589,7 +589,7 @@ namespace TALVITOR.Win.FTP
                 XMLHelper objHelper = new XMLHelper();
                 // The file is overwritten each time. An empty queue writes an empty table and so
                 // clears earlier tasks.
-                objHelper.WriteXmlToFile(oFileTmpDS, FileHelper.GetCurrentDirectory() + "\\FTPUploadTask.xml");
+                objHelper.WriteXmlToFile(oFileTmpDS, Path.Combine(FileHelper.GetCurrentDirectory(), "FTPUploadTask.xml"));
             }
             catch (Exception)
             {

@@ -54,10 +54,13 @@ namespace TALVITOR.Win.Query
             // 
             // tabDesigner
             // 
+            this.tabDesigner.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
             this.tabDesigner.Location = new System.Drawing.Point(6, 6);
             this.tabDesigner.Name = "tabDesigner";
             this.tabDesigner.SelectedTabPage = this.pageItem;
-            this.tabDesigner.Size = new System.Drawing.Size(756, 430);
+            this.tabDesigner.Size = new System.Drawing.Size(888, 474);
             this.tabDesigner.TabIndex = 0;
             this.tabDesigner.TabPages.AddRange(new DevExpress.XtraTab.XtraTabPage[] {
             this.pageItem,
@@ -69,7 +72,7 @@ namespace TALVITOR.Win.Query
             this.pageItem.Controls.Add(this.gridItem);
             this.pageItem.Controls.Add(this.pnlpageItem);
             this.pageItem.Name = "pageItem";
-            this.pageItem.Size = new System.Drawing.Size(750, 400);
+            this.pageItem.Size = new System.Drawing.Size(882, 444);
             this.pageItem.Text = "栏目";
             // 
             // pnlpageItem
@@ -111,10 +114,12 @@ namespace TALVITOR.Win.Query
             // 
             // gridItem
             // 
+            this.gridItem.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)));
             this.gridItem.Location = new System.Drawing.Point(0, 34);
             this.gridItem.MainView = this.gvItem;
             this.gridItem.Name = "gridItem";
-            this.gridItem.Size = new System.Drawing.Size(220, 366);
+            this.gridItem.Size = new System.Drawing.Size(220, 410);
             this.gridItem.TabIndex = 1;
             this.gridItem.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvItem});
@@ -150,9 +155,12 @@ namespace TALVITOR.Win.Query
             // 
             // queryItemEdit1
             // 
+            this.queryItemEdit1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
             this.queryItemEdit1.Location = new System.Drawing.Point(224, 0);
             this.queryItemEdit1.Name = "queryItemEdit1";
-            this.queryItemEdit1.Size = new System.Drawing.Size(526, 400);
+            this.queryItemEdit1.Size = new System.Drawing.Size(658, 444);
             this.queryItemEdit1.TabIndex = 2;
             // 
             // pageTable
@@ -161,7 +169,7 @@ namespace TALVITOR.Win.Query
             this.pageTable.Controls.Add(this.gridTable);
             this.pageTable.Controls.Add(this.pnlpageTable);
             this.pageTable.Name = "pageTable";
-            this.pageTable.Size = new System.Drawing.Size(750, 400);
+            this.pageTable.Size = new System.Drawing.Size(882, 444);
             this.pageTable.Text = "来源表";
             // 
             // pnlpageTable
@@ -203,10 +211,12 @@ namespace TALVITOR.Win.Query
             // 
             // gridTable
             // 
+            this.gridTable.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)));
             this.gridTable.Location = new System.Drawing.Point(0, 34);
             this.gridTable.MainView = this.gvTable;
             this.gridTable.Name = "gridTable";
-            this.gridTable.Size = new System.Drawing.Size(220, 366);
+            this.gridTable.Size = new System.Drawing.Size(220, 410);
             this.gridTable.TabIndex = 1;
             this.gridTable.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvTable});
@@ -242,15 +252,19 @@ namespace TALVITOR.Win.Query
             // 
             // queryTableEdit1
             // 
+            this.queryTableEdit1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
             this.queryTableEdit1.Location = new System.Drawing.Point(224, 0);
             this.queryTableEdit1.Name = "queryTableEdit1";
-            this.queryTableEdit1.Size = new System.Drawing.Size(526, 400);
+            this.queryTableEdit1.Size = new System.Drawing.Size(658, 444);
             this.queryTableEdit1.TabIndex = 2;
             this.queryTableEdit1.UpdatedItem += new System.EventHandler(this.queryTableEdit1_UpdatedItem);
             // 
             // btnEnter
             // 
-            this.btnEnter.Location = new System.Drawing.Point(602, 444);
+            this.btnEnter.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnEnter.Location = new System.Drawing.Point(734, 488);
             this.btnEnter.Name = "btnEnter";
             this.btnEnter.Size = new System.Drawing.Size(75, 25);
             this.btnEnter.TabIndex = 1;
@@ -260,7 +274,8 @@ namespace TALVITOR.Win.Query
             // btnCancel
             // 
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnCancel.Location = new System.Drawing.Point(687, 444);
+            this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnCancel.Location = new System.Drawing.Point(819, 488);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 25);
             this.btnCancel.TabIndex = 2;
@@ -273,11 +288,10 @@ namespace TALVITOR.Win.Query
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(768, 476);
+            this.ClientSize = new System.Drawing.Size(900, 520);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnEnter);
             this.Controls.Add(this.tabDesigner);
-            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "frmQueryDesigner";

@@ -99,6 +99,7 @@ namespace TALVITOR.Win.Query
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "过滤";
+            this.Load += new System.EventHandler(this.frmQueryFilter_Load);
             this.Shown += new System.EventHandler(this.frmQueryFilter_Shown);
             ((System.ComponentModel.ISupportInitialize)(this.clPanel1)).EndInit();
             this.clPanel1.ResumeLayout(false);

@@ -59,14 +59,28 @@ namespace TALVITOR.Win.Query
             }
         }
 
-        /// <summary>
-        /// The form grows with the filter items, up to 460 px of items; more scroll.
-        /// </summary>
         private void CreateFilterItems()
         {
             queryFilterApply1.CreateFilterItems(this.ClientSize.Width);
-            int height = Math.Min(Math.Max(queryFilterApply1.Height, 60), 460);
-            this.ClientSize = new System.Drawing.Size(this.ClientSize.Width, height + clPanel1.Height);
+            FitFilterItems();
+        }
+
+        /// <summary>
+        /// The form grows with the filter items, up to 460 px of items; more scroll.
+        /// </summary>
+        private void FitFilterItems()
+        {
+            int bottom = 40;
+            foreach (Control ctl in queryFilterApply1.Controls)
+            {
+                bottom = Math.Max(bottom, ctl.Bottom + 10);
+            }
+            this.ClientSize = new System.Drawing.Size(this.ClientSize.Width, Math.Min(bottom, 460) + clPanel1.Height);
+        }
+
+        private void frmQueryFilter_Load(object sender, EventArgs e)
+        {
+            FitFilterItems();
         }
 
         private void frmQueryFilter_Shown(object sender, EventArgs e)

@@ -74,7 +74,7 @@ namespace TALVITOR.Win.Reference
         {
             TALVITOR.DAL.BaseData dal = new TALVITOR.DAL.BaseData();
             string refCode = TypeConvert.ToString(dal.ExecuteScalar("select cbaseitem1 from hfloginform where ckey=@ckey order by cbaseitem1",
-                CommandType.Text, new SqlParameter("@ckey", fieldName)));
+                CommandType.Text, new SqlParameter[] { new SqlParameter("@ckey", fieldName) }));
             if (refCode.Length == 0)
             {
                 throw new Exception("字段[" + fieldName + "]没有对应的参照档案！");

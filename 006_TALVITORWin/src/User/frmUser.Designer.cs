@@ -162,7 +162,7 @@ namespace TALVITOR.Win.User
             // 
             this.txtPassword0.PasswordChar = '*';
             this.txtPassword0.BackColor = System.Drawing.Color.Transparent;
-            this.txtPassword0.Caption = "口令    ";
+            this.txtPassword0.Caption = "登录口令";
             this.txtPassword0.Location = new System.Drawing.Point(10, 84);
             this.txtPassword0.Name = "txtPassword0";
             this.txtPassword0.Size = new System.Drawing.Size(200, 20);
