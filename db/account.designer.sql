@@ -91,6 +91,27 @@ INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortI
 INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('vDesVoucherType', N'单据类型', 1, 0, 5)
 GO
 
+-- The fields of those tables (Query.LoadSourceField); idatatype as DataTypeEnum, OuterQuery 1 hides
+-- a field from the designers.
+CREATE TABLE Sys_AllFields (
+    TableName     nvarchar(100)  NOT NULL,
+    iindex        int            NOT NULL DEFAULT 0,
+    cfieldname    nvarchar(100)  NOT NULL,
+    cfieldnamecn  nvarchar(100)  NOT NULL,
+    idatatype     int            NOT NULL DEFAULT 1,
+    OuterQuery    bit            NOT NULL DEFAULT 0,
+    PRIMARY KEY (TableName, cfieldname)
+)
+GO
+INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('C_USER', 1, 'USERCODE', N'用户编码', 1)
+INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('C_USER', 2, 'USERNAME', N'用户名称', 1)
+INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('C_USER', 3, 'STATUS', N'状态', 5)
+INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype, OuterQuery) VALUES ('C_USER', 4, 'PASSWORD', N'口令', 1, 1)
+INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('CL_ROLE', 1, 'ROLE_CODE', N'角色编码', 1)
+INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('CL_ROLE', 2, 'ROLE_NAME', N'角色名称', 1)
+INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('CL_ROLE', 3, 'DESCRIPTION', N'说明', 1)
+GO
+
 CREATE TABLE Sys_TableRelationShips (
     TableName       nvarchar(100)  NOT NULL,
     ParentTable     nvarchar(100)  NOT NULL,
@@ -275,7 +296,8 @@ GO
 -- The first row gives the base table (cFieldName cAlias); every row joins cJoinTable cJoinAlias
 -- on cJoinColumn1 = cJoinColumn2 [and 3 = 4] [and 5 = 6] [and cJoinCondition]. The designer writes
 -- irelationindex, cprimarytbl, cprimarytblalias, csubtbl, csubtblalias, crelationfilter, bmustsel into
--- iOrder, cFieldName, cAlias, cJoinTable, cJoinAlias, cJoinCondition, bMustJoin.
+-- iOrder, cFieldName, cAlias, cJoinTable, cJoinAlias, cJoinCondition, bMustJoin, and its join
+-- columns cprimaryfld0..2 = csubfld0..2 into cJoinColumn1 = 2, 3 = 4, 5 = 6.
 CREATE TABLE qrydict_table (
     iQryId          int            NOT NULL,
     iOrder          int            NOT NULL,

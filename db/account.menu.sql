@@ -29,7 +29,7 @@ GO
 
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1103', '账套管理', '11', 1, 3, 0, 0, 1, '11', NULL)
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('110301', '账套列表', '1103', 2, 1, 1, 0, 0, '11', 'TALVITOR.Win.AccManager.frmDBManager(view)')
-INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('110302', '新建账套', '1103', 2, 2, 1, 0, 0, '11', 'TALVITOR.Win.AccManager.frmDBManager(account)')
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('110302', '结转账套', '1103', 2, 2, 1, 0, 0, '11', 'TALVITOR.Win.AccManager.frmDBManager(account)')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('110303', '备份账套', '1103', 2, 3, 1, 0, 1, '11', 'TALVITOR.Win.AccManager.frmDBManager(backup)')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('110304', '恢复账套', '1103', 2, 4, 1, 0, 0, '11', 'TALVITOR.Win.AccManager.frmDBManager(restore)')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('110305', '修复账套', '1103', 2, 5, 1, 0, 0, '11', 'TALVITOR.Win.AccManager.frmDBManager(repair)')
@@ -64,6 +64,34 @@ GO
 
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('28', '门店收银', '28', 0, 5, 0, 0, 0, '28', NULL)
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2801', '数量输入', '28', 1, 1, 1, 1, 0, '28', 'TALVITOR.Win.POSControls.frmInputNumber(数量,2)')
+GO
+
+-- Customers: the base-item screens of 001 (master data list with its edit form, the simple list
+-- with its edit panel, the customer-shop relation) and a report, over the designed queries below.
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('21', '客户管理', '21', 0, 4, 0, 0, 0, '21', NULL)
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2101', '客户档案', '21', 1, 1, 1, 0, 0, '21', 'TALVITOR.frmCustomer(@menuid)')
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2102', '客户档案(简)', '21', 1, 2, 1, 0, 0, '21', 'TALVITOR.frmCustomerSmp(@menuid)')
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2103', '客户门店', '21', 1, 3, 1, 0, 0, '21', 'TALVITOR.frmCustomerShop(@menuid)')
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2104', '客户列表', '21', 1, 4, 1, 0, 1, '21', 'TALVITOR.Win.Query.frmBaseQuery(客户档案,@subid)')
+INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) SELECT MENU_ID, 'audit' FROM T_Open_Menu_1 WHERE MENU_ID IN ('2101', '2102')
+INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) SELECT MENU_ID, 'unau' FROM T_Open_Menu_1 WHERE MENU_ID IN ('2101', '2102')
+INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) VALUES ('2103', '修改')
+GO
+
+INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, iCommandType, cPrimaryFactTable) VALUES (801, '客户档案', '21', '客户档案', 1, 'Customer')
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 1, 'CusCode', '编码', 1, 'CusCode', 'Customer', 1, 90)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 2, 'CusName', '名称', 1, 'CusName', 'Customer', 2, 160)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 3, 'GroupCode', '分类', 1, 'GroupCode', 'Customer', 3, 70)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 4, 'Phone', '电话', 1, 'Phone', 'Customer', 4, 110)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 5, 'Address', '地址', 1, 'Address', 'Customer', 5, 200)
+INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, iCommandType, cPrimaryFactTable) VALUES (802, '客户门店', '21', '客户门店', 1, 'CustomerShop')
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (802, 1, 'CusCode', '客户编码', 1, 'CusCode', 'CustomerShop', 1, 100)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (802, 2, 'ShopCode', '门店编码', 1, 'ShopCode', 'CustomerShop', 2, 100)
+GO
+
+INSERT INTO customerclass (cuscode, cusname) VALUES ('01', '批发客户')
+INSERT INTO customerclass (cuscode, cusname) VALUES ('02', '零售客户')
+INSERT INTO Customer (CusCode, CusName, GroupCode, Phone, Address) VALUES ('01001', '华东批发', '01', '021-5550100', '上海市')
 GO
 
 -- Operations, named as frmGrant's columns: read and write on every command menu.

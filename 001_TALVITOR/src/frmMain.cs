@@ -124,9 +124,12 @@ namespace TALVITOR
             }
             catch (Exception ex)
             {
-                Console.Error.WriteLine("DEBUG " + System.Diagnostics.Process.GetCurrentProcess().ProcessName + " " + TALVITOR.Utility.FileHelper.GetCurrentDirectory() + " " + ex);
-                // The form is built by reflection, so its own error is the inner exception.
-                MsgBox.ShowErrorMessage(ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException.Message : ex.Message, caption);
+                // The form is built by reflection, so its own error is the innermost exception.
+                while (ex is TargetInvocationException && ex.InnerException != null)
+                {
+                    ex = ex.InnerException;
+                }
+                MsgBox.ShowErrorMessage(ex.Message, caption);
             }
         }
 

@@ -189,8 +189,8 @@ namespace TALVITOR.Tests
         public void QueryDesigner_SavesAnEditedItem()
         {
             SeedQuery();
-            TALVITOR.Win.Query.frmQueryDesigner frm = new TALVITOR.Win.Query.frmQueryDesigner(901, "");
-            When<TALVITOR.Win.Query.frmQueryDesigner>(f =>
+            frmQueryDesigner frm = new frmQueryDesigner(901, "");
+            When<frmQueryDesigner>(f =>
             {
                 GridView view = View(f, "gridItem");
                 view.FocusedRowHandle = Enumerable.Range(0, view.RowCount).First(i => (string)view.GetRowCellValue(i, "cfldcode") == "Phone");
@@ -209,10 +209,10 @@ namespace TALVITOR.Tests
             SeedQuery();
             TALVITOR.DAL.Designer.QueryApply query = new TALVITOR.DAL.Designer.QueryApply();
             query.LoadQuery(901);
-            TALVITOR.Win.Query.frmQueryFilter frm = new TALVITOR.Win.Query.frmQueryFilter(query);
-            When<TALVITOR.Win.Query.frmQueryFilter>(f =>
+            frmQueryFilter frm = new frmQueryFilter(query);
+            When<frmQueryFilter>(f =>
             {
-                When<TALVITOR.Win.Query.frmQueryDesigner>(d =>
+                When<frmQueryDesigner>(d =>
                 {
                     Find<CLButtonEdit>(d, "ccaption").Text = "代码";
                     Click(d, "btnSaveItem");
@@ -238,6 +238,21 @@ namespace TALVITOR.Tests
             });
             Assert.Equal(DialogResult.OK, frm.ShowDialog());
             Assert.Equal(new[] { "CL_ROLE", "角色" }, new[] { frm.SelectedTableName, frm.SelectedTableNameCN });
+        }
+
+        // The fields of several tables are listed together; the find text narrows them.
+        [Fact]
+        public void RefSourceField_ReturnsTheFieldChosenAmongTables()
+        {
+            frmRefSourceField frm = new frmRefSourceField(new TALVITOR.DAL.Designer.Query(), new List<string> { "C_USER", "CL_ROLE" });
+            When<frmRefSourceField>(f =>
+            {
+                Find<TextEdit>(f, "txtFind").Text = "名称";
+                View(f, "grid").FocusedRowHandle = 1;
+                Click(f, "btnEnter");
+            });
+            Assert.Equal(DialogResult.OK, frm.ShowDialog());
+            Assert.Equal(new[] { "ROLE_NAME", "角色名称" }, new[] { frm.SelectedFieldName, frm.SelectedFieldNameCN });
         }
 
         // An item without a dialog of its own gets the general one; its changes reach the item.
@@ -273,6 +288,49 @@ namespace TALVITOR.Tests
             CLMenuButton button = new DesignerPanel().CreateNewMenuButtonItem("0101", "客户");
             Assert.Equal(new[] { "0101", "客户", "客户档案" }, new[] { button.MenuId, button.MenuName, button.Text });
             Assert.Equal(new Rectangle(50, 50, 85, 58), button.Bounds);
+        }
+
+        // Of the user's flows the one picked comes back.
+        [Fact]
+        public void OpenWorkFlow_ReturnsThePickedFlow()
+        {
+            TALVITOR.DAL.Designer.WorkFlow flow = new TALVITOR.DAL.Designer.WorkFlow(TALVITOR.Entity.WorkFlowType.Normal);
+            int id = flow.AddNewWorkFlow("进货流程" + Environment.TickCount, "", 1, 1, "", false);
+            TALVITOR.Win.DesignerWorkFlow.frmOpenWorkFlow frm = new TALVITOR.Win.DesignerWorkFlow.frmOpenWorkFlow(flow);
+            When<TALVITOR.Win.DesignerWorkFlow.frmOpenWorkFlow>(f =>
+            {
+                GridView view = View(f, "grid");
+                view.FocusedRowHandle = Enumerable.Range(0, view.RowCount).First(i => Convert.ToInt32(view.GetRowCellValue(i, "iflowid")) == id);
+                Click(f, "btnEnter");
+            });
+            Assert.Equal(DialogResult.OK, frm.ShowDialog());
+            Assert.Equal(id, frm.FlowId);
+        }
+
+        // The reports chosen for a flow are stored as its Q items; other menus are not offered.
+        [Fact]
+        public void SelectQueryForFlow_StoresTheChosenReports()
+        {
+            db.ExecuteNonQuery("DELETE FROM T_Open_Menu_1 WHERE MENU_ID LIKE 'Z7%'; "
+                + "INSERT INTO T_Open_Menu_1(MENU_ID,MENU_NAME,MENU_PARENT_ID,MENU_GRADE,SHOW_INDEX,END_FLAG) VALUES('Z7','报表','Z7',0,1,0); "
+                + "INSERT INTO T_Open_Menu_1(MENU_ID,MENU_NAME,MENU_PARENT_ID,MENU_GRADE,SHOW_INDEX,END_FLAG,MENU_COMMAND) VALUES('Z701','客户查询','Z7',1,1,1,'TALVITOR.Win.Query.frmBaseQuery(q901,@subid)'); "
+                + "INSERT INTO T_Open_Menu_1(MENU_ID,MENU_NAME,MENU_PARENT_ID,MENU_GRADE,SHOW_INDEX,END_FLAG,MENU_COMMAND) VALUES('Z702','参数','Z7',1,2,1,'TALVITOR.Win.Sys.frmSystemSettings()')");
+            TALVITOR.DAL.Designer.WorkFlow flow = new TALVITOR.DAL.Designer.WorkFlow(TALVITOR.Entity.WorkFlowType.Normal);
+            int id = flow.AddNewWorkFlow("报表流程" + Environment.TickCount, "", 1, 1, "", true);
+            TALVITOR.Win.DesignerWorkFlow.frmSelectQueryForFlow frm = new TALVITOR.Win.DesignerWorkFlow.frmSelectQueryForFlow(TALVITOR.Entity.WorkFlowType.Normal, id);
+            When<TALVITOR.Win.DesignerWorkFlow.frmSelectQueryForFlow>(f =>
+            {
+                CLTreeList tree = Find<CLTreeList>(f, "tlMenu");
+                Assert.Null(tree.FindNodeByTagValue("Z702"));
+                tree.FocusedNode = tree.FindNodeByTagValue("Z701");
+                Click(f, "btnInsert");
+                Click(f, "btnEnter");
+            });
+            Assert.Equal(DialogResult.OK, frm.ShowDialog());
+            flow.LoadWorkFlow(id);
+            DataRow[] items = flow.TblItem.Select("citemsection='Q'");
+            Assert.Equal("Z701", Assert.Single(items)["cmenuid"]);
+            Assert.Equal("客户查询", items[0]["citemcaption"]);
         }
 
         [Fact]
@@ -357,6 +415,7 @@ namespace TALVITOR.Tests
             Assert.Equal("queued", File.ReadAllText(Path.Combine(server.Root, "resourcefile", "card", "default", "9301" + Path.GetExtension(file))));
             PubConstant.FTPServer = PubConstant.FTPPassword = string.Empty;
             File.Delete(file);
+            File.Delete(Path.Combine(helper.LocalDirectory, "9301" + Path.GetExtension(file)));
         }
 
         private static void When(Action<Form> act)

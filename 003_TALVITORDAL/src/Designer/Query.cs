@@ -120,7 +120,7 @@ namespace TALVITOR.DAL.Designer
 				// The query screens name the query's and its source tables' columns their own way
 				// (the items already carry their names); the adapters map them.
 				MapColumns(dataAdapter, TableOrViewName.Designer.Designer_Query, "cQueryName=cqryname,cHjCaption=cqrycaption,cSub=csubid,cPrimaryFactTable=cprimarytable,bNeedHjRow=bneedpagesum,bNeedSumRow=bneedsum");
-				MapColumns(this._daTable, TableOrViewName.Designer.Designer_QuerySourceTable, "iOrder=irelationindex,cFieldName=cprimarytbl,cAlias=cprimarytblalias,cJoinTable=csubtbl,cJoinAlias=csubtblalias,cJoinCondition=crelationfilter,bMustJoin=bmustsel");
+				MapColumns(this._daTable, TableOrViewName.Designer.Designer_QuerySourceTable, "iOrder=irelationindex,cFieldName=cprimarytbl,cAlias=cprimarytblalias,cJoinTable=csubtbl,cJoinAlias=csubtblalias,cJoinColumn1=cprimaryfld0,cJoinColumn2=csubfld0,cJoinColumn3=cprimaryfld1,cJoinColumn4=csubfld1,cJoinColumn5=cprimaryfld2,cJoinColumn6=csubfld2,cJoinCondition=crelationfilter,bMustJoin=bmustsel");
 
 				this.dataSet = new System.Data.DataSet();
 
@@ -820,7 +820,7 @@ namespace TALVITOR.DAL.Designer
         /// </summary>
         public DataTable LoadSourceField(string tableName)
         {
-            return this.ExecuteTable("SELECT * FROM " + ToSqlName(tableName) + " WHERE OuterQuery=0");
+            return this.ExecuteTable("SELECT * FROM " + TableOrViewName.Sys.Sys_AllFields + " WHERE " + PubSQLColumn.AllTables_TableName + "='" + ToSqlText(tableName) + "' AND OuterQuery=0 ORDER BY iindex");
         }
 
         #endregion

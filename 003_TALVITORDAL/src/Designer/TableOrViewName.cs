@@ -33,6 +33,7 @@ namespace TALVITOR.DAL.Designer
         {
             public const string Sys_Account = "Sys_Account";
             public const string Sys_AllTables = "Sys_AllTables";
+            public const string Sys_AllFields = "Sys_AllFields";
             public const string Sys_DataGrant = "Sys_DataGrant";
             public const string Sys_Sub = "t_sys_sub";
             public const string Sys_TableRelationShips = "Sys_TableRelationShips";
