@@ -1239,8 +1239,9 @@ INSERT INTO CL_EA_PC_Template (EAPCID, EAPCCode, EAPCName, EAPCType) VALUES (5, 
 INSERT INTO CL_EA_PC_Template (EAPCID, EAPCCode, EAPCName, EAPCType) VALUES (6, 'rate', N'利润率', 'Position')
 GO
 
+-- EA names a user by the user code (approvers, EAFlowDesigner.GetUserName, object scopes).
 CREATE VIEW CL_Sys_User AS
-SELECT USERID AS UserId, USERNAME AS UserName FROM C_USER
+SELECT USERCODE AS UserId, USERNAME AS UserName FROM C_USER
 GO
 
 CREATE VIEW CL_Sys_Role AS

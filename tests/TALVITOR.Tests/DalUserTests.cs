@@ -148,11 +148,11 @@ namespace TALVITOR.Tests
         {
             Role role = new Role();
             DataRow row = role.AddRole();
-            row["ROLE_CODE"] = "R9";
-            row["ROLE_NAME"] = "仓管";
+            row["crolecode"] = "R9";
+            row["crolename"] = "仓管";
             role.UpdateRole();
             Assert.Equal("仓管", new UserInfo().GetRoleName("R9"));
-            Assert.Equal("仓管", role.LoadRole("R9")["ROLE_NAME"]);
+            Assert.Equal("仓管", role.LoadRole("R9")["crolename"]);
             role.DeleteRole("R9");
             Assert.Null(role.LoadRole("R9"));
         }

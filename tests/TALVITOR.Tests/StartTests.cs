@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
 using TALVITOR.DBUtility;
 using TALVITOR.Win.Common;
 using TALVITOR.Win.Sys;
@@ -38,6 +39,21 @@ namespace TALVITOR.Tests
             Assert.Equal(1, LoginInformation.LoginUserId);
             Assert.True(LoginInformation.IsAdmin);
             Assert.Equal(DateTime.Today.Year * 100 + DateTime.Today.Month, LoginInformation.AccPeriod);
+
+            // The main window: a menu per module the user has menus in, filled from the granted menus.
+            using (frmMain main = new frmMain())
+            {
+                BarManager bars = (BarManager)typeof(frmMain).GetField("barManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                BarSubItem system = null;
+                foreach (BarItem item in bars.Items)
+                {
+                    if (item.Name == "11") system = (BarSubItem)item;
+                }
+                Assert.Equal("系统管理", system.Caption);
+                Assert.Equal(BarItemVisibility.Always, system.Visibility);
+                Assert.Equal("修改密码", system.LinksPersistInfo[0].Item.Caption);
+                Assert.Equal("TALVITOR.Win.User.frmChangeUserPassword()", system.LinksPersistInfo[0].Item.Description);
+            }
         }
 
         [Fact]

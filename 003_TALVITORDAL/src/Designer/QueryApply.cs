@@ -604,7 +604,8 @@ namespace TALVITOR.DAL.Designer
                     // CreateSelectSql, so duplicate codes in qrydict_detail make this assignment
                     // throw.
                     this.tblitem.PrimaryKey = new DataColumn[] { this.tblitem.Columns["cFldCode"] };
-                    this.tblsource.PrimaryKey = new DataColumn[] { this.tblsource.Columns["cFieldName"] };
+                    // Several joins may start from the same table, so the source rows are keyed by their order.
+                    this.tblsource.PrimaryKey = new DataColumn[] { this.tblsource.Columns["iOrder"] };
 
                     this.LoadColumnSettings();
                 }

@@ -28,6 +28,11 @@ namespace TALVITOR.DAL.User
 		{
 			_tableName = "cl_role";
 			dataAdapter = CreateDataAdapter( _tableName, string.Empty, true);
+			// The role screens name code, name and note crolecode, crolename and cmemo (as UserInfo.LoadRoles does).
+			System.Data.Common.DataTableMapping map = dataAdapter.TableMappings.Add( _tableName, _tableName );
+			map.ColumnMappings.Add( "ROLE_CODE", "crolecode" );
+			map.ColumnMappings.Add( "ROLE_NAME", "crolename" );
+			map.ColumnMappings.Add( "DESCRIPTION", "cmemo" );
             dataAdapter.SelectCommand.Parameters[0].Value = string.Empty;
 			dataSet = new System.Data.DataSet();
 			dataAdapter.Fill( dataSet , _tableName );
@@ -88,7 +93,12 @@ namespace TALVITOR.DAL.User
 		{
 			// Distinct over every listed column; the two subqueries return each manager's
 			// USER_NAME by Account_Code and Shop_Code, or null when no sys_user row matches.
-			return this.ExecuteTable( "select distinct t.ROLE_CODE,t.ROLE_TYPE,t.ROLE_NAME,t.DESCRIPTION,t.ENABLE_FLAG, (select USER_NAME from sys_user where user_code= T.Account_Code) Account_Manager_Name, (select USER_NAME from sys_user where user_code= T.Shop_Code) Shop_Manager_Name,src from CL_ROLE t order by t.src");
+			// The rows are saved by UpdateRole: the adapter's mapping reads code, name and note from
+			// crolecode, crolename and cmemo, and the table carries every column of cl_role.
+			DataTable tblRole = this.ExecuteTable( "select distinct t.ROLE_CODE,t.ROLE_TYPE,t.ROLE_NAME,t.DESCRIPTION,t.ENABLE_FLAG, (select USER_NAME from sys_user where user_code= T.Account_Code) Account_Manager_Name, (select USER_NAME from sys_user where user_code= T.Shop_Code) Shop_Manager_Name,src"
+				+ ",t.ROLE_CODE crolecode,t.ROLE_NAME crolename,t.DESCRIPTION cmemo,t.Account_Code,t.Shop_Code from CL_ROLE t order by t.src");
+			tblRole.TableName = _tableName;
+			return tblRole;
 		}
 
 
