@@ -35,7 +35,7 @@ namespace TALVITOR.DAL.Sys
         /// </summary>
         public DataTable LoadAccountList(bool includeStopAccount)
         {
-            return ExecuteTable("SELECT * FROM "+PubConstant.SysDBName+".dbo.ACCOUNT " + (includeStopAccount ? string.Empty : "WHERE STOP_FLAG=0") + " ORDER BY ACCT_CODE");
+            return ExecuteTable("SELECT *,ACCT_CODE AS cacccode,ACCT_NAME AS caccname,DB_NAME AS cdbname FROM "+PubConstant.SysDBName+".dbo.ACCOUNT " + (includeStopAccount ? string.Empty : "WHERE STOP_FLAG=0") + " ORDER BY ACCT_CODE");
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace TALVITOR.DAL.Sys
         /// </summary>
         public DataTable LoadStopAccounts()
         {
-            return ExecuteTable("SELECT * FROM "+PubConstant.SysDBName+".dbo.ACCOUNT  WHERE STOP_FLAG=1 ORDER BY ACCT_CODE");
+            return ExecuteTable("SELECT *,ACCT_CODE AS cacccode,ACCT_NAME AS caccname,DB_NAME AS cdbname FROM "+PubConstant.SysDBName+".dbo.ACCOUNT  WHERE STOP_FLAG=1 ORDER BY ACCT_CODE");
         }
 #endregion
         /// <summary>
@@ -122,9 +122,9 @@ namespace TALVITOR.DAL.Sys
         public DataTable LoadAccounts(bool IncludestopFlag)
         {
             if (IncludestopFlag)
-                return ExecuteTable("SELECT * FROM "+PubConstant.SysDBName+".dbo.ACCOUNT  ORDER BY ACCT_CODE");
+                return ExecuteTable("SELECT *,ACCT_CODE AS cacccode,ACCT_NAME AS caccname,DB_NAME AS cdbname FROM "+PubConstant.SysDBName+".dbo.ACCOUNT  ORDER BY ACCT_CODE");
             else
-                return ExecuteTable("SELECT * FROM "+PubConstant.SysDBName+".dbo.ACCOUNT  WHERE STOP_FLAG=0  ORDER BY ACCT_CODE");
+                return ExecuteTable("SELECT *,ACCT_CODE AS cacccode,ACCT_NAME AS caccname,DB_NAME AS cdbname FROM "+PubConstant.SysDBName+".dbo.ACCOUNT  WHERE STOP_FLAG=0  ORDER BY ACCT_CODE");
         }
 
         /// <summary>

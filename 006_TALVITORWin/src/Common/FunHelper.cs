@@ -758,12 +758,13 @@ namespace TALVITOR.Win.Common
         /// <returns></returns>
         public static Assembly GetCurrentExecuteAssembly()
         {
-            // The assembly is loaded once and cached in a static field. It is the file named after
-            // the running process plus ".exe" in the program directory.
+            // The assembly is loaded once and cached in a static field. It is the program's entry
+            // assembly, else the file named after the running process plus ".exe" in the program
+            // directory (under Mono the process is named after the runtime).
             if (_currentExcuteAssembly == null)
             {
                 string exeName = System.Diagnostics.Process.GetCurrentProcess().ProcessName + ".exe";
-                _currentExcuteAssembly = Assembly.LoadFrom(Path.Combine(FileHelper.GetCurrentDirectory(), exeName));
+                _currentExcuteAssembly = Assembly.GetEntryAssembly() ?? Assembly.LoadFrom(Path.Combine(FileHelper.GetCurrentDirectory(), exeName));
 
             }
             return _currentExcuteAssembly;
