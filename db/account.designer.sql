@@ -1027,31 +1027,24 @@ CREATE TABLE FlowImportParams (
 )
 GO
 
-CREATE TABLE IEWorkResource (
-    ResourceIndex  int            NOT NULL PRIMARY KEY,
-    ResourceName   nvarchar(100)  NULL,
-    ResourcePath   nvarchar(500)  NULL
-)
+-- The flow screens read the image library (T_Sys_Image, Sys.ImageResource) and the FTP resources
+-- (Sys_FTPResource, Sys.FTPResource) under these names: WorkFlow the designer's, WorkFlowApply
+-- the desktop's.
+CREATE VIEW IEWorkResource AS
+SELECT *, TableName AS ctablename, ClassName AS cclass, ExtensionName AS cextname FROM Sys_FTPResource
 GO
 
-CREATE TABLE ProductImages (
-    imageIndex    int             NOT NULL PRIMARY KEY,
-    imageContent  varbinary(max)  NULL
-)
+CREATE VIEW ProductImages AS
+SELECT IMAGE_INDEX AS imageIndex, IMAGE_DATA AS imageContent FROM T_Sys_Image
 GO
 
-CREATE TABLE SYS_PICTURE (
-    PIC_INDEX  int             NOT NULL PRIMARY KEY,
-    PIC_DATA   varbinary(max)  NULL
-)
+CREATE VIEW SYS_PICTURE AS
+SELECT IMAGE_INDEX AS PIC_INDEX, IMAGE_DATA AS PIC_DATA FROM T_Sys_Image
 GO
 
-CREATE TABLE CL_FTP_RESOURCE (
-    RESOURCE_INDEX  int            NOT NULL PRIMARY KEY,
-    RESOURCE_NAME   nvarchar(100)  NULL,
-    RESOURCE_PATH   nvarchar(500)  NULL,
-    NEED_UDATE      int            NOT NULL DEFAULT 0
-)
+CREATE VIEW CL_FTP_RESOURCE AS
+SELECT *, ResourceIndex AS RESOURCE_INDEX, TableName AS ctablename, ClassName AS cclass, ExtensionName AS cextname,
+       NeedDownload AS bdownload FROM Sys_FTPResource
 GO
 
 -- ---------------------------------------------------------------------------------------------

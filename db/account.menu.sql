@@ -78,15 +78,15 @@ INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) SELECT MENU_ID, 'unau' FROM T
 INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) VALUES ('2103', '修改')
 GO
 
-INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, iCommandType, cPrimaryFactTable) VALUES (801, '客户档案', '21', '客户档案', 1, 'Customer')
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 1, 'CusCode', '编码', 1, 'CusCode', 'Customer', 1, 90)
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 2, 'CusName', '名称', 1, 'CusName', 'Customer', 2, 160)
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 3, 'GroupCode', '分类', 1, 'GroupCode', 'Customer', 3, 70)
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 4, 'Phone', '电话', 1, 'Phone', 'Customer', 4, 110)
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (801, 5, 'Address', '地址', 1, 'Address', 'Customer', 5, 200)
-INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, iCommandType, cPrimaryFactTable) VALUES (802, '客户门店', '21', '客户门店', 1, 'CustomerShop')
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (802, 1, 'CusCode', '客户编码', 1, 'CusCode', 'CustomerShop', 1, 100)
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, icolwidth) VALUES (802, 2, 'ShopCode', '门店编码', 1, 'ShopCode', 'CustomerShop', 2, 100)
+INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, iCommandType, cPrimaryFactTable, bAllowResetColumn) VALUES (801, '客户档案', '21', '客户档案', 0, 'Customer', 1)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 1, 'CusCode', '编码', 1, 'CusCode', 'Customer', 1, 1, 90)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 2, 'CusName', '名称', 1, 'CusName', 'Customer', 2, 2, 160)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 3, 'GroupCode', '分类', 1, 'GroupCode', 'Customer', 3, 3, 70)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 4, 'Phone', '电话', 1, 'Phone', 'Customer', 4, 4, 110)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 5, 'Address', '地址', 1, 'Address', 'Customer', 5, 5, 200)
+INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, iCommandType, cPrimaryFactTable, bAllowResetColumn) VALUES (802, '客户门店', '21', '客户门店', 0, 'CustomerShop', 1)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (802, 1, 'CusCode', '客户编码', 1, 'CustomerShop.CusCode', 'CustomerShop', 1, 1, 100)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (802, 2, 'ShopCode', '门店编码', 1, 'CustomerShop.ShopCode', 'CustomerShop', 2, 2, 100)
 GO
 
 INSERT INTO customerclass (cuscode, cusname) VALUES ('01', '批发客户')

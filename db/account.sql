@@ -377,7 +377,9 @@ CREATE TABLE Sys_FTPResource (
     ResourcePath   nvarchar(200) NULL,
     Var1           int           NOT NULL DEFAULT 0,
     ExtensionName  nvarchar(20)  NULL,
-    Memo           nvarchar(200) NULL
+    Memo           nvarchar(200) NULL,
+    -- Set when the file is replaced, so the desktop fetches it again (WorkFlowApply).
+    NeedDownload   bit           NOT NULL DEFAULT 0
 )
 GO
 

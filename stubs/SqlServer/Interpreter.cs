@@ -233,6 +233,7 @@ namespace SqlServerStandIn
             ContextDb = f.Database;
             try
             {
+                if (!(st is TransactionStatement)) Resume();
                 Flow fl = ExecInner(st, f);
                 if (!(st is IfStatement) && !(st is WhileStatement) && !(st is BeginEndBlockStatement) && !(st is TryCatchStatement)) LastError = 0;
                 return fl;
@@ -781,7 +782,7 @@ namespace SqlServerStandIn
                 InsertExec(plan, f);
                 return;
             }
-            int changes = Run(() =>
+            int changes = GuardLentRows(() => Run(() =>
             {
                 using (Stmt st = Db.Prepare(plan.Sql))
                 {
@@ -789,7 +790,7 @@ namespace SqlServerStandIn
                     while (st.Step()) { }
                     return Db.Changes;
                 }
-            });
+            }));
             RowCount = changes;
             if (plan.IdentityTable != null && changes > 0)
             {
@@ -808,8 +809,9 @@ namespace SqlServerStandIn
             {
                 if (rs.Columns.Count != plan.ExecColumns.Count) throw new TsqlException(213, "Column name or number of supplied values does not match table definition.");
                 string sql = "INSERT INTO " + plan.ExecTarget + " (" + string.Join(", ", plan.ExecColumns.Select(Translator.Quote)) + ") VALUES (" + string.Join(", ", plan.ExecColumns.Select((c, i) => "@v" + i)) + ")";
-                Run(() =>
+                count += GuardLentRows(() => Run(() =>
                 {
+                    int n = 0;
                     using (Stmt st = Db.Prepare(sql))
                     {
                         foreach (object[] row in rs.Rows)
@@ -817,10 +819,11 @@ namespace SqlServerStandIn
                             st.Reset();
                             for (int i = 0; i < row.Length; i++) st.BindIfPresent("@v" + i, row[i]);
                             while (st.Step()) { }
-                            count++;
+                            n++;
                         }
                     }
-                });
+                    return n;
+                }));
             }
             RowCount = count;
             if (_client != null) _client.SendDone(0xC3, NoCount ? -1 : count, f.InProc);

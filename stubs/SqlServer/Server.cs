@@ -140,6 +140,11 @@ namespace SqlServerStandIn
             }
         }
 
+        public List<Session> Sessions()
+        {
+            lock (_lock) return new List<Session>(_sessions);
+        }
+
         public void UnregisterSession(Session s)
         {
             lock (_lock) _sessions.Remove(s);

@@ -52,6 +52,7 @@ namespace SqlServerStandIn
             }
             Db = Sqlite.Open(":memory:");
             Functions.Register(this);
+            StartSharing();
             CreateTempSupport();
             Database = name;
             _generation = server.Generation;
@@ -61,6 +62,7 @@ namespace SqlServerStandIn
 
         public void Dispose()
         {
+            if (TranCount > 0) try { DropTransaction(); } catch (TsqlException) { }
             Server.UnregisterSession(this);
             try { Db.Dispose(); } catch (Exception) { }
         }
@@ -70,8 +72,7 @@ namespace SqlServerStandIn
         {
             if (TranCount > 0)
             {
-                TranCount = 0;
-                try { Db.Exec("ROLLBACK"); } catch (SqliteFailure) { }
+                try { DropTransaction(); } catch (TsqlException) { }
             }
             foreach (object[] row in Db.Query("SELECT name FROM temp.sqlite_master WHERE type = 'table'"))
             {
@@ -138,7 +139,7 @@ namespace SqlServerStandIn
         /// <summary>Databases other than the current one are let go between requests.</summary>
         public void DetachIdle()
         {
-            if (!Db.AutoCommit) return;
+            if (!Db.AutoCommit || TranCount > 0) return;
             foreach (string name in new List<string>(_attached.Keys))
             {
                 if (string.Equals(name, Database, StringComparison.OrdinalIgnoreCase)) continue;
@@ -348,17 +349,7 @@ namespace SqlServerStandIn
                     if (_attached.Count >= 9) break;
                     if (!_attached.ContainsKey(kv.Key)) Alias(kv.Key);
                 }
-                string cur = Alias(Database);
-                Run(() => Db.Exec("BEGIN"));
-                try
-                {
-                    Run(() => Db.Exec("DELETE FROM " + Translator.Quote(cur) + ".__identity WHERE 0"));
-                }
-                catch (TsqlException)
-                {
-                    Db.Exec("ROLLBACK");
-                    throw;
-                }
+                BeginWrite();
                 _tranDescriptor = System.Threading.Interlocked.Increment(ref _nextDescriptor);
                 if (_client != null) _client.SendTransactionChange(8, _tranDescriptor);
             }
@@ -370,7 +361,9 @@ namespace SqlServerStandIn
             if (TranCount == 0) throw new TsqlException(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
             if (TranCount == 1)
             {
-                Run(() => Db.Exec("COMMIT"));
+                if (!Db.AutoCommit) Run(() => Db.Exec("COMMIT"));
+                EndSharing();
+                ForgetLent();
                 if (_client != null) _client.SendTransactionChange(9, _tranDescriptor);
             }
             TranCount--;
@@ -384,10 +377,14 @@ namespace SqlServerStandIn
                 Run(() => Db.Exec("ROLLBACK TO " + Translator.Quote("sp_" + savepoint.ToLowerInvariant())));
                 return;
             }
-            try { Db.Exec("ROLLBACK"); } catch (SqliteFailure) { }
-            _savepoints.Clear();
-            TranCount = 0;
-            if (_client != null) _client.SendTransactionChange(10, _tranDescriptor);
+            try
+            {
+                DropTransaction();
+            }
+            finally
+            {
+                if (_client != null) _client.SendTransactionChange(10, _tranDescriptor);
+            }
         }
 
         private readonly HashSet<string> _savepoints = new HashSet<string>();
@@ -395,6 +392,7 @@ namespace SqlServerStandIn
         public void SaveTransaction(string name)
         {
             if (TranCount == 0) throw new TsqlException(628, "Cannot issue SAVE TRANSACTION when there is no active transaction.");
+            Resume();
             Run(() => Db.Exec("SAVEPOINT " + Translator.Quote("sp_" + name.ToLowerInvariant())));
             _savepoints.Add(name.ToLowerInvariant());
         }

@@ -32,6 +32,10 @@ namespace SqlServerStandIn
             Connection.Dispose();
         }
 
+        /// <summary>Set by a session: asked, with the number of earlier tries, whether a statement that
+        /// found the database locked tries again.</summary>
+        public Func<int, bool> Busy;
+
         public long LastInsertRowId { get { return raw.sqlite3_last_insert_rowid(Handle); } }
         public int Changes { get { return raw.sqlite3_changes(Handle); } }
         public bool AutoCommit { get { return raw.sqlite3_get_autocommit(Handle) != 0; } }
@@ -114,6 +118,7 @@ namespace SqlServerStandIn
         private readonly Sqlite _db;
         private readonly sqlite3_stmt _st;
         private readonly string _sql;
+        private bool _stepped;
 
         internal Stmt(Sqlite db, sqlite3_stmt st, string sql)
         {
@@ -161,6 +166,7 @@ namespace SqlServerStandIn
 
         public void Reset()
         {
+            _stepped = false;
             raw.sqlite3_reset(_st);
             raw.sqlite3_clear_bindings(_st);
         }
@@ -168,6 +174,12 @@ namespace SqlServerStandIn
         public bool Step()
         {
             int rc = raw.sqlite3_step(_st);
+            for (int tries = 0; (rc & 0xFF) == raw.SQLITE_BUSY && !_stepped && _db.Busy != null && _db.Busy(tries); tries++)
+            {
+                raw.sqlite3_reset(_st);
+                rc = raw.sqlite3_step(_st);
+            }
+            _stepped = true;
             if (rc == raw.SQLITE_ROW) return true;
             if (rc == raw.SQLITE_DONE) return false;
             throw _db.Error(rc, _sql);

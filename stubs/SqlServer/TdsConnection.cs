@@ -61,7 +61,7 @@ namespace SqlServerStandIn
             }
             finally
             {
-                if (_session != null) _session.Dispose();
+                if (_session != null) lock (_session.Gate) _session.Dispose();
                 _client.Close();
             }
         }
@@ -207,6 +207,11 @@ namespace SqlServerStandIn
         private void Request(byte[] msg, byte type)
         {
             if (_session == null) throw new InvalidDataException("request before login");
+            lock (_session.Gate) Serve(msg, type);
+        }
+
+        private void Serve(byte[] msg, byte type)
+        {
             if ((_lastStatus & 0x18) != 0) _session.Reset();
             int pos = 0;
             // ALL_HEADERS

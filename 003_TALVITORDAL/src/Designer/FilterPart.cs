@@ -22,7 +22,7 @@ namespace TALVITOR.DAL.Designer
         /// </summary>
         Both = 4,
         /// <summary>
-        /// 常用条件
+        /// 共用条件：Where与Having两部分的全部条件项
         /// </summary>
         Common = 8,
         /// <summary>

@@ -61,12 +61,12 @@ namespace TALVITOR.DAL.Designer
         private DataTable tblsource;//数据源
         public DataTable tblColsSetting;
         private string sql_select;
-        private string _filterdatagrant;
+        private string _filterdatagrant = string.Empty;
         /// <summary>
         /// The items (qrydict_detail) under the screens' names and, for the code below, as cExpCode,
-        /// cTableAlias, cField, cSortFlag, bUsually, cValue1 and iId.
+        /// cTableAlias, cField, cSortFlag, bUsually, cValue1 and iId; the filter screen reads cValue2..4 as cfilter1..3.
         /// </summary>
-        private const string ItemColumns = "*, cqryfield cExpCode, ctblcode cTableAlias, cgroupby cField, cordertype cSortFlag, busuallyfilter bUsually, cfilter0 cValue1, iindex iId";
+        private const string ItemColumns = "*, cqryfield cExpCode, ctblcode cTableAlias, cgroupby cField, cordertype cSortFlag, busuallyfilter bUsually, cfilter0 cValue1, iindex iId, cValue2 cfilter1, cValue3 cfilter2, cValue4 cfilter3";
 
         public DataRow[] GetQueryFilterItem(FilterPart filterPart, bool justGetUsuallyFilterItem)
         {
@@ -75,6 +75,11 @@ namespace TALVITOR.DAL.Designer
                 // Items are sorted by iOrder. The usual-only option keeps the rows whose bUsually
                 // is 'True'.
                 return tblitem.Select("cField in ('Row','Column')" + (justGetUsuallyFilterItem ? " and bUsually = 'True' " : string.Empty), "iOrder");
+            }
+            // Common stands for the items of every filter part, where and having alike.
+            if (filterPart == FilterPart.Common)
+            {
+                filterPart = FilterPart.WhereClause | FilterPart.Having;
             }
             // Combined parts select the items of every part named, for example cField in
             // ('FilterByUserCondition','FilterByCustomerLayout').
@@ -937,11 +942,11 @@ namespace TALVITOR.DAL.Designer
             }
             else
             {
-                // The statement always ends in "where 1=1" before any group by / order by, so
-                // callers can splice extra conditions after it. With select "a,b", from "t x",
-                // group " group by a" and order " order by b desc", the result is "select a,b from
-                // t x where 1=1  group by a  order by b desc".
-                sql_select = sb_sel.ToString() + " from " + sb_frm.ToString() + " where 1=1 " + sb_grp.ToString() + " " + sb_ord.ToString();
+                // The callers format the statement with their where clause (keyword included) at {0}
+                // and their having clause at {1}. With select "a,b", from "t x", group " group by a"
+                // and order " order by b desc", the result is "select a,b from t x {0}  group by a
+                // {1}  order by b desc".
+                sql_select = sb_sel.ToString() + " from " + sb_frm.ToString() + " {0} " + sb_grp.ToString() + " {1} " + sb_ord.ToString();
             }
 
             this.CreateDataGrandSql();

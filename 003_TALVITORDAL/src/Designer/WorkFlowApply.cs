@@ -235,8 +235,8 @@ namespace TALVITOR.DAL.Designer
         /// </summary>
         public void UpdateFTPResouceNeedDownloadFlag(int resourceIndex, bool needDownload)
         {
-            // True writes 1 and false writes 0 into NEED_UDATE.
-            base.ExecuteNonQuery("UPDATE CL_FTP_RESOURCE SET NEED_UDATE=" + (needDownload ? "1" : "0") + " WHERE RESOURCE_INDEX=" + resourceIndex.ToString());
+            // True writes 1 and false writes 0 into the flag that CL_FTP_RESOURCE shows as bdownload.
+            base.ExecuteNonQuery("UPDATE Sys_FTPResource SET NeedDownload=" + (needDownload ? "1" : "0") + " WHERE ResourceIndex=" + resourceIndex.ToString());
         }
 
     }

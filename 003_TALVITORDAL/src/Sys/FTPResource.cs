@@ -151,7 +151,8 @@ namespace TALVITOR.DAL.Sys
 				BeginTran();
 				try
 				{
-					ExecuteNonQuery("update Sys_FTPResource set ExtensionName='" + SqlEscape(extensionName) + "' where ResourceIndex=" + resourceIndex.ToString());
+					// The file is replaced, so the desktop fetches it again (NeedDownload, WorkFlowApply).
+					ExecuteNonQuery("update Sys_FTPResource set ExtensionName='" + SqlEscape(extensionName) + "', NeedDownload=1 where ResourceIndex=" + resourceIndex.ToString());
 
                     //判断该修改是否更新至收银系统
                     if (TypeConvert.ToBool(ExecuteScalar("select Var1 from Sys_FTPResource where ResourceIndex=" + resourceIndex.ToString())) == true)

@@ -40,7 +40,8 @@ namespace TALVITOR.DAL.Sys
 		/// <returns>DataTable(fields:IMAGE_INDEX,CLASS_NAME,IMAGE_NAME,IMAGE_DATA,IMAGE_MEMO,EXTENSION,SIZE)</returns>
 		public DataTable LoadImage(int imageIndex)
 		{
-			return this.ExecuteTable("SELECT IMAGE_INDEX,CLASS_NAME,IMAGE_NAME,IMAGE_DATA,IMAGE_MEMO,EXTENSION,SIZE FROM T_Sys_Image WHERE IMAGE_INDEX ="+imageIndex);
+			// frmImageResource reads the class as cclass and the bytes as pimage.
+			return this.ExecuteTable("SELECT IMAGE_INDEX,CLASS_NAME,IMAGE_NAME,IMAGE_DATA,IMAGE_MEMO,EXTENSION,SIZE,CLASS_NAME AS cclass,IMAGE_DATA AS pimage FROM T_Sys_Image WHERE IMAGE_INDEX ="+imageIndex);
 		}
 
 		/// <summary>
@@ -51,8 +52,8 @@ namespace TALVITOR.DAL.Sys
 		public DataTable LoadImageList(string className)
 		{
 			// IMAGE_DATA is left out of the list query so browsing a class does not fetch image
-			// bytes; LoadImage fetches them one index at a time.
-			return this.ExecuteTable("SELECT IMAGE_INDEX,CLASS_NAME,IMAGE_NAME,EXTENSION FROM "+_tablename +" WHERE CLASS_NAME ='"
+			// bytes; LoadImage fetches them one index at a time. frmImageResource reads iimgindex and cimgname.
+			return this.ExecuteTable("SELECT IMAGE_INDEX,CLASS_NAME,IMAGE_NAME,EXTENSION,IMAGE_INDEX AS iimgindex,IMAGE_NAME AS cimgname FROM "+_tablename +" WHERE CLASS_NAME ='"
 				+SqlText(className)+"' ORDER BY IMAGE_NAME");
 		}
 

@@ -910,9 +910,9 @@ namespace TALVITOR.DAL.User
         /// <returns></returns>
         public string GetMenuImageName(string menuId)
         {
-            string strSql = "select menuNameCaption from " + TableNameOfMenu + " where MENUID='" + SqlText(menuId) + "'";
+            string strSql = "select MENUIMAGE from " + TableNameOfMenu + " where MENUTYPE<>'3' and MENUID='" + SqlText(menuId) + "'";
             string imageName = TypeConvert.ToString(ExecuteScalar(strSql));
-            // An empty or missing caption falls back to the image name "default".
+            // An empty or missing image name falls back to the image name "default".
             if (imageName.Length == 0)
                 return "default";
             else

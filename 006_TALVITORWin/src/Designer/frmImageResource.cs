@@ -370,7 +370,7 @@ namespace TALVITOR.Win.Designer
                             }
                         }
                     }
-                    rbFrom0.Checked = true;
+                    rbFrom1.Checked = true;
                     btnClearLocalImage.Enabled = true;
                 }
             }

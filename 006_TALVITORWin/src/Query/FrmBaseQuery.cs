@@ -126,10 +126,7 @@ namespace TALVITOR.Win.Query
 
             queryFilter.dalQuery = _dalQuery;
 
-            if (_dalQuery.AllowResetColumn)
-            {
-                _dalQuery.CreateSelectSql(false);
-            }
+            _dalQuery.CreateSelectSql(false);
 
             _initGridStyle();
 

@@ -363,9 +363,9 @@ namespace TALVITOR.Win.Query
                 case "group" :
                     this.cfldproperty.SelectedIndex = 1 ;
                     break;
-                // "where" and "having" are not column properties. They mark a user filter and
-                // select the matching radio item. The property combo stays empty.
-                case "where" :
+                // The filter parts (FilterPart names) are not column properties. They mark a user
+                // filter and select the matching radio item. The property combo stays empty.
+                case "whereclause" :
                     this.cfldproperty.SelectedIndex = 0;
                     this.bfilterbyuser.Checked = true;
                     this.rgfiltertype.EditValue = "where";
@@ -621,6 +621,8 @@ namespace TALVITOR.Win.Query
                 this._rowItem["iqryid"] = _dalQuery.TblMain.Rows[0]["iqryid"];
                 this._rowItem["iindex"] = GetItemNewIndex();
                 _rowItem["bprint"] = false;
+                // 新栏目取默认宽度100，全部为100时表格自动调整列宽(CLGrid.TryBestFitColumns)
+                _rowItem["icolwidth"] = 100;
             }
             else
             {
@@ -693,7 +695,7 @@ namespace TALVITOR.Win.Query
 
                 //分组属性
                 if (this.clGroupBox2.Enabled)
-                    this._rowItem["cgroupby"] = this.rgfiltertype.EditValue.ToString();
+                    this._rowItem["cgroupby"] = (this.rgfiltertype.EditValue.ToString() == "having" ? FilterPart.Having : FilterPart.WhereClause).ToString();
                 else
                     this._rowItem["cgroupby"] = this.cgroupby.Text;
                 this._rowItem["ineedsum"] = this.ineedsum.SelectedIndex;

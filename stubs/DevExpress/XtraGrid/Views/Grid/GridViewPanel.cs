@@ -191,7 +191,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 dc.HeaderText = c.DisplayCaption;
                 dc.MinimumWidth = Math.Max(2, Math.Min(c.MinWidth, c.Width));
                 if (fill) dc.FillWeight = Math.Max(1f, c.Width * scale);
-                else dc.Width = c.Width;
+                else dc.Width = Math.Max(dc.MinimumWidth, c.Width);
                 dc.Frozen = i < frozen;
             }
             m_rows.RowHeadersVisible = m_view.OptionsView.ShowIndicator;
