@@ -782,7 +782,7 @@ namespace SqlServerStandIn
                 InsertExec(plan, f);
                 return;
             }
-            int changes = GuardLentRows(() => Run(() =>
+            int changes = GuardLentRows(f.IsFunction ? "temp" : plan.DbAlias, () => Run(() =>
             {
                 using (Stmt st = Db.Prepare(plan.Sql))
                 {
@@ -809,7 +809,7 @@ namespace SqlServerStandIn
             {
                 if (rs.Columns.Count != plan.ExecColumns.Count) throw new TsqlException(213, "Column name or number of supplied values does not match table definition.");
                 string sql = "INSERT INTO " + plan.ExecTarget + " (" + string.Join(", ", plan.ExecColumns.Select(Translator.Quote)) + ") VALUES (" + string.Join(", ", plan.ExecColumns.Select((c, i) => "@v" + i)) + ")";
-                count += GuardLentRows(() => Run(() =>
+                count += GuardLentRows(plan.DbAlias, () => Run(() =>
                 {
                     int n = 0;
                     using (Stmt st = Db.Prepare(sql))

@@ -142,15 +142,17 @@ namespace SqlServerStandIn
                     }
                     if (l.Before.Count > 0) taken.Add(l);
                 }
+                // kept before the commit, so no other session can change the rows unseen
+                lock (_lent) _lent.AddRange(taken);
                 Db.Exec("COMMIT");
             }
             catch (SqliteFailure)
             {
+                lock (_lent) _lent.RemoveAll(taken.Contains);
                 return false;
             }
             Trace("lent its transaction's lock, keeping " + taken.Sum(l => l.Before.Count) + " row(s)");
             _written.Clear();
-            lock (_lent) _lent.AddRange(taken);
             return true;
         }
 
@@ -200,12 +202,16 @@ namespace SqlServerStandIn
                 if (s == this) continue;
                 List<LentRows> lent;
                 lock (s._lent) lent = new List<LentRows>(s._lent);
-                foreach (LentRows l in lent)
+                // a row lent twice is checked against its newest state
+                HashSet<string> seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                for (int i = lent.Count - 1; i >= 0; i--)
                 {
+                    LentRows l = lent[i];
                     string alias = AliasOfDatabase(l.Database);
                     if (alias == null) continue;
                     foreach (KeyValuePair<long, object[]> a in l.After)
                     {
+                        if (!seen.Add(l.Database + "." + l.Table + "." + a.Key)) continue;
                         if (!SameRow(CurrentRow(alias, l.Table, a.Key), a.Value)) return l.Table;
                     }
                 }
@@ -222,10 +228,11 @@ namespace SqlServerStandIn
             return false;
         }
 
-        /// <summary>Runs a change; one that touched a row another session's transaction changed is undone and fails.</summary>
-        private T GuardLentRows<T>(Func<T> change)
+        /// <summary>Runs a change of a table in the database of the alias; one that touched a row another
+        /// session's transaction changed is undone and fails.</summary>
+        private T GuardLentRows<T>(string alias, Func<T> change)
         {
-            if (!OthersLent()) return change();
+            if (alias == "temp" || !OthersLent()) return change();
             Run(() => Db.Exec("SAVEPOINT lent_rows"));
             T result;
             string clash;
@@ -296,7 +303,7 @@ namespace SqlServerStandIn
                 try { if (!Db.AutoCommit) Db.Exec("ROLLBACK"); } catch (SqliteFailure) { }
                 throw;
             }
-            if (kept > 0) throw new TsqlException(3931, kept + " row(s) changed by this transaction and changed again by another session since could not be rolled back.");
+            if (kept > 0) throw new TsqlException(0, "The stand-in could not roll back " + kept + " row(s) of this transaction that another session changed since.");
         }
 
         /// <summary>The transaction is over: nothing is kept for it any more.</summary>

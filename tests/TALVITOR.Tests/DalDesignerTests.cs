@@ -84,7 +84,7 @@ namespace TALVITOR.Tests
 
             Assert.DoesNotContain("Card", qa.SelectSqlString);
             Assert.EndsWith("order by a.TableName desc", qa.SelectSqlString.Trim());
-            DataTable t = qa.ExecuteTable(qa.SelectSqlString);
+            DataTable t = qa.ExecuteTable(string.Format(qa.SelectSqlString, "", ""));
             Assert.Equal(new[] { "CardItem" }, ToArray(t, 0));
             Assert.Equal("Card", t.Rows[0]["Parent"]);
         }

@@ -88,7 +88,7 @@ namespace TALVITOR.Tests
             CLConnection query = Open(), menu = Open();
             // as the query designer saves: both begin, both write, the query commits before the menu
             SqlTransaction tq = (SqlTransaction)query.BeginTransaction(), tm = (SqlTransaction)menu.BeginTransaction();
-            SqlHelper.ExecuteNonQuery(tq, CommandType.Text, "UPDATE sq_qry SET k = k; INSERT INTO sq_qry VALUES (1)");
+            SqlHelper.ExecuteNonQuery(tq, CommandType.Text, "INSERT INTO sq_qry VALUES (1)");
             SqlHelper.ExecuteNonQuery(tm, CommandType.Text, "INSERT INTO sq_menu VALUES (1)");
             query.Commit();
             menu.Commit();

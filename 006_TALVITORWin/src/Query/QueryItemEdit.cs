@@ -621,7 +621,7 @@ namespace TALVITOR.Win.Query
                 this._rowItem["iqryid"] = _dalQuery.TblMain.Rows[0]["iqryid"];
                 this._rowItem["iindex"] = GetItemNewIndex();
                 _rowItem["bprint"] = false;
-                // 新栏目取默认宽度100，全部为100时表格自动调整列宽(CLGrid.TryBestFitColumns)
+                // A new column takes the default width 100; when all have it, CLGrid fits them to the data.
                 _rowItem["icolwidth"] = 100;
             }
             else
