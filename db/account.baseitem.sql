@@ -218,7 +218,7 @@ CREATE TABLE Customer (
     UserDefine3      nvarchar(50)   NULL,
     EndGrade         int            NULL DEFAULT 1,
     iauditing        int            NULL DEFAULT 0,
-    bstopflag        bit            NULL DEFAULT 1,
+    bstopflag        bit            NULL DEFAULT 0,
     IsLock           bit            NULL DEFAULT 1,
     Handler          nvarchar(50)   NULL
 )
@@ -365,7 +365,7 @@ CREATE TABLE Inventory (
     Presend            nvarchar(20)   NULL,
     buyer              int            NULL DEFAULT 0,
     iauditing          int            NULL DEFAULT 0,
-    bstopflag          bit            NULL DEFAULT 1,
+    bstopflag          bit            NULL DEFAULT 0,
     IsLock             bit            NULL DEFAULT 1,
     Handler            nvarchar(50)   NULL
 )

@@ -40,10 +40,10 @@ INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('110310', '账套数据修复', '1103', 2, 10, 1, 1, 1, '11', 'TALVITOR.Win.Sys.frmDBRepair()')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1104', '系统参数设置', '11', 1, 4, 1, 1, 1, '11', 'TALVITOR.Win.Sys.frmSystemSettings()')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1105', '系统数据精度设置', '11', 1, 5, 1, 1, 0, '11', 'TALVITOR.Win.Sys.frmDataScale()')
-INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1106', '数据权限控制', '11', 1, 6, 1, 0, 1, '11', 'TALVITOR.Win.Sys.frmDataGrantControl()')
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1106', '数据权限控制', '11', 1, 6, 1, 1, 1, '11', 'TALVITOR.Win.Sys.frmDataGrantControl()')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1107', '用户数据权限', '11', 1, 7, 1, 0, 0, '11', 'TALVITOR.Win.Sys.frmUserDataGrant()')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1108', 'SQL语句执行器', '11', 1, 8, 1, 0, 1, '11', 'TALVITOR.Win.Sys.frmExecuteSQL()')
-INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1109', '数据导出', '11', 1, 9, 1, 0, 0, '11', 'TALVITOR.Win.DBIO.frmExportData()')
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1109', '数据导出', '11', 1, 9, 1, 1, 0, '11', 'TALVITOR.Win.DBIO.frmExportData()')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1110', '新建菜单目录', '11', 1, 10, 1, 1, 1, '11', 'TALVITOR.Win.Sys.frmMenuEdit(11)')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1111', '审批人确认', '11', 1, 11, 1, 1, 0, '11', 'TALVITOR.Win.Sys.frmApproverControl(超出信用额度，需要审批人确认,审批控制,credit)')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('1112', '软件注册', '11', 1, 12, 1, 1, 1, '11', 'TALVITOR.Win.Register.frmRegister(1)')
@@ -92,6 +92,14 @@ GO
 INSERT INTO customerclass (cuscode, cusname) VALUES ('01', '批发客户')
 INSERT INTO customerclass (cuscode, cusname) VALUES ('02', '零售客户')
 INSERT INTO Customer (CusCode, CusName, GroupCode, Phone, Address) VALUES ('01001', '华东批发', '01', '021-5550100', '上海市')
+GO
+
+-- What the system screens list: a voucher type (frmVoucherType), a data-right class over the
+-- customers (frmDataGrantControl, frmUserDataGrant) and the base data frmExportData exports.
+INSERT INTO vDesVoucherType (cVoucherName, cVouchershowname, csimplename, cappname, cSubId, cCodePrefix0, iSerialDecimal) VALUES ('SaleOut', '销售出库单', 'XC', '销售', '21', '单据前缀', 4)
+INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, refcode, dmdatatableidfield, dmdatatablenamefield, cmemo) VALUES ('customer', '客户', 'Customer', 'CusCode', 'CusCode,CusName', '按客户限定用户可处理的客户档案')
+INSERT INTO base_codeList (listid, ctblnamecn, ctblname) VALUES (1, '客户档案', 'Customer')
+INSERT INTO base_codeList (listid, ctblnamecn, ctblname) VALUES (2, '客户分类', 'customerclass')
 GO
 
 -- Operations, named as frmGrant's columns: read and write on every command menu.

@@ -216,7 +216,8 @@ CREATE TABLE sys_datagranttype (
     dmdatafilter          nvarchar(200) NULL,
     dmissystable          int           NOT NULL DEFAULT 0,
     dmgroupdatagrant      int           NOT NULL DEFAULT 0,
-    dmgrantenums          nvarchar(200) NULL
+    dmgrantenums          nvarchar(200) NULL,
+    cmemo                 nvarchar(200) NULL
 )
 GO
 
@@ -529,7 +530,7 @@ GO
 CREATE TABLE exp_tempBaseCode (codeName nvarchar(50) NOT NULL, code nvarchar(20) NOT NULL, name nvarchar(50) NOT NULL)
 GO
 -- Base-code tables that may be exported, and the tables an import may fill.
-CREATE TABLE base_codeList (listid int NOT NULL PRIMARY KEY, name nvarchar(50) NOT NULL, tablename nvarchar(50) NOT NULL, isSystem int NULL DEFAULT 1)
+CREATE TABLE base_codeList (listid int NOT NULL PRIMARY KEY, ctblnamecn nvarchar(50) NOT NULL, ctblname nvarchar(50) NOT NULL, isSystem int NULL DEFAULT 1)
 GO
 CREATE TABLE base_tableName (code nvarchar(50) NOT NULL PRIMARY KEY, name nvarchar(50) NOT NULL)
 GO

@@ -378,14 +378,14 @@ namespace TALVITOR.DAL
         }
 
         /// <summary>
-        /// 取备份文件数据库的文件列表信息，如数据库文件，日志原件等
+        /// 取备份文件中的备份集(DatabaseName、Position、BackupFinishDate)，frmDBManager按它选择恢复的备份集
         /// </summary>
         /// <param name="restoreFullPath">备份文件的全路径</param>
-        [Description("取备份文件的文件列表")]
+        [Description("取备份文件的备份集列表")]
         public DataTable GetRestoreFiles(string restoreFullPath)
         {
             
-            return ExecuteTable("restore filelistonly from disk ='" + SqlText(restoreFullPath) + "' ");
+            return ExecuteTable("restore headeronly from disk ='" + SqlText(restoreFullPath) + "' ");
         }
 
 

@@ -86,7 +86,8 @@ namespace TALVITOR.DAL.Sys
         /// <returns></returns>
         public DataTable LoadDataGrants( int grantType )
         {
-            string str_sql = "select * from sys_datagranttype where granttype = " + grantType.ToString();
+            // The grant screens read the type as cgrantid, cgrantname and bcontrol.
+            string str_sql = "select *,dmgranttypecode as cgrantid,dmgranttypename as cgrantname,cast(dmisadminsetallow as bit) as bcontrol from sys_datagranttype where granttype = " + grantType.ToString();
             return ExecuteTable( str_sql );
         }
 
@@ -98,7 +99,7 @@ namespace TALVITOR.DAL.Sys
         /// <returns></returns>
         public DataTable LoadDataGrants( int grantType , bool controled )
         {
-            string str_sql = "select * from sys_datagranttype where granttype = " + grantType.ToString()
+            string str_sql = "select *,dmgranttypecode as cgrantid,dmgranttypename as cgrantname from sys_datagranttype where granttype = " + grantType.ToString()
                 + " and dmsyscontrolbysite=0 and dmisadminsetallow="
                 +( controled ? "1" : "0") ;
             return ExecuteTable( str_sql );

@@ -170,30 +170,31 @@ namespace TALVITOR.DAL.Sys
         {
             DataTable dt = new DataTable();
            
-            dt.Columns.Add("数据显示名");
+            // One row per group LoadOperateDataForExport exports, named as frmExportData matches it.
+            dt.Columns.Add("copstyle");
             {
                 DataRow dr = dt.NewRow();
-                dr["数据显示名"] = "*销售出库单";
+                dr["copstyle"] = "供应链业务数据";
                 dt.Rows.Add(dr);
             }
             {
                 DataRow dr = dt.NewRow();
-                dr["数据显示名"] = "销售折让单";
+                dr["copstyle"] = "销售开票业务数据";
                 dt.Rows.Add(dr);
             }
             {
                 DataRow dr = dt.NewRow();
-                dr["数据显示名"] = "*采购入库单";
+                dr["copstyle"] = "采购开票业务数据";
                 dt.Rows.Add(dr);
             }
             {
                 DataRow dr = dt.NewRow();
-                dr["数据显示名"] = "采购折让单";
+                dr["copstyle"] = "应收应付业务数据";
                 dt.Rows.Add(dr);
             }
             {
                 DataRow dr = dt.NewRow();
-                dr["数据显示名"] = "付款单";
+                dr["copstyle"] = "收款付款业务数据";
                 dt.Rows.Add(dr);
             }
             return dt;

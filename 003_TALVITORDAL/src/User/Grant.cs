@@ -181,6 +181,8 @@ namespace TALVITOR.DAL.User
                     rowMenu[operate] = string.Empty;
                 }
             }
+            // Loaded as read, so frmGrant sees only the user's later ticks as changes.
+            tblCross.AcceptChanges();
             return tblCross;
         }
 

@@ -793,10 +793,11 @@ namespace TALVITOR.Win.BaseItem
             //审核后不能弃审(改回来)，没法弃审
             if (this.lblStatus.Enabled && _status == OrderStatusEnum.Add)
             {
-                // A newly added record always starts unapproved and with bstopflag true. Otherwise
-                // a record stopped before approval could not be edited once approved.
+                // A newly added record always starts unapproved and in use (bstopflag 0, as the
+                // lists filter it). Otherwise a record stopped before approval could not be edited
+                // once approved.
                 drow["iauditing"] = 0;
-                drow["bstopflag"] = true; //未审核的状态下，此状态一定为启用。否则审核后禁用的情况下无法编辑处理了
+                drow["bstopflag"] = false; //未审核的状态下，此状态一定为启用。否则审核后禁用的情况下无法编辑处理了
             }
         }
 

@@ -126,30 +126,30 @@ namespace TALVITOR.Win.Designer
             bacccheck.Checked = row["bacccheck"].ToBool();
             bfinishflag.Checked = row["bfinishflag"].ToBool();
             ballowprintbeforeaudit.Checked = row["ballowprintbeforeaudit"].ToBool();
-            bdisableprintafterfinish.Checked = row["bdisableprintafterfinish"].ToBool();
-            balloweditimage.Checked = row["balloweditimage"].ToBool();
+            bdisableprintafterfinish.Checked = row["bdisabletaxedprint"].ToBool();
+            balloweditimage.Checked = row["bAllowchangeimage"].ToBool();
             bimagefromftp.Checked = row["bimagefromftp"].ToBool();
-            ballowreddata.Checked = row["ballowreddata"].ToBool();
+            ballowreddata.Checked = row["balloworedrecord"].ToBool();
 
             // A stored code that lstPriceType lacks makes IndexOf return -1, so the combo shows
             // nothing rather than a wrong price type.
             ipricestyle.SelectedIndex = row["ipricestyle"].ToInt(-1) == -1 ? -1 : lstPriceType.IndexOf(row["ipricestyle"].ToInt());
 
-            // Some tables have no ipsncheck column; the option is then hidden and disabled, and
+            // Some tables have no personcheck column; the option is then hidden and disabled, and
             // SaveVoucherType skips it because bpsncheck is not visible.
-            if (!tblVoucherTypeItem.Columns.Contains("ipsncheck"))
+            if (!tblVoucherTypeItem.Columns.Contains("personcheck"))
                 ipsncheck.Visible = bpsncheck.Enabled = bpsncheck.Visible = false;
             else
             {
                 // Stored 0 means no check; values from 1 up map to ipsncheck items at index value
                 // minus 1, and saving adds the 1 back.
-                bpsncheck.Checked = row["ipsncheck"].ToInt() > 0;
+                bpsncheck.Checked = row["personcheck"].ToInt() > 0;
                 if (bpsncheck.Checked)
-                    ipsncheck.SelectedIndex = row["ipsncheck"].ToInt() - 1;
+                    ipsncheck.SelectedIndex = row["personcheck"].ToInt() - 1;
             }
             iorderby.EditValue = row["iorderby"].ToInt();
             bautocreatecode.EditValue = row["bautocreatecode"].ToBool();
-            ballowchangecodebyuser.Checked = row["ballowchangecodebyuser"].ToBool();
+            ballowchangecodebyuser.Checked = row["bAllowchangebyuser"].ToBool();
 
             ccodeprefix0.Text = TALVITOR.Utility.TypeConvert.ToString(row["ccodeprefix0"]);
             ccodeprefix1.Text = TALVITOR.Utility.TypeConvert.ToString(row["ccodeprefix1"]);
@@ -203,13 +203,13 @@ namespace TALVITOR.Win.Designer
                 rowItem["bacccheck"] = bacccheck.Checked;       // 财务确认
                 rowItem["bfinishflag"] = bfinishflag.Checked;   // 单据完成
                 rowItem["ballowprintbeforeaudit"] = ballowprintbeforeaudit.Checked; // 允许审核前打印
-                rowItem["bdisableprintafterfinish"] = bdisableprintafterfinish.Checked; // 完成后不允许打印
-                rowItem["balloweditimage"] = balloweditimage.Checked;   // 允许编辑图片
+                rowItem["bdisabletaxedprint"] = bdisableprintafterfinish.Checked; // 完成后不允许打印
+                rowItem["bAllowchangeimage"] = balloweditimage.Checked;   // 允许编辑图片
                 rowItem["bimagefromftp"] = bimagefromftp.Checked;       // 图片保存到图片服务器
-                rowItem["ballowreddata"] = ballowreddata.Checked;  // 允许红字录入
+                rowItem["balloworedrecord"] = ballowreddata.Checked;  // 允许红字录入
 
                 if (bpsncheck.Visible)
-                    rowItem["ipsncheck"] = bpsncheck.Checked ? ipsncheck.SelectedIndex + 1 : 0;
+                    rowItem["personcheck"] = bpsncheck.Checked ? ipsncheck.SelectedIndex + 1 : 0;
 
                 // Turns the combo position back into the stored code through lstPriceType; an
                 // empty selection is saved as -1.
@@ -217,7 +217,7 @@ namespace TALVITOR.Win.Designer
 
                 rowItem["iorderby"] = TALVITOR.Utility.TypeConvert.ToInt(iorderby.EditValue);
                 rowItem["bautocreatecode"] = TALVITOR.Utility.TypeConvert.ToBool(bautocreatecode.EditValue);
-                rowItem["ballowchangecodebyuser"] = ballowchangecodebyuser.Checked;
+                rowItem["bAllowchangebyuser"] = ballowchangecodebyuser.Checked;
                 rowItem["ccodeprefix0"] = ccodeprefix0.Text;
                 rowItem["ccodeprefix1"] = ccodeprefix1.Text;
                 rowItem["ccodeprefix2"] = ccodeprefix2.Text;

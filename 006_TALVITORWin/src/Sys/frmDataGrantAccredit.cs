@@ -81,10 +81,10 @@ namespace TALVITOR.Win.Sys
             {
                 tlGrantData.Nodes.Clear();
                 _tblUserGrant = _dalGrant.LoadUserDataGrantList(_userId, lstGrant[cmbGrants.SelectedIndex]);
-                // Rows.Find below needs a primary key, so cvalue becomes the key when the loaded
-                // table has none; duplicate cvalue values would make this assignment throw.
+                // Rows.Find below needs a primary key, so enumcodevalue becomes the key when the
+                // loaded table has none; duplicate values would make this assignment throw.
                 if (_tblUserGrant.PrimaryKey.Length == 0)
-                    _tblUserGrant.PrimaryKey = new DataColumn[] { _tblUserGrant.Columns["cvalue"] };
+                    _tblUserGrant.PrimaryKey = new DataColumn[] { _tblUserGrant.Columns["enumcodevalue"] };
                 // A second column, when present, is the display name shown after the bracketed
                 // code.
                 LoadGrantDataItems(tblGrant.Select(), multiGrade, tblGrant.Columns.Count);
@@ -102,9 +102,9 @@ namespace TALVITOR.Win.Sys
         private void LoadGrantDataItems(DataRow[] rowsData, bool multiGrade, int colCount)
         {
             bool allGrant = false;
-            // A single row whose cvalue is "*" means everything is granted, so every item is shown
+            // A single row whose enumcodevalue is "*" means everything is granted, so every item is shown
             // as readable and writable and the all checkbox is ticked.
-            if (_tblUserGrant.Rows.Count == 1 && TypeConvert.ToString(_tblUserGrant.Rows[0]["cvalue"]) == "*")
+            if (_tblUserGrant.Rows.Count == 1 && TypeConvert.ToString(_tblUserGrant.Rows[0]["enumcodevalue"]) == "*")
             {
                 chkAccreditAll.Checked = true;
                 allGrant = true;
@@ -126,8 +126,8 @@ namespace TALVITOR.Win.Sys
                         DataRow rowDataGrant = _tblUserGrant.Rows.Find(valueItem);
                         if (rowDataGrant != null)
                         {
-                            read = TypeConvert.ToBool(rowDataGrant["bread"]);
-                            write = TypeConvert.ToBool(rowDataGrant["bwrite"]);
+                            read = TypeConvert.ToBool(rowDataGrant["allowread"]);
+                            write = TypeConvert.ToBool(rowDataGrant["allowwrite"]);
                         }
                     }
                     // Rows are assumed to arrive sorted by code, so a child's code starts with its
@@ -169,8 +169,8 @@ namespace TALVITOR.Win.Sys
                         DataRow rowDataGrant = _tblUserGrant.Rows.Find(valueItem);
                         if (rowDataGrant != null)
                         {
-                            read = TypeConvert.ToBool(rowDataGrant["bread"]);
-                            write = TypeConvert.ToBool(rowDataGrant["bwrite"]);
+                            read = TypeConvert.ToBool(rowDataGrant["allowread"]);
+                            write = TypeConvert.ToBool(rowDataGrant["allowwrite"]);
                         }
                     }
                     if (colCount > 1)
@@ -189,7 +189,7 @@ namespace TALVITOR.Win.Sys
             {
                 // The stored grant is already "*", so there is nothing to change and no
                 // transaction is opened.
-                if (_tblUserGrant.Rows.Count == 1 && TypeConvert.ToString(_tblUserGrant.Rows[0]["cvalue"]) == "*")
+                if (_tblUserGrant.Rows.Count == 1 && TypeConvert.ToString(_tblUserGrant.Rows[0]["enumcodevalue"]) == "*")
                     return;
                 // Deleting marks each row for removal and leaves it in the collection, so
                 // enumerating here is allowed; the "*" row is then added in its place.
@@ -197,11 +197,11 @@ namespace TALVITOR.Win.Sys
                     rowGrant.Delete();
 
                 DataRow newRow = _tblUserGrant.NewRow();
-                newRow["iuserid"] = _userId;
-                newRow["cgrantid"] = _grantId;
-                newRow["cvalue"] = "*";
-                newRow["bread"] = true;
-                newRow["bwrite"] = true;
+                newRow["userid"] = _userId;
+                newRow["granttypecode"] = _grantId;
+                newRow["enumcodevalue"] = "*";
+                newRow["allowread"] = true;
+                newRow["allowwrite"] = true;
                 _tblUserGrant.Rows.Add(newRow);
             }
             else
@@ -223,7 +223,7 @@ namespace TALVITOR.Win.Sys
 
                 // Leaving everything mode: the "*" row is removed before the per-item rows are
                 // written from the tree.
-                if (_tblUserGrant.Rows.Count == 1 && TypeConvert.ToString(_tblUserGrant.Rows[0]["cvalue"]) == "*")
+                if (_tblUserGrant.Rows.Count == 1 && TypeConvert.ToString(_tblUserGrant.Rows[0]["enumcodevalue"]) == "*")
                     _tblUserGrant.Rows[0].Delete();
                 foreach (TreeListNode itemNode in tlGrantData.Nodes)
                     SaveGrantDataItem(itemNode);
@@ -261,21 +261,21 @@ namespace TALVITOR.Win.Sys
                 if (rowGrant == null)
                 {
                     rowGrant = _tblUserGrant.NewRow();
-                    rowGrant["iuserid"] = _userId;
-                    rowGrant["cgrantid"] = _grantId;
-                    rowGrant["cvalue"] = itemValue;
-                    rowGrant["bread"] = read;
-                    rowGrant["bwrite"] = write;
+                    rowGrant["userid"] = _userId;
+                    rowGrant["granttypecode"] = _grantId;
+                    rowGrant["enumcodevalue"] = itemValue;
+                    rowGrant["allowread"] = read;
+                    rowGrant["allowwrite"] = write;
                     _tblUserGrant.Rows.Add(rowGrant);
                 }
                 else
                 {
                     // A value is assigned only when it differs, so unchanged rows are not marked
                     // modified and GetChanges can stay null.
-                    if (TypeConvert.ToBool(rowGrant["bread"]) != read)
-                        rowGrant["bread"] = read;
-                    if (TypeConvert.ToBool(rowGrant["bwrite"]) != write)
-                        rowGrant["bwrite"] = write;
+                    if (TypeConvert.ToBool(rowGrant["allowread"]) != read)
+                        rowGrant["allowread"] = read;
+                    if (TypeConvert.ToBool(rowGrant["allowwrite"]) != write)
+                        rowGrant["allowwrite"] = write;
                 }
             }
             else if (rowGrant != null)

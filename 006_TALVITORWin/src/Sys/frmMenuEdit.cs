@@ -94,13 +94,13 @@ namespace TALVITOR.Win.Sys
         {
             if (!cmenuid.ReadOnly)
             {
-                // A code is the parent code plus three characters. For example, parent "001"
-                // requires six characters starting with "001", and an empty parent accepts any
-                // three characters.
-                if (cmenuid.Text.Length != _menuParentId.Length + 3)
+                // A code is the parent code plus two characters, as MenuItem.NewMenuID makes it. For
+                // example, parent "11" requires four characters starting with "11", and an empty
+                // parent accepts any two characters.
+                if (cmenuid.Text.Length != _menuParentId.Length + 2)
                 {
                     cmenuid.Focus();
-                    MsgBox.ShowErrorMessage("菜单编码长度必须为" + (_menuParentId.Length + 3).ToString() + "位！", this.Text);
+                    MsgBox.ShowErrorMessage("菜单编码长度必须为" + (_menuParentId.Length + 2).ToString() + "位！", this.Text);
                     return false;
                 }
                 if (!cmenuid.Text.StartsWith(_menuParentId))

@@ -204,7 +204,9 @@ namespace DevExpress.XtraEditors
             {
                 if (!m_backColor.IsEmpty) return m_backColor;
                 Color empty = UsesParentBackColor ? (Parent != null ? Parent.BackColor : SystemColors.Control) : SystemColors.Window;
-                return m_properties == null ? empty : m_properties.Appearance.GetBackColor(empty);
+                Color c = m_properties == null ? empty : m_properties.Appearance.GetBackColor(empty);
+                // A transparent appearance shows what lies beneath it.
+                return c.A == 0 ? empty : c;
             }
             set
             {

@@ -191,6 +191,8 @@ namespace DevExpress.XtraEditors
         private Panel m_panel;
         private bool m_syncing;
         private int m_lastIndex = -1;
+        // The chosen place, kept apart from EditValue since items may share a value (often null).
+        private int m_index = -1;
 
         public RadioGroup()
         {
@@ -227,8 +229,23 @@ namespace DevExpress.XtraEditors
         [Browsable(false)]
         public int SelectedIndex
         {
-            get { return Properties.GetIndexByValue(EditValue); }
-            set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; }
+            get { return m_index >= 0 && m_index < Properties.Items.Count && Equals(Properties.Items[m_index].Value, EditValue) ? m_index : Properties.GetIndexByValue(EditValue); }
+            set
+            {
+                m_index = value;
+                object v = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null;
+                if (!Equals(EditValue, v))
+                {
+                    EditValue = v;
+                    return;
+                }
+                RefreshDisplay();
+                if (m_index != m_lastIndex)
+                {
+                    m_lastIndex = m_index;
+                    OnSelectedIndexChanged(EventArgs.Empty);
+                }
+            }
         }
 
         public event EventHandler SelectedIndexChanged;
