@@ -471,8 +471,9 @@ namespace SqlServerStandIn
             switch (s.Kind)
             {
                 case RestoreStatementKind.FileListOnly:
+                case RestoreStatementKind.HeaderOnly:
                     {
-                        ResultSet rs = FileListOnly(path);
+                        ResultSet rs = s.Kind == RestoreStatementKind.HeaderOnly ? HeaderOnly(path) : FileListOnly(path);
                         if (_client != null)
                         {
                             if (_capture != null) _capture.Add(rs);

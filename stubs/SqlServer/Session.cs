@@ -272,6 +272,19 @@ namespace SqlServerStandIn
             return rs;
         }
 
+        // One backup set per file (BACKUP always overwrites), so the only position is 1.
+        public ResultSet HeaderOnly(string path)
+        {
+            path = HostPath(path);
+            string name = BackupDatabaseName(path) ?? "db";
+            ResultSet rs = new ResultSet();
+            rs.Columns.Add(new ResultColumn { Name = "DatabaseName", Type = SqlType.NVarChar(128) });
+            rs.Columns.Add(new ResultColumn { Name = "Position", Type = SqlType.Int });
+            rs.Columns.Add(new ResultColumn { Name = "BackupFinishDate", Type = SqlType.DateTime });
+            rs.Rows.Add(new object[] { name, 1, File.GetLastWriteTime(path) });
+            return rs;
+        }
+
         public void Restore(string name, string path)
         {
             if (TranCount > 0) throw new TsqlException(3021, "Cannot perform a backup or restore operation within a transaction.");

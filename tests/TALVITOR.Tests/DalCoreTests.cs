@@ -142,6 +142,7 @@ namespace TALVITOR.Tests
             mgr.ExecuteNonQuery("insert into TALVITOR_T2.dbo.z_log(logdate,descript) values(getdate(),'before')");
             mgr.BackupDatabase("TALVITOR_T2", bak, false);
             mgr.ExecuteNonQuery("delete from TALVITOR_T2.dbo.z_log");
+            Assert.Equal("TALVITOR_T2", mgr.GetRestoreFiles(bak).Rows[0]["DatabaseName"]);
             mgr.RestoreDatabase("TALVITOR_T2", bak);
             Assert.Equal("before", mgr.ExecuteScalar("select descript from TALVITOR_T2.dbo.z_log"));
             acc.SetAccountStatus("T2", true);
