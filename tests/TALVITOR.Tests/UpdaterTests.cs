@@ -138,6 +138,18 @@ namespace TALVITOR.Tests
             AssertUpdated(remote);
         }
 
+        // A fresh program folder holds only the list shipped with the updater (no rows), so every
+        // file of the server's list is fetched.
+        [Fact]
+        public void UpdateFiles_ShippedList_FetchesEveryFile()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AppUpdate.xml"), "AppUpdate.xml", true);
+            MakeRemote("server/Release", "2024-03-01");
+            RunUpdate(StartServer(), 0);
+            Assert.Equal(new[] { "/Release/AppUpdate.xml", "/Release/Readme.txt", "/Release/Setup.ini" }, requested);
+            Assert.Equal("server setup", File.ReadAllText("Setup.ini"));
+        }
+
         [Fact]
         public void UpdateFiles_NoNewerDate_FetchesNothingAndKeepsList()
         {
