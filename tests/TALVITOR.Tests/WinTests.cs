@@ -1,12 +1,19 @@
+using System;
 using System.Data;
+using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Data;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using TALVITOR.Entity;
 using TALVITOR.Win;
+using TALVITOR.Utility;
 using TALVITOR.Win.Forms;
+using TALVITOR.Win.POSControls;
+using TALVITOR.Win.Register;
 using Xunit;
 
 namespace TALVITOR.Tests
@@ -80,6 +87,66 @@ namespace TALVITOR.Tests
             ed.FormatString = "0.00";
             ed.Text = "3.5";
             Assert.Equal("3.50", ed.Text);
+        }
+
+        // 数量输入: the sixteen keys fit the pad, a minus in the middle is refused as typing one
+        // is, and the soft 确定 presses OK.
+        [Fact]
+        public void InputNumber_SoftKeys_TypeFilteredNumberAndPressOk()
+        {
+            using (frmInputNumber form = new frmInputNumber("数量", DataTypeEnum.Numeric))
+            {
+                CLButton[] keys = null;
+                bool fit = false;
+                Timer t = new Timer { Interval = 50 };
+                t.Tick += delegate
+                {
+                    if (!form.Visible) return;
+                    t.Dispose();
+                    Control pad = form.Controls.Find("key", true)[0];
+                    keys = pad.Controls.OfType<CLButton>().ToArray();
+                    fit = keys.All(b => pad.ClientRectangle.Contains(b.Bounds));
+                    foreach (string k in new[] { "1", "1", "0", "0", ".", "5", "-", "确定" })
+                    {
+                        keys.First(b => b.Text == k).PerformClick();
+                    }
+                    if (form.DialogResult == DialogResult.None) form.Close();
+                };
+                t.Start();
+                Assert.Equal(DialogResult.OK, form.ShowDialog());
+                Assert.Equal(1100.5m, form.InputValue);
+                Assert.Equal(16, keys.Length);
+                Assert.True(fit);
+            }
+        }
+
+        // 软件注册 reads the machine code (WMI stand-in) and refuses a wrong key with its own
+        // message, writing no licence file.
+        [Fact]
+        public void Register_WrongKey_RefusedWithoutLicenceFile()
+        {
+            string licence = Path.Combine(FileHelper.GetCurrentDirectory(), "license.teldedor");
+            Assert.False(File.Exists(licence));
+            string message = null;
+            using (frmRegister form = new frmRegister(1))
+            using (Timer t = new Timer { Interval = 100 })
+            {
+                form.Show();
+                Application.DoEvents();
+                form.Controls.Find("txtKey", true)[0].Text = "ABCDEFGHIJKLMNOP2";
+                t.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (box == null) return;
+                    // Mono's message box keeps its text in this field.
+                    message = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    box.Close();
+                };
+                t.Start();
+                ((CLButton)form.Controls.Find("btnEnter", true)[0]).PerformClick();
+            }
+            Assert.Equal("错误的注册码！", message);
+            Assert.False(File.Exists(licence));
         }
     }
 }

@@ -382,6 +382,19 @@ namespace TALVITOR.Win.Forms
             e.Handled = keyCode == 0;
         }
 
+        /// <summary>
+        /// 软键盘的按键：与键盘输入一样经过按键校验，再写入光标处
+        /// </summary>
+        public void InputKey(char key)
+        {
+            KeyPressEventArgs e = new KeyPressEventArgs(key);
+            _txt_KeyPress(_baseedit, e);
+            if (!e.Handled)
+            {
+                _txt.SelectedText = e.KeyChar.ToString();
+            }
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             if (this._baseedit == null)

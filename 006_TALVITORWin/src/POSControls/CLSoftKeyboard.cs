@@ -132,9 +132,11 @@ namespace TALVITOR.Win.POSControls
             }
         }
 
-        protected override void OnResize(EventArgs e)
+        // Laid out with the control's layout, which follows the form's auto-scaling, so the
+        // scaled keys are fitted again.
+        protected override void OnLayout(LayoutEventArgs e)
         {
-            base.OnResize(e);
+            base.OnLayout(e);
             LayoutKeys();
         }
 
@@ -176,8 +178,8 @@ namespace TALVITOR.Win.POSControls
                     curText.SelectionStart = start;
                     break;
                 default:
-                    curText.Text = text.Substring(0, start) + key + text.Substring(start + length);
-                    curText.SelectionStart = start + key.Length;
+                    // Typed through the edit box, so the key passes its number filter.
+                    curText.InputKey(key[0]);
                     break;
             }
             curText.Focus();
