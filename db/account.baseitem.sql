@@ -1339,15 +1339,6 @@ CREATE TABLE [Route] (
 )
 GO
 
--- The districts a route serves (two-column key, as RouteAndDistrict needs).
-CREATE TABLE RouteDistrict (
-    routeCode     nvarchar(20)  NOT NULL,
-    districtCode  nvarchar(20)  NOT NULL,
-    districtName  nvarchar(50)  NULL,
-    PRIMARY KEY (routeCode, districtCode)
-)
-GO
-
 -- ---------------------------------------------------------------------------------------------
 -- Shop chain: shops, routes, work times, functions, hot keys, card types, display stands
 -- (BaseItemChain.POSHelper, POSHotKeys, CardType, Shop, ShopDisplaystand)
@@ -1703,12 +1694,6 @@ INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1
 VALUES ('Warehouse', 'Warehouse', '仓库', 'shopWarehouse', 'c_code', 'c_name', 'c_name')
 INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1, cfiltercol1)
 VALUES ('Person', 'Person', '人员', 'BDS_PSNINFO', 'PSNCODE', 'PSNNAME', 'PSNNAME')
-INSERT INTO hrsetting (crefcode, crefname, ckey, cdispcol1, bloadparent) VALUES ('HrDepartment', '部门', 'depCode', 'depName', 0)
-GO
-
--- The HR department reference reads the table named by its crefcode.
-CREATE VIEW HrDepartment AS
-SELECT DEPCODE AS depCode, DEPNAME AS depName FROM BDS_DEPINFO WHERE DEPSTATUS = 1
 GO
 
 INSERT INTO tbl_sysset (itemname, itemvalue, subid, itemdesc) VALUES ('InvFreeItems', '', '', '参与单价计算的自由项')

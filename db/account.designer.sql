@@ -1,6 +1,6 @@
--- TALVITOR account-set (operation) database, part 3: the tables, views, procedures and functions
+-- TALVITOR account-set (operation) database: the tables, views, procedures and functions
 -- that the DAL's Designer, EA and Msg classes reach on the operation connection, with the rows
--- their jobs need. To be merged into account.sql. Plain T-SQL; batches end with GO.
+-- their jobs need. Plain T-SQL; batches end with GO.
 
 -- Tables that the classes save through generated adapters take NULL in the columns a caller
 -- leaves empty, so their columns other than the keys and required names are nullable.

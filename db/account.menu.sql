@@ -2,7 +2,7 @@
 -- the command that opens it (FunHelper.BuildFormByCommand: "Namespace.Class(args)", @menuid and
 -- @subid replaced). A module row has MENU_PARENT_ID = MENU_ID and MENU_GRADE 0; a child id starts
 -- with its parent's id. The administrator (role 01) opens every menu (func_sys_grantadmin_upper).
--- Operations a menu defines are its T_Open_Menu_1_Grant rows. To be merged into account.sql.
+-- Operations a menu defines are its T_Open_Menu_1_Grant rows.
 -- Plain T-SQL; batches end with GO.
 
 -- A menu's SUBID in CMENUDATA is its module (the first two characters of its id), as

@@ -1,6 +1,6 @@
--- TALVITOR system database, part 3: the sub-system and menu lists that the DAL's Designer and
+-- TALVITOR system database: the sub-system and menu lists that the DAL's Designer and
 -- Msg classes read from the system database (Designer.Query.LoadSub, Msg.SystemMessageTemplate).
--- To be merged into system.sql. Plain T-SQL; batches end with GO.
+-- Plain T-SQL; batches end with GO.
 
 -- Sub-systems; status 1 = in use. Codes as TALVITOR.Entity.ModuleEnum's sub ids.
 CREATE TABLE t_sys_sub (

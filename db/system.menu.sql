@@ -1,6 +1,6 @@
 -- TALVITOR system database, the menu operation catalog (CMENUDATA, read by User.Grant.CheckMenuHasGrant)
 -- of the menus that account.menu.sql seeds: the rows of the seeded account set's CMENUDATA view that
--- system.sql does not hold yet. To be merged into system.sql. Plain T-SQL; batches end with GO.
+-- system.sql does not hold yet. Plain T-SQL; batches end with GO.
 INSERT INTO CMENUDATA (MENUID, MENUNAME, MENUNAMECAPTION, SUBID, MENUTYPE, OPERATE)
 SELECT m.MENUID, m.MENUNAME, m.MENUNAMECAPTION, m.SUBID, m.MENUTYPE, m.OPERATE
 FROM TALVITOR_001.dbo.CMENUDATA m

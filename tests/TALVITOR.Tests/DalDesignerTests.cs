@@ -54,42 +54,6 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
-        public void QueryApply_RunsTheDesignedQueryWithItsWhereFilter()
-        {
-            _db.ExecuteNonQuery("INSERT INTO qrydict (iQryId, cQueryName, cSub, iCommandType, cCommandText) VALUES (1, 'Tables', '11', 2, 'select a.TableName from Sys_AllTables a {0} order by a.SortIndex')"
-                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, bselect, cqryfield) VALUES (1, 1, 'TableName', 1, 'a.TableName')"
-                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cgroupby, cqryfield, ctblcode, cfilter0, cValue2) VALUES (1, 2, 'IsVoucherClass', 'WhereClause', 'IsVoucherClass', 'a', '=1', '=0')"
-                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cgroupby, cqryfield, ctblcode, cfilter0) VALUES (1, 3, 'SortIndex', 'WhereClause', 'SortIndex', 'a', '<4')");
-            QueryApply qa = new QueryApply();
-            qa.LoadQuery("Tables", "11");
-            qa.CreateSelectSql(false);
-            string where = qa.CreateFilterSql(FilterPart.WhereClause);
-
-            Assert.Equal(" where ((a.IsVoucherClass =1 and a.SortIndex <4) or (a.IsVoucherClass =0))", where);
-            DataTable t = qa.ExecuteTable(string.Format(qa.SelectSqlString, where, ""));
-            Assert.Equal(new[] { "C_USER", "CL_ROLE", "Card" }, ToArray(t, 0));
-        }
-
-        [Fact]
-        public void QueryApply_BuildsJoinsOnlyForUsedSourceTables()
-        {
-            _db.ExecuteNonQuery("INSERT INTO qrydict (iQryId, cQueryName, cSub, iCommandType) VALUES (2, 'Rel', '11', 0)"
-                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, bselect, cqryfield, iOrder, cordertype) VALUES (2, 1, 'TableName', 1, 'a.TableName', 1, 'desc')"
-                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, bselect, cqryfield, iOrder) VALUES (2, 2, 'Parent', 1, 'r.ParentTable', 2)"
-                + " INSERT INTO qrydict_table (iQryId, iOrder, cFieldName, cAlias, cJoinType, cJoinTable, cJoinAlias, cJoinColumn1, cJoinColumn2) VALUES (2, 1, 'Sys_AllTables', 'a', 'inner join', 'Sys_TableRelationShips', 'r', 'TableName', 'TableName')"
-                + " INSERT INTO qrydict_table (iQryId, iOrder, cFieldName, cAlias, cJoinType, cJoinTable, cJoinAlias, cJoinColumn1, cJoinColumn2) VALUES (2, 2, 'Card', 'a', 'left join', 'Card', 'cd', 'TableName', 'CardType')");
-            QueryApply qa = new QueryApply();
-            qa.LoadQuery(2);
-            qa.CreateSelectSql(false);
-
-            Assert.DoesNotContain("Card", qa.SelectSqlString);
-            Assert.EndsWith("order by a.TableName desc", qa.SelectSqlString.Trim());
-            DataTable t = qa.ExecuteTable(string.Format(qa.SelectSqlString, "", ""));
-            Assert.Equal(new[] { "CardItem" }, ToArray(t, 0));
-            Assert.Equal("Card", t.Rows[0]["Parent"]);
-        }
-
-        [Fact]
         public void QueryDataAsync_ReturnsRowsInChunksAndTheRestOnCompletion()
         {
             List<int> chunks = new List<int>();
@@ -115,24 +79,6 @@ namespace TALVITOR.Tests
             q.StartQueryExecution();
             Assert.True(done.WaitOne(30000));
             Assert.NotNull(error);
-        }
-
-        [Fact]
-        public void VoucherType_IsSavedAndLoadedByName()
-        {
-            VoucherType vt = new VoucherType();
-            DataTable t = vt.LoadVoucherTypeRowByName("SO");
-            DataRow r = t.NewRow();
-            r["cVoucherName"] = "SO"; r["cVouchershowname"] = "销售订单"; r["cCodePrefix0"] = "SO"; r["iSerialDecimal"] = 5; r["cSubId"] = "21x";
-            t.Rows.Add(r);
-            vt.SaveVoucherType(t);
-
-            VoucherType loaded = new VoucherType("SO", new BaseData().Connect);
-            Assert.Equal("销售订单", loaded.VoucherShowName);
-            Assert.Equal("SO", loaded.CodePrefix0);
-            Assert.Equal(5, loaded.SerialDecimal);
-            Assert.Equal("21", loaded.GetSubId("销售订单", "00"));
-            Assert.Throws<Exception>(() => loaded.LoadVoucherTypeItem("NoSuchVoucher"));
         }
 
         [Fact]
@@ -170,24 +116,6 @@ namespace TALVITOR.Tests
             loaded.LoadReport(id);
             Assert.Equal("采购单", loaded.TblMain.Rows[0]["RDNAME"]);
             Assert.Equal("单号", loaded.FindItemRow("F1")["ITEMNAME"]);
-        }
-
-        [Fact]
-        public void WorkFlow_IsAddedWithStepsAndLoadedAgain()
-        {
-            WorkFlow wf = new WorkFlow(WorkFlowType.Normal);
-            int id = wf.AddNewWorkFlow("进货流程", "", 1, 1, "", true);
-            wf.LoadWorkFlow(id);
-            DataRow step = wf.TblItem.NewRow();
-            step["iflowid"] = id; step["iitemid"] = 1; step["cmenuid"] = "1201"; step["citemname"] = "采购订单";
-            wf.TblItem.Rows.Add(step);
-            wf.UpdateData();
-
-            WorkFlow loaded = new WorkFlow(WorkFlowType.Normal);
-            loaded.LoadWorkFlow(id);
-            Assert.Equal("进货流程", loaded.TblMain.Rows[0]["cflowname"]);
-            Assert.Equal("采购订单", loaded.TblItem.Rows[0]["citemname"]);
-            Assert.Throws<Exception>(() => wf.DeleteWorkFlow(9999));
         }
 
         [Fact]

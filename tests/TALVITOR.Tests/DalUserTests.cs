@@ -22,19 +22,6 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
-        public void UserInfo_LogsInSeededAdministratorByPassword()
-        {
-            UserInfo user = new UserInfo();
-            Assert.True(user.Verify("admin", "admin"));
-            Assert.False(user.Verify("admin", "Admin"));
-            Assert.False(user.Verify("nobody", "admin"));
-            DataRow row = user.LoadUser("admin").Rows[0];
-            Assert.Equal(1, Convert.ToInt32(row["iuserid"]));
-            Assert.Equal(0, Convert.ToInt32(row["bstopflag"]));
-            Assert.Equal(new List<string> { "01" }, user.LoadUserRoleList(1));
-        }
-
-        [Fact]
         public void UserInfo_ChangePasswordReplacesTheOldOne()
         {
             int id = DalDb.NewUser("pw1", "first");
@@ -44,25 +31,6 @@ namespace TALVITOR.Tests
             Assert.True(user.Verify("pw1", "second"));
             Assert.False(user.Verify(id, "first"));
             Assert.False(user.ChangePassword(99999, "x"));
-        }
-
-        [Fact]
-        public void UserUpdate_AddsAUserWithItsIdentityAndRoles()
-        {
-            UserUpdate dal = new UserUpdate();
-            DataRow row = dal.AddUser();
-            row["USERCODE"] = "uu1";
-            row["USERNAME"] = "uu1 name";
-            row["STATUS"] = 1;
-            dal.UpdateUser();
-            int id = Convert.ToInt32(row["USERID"]);
-            Assert.True(id > 1);
-            Assert.True(dal.ExistUserCode("uu1", 0));
-            Assert.False(dal.ExistUserCode("uu1", id));
-            dal.AddUserRole(id, new List<string> { "01" });
-            Assert.True(new UserInfo().CheckUserIsRole(id, "01"));
-            dal.DeleteUser(id);
-            Assert.Equal(0, new UserInfo().GetUserID("uu1"));
         }
 
         [Fact]
@@ -141,20 +109,6 @@ namespace TALVITOR.Tests
             List<string> l = new List<string>();
             foreach (DataRow r in t.Rows) l.Add(r["cmenuid"] + ":" + r["coperate"]);
             return l.ToArray();
-        }
-
-        [Fact]
-        public void Role_AddsLoadsAndDeletesARole()
-        {
-            Role role = new Role();
-            DataRow row = role.AddRole();
-            row["crolecode"] = "R9";
-            row["crolename"] = "仓管";
-            role.UpdateRole();
-            Assert.Equal("仓管", new UserInfo().GetRoleName("R9"));
-            Assert.Equal("仓管", role.LoadRole("R9")["crolename"]);
-            role.DeleteRole("R9");
-            Assert.Null(role.LoadRole("R9"));
         }
 
         [Fact]

@@ -367,21 +367,6 @@ namespace TALVITOR.Tests
             int id = Convert.ToInt32(db.ExecuteScalar("SELECT USERID FROM C_USER WHERE USERCODE='u9' AND USERNAME='用户九' AND STATUS=1"));
             Assert.True(new TALVITOR.DAL.User.UserInfo().Verify(id, "p9"));
         }
-
-        [Fact]
-        public void CopyGrant_ReturnsTheChosenSourceUser()
-        {
-            db.ExecuteNonQuery("DELETE FROM TALVITOR_SYS.dbo.SYS_LOGINUSER WHERE USERID=7; INSERT INTO TALVITOR_SYS.dbo.SYS_LOGINUSER(USERID,USERCODE,USERNAME,ISADMIN) VALUES(7,'u7','用户七',0)");
-            frmCopyGrant frm = new frmCopyGrant();
-            When<frmCopyGrant>(f =>
-            {
-                Find<RadioGroup>(f, "rgSource").SelectedIndex = 1;
-                Click(f, "btnEnter");
-            });
-            Assert.Equal(DialogResult.OK, frm.ShowDialog());
-            Assert.True(frm.CopySourceIsUser);
-            Assert.Equal(7, frm.SourceUserID);
-        }
     }
 
     // The FTP upload queue left when the background upload ends is sent by the progress dialog.

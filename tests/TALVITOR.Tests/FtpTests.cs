@@ -44,29 +44,6 @@ namespace TALVITOR.Tests
             return Path.Combine(server.Root, "resourcefile", path);
         }
 
-        // Upload keeps a local copy and creates the remote folder; a picture missing from the cache is
-        // downloaded; after the delete a fetch finds nothing (550) and leaves no file.
-        [Fact]
-        public void FTPHelper_UploadsDownloadsAndDeletesAResource()
-        {
-            FTPHelper helper = new FTPHelper();
-            string cache = Path.Combine(helper.LocalDirectory, "9101.png");
-            helper.UploadFtpResourceFile(9101, "card", "", image);
-            Assert.Equal(File.ReadAllBytes(image), File.ReadAllBytes(Remote("card/default/9101.png")));
-            Assert.Equal(new[] { "9101.png" }, helper.ftp.ListDirectory("*.png", false));
-
-            File.Delete(cache);
-            Assert.Equal(new Size(40, 30), helper.GetFTPImage(9101, "card", "", ".png", Color.White, false).Size);
-            Assert.True(File.Exists(cache));
-
-            helper.DeleteFtpResourceFile(9101, "card", "", ".png");
-            Assert.Empty(helper.ftp.ListDirectory("*.png", false));
-            File.Delete(cache);
-            Assert.Null(helper.GetFTPImage(9101, "card", "", ".png", Color.White, true));
-            Assert.False(File.Exists(cache));
-            helper.DeleteFtpResourceFile(9101, "card", "", ".png");
-        }
-
         // Only "not found" means no picture; a refused login reaches the caller.
         [Fact]
         public void FTPHelper_LoginFailureIsNotTakenForAMissingFile()

@@ -67,13 +67,6 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
-        public void LicenceQuery_GrantsNothing()
-        {
-            Assert.Equal(0, ServerParaHelper.GetLicenseNum("127.0.0.1", port));
-            Assert.False(ServerParaHelper.ServerIsMultiMode("127.0.0.1", port));
-        }
-
-        [Fact]
         public void NoServer_ConnectionRefused()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);

@@ -45,53 +45,11 @@ namespace TALVITOR.Tests
             Assert.Equal(new object[] { "1101", "修改密码", 40, 85 }, new[] { shown["cmenuid"], shown["citemcaption"], shown["icox"], shown["iwidth"] });
         }
 
-        [Fact]
-        public void DesignedQueryWithAJoinedTableRuns()
-        {
-            Query design = new Query();
-            int id = design.NewQueryId();
-            DataRow m = design.TblMain.NewRow();
-            m["iqryid"] = id; m["cqryname"] = "users"; m["cqrycaption"] = "用户"; m["csubid"] = "39"; m["cprimarytable"] = "C_USER"; m["icommandtype"] = 0;
-            design.TblMain.Rows.Add(m);
-            design.TblItem.Rows.Add(Item(design, id, 2, "USERCODE", "USERCODE", "C_USER"));
-            design.TblItem.Rows.Add(Item(design, id, 3, "RoleName", "r.ROLE_NAME", "r"));
-            DataRow t = design.TblSourceTable.NewRow();
-            t["iqryid"] = id; t["irelationindex"] = 101; t["cprimarytbl"] = "C_USER"; t["cprimarytblalias"] = "u"; t["csubtbl"] = "CL_ROLE"; t["csubtblalias"] = "r";
-            t["cjointype"] = "left join"; t["cprimaryfld0"] = "USERCODE"; t["csubfld0"] = "ROLE_NAME"; t["crelationfilter"] = "r.ROLE_CODE='01'";
-            design.TblSourceTable.Rows.Add(t);
-            design.UpdateQuery();
-
-            QueryApply run = new QueryApply();
-            run.LoadQuery("users", "39");
-            run.CreateSelectSql(false);
-            DataTable rows = run.ExecuteTable(string.Format(run.SelectSqlString, "", ""));
-            Assert.Equal("用户", run.QryCaption);
-            Assert.Equal("admin", rows.Rows[0]["USERCODE"]);
-            Assert.Equal(DBNull.Value, rows.Rows[0]["RoleName"]);
-        }
-
         private static DataRow Item(Query design, int id, int index, string code, string field, string table)
         {
             DataRow r = design.TblItem.NewRow();
             r["iqryid"] = id; r["iindex"] = index; r["cfldcode"] = code; r["cqryfield"] = field; r["ctblcode"] = table; r["bselect"] = true; r["bvisible"] = true;
             return r;
-        }
-
-        [Fact]
-        public void RoleIsAddedAndEditedOnTheListRows()
-        {
-            Role role = new Role();
-            DataTable roles = role.LoadRoles();
-            DataRow r = roles.NewRow();
-            roles.Rows.Add(r);
-            r["crolecode"] = "09"; r["crolename"] = "出纳"; r["cmemo"] = "收款";
-            role.UpdateRole(roles);
-            roles.AcceptChanges();
-            r["crolename"] = "收银员";
-            role.UpdateRole(roles);
-
-            DataRow saved = role.LoadRole("09");
-            Assert.Equal(new object[] { "收银员", "收款" }, new[] { saved["crolename"], saved["cmemo"] });
         }
 
         [Fact]

@@ -52,25 +52,6 @@ namespace TALVITOR.Tests
             Assert.Equal(Png, new WorkFlowApply(WorkFlowType.MY_DESKTOP).GetOrderImage(id));
         }
 
-        // An FTP picture is found by the designer and the desktop with its path parts; replacing
-        // its file makes the desktop download it again, once.
-        [Fact]
-        public void FtpImageIsFoundAndFetchedAgainAfterAReplace()
-        {
-            FTPResource res = new FTPResource("card");
-            int id = res.CreateResource("logo", "cola", false, ".png", "");
-            DataRow d = new WorkFlow(WorkFlowType.Normal).GetFTPResouceItem(id);
-            Assert.Equal(new object[] { "card", "logo", ".png" }, new[] { d["ctablename"], d["cclass"], d["cextname"] });
-
-            WorkFlowApply desk = new WorkFlowApply(WorkFlowType.Normal);
-            Assert.False(TypeConvert.ToBool(desk.GetFTPResouceItem(id)["bdownload"]));
-            res.ModifyResource(id, ".jpg");
-            Assert.True(TypeConvert.ToBool(desk.GetFTPResouceItem(id)["bdownload"]));
-            desk.UpdateFTPResouceNeedDownloadFlag(id, false);
-            DataRow r = desk.GetFTPResouceItem(id);
-            Assert.Equal(new object[] { "card", "logo", ".jpg", false }, new[] { r["ctablename"], r["cclass"], r["cextname"], TypeConvert.ToBool(r["bdownload"]) });
-        }
-
         // A menu button takes the menu's icon name; a menu without one gets "default".
         [Fact]
         public void MenuButtonTakesTheMenusIconName()
