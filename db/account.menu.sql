@@ -95,9 +95,12 @@ INSERT INTO Customer (CusCode, CusName, GroupCode, Phone, Address) VALUES ('0100
 GO
 
 -- What the system screens list: a voucher type (frmVoucherType), a data-right class over the
--- customers (frmDataGrantControl, frmUserDataGrant) and the base data frmExportData exports.
+-- customers (frmDataGrantControl, frmUserDataGrant) with the table it filters (sys_tableref, read
+-- by CommonBaseItem), the approvers' class of 审批人确认 (credit) and the base data frmExportData exports.
 INSERT INTO vDesVoucherType (cVoucherName, cVouchershowname, csimplename, cappname, cSubId, cCodePrefix0, iSerialDecimal) VALUES ('SaleOut', '销售出库单', 'XC', '销售', '21', '单据前缀', 4)
 INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, refcode, dmdatatableidfield, dmdatatablenamefield, cmemo) VALUES ('customer', '客户', 'Customer', 'CusCode', 'CusCode,CusName', '按客户限定用户可处理的客户档案')
+INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, refcode, dmdatatableidfield, dmdatatablenamefield, cmemo) VALUES ('credit', '信用审批', 'Customer', 'CusCode', 'CusCode,CusName', '审批人确认(1111)：可确认超出信用额度的客户')
+INSERT INTO sys_tableref (rtcode, tablename, refcode, datarefcode) VALUES ('customer', 'Customer', 'Customer', 'customer')
 INSERT INTO base_codeList (listid, ctblnamecn, ctblname) VALUES (1, '客户档案', 'Customer')
 INSERT INTO base_codeList (listid, ctblnamecn, ctblname) VALUES (2, '客户分类', 'customerclass')
 GO

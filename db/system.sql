@@ -66,39 +66,6 @@ BEGIN
 END
 GO
 
--- Platform users and roles (User.Grant.LoadUsers/LoadRoles/LoadUserRoleList through SysSchema).
-CREATE TABLE SYS_LOGINUSER (
-    USERID    int           NOT NULL PRIMARY KEY,
-    USERCODE  nvarchar(20)  NOT NULL,
-    USERNAME  nvarchar(50)  NOT NULL,
-    ISADMIN   int           NOT NULL DEFAULT 0
-)
-GO
-
-CREATE VIEW sys_loginUsers AS
-SELECT USERID AS iuserid, USERCODE AS userCode, USERCODE AS cusercode, USERNAME AS cusername, ISADMIN AS isadmin
-FROM SYS_LOGINUSER
-GO
-
-CREATE TABLE SYS_ROLE (
-    ROLECODE  nvarchar(20)  NOT NULL PRIMARY KEY,
-    ROLENAME  nvarchar(50)  NOT NULL,
-    ROLETYPE  int           NOT NULL DEFAULT 0
-)
-GO
-
-CREATE VIEW CUSERROLEDATA AS
-SELECT ROLETYPE AS roletype, ROLECODE AS rolecode, ROLENAME AS rolename, ROLECODE AS crolecode, ROLENAME AS crolename
-FROM SYS_ROLE
-GO
-
-CREATE TABLE CUSERROLEGRADE (
-    userId    int           NOT NULL,
-    roleCode  nvarchar(20)  NOT NULL,
-    PRIMARY KEY (userId, roleCode)
-)
-GO
-
 CREATE TABLE CusergradeUpperAdmin (
     userId         int          NOT NULL PRIMARY KEY,
     SysAdminGrade  nvarchar(2)  NOT NULL
@@ -117,13 +84,9 @@ CREATE TABLE CMENUDATA (
 )
 GO
 
--- First start: one account set, the administrator (role 01) and the menus of the account seed.
+-- First start: one account set and the menus of the account seed.
 INSERT INTO ACCOUNT (ACCT_CODE, ACCT_NAME, DB_NAME, MID_DB_NAME, CARD_DB_NAME, OA_DB_NAME, STOP_FLAG, HAS_POS, IS_DEFAULT, CREATE_DATE, GENDATE)
 VALUES ('001', '演示账套', 'TALVITOR_001', '', '', '', 0, 0, 1, GETDATE(), GETDATE())
-GO
-INSERT INTO SYS_LOGINUSER (USERID, USERCODE, USERNAME, ISADMIN) VALUES (1, 'admin', '系统管理员', 1)
-INSERT INTO SYS_ROLE (ROLECODE, ROLENAME, ROLETYPE) VALUES ('01', '系统管理员', 0)
-INSERT INTO CUSERROLEGRADE (userId, roleCode) VALUES (1, '01')
 GO
 INSERT INTO CMENUDATA (MENUID, MENUNAME, MENUNAMECAPTION, SUBID, MENUTYPE, OPERATE) VALUES ('11', '系统管理', '系统管理', '-1', '1', NULL)
 INSERT INTO CMENUDATA (MENUID, MENUNAME, MENUNAMECAPTION, SUBID, MENUTYPE, OPERATE) VALUES ('1101', '修改密码', '修改密码', '11', '2', NULL)
@@ -134,4 +97,22 @@ GO
 
 -- The operation database of the seeded account set (made from account.sql).
 CREATE DATABASE [TALVITOR_001]
+GO
+
+-- Platform users and roles (User.Grant.LoadUsers/LoadRoles/LoadUserRoleList through SysSchema):
+-- the users, roles and memberships that frmUser, frmRole and login keep in the account set's
+-- C_USER, CL_ROLE and C_USERROLE. A user of role 01 is an administrator.
+CREATE VIEW sys_loginUsers AS
+SELECT u.USERID AS iuserid, u.USERCODE AS userCode, u.USERCODE AS cusercode, u.USERNAME AS cusername,
+       CASE WHEN EXISTS (SELECT 1 FROM TALVITOR_001.dbo.C_USERROLE r WHERE r.USERID = u.USERID AND r.ROLECODE = '01') THEN 1 ELSE 0 END AS isadmin
+FROM TALVITOR_001.dbo.C_USER u
+GO
+
+CREATE VIEW CUSERROLEDATA AS
+SELECT ROLE_TYPE AS roletype, ROLE_CODE AS rolecode, ROLE_NAME AS rolename, ROLE_CODE AS crolecode, ROLE_NAME AS crolename
+FROM TALVITOR_001.dbo.CL_ROLE
+GO
+
+CREATE VIEW CUSERROLEGRADE AS
+SELECT USERID AS userId, ROLECODE AS roleCode FROM TALVITOR_001.dbo.C_USERROLE
 GO

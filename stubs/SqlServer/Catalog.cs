@@ -87,8 +87,7 @@ namespace SqlServerStandIn
                 if ((string)r[1] == "V")
                 {
                     CatalogObject v = list.FirstOrDefault(x => string.Equals(x.Stored, stored, StringComparison.OrdinalIgnoreCase));
-                    if (v != null) { v.Definition = (string)r[2]; v.Created = r[3] as string; }
-                    continue;
+                    if (v != null) { v.Definition = (string)r[2]; v.Created = r[3] as string; continue; }
                 }
                 CatalogObject o = new CatalogObject { Stored = stored, Type = (string)r[1], Definition = (string)r[2], Created = r[3] as string };
                 SplitStored(stored, out o.Schema, out o.Name);

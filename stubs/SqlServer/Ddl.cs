@@ -572,14 +572,33 @@ namespace SqlServerStandIn
             string sql = t.SelectStatementSql(s.SelectStatement);
             if (t.Params.Count > 0) throw Translator.NotSupported(s, "variables in a view");
             string a = Translator.Quote(tn.DbAlias);
-            bool exists = Db.Scalar("SELECT 1 FROM " + a + ".sqlite_master WHERE type = 'view' AND name = @n COLLATE NOCASE", "@n", tn.Table) != null;
+            bool exists = Db.Scalar("SELECT 1 FROM " + a + ".__modules WHERE type = 'V' AND name = @n", "@n", tn.Table) != null;
             if (s is AlterViewStatement && !exists) throw new TsqlException(208, "Invalid object name '" + tn.Implicit + "'.");
+            if (exists && !replace) throw new TsqlException(2714, "There is already an object named '" + tn.Implicit + "' in the database.");
             Run(() =>
             {
-                if (exists && replace) Db.Exec("DROP VIEW " + a + "." + Translator.Quote(tn.Table));
-                Db.Exec("CREATE VIEW " + a + "." + Translator.Quote(tn.Table) + (s.Columns.Count > 0 ? " (" + string.Join(", ", s.Columns.Select(c => Translator.Quote(c.Value))) + ")" : "") + " AS " + sql);
+                if (exists && replace) Db.Exec("DROP VIEW IF EXISTS " + a + "." + Translator.Quote(tn.Table));
+                // A SQLite view can't read another file, so such a view is kept in __modules only.
+                if (!t.OtherDatabase) Db.Exec("CREATE VIEW " + a + "." + Translator.Quote(tn.Table) + (s.Columns.Count > 0 ? " (" + string.Join(", ", s.Columns.Select(c => Translator.Quote(c.Value))) + ")" : "") + " AS " + sql);
                 Db.Exec("INSERT OR REPLACE INTO " + a + ".__modules (name, type, definition, crdate) VALUES (@n, 'V', @d, @c)", "@n", tn.Table, "@d", Translator.Text(s), "@c", SqlType.FormatDate(DateTime.Now));
             });
+        }
+
+        /// <summary>
+        /// A view over another database's tables, read in this session through a temp view of its
+        /// definition with every name qualified; null for any other object.
+        /// </summary>
+        public TableName OtherDatabaseView(TableName tn)
+        {
+            string a = Translator.Quote(tn.DbAlias);
+            object def = Db.Scalar("SELECT definition FROM " + a + ".__modules WHERE type = 'V' AND name = @n AND NOT EXISTS (SELECT 1 FROM " + a + ".sqlite_master WHERE type = 'view' AND name = @n COLLATE NOCASE)", "@n", tn.Table);
+            if (def == null) return null;
+            ViewStatementBody v = (ViewStatementBody)Server.ParseModule((string)def);
+            string sql = new Translator(this, new Frame { Database = tn.DbName }).SelectStatementSql(v.SelectStatement);
+            string temp = "view$" + tn.DbName + "$" + tn.Table;
+            Db.Exec("DROP VIEW IF EXISTS temp." + Translator.Quote(temp));
+            Db.Exec("CREATE TEMP VIEW " + Translator.Quote(temp) + (v.Columns.Count > 0 ? " (" + string.Join(", ", v.Columns.Select(c => Translator.Quote(c.Value))) + ")" : "") + " AS " + sql);
+            return new TableName { DbName = tn.DbName, DbAlias = "temp", Table = temp, Implicit = tn.Implicit };
         }
 
         private void DropViews(DropViewStatement s, Frame f)
@@ -590,14 +609,14 @@ namespace SqlServerStandIn
                 TableName tn = t.ResolveTable(n);
                 if (FmtOnly) continue;
                 string a = Translator.Quote(tn.DbAlias);
-                if (Db.Scalar("SELECT 1 FROM " + a + ".sqlite_master WHERE type = 'view' AND name = @n COLLATE NOCASE", "@n", tn.Table) == null)
+                if (Db.Scalar("SELECT 1 FROM " + a + ".__modules WHERE type = 'V' AND name = @n", "@n", tn.Table) == null)
                 {
                     if (s.IsIfExists) continue;
                     throw new TsqlException(3701, "Cannot drop the view '" + tn.Implicit + "', because it does not exist or you do not have permission.");
                 }
                 Run(() =>
                 {
-                    Db.Exec("DROP VIEW " + a + "." + Translator.Quote(tn.Table));
+                    Db.Exec("DROP VIEW IF EXISTS " + a + "." + Translator.Quote(tn.Table));
                     Db.Exec("DELETE FROM " + a + ".__modules WHERE name = @n AND type = 'V'", "@n", tn.Table);
                 });
             }

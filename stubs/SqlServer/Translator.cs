@@ -58,6 +58,8 @@ namespace SqlServerStandIn
         private Scope _scope;
         /// <summary>True while printing a view body: names are left unqualified.</summary>
         public bool ViewMode;
+        /// <summary>Set when a view body reads another database's table (see Session.OtherDatabaseView).</summary>
+        public bool OtherDatabase;
 
         public Translator(Session s, Frame f)
         {
@@ -164,7 +166,7 @@ namespace SqlServerStandIn
         {
             if (ViewMode && !t.IsTemp)
             {
-                if (!string.Equals(t.DbName, F.Database, StringComparison.OrdinalIgnoreCase)) throw new TsqlException(50000, "The SQL Server stand-in cannot make a view over another database's table '" + t.Table + "'.");
+                if (!string.Equals(t.DbName, F.Database, StringComparison.OrdinalIgnoreCase)) OtherDatabase = true;
                 return Quote(t.Table);
             }
             return t.Sql;
@@ -630,6 +632,7 @@ namespace SqlServerStandIn
                             return "(SELECT 'X' AS \"DUMMY\") AS " + Quote(alias ?? "dual");
                         }
                         TableName tn = ResolveTable(so);
+                        if (!tn.IsTemp && !tn.IsCatalog) tn = S.OtherDatabaseView(tn) ?? tn;
                         string name = alias ?? tn.Implicit;
                         _scope.Sources.Add(new Source { Name = name, DbAlias = tn.DbAlias, Table = tn.Table });
                         bool needAlias = alias != null || !string.Equals(tn.Table, tn.Implicit, StringComparison.OrdinalIgnoreCase);

@@ -1,15 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList;
 using TALVITOR.DAL;
 using TALVITOR.DAL.BaseItem;
 using TALVITOR.DAL.Sys;
+using TALVITOR.DAL.User;
 using TALVITOR.DBUtility;
+using TALVITOR.Entity;
+using TALVITOR.Win.AccManager;
 using TALVITOR.Win.DBIO;
 using TALVITOR.Win.Designer;
 using TALVITOR.Win.Sys;
@@ -140,6 +145,119 @@ namespace TALVITOR.Tests
                 Call(f, "SaveItem");
             }
             Assert.Equal(false, db.ExecuteScalar("select bstopflag from Customer where CusName='零售一号'"));
+        }
+
+        [Fact]
+        public void DBManager_CarriesTheAccountSetOver()
+        {
+            db.ExecuteNonQuery("DELETE FROM z_log; DELETE FROM USRGAIAPARAM WHERE GRP_CODE='Audit' AND ITEM_CODE='CurtailSJ'");
+            using (frmDBManager f = new frmDBManager("account"))
+            {
+                Call(f, "btnEnter_Click", null, EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, f.DialogResult);
+            }
+            Assert.Equal("usp_Audit", db.ExecuteScalar("select objectname from z_log"));
+            Assert.NotNull(db.ExecuteScalar("select VALUE from USRGAIAPARAM where GRP_CODE='Audit' and ITEM_CODE='CurtailSJ'"));
+        }
+
+        [Fact]
+        public void Grant_NewUserCopyingANewRoleIsInItAndOpensOnlyItsMenus()
+        {
+            // The role and the user as frmRoleEditor and frmUser save them; the role's two menus as frmGrant saves them.
+            Role role = new Role();
+            DataRow r = role.AddRole();
+            r["crolecode"] = "05";
+            r["crolename"] = "营业员";
+            role.UpdateRole();
+            UserUpdate users = new UserUpdate();
+            DataRow u = users.AddUser();
+            u["USERCODE"] = "clerk1";
+            u["USERNAME"] = "营业员一";
+            u["STATUS"] = 1;
+            users.UpdateUser();
+            int id = Convert.ToInt32(u["USERID"]);
+            users.ChangePassword(id, "c1");
+            Grant grant = new Grant();
+            grant.UpdateRoleMenuGrant("001", "05", "1101", new List<string> { "read" });
+            grant.UpdateRoleMenuGrant("001", "05", "1102", new List<string> { "read" });
+            using (frmGrant f = new frmGrant())
+            {
+                TreeList tree = Get<TreeList>(f, "tlRoleAndUser");
+                Assert.Contains(tree.Nodes[0].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>(), n => "05".Equals(n.Tag));
+                tree.FocusedNode = tree.Nodes[1].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => Convert.ToInt32(n.Tag) == id);
+                Timer pick = new Timer { Interval = 50 };
+                pick.Tick += delegate
+                {
+                    frmCopyGrant c = Application.OpenForms.OfType<frmCopyGrant>().FirstOrDefault(x => x.Visible);
+                    if (c == null) return;
+                    pick.Dispose();
+                    GridView v = (GridView)Get<GridControl>(c, "grid").MainView;
+                    v.FocusedRowHandle = Enumerable.Range(0, v.RowCount).First(i => "05".Equals(v.GetRowCellValue(i, "crolecode")));
+                    Get<SimpleButton>(c, "btnEnter").PerformClick();
+                };
+                pick.Start();
+                Call(f, "CopyGrant");
+            }
+            Assert.Equal("05", grant.LoadUserRoleList(id).Rows[0]["roleCode"]);
+            Assert.True(new UserInfo().Verify("clerk1", "c1"));
+            DataTable menus;
+            UserEnum grade;
+            grant.LoadUserMenuList("001", id, "11", out menus, out grade);
+            Assert.Equal(new[] { "1101", "1102" }, menus.Rows.Cast<DataRow>().Select(m => m["cmenuid"].ToString()).ToArray());
+        }
+
+        [Fact]
+        public void Customer_ListShowsOnlyTheCustomersGrantedToTheUser()
+        {
+            db.ExecuteNonQuery("IF NOT EXISTS (SELECT 1 FROM Customer WHERE CusCode='02001') INSERT INTO Customer (CusCode, CusName, GroupCode) VALUES ('02001', '零售客户甲', '02')");
+            int id = DalDb.NewUser("dr1", "x");
+            new DataItemGrant().InsertUserDataGrant(id, "customer", "01001", true, true);
+            LoginInformation.IsAdmin = false;
+            LoginInformation.LoginUserId = id;
+            try
+            {
+                using (TALVITOR.frmCustomer f = new TALVITOR.frmCustomer("2101"))
+                {
+                    f.Show();
+                    Get<RadioGroup>(f, "rgAuditing").EditValue = 2;
+                    Call(f, "SearchQuery");
+                    DataTable rows = (DataTable)Get<GridControl>(f, "grid").DataSource;
+                    Assert.Equal("01001", Assert.Single(rows.Rows.Cast<DataRow>())["CusCode"]);
+                }
+            }
+            finally
+            {
+                LoginInformation.IsAdmin = true;
+                LoginInformation.LoginUserId = 1;
+            }
+        }
+
+        [Fact]
+        public void Approver_HoldingTheCreditRightIsAcceptedByPassword()
+        {
+            using (frmDataGrantControl f = new frmDataGrantControl())
+            {
+                ((DataTable)Get<GridControl>(f, "gridItem").DataSource).Select("cgrantid='credit'")[0]["bcontrol"] = true;
+                Call(f, "btnEnter_Click", null, EventArgs.Empty);
+            }
+            int approver = DalDb.NewUser("ap1", "a1");
+            DalDb.NewUser("ap2", "a2");
+            new DataItemGrant().InsertUserDataGrant(approver, "credit", "*", true, true);
+            // 审批人确认 as menu 1111 opens it
+            Func<string, string, DialogResult> confirm = (code, password) =>
+            {
+                using (frmApproverControl f = new frmApproverControl("超出信用额度，需要审批人确认", "审批控制", "credit"))
+                {
+                    Assert.Equal(new object[] { "ap1" }, Get<TALVITOR.Win.Forms.CLButtonEdit>(f, "txtApprover").Items.Cast<object>().ToArray());
+                    Get<Control>(f, "txtApprover").Text = code;
+                    Get<Control>(f, "txtPassword").Text = password;
+                    Call(f, "btnEnter_Click", null, EventArgs.Empty);
+                    return f.DialogResult;
+                }
+            };
+            Assert.Equal(DialogResult.OK, confirm("ap1", "a1"));
+            Assert.NotEqual(DialogResult.OK, confirm("ap2", "a2"));
+            Assert.NotEqual(DialogResult.OK, confirm("ap1", "bad"));
         }
     }
 }

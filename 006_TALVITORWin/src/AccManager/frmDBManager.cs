@@ -942,6 +942,23 @@ namespace TALVITOR.Win.AccManager
                     }
                     this.Close();
                     break;
+                case "account":
+                    // The account set is carried over to the end of its last close, or of last
+                    // year when it has none.
+                    try
+                    {
+                        cls.CarryOverData(StringHelper.GetCodeFromComboString(rgAccounts.Properties.Items[rgAccounts.SelectedIndex].Description),
+                            DateTime.Now.Year, string.Empty, TALVITOR.DBUtility.LoginInformation.LoginUserShowName, false);
+                    }
+                    catch (Exception Err)
+                    {
+                        MsgBox.ShowErrorMessage(Err.Message, Text);
+                        return;
+                    }
+                    MsgBox.ShowInformationMessage("年度帐套数据结转完成！", "结转");
+                    this.DialogResult = DialogResult.OK;
+                    this.Close();
+                    break;
             }
         }
 

@@ -818,6 +818,15 @@ namespace TALVITOR.Win.BaseItem
                     }
                     sbFilterSql.Append(_filterSqlUser);
                 }
+                // Non-admins see only the rows their data rights allow (sys_tableref).
+                if (this._dalBase is CommonBaseItem && ((CommonBaseItem)this._dalBase).DataGrantFilterSql.Length > 0)
+                {
+                    if (sbFilterSql.Length > 0)
+                    {
+                        sbFilterSql.Append(" and ");
+                    }
+                    sbFilterSql.Append(((CommonBaseItem)this._dalBase).DataGrantFilterSql);
+                }
                 // The root node (level 0) shows everything. Deeper nodes restrict the rows to
                 // their category code prefix.
                 if (lstParentColumns.Count > 0 && tlView.FocusedNode.Level > 0)

@@ -1899,6 +1899,15 @@ namespace TALVITOR.Win.BaseItem
                     }
                     sbFilterSql.Append(_filterSqlUser);
                 }
+                // Non-admins see only the rows their data rights allow (sys_tableref).
+                if (_dalBase is DAL.BaseItem.CommonBaseItem && (_dalBase as DAL.BaseItem.CommonBaseItem).DataGrantFilterSql.Length > 0)
+                {
+                    if (sbFilterSql.Length > 0)
+                    {
+                        sbFilterSql.Append(" and ");
+                    }
+                    sbFilterSql.Append((_dalBase as DAL.BaseItem.CommonBaseItem).DataGrantFilterSql);
+                }
 
                 // Only nodes below the root level narrow the grid. A root node shows all rows.
                 if (lstParentColumns.Count > 0 && tlView.FocusedNode.Level > 0)

@@ -598,8 +598,14 @@ namespace TALVITOR.Win.User
                             TypeConvert.ToInt(tlRoleAndUser.FocusedNode.Tag), frmCopy.SourceUserID);
                     }
                     else
+                    {
                         this._dalGrant.CopyUserGrantFromRole(accountCode,
                             TypeConvert.ToInt(tlRoleAndUser.FocusedNode.Tag), frmCopy.SourceRoleCode);
+                        // The user is put in the role it copies its grants from.
+                        TALVITOR.DAL.User.UserUpdate dalUser = new TALVITOR.DAL.User.UserUpdate();
+                        dalUser.DeleteUserRole(TypeConvert.ToInt(tlRoleAndUser.FocusedNode.Tag), frmCopy.SourceRoleCode);
+                        dalUser.AddUserRole(TypeConvert.ToInt(tlRoleAndUser.FocusedNode.Tag), frmCopy.SourceRoleCode);
+                    }
                 }
                 this._dalGrant.CommitTran();
             }
