@@ -40,10 +40,10 @@ namespace SqlServerStandIn
             {
                 db.Exec("PRAGMA journal_mode=WAL");
                 db.Exec("CREATE TABLE IF NOT EXISTS sysdatabases_list (name TEXT PRIMARY KEY COLLATE NOCASE, filename TEXT NOT NULL, crdate TEXT NOT NULL)");
-                db.Exec("INSERT OR IGNORE INTO sysdatabases_list VALUES ('master', @f, @d)", "@f", MasterFile, "@d", SqlType.FormatDate(DateTime.Now));
+                db.Exec("INSERT OR IGNORE INTO sysdatabases_list VALUES ('master', @f, @d)", "@f", Stored(MasterFile), "@d", SqlType.FormatDate(DateTime.Now));
                 foreach (object[] row in db.Query("SELECT name, filename FROM sysdatabases_list"))
                 {
-                    _databases[(string)row[0]] = (string)row[1];
+                    _databases[(string)row[0]] = Path.Combine(DataFolder, (string)row[1]);
                 }
             }
             Catalog.EnsureSupportTables(MasterFile);
@@ -175,11 +175,18 @@ namespace SqlServerStandIn
             {
                 using (Sqlite db = Sqlite.Open(MasterFile))
                 {
-                    db.Exec("INSERT OR REPLACE INTO sysdatabases_list VALUES (@n, @f, @d)", "@n", name, "@f", file, "@d", SqlType.FormatDate(DateTime.Now));
+                    db.Exec("INSERT OR REPLACE INTO sysdatabases_list VALUES (@n, @f, @d)", "@n", name, "@f", Stored(file), "@d", SqlType.FormatDate(DateTime.Now));
                 }
                 _databases[name] = file;
                 Generation++;
             }
+        }
+
+        /// <summary>A file of the data folder is kept by its name alone, so a copied folder opens its own files.</summary>
+        private string Stored(string file)
+        {
+            file = Path.GetFullPath(file);
+            return Path.GetDirectoryName(file) == Path.GetDirectoryName(Path.GetFullPath(MasterFile)) ? Path.GetFileName(file) : file;
         }
 
         public void Unregister(string name)
