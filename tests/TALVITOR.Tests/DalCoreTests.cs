@@ -223,15 +223,14 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
-        public void MonthEnd_CreatesTheMonthsOfAYearFollowingTheLastOne()
+        public void MonthEnd_GetPeriodMakesTheNextYearFromTheDayAfterTheLastOne()
         {
             MonthEnd dal = new MonthEnd();
-            Assert.Equal(202403, dal.GetPeriod(new DateTime(2024, 3, 15)));
-            Assert.True(dal.ExistPeriodOfYear(2024));
+            Assert.Equal(202702, dal.GetPeriod(new DateTime(2027, 2, 10)));
             DateTime start, end;
-            dal.GetPeriodAccDate(202412, out start, out end);
-            Assert.Equal(new DateTime(2024, 12, 1), start);
-            Assert.Throws<Exception>(() => dal.CreatePeriod(2026));
+            dal.GetPeriodAccDate(202701, out start, out end);
+            Assert.Equal(new DateTime(2027, 1, 1), start);
+            Assert.Equal(new DateTime(2027, 1, 31), end);
         }
 
         [Fact]

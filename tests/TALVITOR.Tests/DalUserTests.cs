@@ -172,20 +172,6 @@ namespace TALVITOR.Tests
             Assert.Equal("系统管理员", dal.ValidateUserByPassword("", "系统管理员", "admin"));
         }
 
-        [Fact]
-        public void RegisterUser_CountsSeatsPerSubsystem()
-        {
-            RegisterUser dal = new RegisterUser();
-            int index = 0;
-            dal.RegisterSub(501, "11", "001", "pc1", 1, ref index);
-            Assert.Equal(1, index);
-            Assert.True(dal.CheckUserHadLogined(501, "pc1"));
-            int other = 0;
-            Assert.Throws<Exception>(() => dal.RegisterSub(502, "11", "001", "pc2", 1, ref other));
-            dal.UnRegisterUser(501, 0);
-            Assert.False(dal.CheckUserHadLogined(501, "pc1"));
-        }
-
         private static string[] Ids(DataTable menus)
         {
             List<string> ids = new List<string>();

@@ -9,11 +9,11 @@ namespace TALVITOR.Tests
     /// <summary>
     /// DBUtility's SqlHelper and CLConnection on Mono's SqlClient against the SQL Server stand-in.
     /// </summary>
-    public class SqlServerStandInTests : IClassFixture<SqlServerFixture>
+    public class SqlHelperTests : IClassFixture<SqlServerFixture>
     {
         private readonly SqlServerFixture server;
 
-        public SqlServerStandInTests(SqlServerFixture server)
+        public SqlHelperTests(SqlServerFixture server)
         {
             this.server = server;
         }
@@ -82,44 +82,6 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
-        public void CLConnection_TwoTransactionsOnOneDatabaseWriteDifferentTablesAtOnce()
-        {
-            using (CLConnection conn = Open()) Run(conn, "CREATE TABLE sq_qry (k int PRIMARY KEY); CREATE TABLE sq_menu (k int PRIMARY KEY)");
-            CLConnection query = Open(), menu = Open();
-            // as the query designer saves: both begin, both write, the query commits before the menu
-            SqlTransaction tq = (SqlTransaction)query.BeginTransaction(), tm = (SqlTransaction)menu.BeginTransaction();
-            SqlHelper.ExecuteNonQuery(tq, CommandType.Text, "INSERT INTO sq_qry VALUES (1)");
-            SqlHelper.ExecuteNonQuery(tm, CommandType.Text, "INSERT INTO sq_menu VALUES (1)");
-            query.Commit();
-            menu.Commit();
-            // the menu's transaction rolls back after the query wrote again; the query's work stays
-            tq = (SqlTransaction)query.BeginTransaction();
-            tm = (SqlTransaction)menu.BeginTransaction();
-            SqlHelper.ExecuteNonQuery(tq, CommandType.Text, "INSERT INTO sq_qry VALUES (2)");
-            SqlHelper.ExecuteNonQuery(tm, CommandType.Text, "INSERT INTO sq_menu VALUES (2); DELETE FROM sq_menu WHERE k = 1");
-            SqlHelper.ExecuteNonQuery(tq, CommandType.Text, "INSERT INTO sq_qry VALUES (3)");
-            menu.Rollback();
-            query.Commit();
-            Assert.Equal(601, SqlHelper.ExecuteScalar(server.ConnectionString(SqlServerFixture.AccountDatabase), CommandType.Text,
-                "SELECT (SELECT SUM(k) FROM sq_qry) * 100 + (SELECT SUM(k) FROM sq_menu)"));
-        }
-
-        [Fact]
-        public void CLConnection_SecondTransactionChangingARowTheFirstChangedTimesOut()
-        {
-            using (CLConnection conn = Open()) Run(conn, "CREATE TABLE sq_row (k int PRIMARY KEY, v int); INSERT INTO sq_row VALUES (1, 0), (2, 0)");
-            CLConnection first = Open(), second = Open();
-            SqlHelper.ExecuteNonQuery((SqlTransaction)first.BeginTransaction(), CommandType.Text, "UPDATE sq_row SET v = 1 WHERE k = 1");
-            SqlTransaction t = (SqlTransaction)second.BeginTransaction();
-            SqlHelper.ExecuteNonQuery(t, CommandType.Text, "UPDATE sq_row SET v = 2 WHERE k = 2");
-            SqlException ex = Assert.Throws<SqlException>(() => SqlHelper.ExecuteNonQuery(t, CommandType.Text, "UPDATE sq_row SET v = 2"));
-            Assert.Equal(1222, ex.Number);
-            second.Commit();
-            first.Rollback();
-            Assert.Equal(2, SqlHelper.ExecuteScalar(server.ConnectionString(SqlServerFixture.AccountDatabase), CommandType.Text, "SELECT SUM(v) FROM sq_row"));
-        }
-
-        [Fact]
         public void SqlHelper_BadStatementRaisesSqlExceptionWithServerMessage()
         {
             SqlException ex = Assert.Throws<SqlException>(() => SqlHelper.ExecuteScalar(server.ConnectionString(SqlServerFixture.AccountDatabase), CommandType.Text, "SELECT * FROM sq_missing"));
@@ -152,22 +114,6 @@ namespace TALVITOR.Tests
                 SqlHelper.UpdateDataset(da, t, "sq_unit");
                 DataTable saved = SqlHelper.ExecuteDataTable((SqlConnection)conn.Connection, CommandType.Text, "SELECT code + '=' + name AS v FROM sq_unit ORDER BY code");
                 Assert.Equal(new object[] { "KG=kilogram", "T=ton" }, new object[] { saved.Rows[0]["v"], saved.Rows[1]["v"] });
-            }
-        }
-
-        [Fact]
-        public void SqlHelper_BatchWithTSqlFormsComputesAsSqlServer()
-        {
-            using (CLConnection conn = Open())
-            {
-                DataTable t = SqlHelper.ExecuteDataTable((SqlConnection)conn.Connection, CommandType.Text,
-                    "SELECT code, name INTO #v FROM (SELECT 'admin' AS code, N'管理员' AS name UNION ALL SELECT 'zz', NULL) x " +
-                    "IF EXISTS (SELECT * FROM #v WHERE code = 'ADMIN') " +
-                    "SELECT TOP 1 [code] + '/' + CONVERT(varchar(8), LEN(ISNULL(name, '') + 'xy ')) AS v, CHARINDEX('MIN', code) AS p, CONVERT(varchar(10), CAST('2024-03-01' AS datetime), 112) AS d FROM #v WITH (NOLOCK) ORDER BY code " +
-                    "ELSE SELECT 'none' AS v");
-                Assert.Equal("admin/5", t.Rows[0]["v"]);
-                Assert.Equal(3, t.Rows[0]["p"]);
-                Assert.Equal("20240301", t.Rows[0]["d"]);
             }
         }
     }

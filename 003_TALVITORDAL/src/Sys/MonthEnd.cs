@@ -144,9 +144,9 @@ namespace TALVITOR.DAL.Sys
             }
             else
             {
-                // One second after the previous END_DATE. For example, 2023-12-31 23:59:59 gives
-                // 2024-01-01 00:00:00.
-                begin = TypeConvert.ToDate(dt.Rows[0]["END_DATE"]).AddSeconds(1);
+                // The day after the previous END_DATE, which holds a date only. For example,
+                // 2023-12-31 gives 2024-01-01.
+                begin = TypeConvert.ToDate(dt.Rows[0]["END_DATE"]).AddDays(1);
             }
 
             // The end is one second before the next month's begin. For example, 2024-01-01 gives
@@ -166,8 +166,8 @@ namespace TALVITOR.DAL.Sys
                 for (int i = 1, y = year; i < 13; i++)
                 {
                     base.ExecuteNonQuery("INSERT INTO SYS_MONTH_END(PERIOD, DESCRIPTION, BEGIN_DATE, END_DATE, IF_USE)"
-                        + " VALUES(" + y.ToString() + i.ToString("00") + ", '月份', TO_DATE('" + begin.ToString("yyyy-MM-dd") + "','YYYY-MM-DD') "
-                        + ", TO_DATE('" + end.ToString("yyyy-MM-dd") + "','YYYY-MM-DD'), 'Y')");
+                        + " VALUES(" + y.ToString() + i.ToString("00") + ", '月份', '" + begin.ToString("yyyy-MM-dd") + "' "
+                        + ", '" + end.ToString("yyyy-MM-dd") + "', 'Y')");
 
                     begin = begin.AddMonths(1);
                     // The end is recomputed from the new begin, so each month gets its own length.
