@@ -163,26 +163,6 @@ namespace SqlServerStandIn
             }
         }
 
-        public static readonly string[] TypeNames =
-        {
-            "int", "bigint", "smallint", "tinyint", "bit", "decimal(18,0)", "numeric(18,0)", "money", "smallmoney", "float", "real", "nvarchar(1)", "varchar(1)", "nchar(1)", "char(1)",
-            "ntext", "text", "xml", "datetime", "smalldatetime", "date", "time", "varbinary(1)", "binary(1)", "image", "uniqueidentifier", "sql_variant", "sysname",
-        };
-
-        public static string TypeName(long id)
-        {
-            foreach (string n in TypeNames)
-            {
-                SqlType t = SqlType.Parse(n);
-                int tid, ml, p, sc;
-                string name;
-                TypeIds(t, out tid, out ml, out p, out sc, out name);
-                if (n == "numeric(18,0)") { tid = 108; name = "numeric"; }
-                if (n == "sysname") { tid = 256; name = "sysname"; }
-                if (tid == id) return name;
-            }
-            return null;
-        }
         #endregion
 
         #region catalog views
@@ -192,24 +172,12 @@ namespace SqlServerStandIn
             { "sys.objects", new[] { "name nvarchar(128)", "object_id int", "principal_id int", "schema_id int", "parent_object_id int", "type nvarchar(2)", "type_desc nvarchar(60)", "create_date datetime", "modify_date datetime", "is_ms_shipped bit", "is_published bit", "is_schema_published bit" } },
             { "syscolumns", new[] { "name nvarchar(128)", "id int", "xtype tinyint", "typestat tinyint", "xusertype smallint", "length smallint", "xprec tinyint", "xscale tinyint", "colid smallint", "xoffset smallint", "bitpos tinyint", "reserved tinyint", "colstat smallint", "cdefault int", "domain int", "number smallint", "colorder smallint", "autoval varbinary(8000)", "offset smallint", "collationid int", "language int", "status tinyint", "type tinyint", "usertype smallint", "printfmt nvarchar(255)", "prec smallint", "scale int", "iscomputed int", "isoutparam int", "isnullable int", "collation nvarchar(128)" } },
             { "sys.columns", new[] { "object_id int", "name nvarchar(128)", "column_id int", "system_type_id tinyint", "user_type_id int", "max_length smallint", "precision tinyint", "scale tinyint", "collation_name nvarchar(128)", "is_nullable bit", "is_ansi_padded bit", "is_rowguidcol bit", "is_identity bit", "is_computed bit", "is_filestream bit", "is_replicated bit", "default_object_id int", "rule_object_id int" } },
-            { "sys.identity_columns", new[] { "object_id int", "name nvarchar(128)", "column_id int", "system_type_id tinyint", "user_type_id int", "max_length smallint", "precision tinyint", "scale tinyint", "is_nullable bit", "is_identity bit", "seed_value sql_variant", "increment_value sql_variant", "last_value sql_variant" } },
             { "sys.parameters", new[] { "object_id int", "name nvarchar(128)", "parameter_id int", "system_type_id tinyint", "user_type_id int", "max_length smallint", "precision tinyint", "scale tinyint", "is_output bit", "is_cursor_ref bit", "has_default_value bit", "is_xml_document bit", "default_value sql_variant", "xml_collection_id int", "is_readonly bit" } },
-            { "sys.types", new[] { "name nvarchar(128)", "system_type_id tinyint", "user_type_id int", "schema_id int", "principal_id int", "max_length smallint", "precision tinyint", "scale tinyint", "collation_name nvarchar(128)", "is_nullable bit", "is_user_defined bit", "is_assembly_type bit", "default_object_id int", "rule_object_id int", "is_table_type bit" } },
-            { "systypes", new[] { "name nvarchar(128)", "xtype tinyint", "status tinyint", "xusertype smallint", "length smallint", "xprec tinyint", "xscale tinyint", "tdefault int", "domain int", "uid smallint", "reserved smallint", "collationid int", "usertype smallint", "variable bit", "allownulls bit", "type tinyint", "printfmt nvarchar(255)", "prec smallint", "scale tinyint", "collation nvarchar(128)" } },
             { "sys.table_types", new[] { "name nvarchar(128)", "system_type_id tinyint", "user_type_id int", "schema_id int", "type_table_object_id int", "is_table_type bit", "is_user_defined bit" } },
-            { "sys.indexes", new[] { "object_id int", "name nvarchar(128)", "index_id int", "type tinyint", "type_desc nvarchar(60)", "is_unique bit", "is_primary_key bit", "is_unique_constraint bit", "is_disabled bit" } },
             { "sysindexes", new[] { "id int", "status int", "indid smallint", "name nvarchar(128)", "keycnt smallint", "rowcnt bigint", "rows int" } },
-            { "sys.schemas", new[] { "name nvarchar(128)", "schema_id int", "principal_id int" } },
-            { "sys.sql_modules", new[] { "object_id int", "definition nvarchar(max)", "uses_ansi_nulls bit", "uses_quoted_identifier bit", "is_schema_bound bit" } },
-            { "syscomments", new[] { "id int", "number smallint", "colid smallint", "status smallint", "ctext varbinary(8000)", "texttype smallint", "language smallint", "encrypted bit", "compressed bit", "text nvarchar(4000)" } },
             { "sysdatabases", new[] { "name nvarchar(128)", "dbid smallint", "sid varbinary(85)", "mode smallint", "status int", "status2 int", "crdate datetime", "reserved datetime", "category int", "cmptlevel tinyint", "filename nvarchar(260)", "version smallint" } },
-            { "sys.databases", new[] { "name nvarchar(128)", "database_id int", "source_database_id int", "owner_sid varbinary(85)", "create_date datetime", "compatibility_level tinyint", "collation_name nvarchar(128)", "user_access tinyint", "user_access_desc nvarchar(60)", "is_read_only bit", "state tinyint", "state_desc nvarchar(60)", "recovery_model tinyint", "recovery_model_desc nvarchar(60)" } },
             { "sysfiles", new[] { "fileid smallint", "groupid smallint", "size int", "maxsize int", "growth int", "status int", "perf int", "name nvarchar(128)", "filename nvarchar(260)" } },
-            { "sys.database_files", new[] { "file_id int", "file_guid uniqueidentifier", "type tinyint", "type_desc nvarchar(60)", "data_space_id int", "name nvarchar(128)", "physical_name nvarchar(260)", "state tinyint", "state_desc nvarchar(60)", "size int", "max_size int", "growth int" } },
-            { "information_schema.tables", new[] { "TABLE_CATALOG nvarchar(128)", "TABLE_SCHEMA nvarchar(128)", "TABLE_NAME nvarchar(128)", "TABLE_TYPE varchar(10)" } },
             { "information_schema.columns", new[] { "TABLE_CATALOG nvarchar(128)", "TABLE_SCHEMA nvarchar(128)", "TABLE_NAME nvarchar(128)", "COLUMN_NAME nvarchar(128)", "ORDINAL_POSITION int", "COLUMN_DEFAULT nvarchar(4000)", "IS_NULLABLE varchar(3)", "DATA_TYPE nvarchar(128)", "CHARACTER_MAXIMUM_LENGTH int", "CHARACTER_OCTET_LENGTH int", "NUMERIC_PRECISION tinyint", "NUMERIC_PRECISION_RADIX smallint", "NUMERIC_SCALE int", "DATETIME_PRECISION smallint", "CHARACTER_SET_NAME nvarchar(128)", "COLLATION_NAME nvarchar(128)" } },
-            { "information_schema.routines", new[] { "SPECIFIC_CATALOG nvarchar(128)", "SPECIFIC_SCHEMA nvarchar(128)", "SPECIFIC_NAME nvarchar(128)", "ROUTINE_CATALOG nvarchar(128)", "ROUTINE_SCHEMA nvarchar(128)", "ROUTINE_NAME nvarchar(128)", "ROUTINE_TYPE nvarchar(20)", "DATA_TYPE nvarchar(128)", "ROUTINE_DEFINITION nvarchar(4000)", "CREATED datetime", "LAST_ALTERED datetime" } },
-            { "information_schema.views", new[] { "TABLE_CATALOG nvarchar(128)", "TABLE_SCHEMA nvarchar(128)", "TABLE_NAME nvarchar(128)", "VIEW_DEFINITION nvarchar(4000)", "CHECK_OPTION varchar(7)", "IS_UPDATABLE varchar(2)" } },
         };
 
         private static readonly Dictionary<string, string> TypeDesc = new Dictionary<string, string>
@@ -222,8 +190,6 @@ namespace SqlServerStandIn
         {
             switch (view)
             {
-                case "sys.tables": case "sys.views": case "sys.procedures": case "sys.all_objects": return "sys.objects";
-                case "sys.all_columns": return "sys.columns";
                 default: return view;
             }
         }
@@ -232,11 +198,10 @@ namespace SqlServerStandIn
         public static string Materialize(Session s, string db, string view)
         {
             string alias = s.Alias(db);
-            bool serverWide = view == "sysdatabases" || view == "sys.databases";
+            bool serverWide = view == "sysdatabases";
             string stamp = serverWide ? "g" + s.Server.Generation
                 : s.Db.Scalar("PRAGMA " + Translator.Quote(alias) + ".schema_version") + "/" + s.Db.Scalar("SELECT count(*) || '/' || ifnull(max(crdate), '') FROM " + Translator.Quote(alias) + ".__modules")
                   + "/" + s.Db.Scalar("SELECT count(*) FROM " + Translator.Quote(alias) + ".__constraints");
-            if (view == "sys.identity_columns") stamp += "/" + s.Db.Scalar("SELECT group_concat(cur) FROM " + Translator.Quote(alias) + ".__identity");
             string table = "__cat_" + (serverWide ? "server" : db.ToLowerInvariant()) + "_" + view.Replace('.', '_');
             string key = table;
             string old;
@@ -284,17 +249,10 @@ namespace SqlServerStandIn
                     }
                     break;
                 case "sys.objects":
-                case "sys.all_objects":
-                case "sys.tables":
-                case "sys.views":
-                case "sys.procedures":
                     {
                         Dictionary<string, int> schemas = SchemaIds(s, alias);
                         foreach (CatalogObject o in Objects(s, alias))
                         {
-                            if (view == "sys.tables" && o.Type != "U") continue;
-                            if (view == "sys.views" && o.Type != "V") continue;
-                            if (view == "sys.procedures" && o.Type != "P") continue;
                             int parent = o.Parent == null ? 0 : ObjectId(o.Parent);
                             string desc;
                             TypeDesc.TryGetValue(o.Type, out desc);
@@ -304,8 +262,6 @@ namespace SqlServerStandIn
                     }
                 case "syscolumns":
                 case "sys.columns":
-                case "sys.all_columns":
-                case "sys.identity_columns":
                 case "information_schema.columns":
                     foreach (CatalogObject o in Objects(s, alias))
                     {
@@ -324,12 +280,6 @@ namespace SqlServerStandIn
                             else if (view == "information_schema.columns")
                                 rows.Add(new object[] { db, o.Schema, o.Name, c.Name, colid, c.Default, nullable ? "YES" : "NO", tname, c.Type.IsString || c.Type.IsBinary ? (object)(c.Type.Length < 0 ? -1 : c.Type.Length) : null,
                                     c.Type.IsString || c.Type.IsBinary ? (object)(c.Type.Length < 0 ? -1 : ml) : null, c.Type.IsNumeric ? (object)p : null, c.Type.IsNumeric ? (object)10 : null, c.Type.IsNumeric ? (object)sc : null, c.Type.IsDate ? (object)3 : null, null, coll });
-                            else if (view == "sys.identity_columns")
-                            {
-                                if (!c.Type.Identity) continue;
-                                object cur = s.Db.Scalar("SELECT cur FROM " + Translator.Quote(alias) + ".__identity WHERE tbl = @t", "@t", o.Stored);
-                                rows.Add(new object[] { o.Id, c.Name, colid, tid, tid, ml, p, sc, 0, 1, c.Type.Seed, c.Type.Increment, cur });
-                            }
                             else
                                 rows.Add(new object[] { o.Id, c.Name, colid, tid, tid, ml, p, sc, coll, B(nullable), 0, 0, B(c.Type.Identity), 0, 0, 0, 0, 0 });
                         }
@@ -358,30 +308,14 @@ namespace SqlServerStandIn
                         }
                     }
                     break;
-                case "sys.types":
-                case "systypes":
-                    foreach (string n in TypeNames)
-                    {
-                        SqlType t = SqlType.Parse(n);
-                        int tid, ml, p, sc; string tn;
-                        TypeIds(t, out tid, out ml, out p, out sc, out tn);
-                        int uid = tid;
-                        if (n == "numeric(18,0)") { tid = 108; uid = 108; tn = "numeric"; }
-                        if (n == "sysname") { tid = 231; uid = 256; tn = "sysname"; ml = 256; }
-                        if (view == "sys.types") rows.Add(new object[] { tn, tid, uid, 4, null, ml, p, sc, t.IsString ? "Chinese_PRC_CI_AS" : null, 1, 0, 0, 0, 0, 0 });
-                        else rows.Add(new object[] { tn, tid, 0, uid, ml, p, sc, 0, 0, 4, 0, 0, uid, B(t.IsString || t.IsBinary), 1, tid, null, p, sc, t.IsString ? "Chinese_PRC_CI_AS" : null });
-                    }
-                    break;
                 case "sys.table_types":
                     break;
-                case "sys.indexes":
                 case "sysindexes":
                     foreach (CatalogObject o in Objects(s, alias))
                     {
                         if (o.Type != "U") continue;
                         int idx = 1;
                         bool hasPk = s.TableColumns(alias, o.Stored).Any(c => c.Pk > 0);
-                        if (view == "sys.indexes") rows.Add(new object[] { o.Id, hasPk ? "PK_" + o.Name : null, hasPk ? 1 : 0, hasPk ? 1 : 0, hasPk ? "CLUSTERED" : "HEAP", B(hasPk), B(hasPk), 0, 0 });
                         foreach (object[] ix in s.Db.Query("PRAGMA " + Translator.Quote(alias) + ".index_list(" + Translator.Quote(o.Stored) + ")"))
                         {
                             string name = (string)ix[1];
@@ -389,70 +323,26 @@ namespace SqlServerStandIn
                             int d = name.IndexOf('$');
                             string shown = d >= 0 ? name.Substring(d + 1) : name;
                             idx++;
-                            if (view == "sys.indexes") rows.Add(new object[] { o.Id, shown, idx, 2, "NONCLUSTERED", ix[2], 0, B((string)ix[3] == "u"), 0 });
-                            else rows.Add(new object[] { o.Id, 0, idx, shown, 1, 0, 0 });
+                            rows.Add(new object[] { o.Id, 0, idx, shown, 1, 0, 0 });
                         }
                     }
                     break;
-                case "sys.schemas":
-                    foreach (KeyValuePair<string, int> kv in SchemaIds(s, alias)) rows.Add(new object[] { kv.Key, kv.Value, 1 });
-                    break;
-                case "sys.sql_modules":
-                case "syscomments":
-                    foreach (CatalogObject o in Objects(s, alias))
-                    {
-                        if (o.Definition == null) continue;
-                        if (view == "sys.sql_modules") rows.Add(new object[] { o.Id, o.Definition, 1, 1, 0 });
-                        else rows.Add(new object[] { o.Id, 0, 1, 0, null, 2, 0, 0, 0, o.Definition.Length > 4000 ? o.Definition.Substring(0, 4000) : o.Definition });
-                    }
-                    break;
                 case "sysdatabases":
-                case "sys.databases":
                     foreach (KeyValuePair<string, string> kv in s.Server.Databases())
                     {
                         int id = DatabaseId(s, kv.Key);
                         string created = File.Exists(kv.Value) ? SqlType.FormatDate(File.GetCreationTime(kv.Value)) : now;
-                        if (view == "sysdatabases") rows.Add(new object[] { kv.Key, id, null, 0, 0, 0, created, created, 0, 110, kv.Value, 706 });
-                        else rows.Add(new object[] { kv.Key, id, null, null, created, 110, "Chinese_PRC_CI_AS", 0, "MULTI_USER", 0, 0, "ONLINE", 1, "FULL" });
+                        rows.Add(new object[] { kv.Key, id, null, 0, 0, 0, created, created, 0, 110, kv.Value, 706 });
                     }
                     break;
                 case "sysfiles":
-                case "sys.database_files":
                     {
                         string file = s.Server.DatabaseFile(db);
                         int size = File.Exists(file) ? (int)(new FileInfo(file).Length / 8192) : 0;
-                        if (view == "sysfiles")
-                        {
-                            rows.Add(new object[] { 1, 1, size, -1, 10, 2, 0, db + "_Data", file });
-                            rows.Add(new object[] { 2, 0, 0, -1, 10, 0x42, 0, db + "_Log", file + "-wal" });
-                        }
-                        else
-                        {
-                            rows.Add(new object[] { 1, Guid.Empty.ToString().ToUpperInvariant(), 0, "ROWS", 1, db + "_Data", file, 0, "ONLINE", size, -1, 128 });
-                            rows.Add(new object[] { 2, Guid.Empty.ToString().ToUpperInvariant(), 1, "LOG", 0, db + "_Log", file + "-wal", 0, "ONLINE", 0, -1, 10 });
-                        }
+                        rows.Add(new object[] { 1, 1, size, -1, 10, 2, 0, db + "_Data", file });
+                        rows.Add(new object[] { 2, 0, 0, -1, 10, 0x42, 0, db + "_Log", file + "-wal" });
                         break;
                     }
-                case "information_schema.tables":
-                    foreach (CatalogObject o in Objects(s, alias))
-                    {
-                        if (o.Type == "U" || o.Type == "V") rows.Add(new object[] { db, o.Schema, o.Name, o.Type == "U" ? "BASE TABLE" : "VIEW" });
-                    }
-                    break;
-                case "information_schema.routines":
-                    foreach (CatalogObject o in Objects(s, alias))
-                    {
-                        if (o.Type != "P" && o.Type != "FN" && o.Type != "IF" && o.Type != "TF") continue;
-                        string def = o.Definition.Length > 4000 ? o.Definition.Substring(0, 4000) : o.Definition;
-                        rows.Add(new object[] { db, o.Schema, o.Name, db, o.Schema, o.Name, o.Type == "P" ? "PROCEDURE" : "FUNCTION", o.Type == "FN" ? "sql_variant" : o.Type == "P" ? null : "TABLE", def, o.Created, o.Created });
-                    }
-                    break;
-                case "information_schema.views":
-                    foreach (CatalogObject o in Objects(s, alias))
-                    {
-                        if (o.Type == "V") rows.Add(new object[] { db, o.Schema, o.Name, o.Definition, "NONE", "NO" });
-                    }
-                    break;
                 default:
                     throw new TsqlException(208, "Invalid object name '" + view + "'.");
             }

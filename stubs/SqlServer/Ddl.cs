@@ -392,60 +392,6 @@ namespace SqlServerStandIn
             Run(() => { foreach (string[] c in constraints) RecordConstraint(tn.DbAlias, c[0], tn.Table, c[1], c[2]); });
         }
 
-        private void AlterDrop(AlterTableDropTableElementStatement s, Frame f)
-        {
-            Translator t = new Translator(this, f);
-            TableName tn = t.ResolveTable(s.SchemaObjectName);
-            if (FmtOnly) return;
-            string a = Translator.Quote(tn.DbAlias);
-            foreach (AlterTableDropTableElement el in s.AlterTableDropTableElements)
-            {
-                string name = el.Name.Value;
-                if (el.TableElementType == TableElementType.Column)
-                {
-                    List<ColumnInfo> cols = TableColumns(tn.DbAlias, tn.Table);
-                    if (!cols.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)))
-                    {
-                        if (el.IsIfExists) continue;
-                        throw new TsqlException(4924, "ALTER TABLE DROP COLUMN failed because column '" + name + "' does not exist in table '" + tn.Implicit + "'.");
-                    }
-                    Rebuild(tn.DbAlias, tn.Table, spec =>
-                    {
-                        spec.Columns.RemoveAll(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
-                        spec.Pk.RemoveAll(c => string.Equals(c, name, StringComparison.OrdinalIgnoreCase));
-                        spec.Uniques.RemoveAll(u => u.Contains(name, StringComparer.OrdinalIgnoreCase));
-                    });
-                    if (tn.DbAlias != "temp") Run(() => Db.Exec("DELETE FROM " + a + ".__constraints WHERE tbl = @t AND col = @c", "@t", tn.Table, "@c", name));
-                    continue;
-                }
-                if (el.TableElementType != TableElementType.Constraint && el.TableElementType != TableElementType.NotSpecified) throw Translator.NotSupported(el, "this ALTER TABLE DROP");
-                object[] rec = tn.DbAlias == "temp" ? null : Db.Query("SELECT type, col FROM " + a + ".__constraints WHERE name = @n AND tbl = @t", "@n", name, "@t", tn.Table).FirstOrDefault();
-                if (rec == null)
-                {
-                    if (el.IsIfExists) continue;
-                    throw new TsqlException(3728, "'" + name + "' is not a constraint.");
-                }
-                string type = (string)rec[0], col = rec[1] as string;
-                switch (type)
-                {
-                    case "PK": Rebuild(tn.DbAlias, tn.Table, spec => spec.Pk.Clear()); break;
-                    case "D":
-                        Rebuild(tn.DbAlias, tn.Table, spec =>
-                        {
-                            foreach (ColumnSpec c in spec.Columns) if (string.Equals(c.Name, col, StringComparison.OrdinalIgnoreCase)) c.DefaultSql = null;
-                        });
-                        break;
-                    case "UQ":
-                        if (Db.Scalar("SELECT 1 FROM " + a + ".sqlite_master WHERE type='index' AND name = @n", "@n", tn.Table + "$" + name) != null)
-                            Run(() => Db.Exec("DROP INDEX " + a + "." + Translator.Quote(tn.Table + "$" + name)));
-                        else
-                            Rebuild(tn.DbAlias, tn.Table, spec => spec.Uniques.RemoveAll(u => string.Equals(string.Join(",", u), col, StringComparison.OrdinalIgnoreCase)));
-                        break;
-                }
-                Run(() => Db.Exec("DELETE FROM " + a + ".__constraints WHERE name = @n AND tbl = @t", "@n", name, "@t", tn.Table));
-            }
-        }
-
         private void AlterColumn(AlterTableAlterColumnStatement s, Frame f)
         {
             if (s.DataType == null) throw Translator.NotSupported(s, "this ALTER COLUMN form");
@@ -505,19 +451,6 @@ namespace SqlServerStandIn
             });
         }
 
-        private void Truncate(TruncateTableStatement s, Frame f)
-        {
-            Translator t = new Translator(this, f);
-            TableName tn = t.ResolveTable(s.TableName);
-            if (FmtOnly) return;
-            string a = Translator.Quote(tn.DbAlias);
-            Run(() =>
-            {
-                Db.Exec("DELETE FROM " + tn.Sql);
-                Db.Exec("UPDATE " + a + ".__identity SET cur = NULL WHERE tbl = @t", "@t", tn.Table);
-            });
-        }
-
         private void CreateIndex(CreateIndexStatement s, Frame f)
         {
             if (s.FilterPredicate != null) throw Translator.NotSupported(s, "filtered indexes");
@@ -560,7 +493,7 @@ namespace SqlServerStandIn
             }
         }
 
-        private void CreateView(ViewStatementBody s, SchemaObjectName name, Frame f, bool replace)
+        private void CreateView(ViewStatementBody s, SchemaObjectName name, Frame f)
         {
             if (s.WithCheckOption || s.IsMaterialized) throw Translator.NotSupported(s, "WITH CHECK OPTION / materialized views");
             Translator rt = new Translator(this, f);
@@ -573,10 +506,9 @@ namespace SqlServerStandIn
             if (t.Params.Count > 0) throw Translator.NotSupported(s, "variables in a view");
             string a = Translator.Quote(tn.DbAlias);
             bool exists = Db.Scalar("SELECT 1 FROM " + a + ".sqlite_master WHERE type = 'view' AND name = @n COLLATE NOCASE", "@n", tn.Table) != null;
-            if (s is AlterViewStatement && !exists) throw new TsqlException(208, "Invalid object name '" + tn.Implicit + "'.");
+            if (exists) throw new TsqlException(2714, "There is already an object named '" + tn.Implicit + "' in the database.");
             Run(() =>
             {
-                if (exists && replace) Db.Exec("DROP VIEW " + a + "." + Translator.Quote(tn.Table));
                 Db.Exec("CREATE VIEW " + a + "." + Translator.Quote(tn.Table) + (s.Columns.Count > 0 ? " (" + string.Join(", ", s.Columns.Select(c => Translator.Quote(c.Value))) + ")" : "") + " AS " + sql);
                 Db.Exec("INSERT OR REPLACE INTO " + a + ".__modules (name, type, definition, crdate) VALUES (@n, 'V', @d, @c)", "@n", tn.Table, "@d", Translator.Text(s), "@c", SqlType.FormatDate(DateTime.Now));
             });
@@ -661,7 +593,7 @@ namespace SqlServerStandIn
             });
             if (tn.IsTemp && (f.IsProc || f.IsFunction)) f.TempTables.Add(tn.Table);
             RowCount = rs.Rows.Count;
-            if (_client != null) _client.SendDone(0xC3, NoCount ? -1 : rs.Rows.Count, f.InProc);
+            if (_client != null) _client.SendDone(0xC3, rs.Rows.Count, f.InProc);
         }
 
         private string DeclOf(string sql, Translator t, int i)

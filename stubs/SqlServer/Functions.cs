@@ -42,28 +42,8 @@ namespace SqlServerStandIn
 
             Add(s, "tsql_add", a => AddValues(a[0], a[1]));
             Add(s, "tsql_div", a => Divide(a[0], a[1]));
-            Add(s, "tsql_convert", a => ConvertValue((string)a[0], a[1], a[2], a.Length > 3 && a[3] is long fd && fd == 1, a.Length > 4 && a[4] is long tr && tr == 1));
+            Add(s, "tsql_convert", a => ConvertValue((string)a[0], a[1], a[2], a.Length > 3 && a[3] is long fd && fd == 1));
             Add(s, "tsql_len", a => a[0] == null ? null : (object)(long)SqlType.ValueToString(a[0]).TrimEnd(' ').Length);
-            Add(s, "tsql_datalength", a => a[0] == null ? null : a[0] is byte[] b ? b.Length : a[0] is string str ? str.Length * 2L : a[0] is double ? 8L : (object)8L);
-            Add(s, "tsql_charindex", a =>
-            {
-                if (a[0] == null || a[1] == null) return null;
-                string sub = SqlType.ValueToString(a[0]), str = SqlType.ValueToString(a[1]);
-                int start = a.Length > 2 && a[2] != null ? Math.Max(1, System.Convert.ToInt32(a[2])) : 1;
-                if (start > str.Length) return 0L;
-                return (long)(str.IndexOf(sub, start - 1, StringComparison.OrdinalIgnoreCase) + 1);
-            });
-            Add(s, "tsql_patindex", a =>
-            {
-                if (a[0] == null || a[1] == null) return null;
-                string p = SqlType.ValueToString(a[0]);
-                string body = p.StartsWith("%") ? p.Substring(1) : p;
-                string rx = LikeRegex(body.EndsWith("%") ? body.Substring(0, body.Length - 1) : body, null, false);
-                if (!p.StartsWith("%")) rx = "^" + rx;
-                if (!p.EndsWith("%")) rx += "$";
-                Match m = Regex.Match(SqlType.ValueToString(a[1]), rx, RegexOptions.IgnoreCase | RegexOptions.Singleline);
-                return m.Success ? (long)(m.Index + 1) : 0L;
-            });
             Add(s, "tsql_like", a =>
             {
                 if (a[0] == null || a[1] == null) return null;
@@ -94,74 +74,6 @@ namespace SqlServerStandIn
                 if (n < 0) return null;
                 return string.Concat(Enumerable.Repeat(SqlType.ValueToString(a[0]), n));
             });
-            Add(s, "tsql_reverse", a => a[0] == null ? null : new string(SqlType.ValueToString(a[0]).Reverse().ToArray()));
-            Add(s, "tsql_stuff", a =>
-            {
-                if (a[0] == null || a[1] == null || a[2] == null) return null;
-                string str = SqlType.ValueToString(a[0]);
-                int start = System.Convert.ToInt32(a[1]), len = System.Convert.ToInt32(a[2]);
-                if (start < 1 || start > str.Length || len < 0) return null;
-                len = Math.Min(len, str.Length - start + 1);
-                return str.Substring(0, start - 1) + (SqlType.ValueToString(a[3]) ?? "") + str.Substring(start - 1 + len);
-            });
-            Add(s, "tsql_str", a =>
-            {
-                if (a[0] == null) return null;
-                double d = System.Convert.ToDouble(a[0], CultureInfo.InvariantCulture);
-                int len = a.Length > 1 && a[1] != null ? System.Convert.ToInt32(a[1]) : 10;
-                int dec = a.Length > 2 && a[2] != null ? System.Convert.ToInt32(a[2]) : 0;
-                string r = Math.Round(d, dec, MidpointRounding.AwayFromZero).ToString("F" + dec, CultureInfo.InvariantCulture);
-                return r.Length > len ? new string('*', len) : r.PadLeft(len);
-            });
-            Add(s, "tsql_quotename", a =>
-            {
-                if (a[0] == null) return null;
-                string q = a.Length > 1 && a[1] != null ? SqlType.ValueToString(a[1]) : "[";
-                string str = SqlType.ValueToString(a[0]);
-                if (q == "'") return "'" + str.Replace("'", "''") + "'";
-                if (q == "\"") return "\"" + str.Replace("\"", "\"\"") + "\"";
-                return "[" + str.Replace("]", "]]") + "]";
-            });
-            Add(s, "tsql_concat", a => string.Concat(a.Select(x => SqlType.ValueToString(x) ?? "")));
-            Add(s, "tsql_round", a =>
-            {
-                if (a[0] == null || a[1] == null) return null;
-                int n = System.Convert.ToInt32(a[1]);
-                bool truncate = a.Length > 2 && a[2] != null && System.Convert.ToInt64(a[2]) != 0;
-                if (a[0] is long l && n >= 0) return l;
-                decimal m = a[0] is long ll ? ll : (decimal)System.Convert.ToDouble(a[0], CultureInfo.InvariantCulture);
-                decimal f = 1;
-                for (int i = 0; i < Math.Abs(n); i++) f *= 10;
-                decimal r = n >= 0 ? m * f : m / f;
-                r = truncate ? Math.Truncate(r) : Math.Round(r, 0, MidpointRounding.AwayFromZero);
-                r = n >= 0 ? r / f : r * f;
-                if (a[0] is long) return (long)r;
-                return (double)r;
-            });
-            Add(s, "tsql_floor", a => a[0] == null ? null : a[0] is long ? a[0] : ToLongIfWhole(Math.Floor(System.Convert.ToDouble(a[0], CultureInfo.InvariantCulture))));
-            Add(s, "tsql_ceiling", a => a[0] == null ? null : a[0] is long ? a[0] : ToLongIfWhole(Math.Ceiling(System.Convert.ToDouble(a[0], CultureInfo.InvariantCulture))));
-            Add(s, "tsql_power", a => a[0] == null || a[1] == null ? null : (object)Math.Pow(D(a[0]), D(a[1])));
-            Add(s, "tsql_sqrt", a => a[0] == null ? null : (object)Math.Sqrt(D(a[0])));
-            Add(s, "tsql_sign", a => a[0] == null ? null : (object)(long)Math.Sign(D(a[0])));
-            Add(s, "tsql_exp", a => a[0] == null ? null : (object)Math.Exp(D(a[0])));
-            Add(s, "tsql_log", a => a[0] == null ? null : a.Length > 1 && a[1] != null ? Math.Log(D(a[0]), D(a[1])) : (object)Math.Log(D(a[0])));
-            Add(s, "tsql_log10", a => a[0] == null ? null : (object)Math.Log10(D(a[0])));
-            Add(s, "tsql_pi", a => Math.PI);
-            Random rnd = new Random();
-            Add(s, "tsql_rand", a => rnd.NextDouble());
-            Add(s, "tsql_isnumeric", a =>
-            {
-                if (a[0] == null) return 0L;
-                if (a[0] is long || a[0] is double) return 1L;
-                double d;
-                string str = SqlType.ValueToString(a[0]).Trim();
-                return str.Length > 0 && double.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands | NumberStyles.AllowCurrencySymbol, CultureInfo.InvariantCulture, out d) ? 1L : 0L;
-            });
-            Add(s, "tsql_isdate", a =>
-            {
-                DateTime d;
-                return a[0] is string str && SqlType.TryParseDate(str, out d) ? 1L : 0L;
-            });
             Add(s, "tsql_datepart", a => a[1] == null ? null : (object)DatePart(SqlType.ValueToString(a[0]), ToDate(a[1])));
             Add(s, "tsql_dateadd", a =>
             {
@@ -169,38 +81,6 @@ namespace SqlServerStandIn
                 return SqlType.FormatDate(DateAdd(SqlType.ValueToString(a[0]), System.Convert.ToDouble(a[1], CultureInfo.InvariantCulture), ToDate(a[2])));
             });
             Add(s, "tsql_datediff", a => a[1] == null || a[2] == null ? null : (object)DateDiff(SqlType.ValueToString(a[0]), ToDate(a[1]), ToDate(a[2])));
-            Add(s, "tsql_datename", a =>
-            {
-                if (a[1] == null) return null;
-                DateTime d = ToDate(a[1]);
-                string p = Part(SqlType.ValueToString(a[0]));
-                if (p == "month") return d.ToString("MMMM", CultureInfo.InvariantCulture);
-                if (p == "weekday") return d.ToString("dddd", CultureInfo.InvariantCulture);
-                return DatePart(p, d).ToString(CultureInfo.InvariantCulture);
-            });
-            Add(s, "tsql_eomonth", a =>
-            {
-                if (a[0] == null) return null;
-                DateTime d = ToDate(a[0]);
-                if (a.Length > 1 && a[1] != null) d = d.AddMonths(System.Convert.ToInt32(a[1]));
-                return SqlType.FormatDate(new DateTime(d.Year, d.Month, DateTime.DaysInMonth(d.Year, d.Month)));
-            });
-            Add(s, "tsql_to_char", a =>
-            {
-                if (a[0] == null) return null;
-                DateTime d;
-                if (a.Length > 1 && a[1] != null && a[0] is string ds && SqlType.TryParseDate(ds, out d)) return d.ToString(OracleFormat(SqlType.ValueToString(a[1])), CultureInfo.InvariantCulture);
-                return SqlType.ValueToString(a[0]);
-            });
-            Add(s, "tsql_to_date", a =>
-            {
-                if (a[0] == null) return null;
-                DateTime d;
-                string str = SqlType.ValueToString(a[0]).Trim();
-                if (a.Length > 1 && a[1] != null && DateTime.TryParseExact(str, OracleFormat(SqlType.ValueToString(a[1])), CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return SqlType.FormatDate(d);
-                if (SqlType.TryParseDate(str, out d)) return SqlType.FormatDate(d);
-                throw new TsqlException(241, "Conversion failed when converting date and/or time from character string.");
-            });
             Add(s, "tsql_object_id", a =>
             {
                 if (a[0] == null) return null;
@@ -238,46 +118,6 @@ namespace SqlServerStandIn
                     default: return null;
                 }
             });
-            Add(s, "tsql_columnproperty", a =>
-            {
-                if (a[0] == null || a[1] == null || a[2] == null) return null;
-                CatalogObject o = Catalog.FindById(s, s.ContextDb ?? s.Database, System.Convert.ToInt64(a[0]));
-                if (o == null || (o.Type != "U" && o.Type != "V")) return null;
-                string alias = o.Stored.StartsWith("#") ? "temp" : s.Alias(s.ContextDb ?? s.Database);
-                ColumnInfo c = s.TableColumns(alias, o.Stored).FirstOrDefault(x => string.Equals(x.Name, SqlType.ValueToString(a[1]), StringComparison.OrdinalIgnoreCase));
-                if (c == null) return null;
-                int tid, ml, p, sc; string tn;
-                Catalog.TypeIds(c.Type, out tid, out ml, out p, out sc, out tn);
-                switch (SqlType.ValueToString(a[2]).ToLowerInvariant())
-                {
-                    case "isidentity": return c.Type.Identity ? 1L : 0L;
-                    case "allowsnull": return c.NotNull || c.Pk > 0 || c.Type.Identity ? 0L : 1L;
-                    case "iscomputed": return 0L;
-                    case "precision": return (long)(c.Type.IsString ? c.Type.Length : p);
-                    case "scale": return (long)sc;
-                    case "columnid": return (long)(s.TableColumns(alias, o.Stored).IndexOf(c) + 1);
-                    default: return null;
-                }
-            });
-            Add(s, "tsql_object_definition", a =>
-            {
-                if (a[0] == null) return null;
-                CatalogObject o = Catalog.FindById(s, s.ContextDb ?? s.Database, System.Convert.ToInt64(a[0]));
-                return o == null ? null : o.Definition;
-            });
-            Add(s, "tsql_db_name", a =>
-            {
-                if (a[0] == null) return null;
-                long id = System.Convert.ToInt64(a[0]);
-                foreach (KeyValuePair<string, string> kv in s.Server.Databases()) if (Catalog.DatabaseId(s, kv.Key) == id) return kv.Key;
-                return null;
-            });
-            Add(s, "tsql_db_id", a =>
-            {
-                if (a[0] == null) return null;
-                int id = Catalog.DatabaseId(s, SqlType.ValueToString(a[0]));
-                return id < 0 ? null : (object)(long)id;
-            });
             Add(s, "tsql_ident_current", a =>
             {
                 if (a[0] == null) return null;
@@ -288,66 +128,6 @@ namespace SqlServerStandIn
                 if (r == null) return null;
                 return r[0] ?? r[1];
             });
-            Add(s, "tsql_type_name", a => a[0] == null ? null : Catalog.TypeName(System.Convert.ToInt64(a[0])));
-            Add(s, "tsql_type_id", a =>
-            {
-                if (a[0] == null) return null;
-                SqlType t = SqlType.Parse(SqlType.ValueToString(a[0]));
-                if (t == null) return null;
-                int tid, ml, p, sc; string tn;
-                Catalog.TypeIds(t, out tid, out ml, out p, out sc, out tn);
-                return (long)tid;
-            });
-            Add(s, "tsql_serverproperty", a =>
-            {
-                switch ((SqlType.ValueToString(a[0]) ?? "").ToLowerInvariant())
-                {
-                    case "productversion": return "11.0.3128.0";
-                    case "productlevel": return "SP1";
-                    case "edition": return "Standard Edition (stand-in)";
-                    case "engineedition": return 2L;
-                    case "collation": return "Chinese_PRC_CI_AS";
-                    case "servername": case "machinename": return Server.ServerName;
-                    case "isintegratedsecurityonly": return 0L;
-                    default: return null;
-                }
-            });
-        }
-
-        /// <summary>An Oracle date format (YYYY-MM-DD HH24:MI:SS) as a .NET one.</summary>
-        private static string OracleFormat(string f)
-        {
-            return Regex.Replace(f, "YYYY|YY|MM|DD|HH24|HH12|HH|MI|SS", m =>
-            {
-                switch (m.Value)
-                {
-                    case "YYYY": return "yyyy";
-                    case "YY": return "yy";
-                    case "MM": return "MM";
-                    case "DD": return "dd";
-                    case "HH24": return "HH";
-                    case "MI": return "mm";
-                    case "SS": return "ss";
-                    default: return "hh";
-                }
-            }, RegexOptions.IgnoreCase);
-        }
-
-        private static object ToLongIfWhole(double d)
-        {
-            if (Math.Abs(d) < 9e18) return (long)d;
-            return d;
-        }
-
-        private static double D(object v)
-        {
-            if (v is string str)
-            {
-                double d;
-                if (SqlType.TryParseNumber(str, out d)) return d;
-                throw new TsqlException(8114, "Error converting data type nvarchar to float.");
-            }
-            return System.Convert.ToDouble(v, CultureInfo.InvariantCulture);
         }
 
         private static object AddValues(object a, object b)
@@ -388,7 +168,7 @@ namespace SqlServerStandIn
 
         private static readonly Dictionary<string, SqlType> _types = new Dictionary<string, SqlType>();
 
-        public static object ConvertValue(string decl, object v, object style, bool fromDate, bool tryOnly)
+        public static object ConvertValue(string decl, object v, object style, bool fromDate)
         {
             SqlType t;
             lock (_types)
@@ -396,47 +176,39 @@ namespace SqlServerStandIn
                 if (!_types.TryGetValue(decl, out t)) _types[decl] = t = SqlType.Parse(decl);
             }
             if (v == null) return null;
-            try
+            if (t.IsString)
             {
-                if (t.IsString)
+                string s;
+                DateTime d;
+                if (style != null && v is string ds && (fromDate || SqlType.TryParseDate(ds, out d)) && SqlType.TryParseDate(ds, out d))
                 {
-                    string s;
-                    DateTime d;
-                    if (style != null && v is string ds && (fromDate || SqlType.TryParseDate(ds, out d)) && SqlType.TryParseDate(ds, out d))
-                    {
-                        s = FormatStyle(d, System.Convert.ToInt32(style));
-                    }
-                    else s = SqlType.ValueToString(v);
-                    if (t.Length > 0 && s.Length > t.Length) s = s.Substring(0, t.Length);
-                    if ((t.Kind == TypeKind.Char || t.Kind == TypeKind.NChar) && t.Length > 0) s = s.PadRight(t.Length);
-                    return s;
+                    s = FormatStyle(d, System.Convert.ToInt32(style));
                 }
-                if (t.IsDate && style != null && v is string sd)
-                {
-                    int st = System.Convert.ToInt32(style);
-                    DateTime d;
-                    string fmt = st == 112 ? "yyyyMMdd" : st == 103 ? "dd/MM/yyyy" : st == 101 ? "MM/dd/yyyy" : st == 104 ? "dd.MM.yyyy" : st == 105 ? "dd-MM-yyyy" : null;
-                    if (fmt != null && DateTime.TryParseExact(sd.Trim(), fmt, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return SqlType.FormatDate(d);
-                }
-                if (t.IsNumeric && fromDate && v is string dv)
-                {
-                    // a date as a number: days since 1900-01-01 (rounded to whole days for integers)
-                    double days = (ToDate(dv) - new DateTime(1900, 1, 1)).TotalDays;
-                    return t.Convert(t.IsInteger ? Math.Round(days, MidpointRounding.AwayFromZero) : days);
-                }
-                if (t.IsInteger && v is string si)
-                {
-                    long l;
-                    if (!long.TryParse(si.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out l))
-                        throw new TsqlException(245, "Conversion failed when converting the varchar value '" + si + "' to data type " + t.Kind.ToString().ToLowerInvariant() + ".");
-                }
-                return t.Convert(v);
+                else s = SqlType.ValueToString(v);
+                if (t.Length > 0 && s.Length > t.Length) s = s.Substring(0, t.Length);
+                if ((t.Kind == TypeKind.Char || t.Kind == TypeKind.NChar) && t.Length > 0) s = s.PadRight(t.Length);
+                return s;
             }
-            catch (TsqlException)
+            if (t.IsDate && style != null && v is string sd)
             {
-                if (tryOnly) return null;
-                throw;
+                int st = System.Convert.ToInt32(style);
+                DateTime d;
+                string fmt = st == 112 ? "yyyyMMdd" : st == 103 ? "dd/MM/yyyy" : st == 101 ? "MM/dd/yyyy" : st == 104 ? "dd.MM.yyyy" : st == 105 ? "dd-MM-yyyy" : null;
+                if (fmt != null && DateTime.TryParseExact(sd.Trim(), fmt, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return SqlType.FormatDate(d);
             }
+            if (t.IsNumeric && fromDate && v is string dv)
+            {
+                // a date as a number: days since 1900-01-01 (rounded to whole days for integers)
+                double days = (ToDate(dv) - new DateTime(1900, 1, 1)).TotalDays;
+                return t.Convert(t.IsInteger ? Math.Round(days, MidpointRounding.AwayFromZero) : days);
+            }
+            if (t.IsInteger && v is string si)
+            {
+                long l;
+                if (!long.TryParse(si.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out l))
+                    throw new TsqlException(245, "Conversion failed when converting the varchar value '" + si + "' to data type " + t.Kind.ToString().ToLowerInvariant() + ".");
+            }
+            return t.Convert(v);
         }
 
         private static string FormatStyle(DateTime d, int style)

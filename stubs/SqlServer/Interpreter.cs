@@ -14,8 +14,6 @@ namespace SqlServerStandIn
         public string Name;
         public SqlType Type;
         public object Value;
-        /// <summary>For table variables: the temp table holding the rows.</summary>
-        public string TempTable;
     }
 
     public sealed class Frame
@@ -140,14 +138,12 @@ namespace SqlServerStandIn
                 if (!a.IsDefault) v.Value = v.Type.Convert(a.Value);
             }
             TSqlScript script = Parser.Parse(stmt);
-            bool saveNoCount = NoCount;
             try
             {
                 foreach (TSqlBatch b in script.Batches) RunList(b.Statements, f);
             }
             finally
             {
-                NoCount = saveNoCount;
                 DropFrameTemps(f);
             }
             foreach (ProcArg a in args)
@@ -235,7 +231,7 @@ namespace SqlServerStandIn
             {
                 if (!(st is TransactionStatement)) Resume();
                 Flow fl = ExecInner(st, f);
-                if (!(st is IfStatement) && !(st is WhileStatement) && !(st is BeginEndBlockStatement) && !(st is TryCatchStatement)) LastError = 0;
+                if (!(st is IfStatement) && !(st is WhileStatement) && !(st is BeginEndBlockStatement)) LastError = 0;
                 return fl;
             }
             catch (TsqlException ex)
@@ -290,14 +286,6 @@ namespace SqlServerStandIn
                         if (d.Value != null) v.Value = type.Convert(Eval(d.Value, f));
                     }
                     return Flow.Next;
-                case DeclareTableVariableStatement s:
-                    {
-                        string temp = "@" + s.Body.VariableName.Value.TrimStart('@') + "_" + (++_tempCounter);
-                        CreateTableFromDefinition("temp", temp, s.Body.Definition, f, true);
-                        f.Vars[s.Body.VariableName.Value] = new Variable { Name = s.Body.VariableName.Value, TempTable = temp };
-                        f.TempTables.Add(temp);
-                        return Flow.Next;
-                    }
                 case SetVariableStatement s: SetVariable(s, f); return Flow.Next;
                 case IfStatement s:
                     if (EvalBool(s.Predicate, f)) return Exec(s.ThenStatement, f);
@@ -317,56 +305,18 @@ namespace SqlServerStandIn
                 case ReturnStatement s:
                     f.ReturnValue = s.Expression == null ? null : Eval(s.Expression, f);
                     return Flow.Return;
-                case PrintStatement s:
-                    SendInfo(0, SqlType.ValueToString(Eval(s.Expression, f)) ?? "");
-                    return Flow.Next;
                 case RaiseErrorStatement s: RaiseError(s, f); return Flow.Next;
-                case ThrowStatement s:
-                    {
-                        if (s.ErrorNumber == null)
-                        {
-                            if (CurrentError == null) throw new TsqlException(10704, "To rethrow an error, a THROW statement must be used inside a CATCH block.");
-                            throw CurrentError;
-                        }
-                        int num = System.Convert.ToInt32(Eval(s.ErrorNumber, f), CultureInfo.InvariantCulture);
-                        string msg = SqlType.ValueToString(Eval(s.Message, f));
-                        int state = System.Convert.ToInt32(Eval(s.State, f), CultureInfo.InvariantCulture);
-                        throw new TsqlException(num, 16, state, msg);
-                    }
-                case TryCatchStatement s:
-                    {
-                        try
-                        {
-                            return RunList(s.TryStatements.Statements, f);
-                        }
-                        catch (TsqlException ex)
-                        {
-                            if (ex.Class >= 20) throw;
-                            TsqlException saved = CurrentError;
-                            CurrentError = ex;
-                            try { return RunList(s.CatchStatements.Statements, f); }
-                            finally { CurrentError = saved; }
-                        }
-                    }
                 case ExecuteStatement s: ExecStatement(s.ExecuteSpecification, f, null); return Flow.Next;
                 case CreateTableStatement s: CreateTable(s, f); return Flow.Next;
                 case AlterTableAddTableElementStatement s: AlterAdd(s, f); return Flow.Next;
-                case AlterTableDropTableElementStatement s: AlterDrop(s, f); return Flow.Next;
                 case AlterTableAlterColumnStatement s: AlterColumn(s, f); return Flow.Next;
                 case DropTableStatement s: DropTables(s, f); return Flow.Next;
-                case TruncateTableStatement s: Truncate(s, f); return Flow.Next;
                 case CreateIndexStatement s: CreateIndex(s, f); return Flow.Next;
                 case DropIndexStatement s: DropIndex(s, f); return Flow.Next;
-                case CreateViewStatement s: CreateView(s, s.SchemaObjectName, f, false); return Flow.Next;
-                case AlterViewStatement s: CreateView(s, s.SchemaObjectName, f, true); return Flow.Next;
-                case CreateOrAlterViewStatement s: CreateView(s, s.SchemaObjectName, f, true); return Flow.Next;
+                case CreateViewStatement s: CreateView(s, s.SchemaObjectName, f); return Flow.Next;
                 case DropViewStatement s: DropViews(s, f); return Flow.Next;
-                case CreateProcedureStatement s: StoreModule(s, s.ProcedureReference.Name, "P", f, false, false); return Flow.Next;
-                case AlterProcedureStatement s: StoreModule(s, s.ProcedureReference.Name, "P", f, true, false); return Flow.Next;
-                case CreateOrAlterProcedureStatement s: StoreModule(s, s.ProcedureReference.Name, "P", f, true, true); return Flow.Next;
-                case CreateFunctionStatement s: StoreModule(s, s.Name, FunctionKind(s), f, false, false); return Flow.Next;
-                case AlterFunctionStatement s: StoreModule(s, s.Name, FunctionKind(s), f, true, false); return Flow.Next;
-                case CreateOrAlterFunctionStatement s: StoreModule(s, s.Name, FunctionKind(s), f, true, true); return Flow.Next;
+                case CreateProcedureStatement s: StoreModule(s, s.ProcedureReference.Name, "P", f); return Flow.Next;
+                case CreateFunctionStatement s: StoreModule(s, s.Name, FunctionKind(s), f); return Flow.Next;
                 case DropProcedureStatement s: DropModules(s, f, "P"); return Flow.Next;
                 case DropFunctionStatement s: DropModules(s, f, "F"); return Flow.Next;
                 case CreateSchemaStatement s:
@@ -380,9 +330,6 @@ namespace SqlServerStandIn
                     return Flow.Next;
                 case RollbackTransactionStatement s:
                     if (!FmtOnly) RollbackTransaction(s.Name == null ? null : s.Name.Value);
-                    return Flow.Next;
-                case SaveTransactionStatement s:
-                    if (!FmtOnly) SaveTransaction(s.Name.Value);
                     return Flow.Next;
                 case UseStatement s:
                     if (f.IsProc || f.IsFunction) throw new TsqlException(154, "a USE database statement is not allowed in a procedure, function or trigger.");
@@ -408,28 +355,11 @@ namespace SqlServerStandIn
                         IdentityInsertTable = s.IsOn ? tn.DbAlias + "." + tn.Table : null;
                         return Flow.Next;
                     }
-                case SetRowCountStatement s:
-                    RowCountLimit = System.Convert.ToInt64(Eval(s.NumberRows, f), CultureInfo.InvariantCulture);
-                    return Flow.Next;
-                case SetCommandStatement _:
-                case SetTransactionIsolationLevelStatement _:
-                case SetTextSizeStatement _:
-                case SetStatisticsStatement _:
-                case SetErrorLevelStatement _:
-                case CheckpointStatement _:
-                    return Flow.Next;
                 case DeclareCursorStatement s: DeclareCursor(s.Name.Value, s.CursorDefinition); return Flow.Next;
                 case OpenCursorStatement s: OpenCursor(CursorName(s.Cursor), f); return Flow.Next;
                 case FetchCursorStatement s: FetchCursor(s, f); return Flow.Next;
                 case CloseCursorStatement s: CursorOf(CursorName(s.Cursor)).Rows = null; return Flow.Next;
                 case DeallocateCursorStatement s: _cursors.Remove(CursorName(s.Cursor)); return Flow.Next;
-                case WaitForStatement s:
-                    {
-                        if (s.WaitForOption != WaitForOption.Delay) throw Translator.NotSupported(s, "WAITFOR TIME");
-                        TimeSpan ts;
-                        if (TimeSpan.TryParse(SqlType.ValueToString(Eval(s.Parameter, f)), CultureInfo.InvariantCulture, out ts)) System.Threading.Thread.Sleep(ts);
-                        return Flow.Next;
-                    }
                 default:
                     throw Translator.NotSupported(st, "this statement");
             }
@@ -444,12 +374,9 @@ namespace SqlServerStandIn
         private void SetOption(PredicateSetStatement s)
         {
             SetOptions o = s.Options;
-            if ((o & SetOptions.NoCount) != 0) NoCount = s.IsOn;
+            if ((o & ~(SetOptions.FmtOnly | SetOptions.NoBrowsetable)) != 0) throw Translator.NotSupported(s, "this SET option");
             if ((o & SetOptions.FmtOnly) != 0) FmtOnly = s.IsOn;
             if ((o & SetOptions.NoBrowsetable) != 0) BrowseMode = s.IsOn;
-            if ((o & SetOptions.ImplicitTransactions) != 0 && s.IsOn) throw Translator.NotSupported(s, "SET IMPLICIT_TRANSACTIONS ON");
-            if ((o & SetOptions.NoExec) != 0 && s.IsOn) throw Translator.NotSupported(s, "SET NOEXEC ON");
-            if ((o & SetOptions.ParseOnly) != 0 && s.IsOn) throw Translator.NotSupported(s, "SET PARSEONLY ON");
         }
 
         private void RaiseError(RaiseErrorStatement s, Frame f)
@@ -557,7 +484,7 @@ namespace SqlServerStandIn
             if (s.CursorDefinition != null) throw Translator.NotSupported(s, "cursor variables");
             if (s.Identifier != null || s.FunctionCallExists) throw Translator.NotSupported(s, "this SET form");
             Variable v;
-            if (!f.Vars.TryGetValue(s.Variable.Name, out v) || v.TempTable != null) throw new TsqlException(137, "Must declare the scalar variable \"" + s.Variable.Name + "\".");
+            if (!f.Vars.TryGetValue(s.Variable.Name, out v)) throw new TsqlException(137, "Must declare the scalar variable \"" + s.Variable.Name + "\".");
             object value;
             if (s.AssignmentKind == AssignmentKind.Equals)
             {
@@ -608,7 +535,7 @@ namespace SqlServerStandIn
             if (_client != null)
             {
                 _client.SendResult(rs, f.InProc);
-                _client.SendDone(0xC1, NoCount ? -1 : rs.Rows.Count, f.InProc);
+                _client.SendDone(0xC1, rs.Rows.Count, f.InProc);
             }
         }
 
@@ -652,7 +579,7 @@ namespace SqlServerStandIn
             for (int i = 0; i < targets.Count; i++)
             {
                 Variable v;
-                if (!f.Vars.TryGetValue(targets[i].Name, out v) || v.TempTable != null) throw new TsqlException(137, "Must declare the scalar variable \"" + targets[i].Name + "\".");
+                if (!f.Vars.TryGetValue(targets[i].Name, out v)) throw new TsqlException(137, "Must declare the scalar variable \"" + targets[i].Name + "\".");
                 v.Value = v.Type.Convert(last[i]);
             }
         }
@@ -667,11 +594,7 @@ namespace SqlServerStandIn
                     List<object[]> rows = new List<object[]>();
                     if (!fmtOnly)
                     {
-                        while (st.Step())
-                        {
-                            rows.Add(st.Row());
-                            if (RowCountLimit > 0 && rows.Count >= RowCountLimit) break;
-                        }
+                        while (st.Step()) rows.Add(st.Row());
                     }
                     return BuildResult(st, t.Hints, rows, browse);
                 }
@@ -797,7 +720,7 @@ namespace SqlServerStandIn
                 long rowid = Db.LastInsertRowId;
                 LastIdentity = Run(() => Db.Scalar("SELECT " + Translator.Quote(plan.IdentityColumn) + " FROM " + Translator.Quote(plan.DbAlias) + "." + Translator.Quote(plan.IdentityTable) + " WHERE rowid = @r", "@r", rowid));
             }
-            if (_client != null && !f.IsFunction) _client.SendDone(plan.CurCmd, NoCount ? -1 : changes, f.InProc);
+            if (_client != null && !f.IsFunction) _client.SendDone(plan.CurCmd, changes, f.InProc);
         }
 
         private void InsertExec(DmlPlan plan, Frame f)
@@ -826,7 +749,7 @@ namespace SqlServerStandIn
                 }));
             }
             RowCount = count;
-            if (_client != null) _client.SendDone(0xC3, NoCount ? -1 : count, f.InProc);
+            if (_client != null) _client.SendDone(0xC3, count, f.InProc);
         }
         #endregion
 

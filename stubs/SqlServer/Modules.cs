@@ -29,7 +29,6 @@ namespace SqlServerStandIn
         {
             if (s.ReturnType is ScalarFunctionReturnType) return "FN";
             if (s.ReturnType is SelectFunctionReturnType) return "IF";
-            if (s.ReturnType is TableValuedFunctionReturnType) return "TF";
             throw Translator.NotSupported(s, "this kind of function");
         }
 
@@ -39,7 +38,7 @@ namespace SqlServerStandIn
             return schema == null || string.Equals(schema, "dbo", StringComparison.OrdinalIgnoreCase) ? n.BaseIdentifier.Value : schema + "." + n.BaseIdentifier.Value;
         }
 
-        private void StoreModule(TSqlStatement s, SchemaObjectName name, string type, Frame f, bool alter, bool createOrAlter)
+        private void StoreModule(TSqlStatement s, SchemaObjectName name, string type, Frame f)
         {
             if (name.DatabaseIdentifier != null) throw new TsqlException(166, "'CREATE/ALTER PROCEDURE' does not allow specifying the database name as a prefix to the object name.");
             if (FmtOnly) return;
@@ -47,9 +46,7 @@ namespace SqlServerStandIn
             string a = Translator.Quote(Alias(f.Database));
             object existing = Db.Scalar("SELECT type FROM " + a + ".__modules WHERE name = @n", "@n", mod);
             if (existing == null && Db.Scalar("SELECT 1 FROM " + a + ".sqlite_master WHERE name = @n COLLATE NOCASE AND type IN ('table','view')", "@n", mod) != null) existing = "U";
-            if (alter && !createOrAlter && existing == null) throw new TsqlException(208, "Invalid object name '" + mod + "'.");
-            if (!alter && existing != null) throw new TsqlException(2714, "There is already an object named '" + mod + "' in the database.");
-            if (existing != null && (string)existing == "U") throw new TsqlException(2714, "There is already an object named '" + mod + "' in the database.");
+            if (existing != null) throw new TsqlException(2714, "There is already an object named '" + mod + "' in the database.");
             string text = Translator.Text(s);
             // the definition must parse on its own, as it will when called
             Server.ParseModule(text);
@@ -200,7 +197,6 @@ namespace SqlServerStandIn
             ProcedureStatementBody body = (ProcedureStatementBody)def;
             Frame pf = new Frame { Database = realDb, IsProc = true, InProc = true, ProcName = name };
             BindParameters(body.Parameters, args, pf, name, true);
-            bool saveNoCount = NoCount;
             List<ResultSet> save = _capture;
             if (capture != null) _capture = capture;
             try
@@ -210,7 +206,6 @@ namespace SqlServerStandIn
             finally
             {
                 _capture = save;
-                NoCount = saveNoCount;
                 DropFrameTemps(pf);
             }
             foreach (ProcArg a in args)
@@ -413,41 +408,30 @@ namespace SqlServerStandIn
             string mod = ModuleName(so);
             string type;
             TSqlStatement def = Module(realDb, mod, out type);
-            if (def == null || (type != "IF" && type != "TF")) throw new TsqlException(208, "Invalid object name '" + mod + "'.");
+            if (def == null || type != "IF") throw new TsqlException(208, "Invalid object name '" + mod + "'.");
             FunctionStatementBody fb = (FunctionStatementBody)def;
             Frame ff = new Frame { Database = realDb, IsFunction = true, InProc = true, ProcName = mod };
             BindParameters(fb.Parameters, args.Select(a => new ProcArg { Value = a }).ToList(), ff, mod, false);
             string temp = "__tvf_" + (++_tempCounter);
-            if (fb.ReturnType is SelectFunctionReturnType sr)
+            Translator t = new Translator(this, ff);
+            string sql = t.SelectStatementSql(((SelectFunctionReturnType)fb.ReturnType).SelectStatement);
+            ResultSet rs = RunQuery(sql, t, false, false);
+            TableSpec spec = new TableSpec();
+            foreach (ResultColumn c in rs.Columns) spec.Columns.Add(new ColumnSpec { Name = c.Name, Type = c.Type.WithoutIdentity() });
+            Run(() =>
             {
-                Translator t = new Translator(this, ff);
-                string sql = t.SelectStatementSql(sr.SelectStatement);
-                ResultSet rs = RunQuery(sql, t, false, false);
-                TableSpec spec = new TableSpec();
-                foreach (ResultColumn c in rs.Columns) spec.Columns.Add(new ColumnSpec { Name = c.Name, Type = c.Type.WithoutIdentity() });
-                Run(() =>
+                CreateFromSpec("temp", temp, spec, ff);
+                string ins = "INSERT INTO temp." + Translator.Quote(temp) + " VALUES (" + string.Join(", ", spec.Columns.Select((c, i) => "@v" + i)) + ")";
+                using (Stmt st = Db.Prepare(ins))
                 {
-                    CreateFromSpec("temp", temp, spec, ff);
-                    string ins = "INSERT INTO temp." + Translator.Quote(temp) + " VALUES (" + string.Join(", ", spec.Columns.Select((c, i) => "@v" + i)) + ")";
-                    using (Stmt st = Db.Prepare(ins))
+                    foreach (object[] row in rs.Rows)
                     {
-                        foreach (object[] row in rs.Rows)
-                        {
-                            st.Reset();
-                            for (int i = 0; i < row.Length; i++) st.BindIfPresent("@v" + i, row[i]);
-                            while (st.Step()) { }
-                        }
+                        st.Reset();
+                        for (int i = 0; i < row.Length; i++) st.BindIfPresent("@v" + i, row[i]);
+                        while (st.Step()) { }
                     }
-                });
-            }
-            else
-            {
-                TableValuedFunctionReturnType tr = (TableValuedFunctionReturnType)fb.ReturnType;
-                CreateTableFromDefinition("temp", temp, tr.DeclareTableVariableBody.Definition, ff, true);
-                ff.Vars[tr.DeclareTableVariableBody.VariableName.Value] = new Variable { Name = tr.DeclareTableVariableBody.VariableName.Value, TempTable = temp };
-                try { RunList(fb.StatementList.Statements, ff); }
-                finally { DropFrameTemps(ff); }
-            }
+                }
+            });
             _scratch.Add(temp);
             return temp;
         }

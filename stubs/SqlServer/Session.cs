@@ -26,13 +26,10 @@ namespace SqlServerStandIn
         public long RowCount;
         public int LastError;
         public int FetchStatus = -1;
-        public TsqlException CurrentError;
 
         // SET options
-        public bool NoCount;
         public bool FmtOnly;
         public bool BrowseMode;
-        public long RowCountLimit;
         public string IdentityInsertTable;
 
         // transactions
@@ -82,8 +79,7 @@ namespace SqlServerStandIn
             CatalogStamps.Clear();
             _cursors.Clear();
             Database = LoginDatabase ?? Database;
-            NoCount = FmtOnly = BrowseMode = false;
-            RowCountLimit = 0;
+            FmtOnly = BrowseMode = false;
             IdentityInsertTable = null;
             LastIdentity = null;
         }
@@ -385,11 +381,6 @@ namespace SqlServerStandIn
         public void RollbackTransaction(string savepoint)
         {
             if (TranCount == 0) throw new TsqlException(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-            if (savepoint != null && _savepoints.Contains(savepoint.ToLowerInvariant()))
-            {
-                Run(() => Db.Exec("ROLLBACK TO " + Translator.Quote("sp_" + savepoint.ToLowerInvariant())));
-                return;
-            }
             try
             {
                 DropTransaction();
@@ -398,16 +389,6 @@ namespace SqlServerStandIn
             {
                 if (_client != null) _client.SendTransactionChange(10, _tranDescriptor);
             }
-        }
-
-        private readonly HashSet<string> _savepoints = new HashSet<string>();
-
-        public void SaveTransaction(string name)
-        {
-            if (TranCount == 0) throw new TsqlException(628, "Cannot issue SAVE TRANSACTION when there is no active transaction.");
-            Resume();
-            Run(() => Db.Exec("SAVEPOINT " + Translator.Quote("sp_" + name.ToLowerInvariant())));
-            _savepoints.Add(name.ToLowerInvariant());
         }
         #endregion
 

@@ -5,8 +5,9 @@
 // wrote so far, keeping every changed row as it was before and after (the before rows are read
 // through a fresh connection, which still sees the last commit), takes the file back at its next
 // statement, and at ROLLBACK puts the kept rows back. While rows are kept, another session's
-// change of one of them fails as SQL Server's lock timeout does. A transaction that changed the
-// schema, wrote a #temp table or holds a savepoint does not lend, so its neighbours wait as before.
+// change of one of them fails as SQL Server's lock timeout does. A #temp table belongs to its
+// session: its rows as they were when the transaction took the file are kept the same way. A
+// transaction that changed the schema does not lend, so its neighbours wait as before.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -25,6 +26,8 @@ namespace SqlServerStandIn
         /// <summary>"alias.table" of the tables written since the transaction last took its file.</summary>
         private readonly HashSet<string> _written = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private bool _noLend;
+        /// <summary>The #temp tables' rows when the transaction last took its file.</summary>
+        private readonly Dictionary<string, Dictionary<long, object[]>> _tempBefore = new Dictionary<string, Dictionary<long, object[]>>(StringComparer.OrdinalIgnoreCase);
         private readonly Stopwatch _busy = new Stopwatch();
 
         private sealed class LentRows
@@ -54,7 +57,7 @@ namespace SqlServerStandIn
                 case 9: case 18: case 23: // DELETE, INSERT, UPDATE
                     {
                         string table = p0.utf8_to_string() ?? "";
-                        if (db == "temp") { if (table.StartsWith("#")) _noLend = true; }
+                        if (db == "temp") { if (table.StartsWith("#")) _written.Add(db + "." + table); }
                         else if (table.StartsWith("__")) { if (!string.Equals(table, "__identity", StringComparison.OrdinalIgnoreCase)) _noLend = true; }
                         else if (!table.StartsWith("sqlite_")) _written.Add(db + "." + table);
                         break;
@@ -94,6 +97,9 @@ namespace SqlServerStandIn
             try
             {
                 Run(() => Db.Exec("DELETE FROM " + Translator.Quote(cur) + ".__identity WHERE 0"));
+                _tempBefore.Clear();
+                string[] cols;
+                foreach (object[] t in Db.Query("SELECT name FROM temp.sqlite_master WHERE type = 'table' AND name LIKE '#%'")) _tempBefore[(string)t[0]] = TableRows(Db, "temp", (string)t[0], out cols);
             }
             catch (TsqlException)
             {
@@ -111,7 +117,7 @@ namespace SqlServerStandIn
         /// <summary>Run by another session's thread, holding this one's gate.</summary>
         private bool Lend()
         {
-            if (_client == null || TranCount == 0 || _noLend || _savepoints.Count > 0 || Db.AutoCommit) return false;
+            if (_client == null || TranCount == 0 || _noLend || Db.AutoCommit) return false;
             List<LentRows> taken = new List<LentRows>();
             try
             {
@@ -119,13 +125,15 @@ namespace SqlServerStandIn
                 {
                     int dot = w.IndexOf('.');
                     string alias = w.Substring(0, dot), table = w.Substring(dot + 1);
-                    string db = DatabaseOfAlias(alias), file = db == null ? null : Server.DatabaseFile(db);
-                    if (file == null) return false;
+                    bool temp = alias == "temp";
+                    string db = temp ? alias : DatabaseOfAlias(alias), file = db == null || temp ? null : Server.DatabaseFile(db);
+                    if (file == null && !temp) return false;
                     if (Db.Scalar("SELECT 1 FROM " + Translator.Quote(alias) + ".sqlite_master WHERE type = 'table' AND name = @n", "@n", table) == null) continue;
                     LentRows l = new LentRows { Database = db, Table = table };
                     Dictionary<long, object[]> after = TableRows(Db, alias, table, out l.Columns), before;
                     string[] cols;
-                    using (Sqlite committed = Sqlite.Open(file)) before = TableRows(committed, "main", table, out cols);
+                    if (temp) before = _tempBefore.TryGetValue(table, out before) ? before : new Dictionary<long, object[]>();
+                    else using (Sqlite committed = Sqlite.Open(file)) before = TableRows(committed, "main", table, out cols);
                     foreach (KeyValuePair<long, object[]> b in before)
                     {
                         object[] a;
@@ -259,7 +267,6 @@ namespace SqlServerStandIn
         private void DropTransaction()
         {
             try { if (!Db.AutoCommit) Db.Exec("ROLLBACK"); } catch (SqliteFailure) { }
-            _savepoints.Clear();
             TranCount = 0;
             EndSharing();
             List<LentRows> lent;
@@ -279,7 +286,9 @@ namespace SqlServerStandIn
                 for (int i = lent.Count - 1; i >= 0; i--)
                 {
                     LentRows l = lent[i];
-                    string alias = AliasOfDatabase(l.Database);
+                    string alias = l.Database == "temp" ? l.Database : AliasOfDatabase(l.Database);
+                    // a #temp table dropped since has no rows to put back
+                    if (alias == "temp" && Db.Scalar("SELECT 1 FROM temp.sqlite_master WHERE name = @n", "@n", l.Table) == null) continue;
                     string t = alias == null ? null : Translator.Quote(alias) + "." + Translator.Quote(l.Table);
                     foreach (KeyValuePair<long, object[]> b in l.Before)
                     {
@@ -310,6 +319,7 @@ namespace SqlServerStandIn
         private void EndSharing()
         {
             _written.Clear();
+            _tempBefore.Clear();
             _noLend = false;
         }
 

@@ -279,13 +279,6 @@ namespace SqlServerStandIn
                         if (begin) _session.BeginTransaction(null);
                     }
                     break;
-                case 9: // save
-                    {
-                        int len = msg[pos++];
-                        string name = Encoding.Unicode.GetString(msg, pos, len * 2);
-                        _session.SaveTransaction(name);
-                    }
-                    break;
                 default:
                     throw new TsqlException(0, "The stand-in does not support transaction manager request " + req + ".");
             }

@@ -101,18 +101,17 @@ namespace SqlServerStandIn
         #region names
         private static readonly HashSet<string> LegacyCatalogs = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
-            "sysobjects", "syscolumns", "sysdatabases", "sysfiles", "sysindexes", "systypes", "syscomments",
+            "sysobjects", "syscolumns", "sysdatabases", "sysfiles", "sysindexes",
         };
 
         public static readonly HashSet<string> SysCatalogs = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
-            "objects", "columns", "parameters", "types", "table_types", "tables", "views", "procedures", "databases",
-            "database_files", "indexes", "schemas", "sql_modules", "identity_columns", "all_objects", "all_columns",
+            "objects", "columns", "parameters", "table_types",
         };
 
         public static readonly HashSet<string> InfoCatalogs = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
-            "tables", "columns", "routines", "views",
+            "columns",
         };
 
         public TableName ResolveTable(SchemaObjectName n)
@@ -168,13 +167,6 @@ namespace SqlServerStandIn
                 return Quote(t.Table);
             }
             return t.Sql;
-        }
-
-        private string VariableTable(string varName, TSqlFragment at)
-        {
-            Variable v;
-            if (!F.Vars.TryGetValue(varName, out v) || v.TempTable == null) throw new TsqlException(1087, "Must declare the table variable \"" + varName + "\".") { Line = at.StartLine };
-            return v.TempTable;
         }
         #endregion
 
@@ -251,7 +243,6 @@ namespace SqlServerStandIn
                 case null: return null;
                 case ColumnReferenceExpression c:
                     if (c.MultiPartIdentifier == null) return null;
-                    if (c.MultiPartIdentifier.Count == 1 && string.Equals(c.MultiPartIdentifier.Identifiers[0].Value, "SYSDATE", StringComparison.OrdinalIgnoreCase) && ColumnTypeOf(c.MultiPartIdentifier) == null) return SqlType.DateTime;
                     {
                         SqlType t = ColumnTypeOf(c.MultiPartIdentifier);
                         return t == null ? null : t.WithoutIdentity();
@@ -307,8 +298,6 @@ namespace SqlServerStandIn
                     }
                 case CastCall cc: return SqlType.FromReference(cc.DataType);
                 case ConvertCall cv: return SqlType.FromReference(cv.DataType);
-                case TryCastCall tc: return SqlType.FromReference(tc.DataType);
-                case TryConvertCall tv: return SqlType.FromReference(tv.DataType);
                 case SearchedCaseExpression sc:
                     {
                         SqlType t = TypeOf(sc.ElseExpression);
@@ -501,9 +490,8 @@ namespace SqlServerStandIn
                                 string name = alias;
                                 if (name == null && se.Expression is ColumnReferenceExpression cr && cr.MultiPartIdentifier != null && cr.ColumnType == ColumnType.Regular)
                                 {
-                                    // a bare column keeps its name; SYSDATE printed as a function is named explicitly
+                                    // a bare column keeps its name
                                     name = cr.MultiPartIdentifier.Identifiers[cr.MultiPartIdentifier.Count - 1].Value;
-                                    if (!sql.StartsWith("\"")) alias = name;
                                 }
                                 else if (name == null)
                                 {
@@ -622,13 +610,6 @@ namespace SqlServerStandIn
                                 return Quote(so.BaseIdentifier.Value) + (alias != null ? " AS " + Quote(alias) : "");
                             }
                         }
-                        if (so.SchemaIdentifier == null && so.DatabaseIdentifier == null && string.Equals(so.BaseIdentifier.Value, "dual", StringComparison.OrdinalIgnoreCase)
-                            && S.TableColumns(S.Alias(F.Database), "dual").Count == 0)
-                        {
-                            // Oracle's one-row table
-                            _scope.Sources.Add(new Source { Name = alias ?? "dual", Columns = new Dictionary<string, SqlType>(StringComparer.OrdinalIgnoreCase) { { "DUMMY", SqlType.NVarChar(1) } } });
-                            return "(SELECT 'X' AS \"DUMMY\") AS " + Quote(alias ?? "dual");
-                        }
                         TableName tn = ResolveTable(so);
                         string name = alias ?? tn.Implicit;
                         _scope.Sources.Add(new Source { Name = name, DbAlias = tn.DbAlias, Table = tn.Table });
@@ -673,13 +654,6 @@ namespace SqlServerStandIn
                         for (int i = 0; i < qi.Names.Count; i++) if (qi.Names[i] != null && !src.Columns.ContainsKey(qi.Names[i])) src.Columns[qi.Names[i]] = qi.Types[i];
                         _scope.Sources.Add(src);
                         return "(" + qi.Sql + ") AS " + Quote(qd.Alias.Value);
-                    }
-                case VariableTableReference vt:
-                    {
-                        string temp = VariableTable(vt.Variable.Name, vt);
-                        string name = vt.Alias == null ? vt.Variable.Name : vt.Alias.Value;
-                        _scope.Sources.Add(new Source { Name = name, DbAlias = "temp", Table = temp });
-                        return "temp." + Quote(temp) + " AS " + Quote(name);
                     }
                 case SchemaObjectFunctionTableReference ft:
                     {

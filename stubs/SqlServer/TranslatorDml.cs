@@ -38,13 +38,6 @@ namespace SqlServerStandIn
                 src = new Source { Name = nt.Alias != null ? nt.Alias.Value : tn.Implicit, DbAlias = tn.DbAlias, Table = tn.Table };
                 return tn;
             }
-            if (target is VariableTableReference vt)
-            {
-                string temp = VariableTable(vt.Variable.Name, vt);
-                sqlRef = "temp." + Quote(temp);
-                src = new Source { Name = vt.Variable.Name, DbAlias = "temp", Table = temp };
-                return new TableName { DbAlias = "temp", Table = temp, Implicit = vt.Variable.Name, IsTemp = true, DbName = "tempdb" };
-            }
             throw NotSupported(target, "this target table");
         }
 

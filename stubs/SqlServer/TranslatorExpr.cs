@@ -39,10 +39,8 @@ namespace SqlServerStandIn
                         default: return "~" + Expr(u.Expression);
                     }
                 case BinaryExpression b: return Binary(b);
-                case CastCall cc: return Convert(cc.DataType, cc.Parameter, null, false);
-                case ConvertCall cv: return Convert(cv.DataType, cv.Parameter, cv.Style, false);
-                case TryCastCall tc: return Convert(tc.DataType, tc.Parameter, null, true);
-                case TryConvertCall tv: return Convert(tv.DataType, tv.Parameter, tv.Style, true);
+                case CastCall cc: return Convert(cc.DataType, cc.Parameter, null);
+                case ConvertCall cv: return Convert(cv.DataType, cv.Parameter, cv.Style);
                 case SearchedCaseExpression sc:
                     {
                         StringBuilder sb = new StringBuilder("CASE");
@@ -77,7 +75,6 @@ namespace SqlServerStandIn
                         finally { _scope = saved; }
                     }
                 case FunctionCall fc: return Function(fc);
-                case OdbcFunctionCall _:
                 default:
                     throw NotSupported(e, "this expression");
             }
@@ -94,12 +91,7 @@ namespace SqlServerStandIn
             int n = ids.Count;
             if (n == 1)
             {
-                string name = ids[0].Value;
-                if (ids[0].QuoteType == QuoteType.NotQuoted && ColumnTypeOf(c.MultiPartIdentifier) == null)
-                {
-                    if (string.Equals(name, "SYSDATE", StringComparison.OrdinalIgnoreCase)) return GetDate;
-                }
-                return Quote(name);
+                return Quote(ids[0].Value);
             }
             return Quote(ids[n - 2].Value) + "." + Quote(ids[n - 1].Value);
         }
@@ -110,7 +102,6 @@ namespace SqlServerStandIn
             if (_varParam.TryGetValue(v.Name, out p)) return p;
             Variable var;
             if (!F.Vars.TryGetValue(v.Name, out var)) throw new TsqlException(137, "Must declare the scalar variable \"" + v.Name + "\".") { Line = v.StartLine };
-            if (var.TempTable != null) throw new TsqlException(137, "Must declare the scalar variable \"" + v.Name + "\".") { Line = v.StartLine };
             p = Param(var.Value);
             _varParam[v.Name] = p;
             return p;
@@ -194,13 +185,13 @@ namespace SqlServerStandIn
             }
         }
 
-        private string Convert(DataTypeReference dt, ScalarExpression value, ScalarExpression style, bool tryConvert)
+        private string Convert(DataTypeReference dt, ScalarExpression value, ScalarExpression style)
         {
             SqlType t = SqlType.FromReference(dt);
             string v = Expr(value);
             SqlType from = TypeOf(value);
             string fromDate = from != null && from.IsDate ? "1" : "0";
-            return "tsql_convert(" + Literal(t.ToString()) + ", " + v + ", " + (style == null ? "NULL" : Expr(style)) + ", " + fromDate + ", " + (tryConvert ? "1" : "0") + ")";
+            return "tsql_convert(" + Literal(t.ToString()) + ", " + v + ", " + (style == null ? "NULL" : Expr(style)) + ", " + fromDate + ")";
         }
 
         /// <summary>An operand compared with a value of type other: a date string becomes the stored date form.</summary>
@@ -312,11 +303,6 @@ namespace SqlServerStandIn
         }
 
         #region functions
-        private static readonly HashSet<string> Aggregates = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-        {
-            "COUNT", "COUNT_BIG", "SUM", "AVG", "MIN", "MAX", "ROW_NUMBER", "RANK", "DENSE_RANK", "NTILE", "LAG", "LEAD", "FIRST_VALUE", "LAST_VALUE",
-        };
-
         private string Function(FunctionCall fc)
         {
             string name = fc.FunctionName.Value;
@@ -333,89 +319,29 @@ namespace SqlServerStandIn
             switch (u)
             {
                 case "COUNT":
-                case "COUNT_BIG":
                     return "count(" + (fc.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + (p.Count == 0 ? "*" : a(0)) + ")" + over;
                 case "SUM":
                 case "MIN":
                 case "MAX":
                     return u.ToLowerInvariant() + "(" + (fc.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + a(0) + ")" + over;
-                case "AVG":
-                    {
-                        SqlType t = TypeOf(p[0]);
-                        string avg = "avg(" + (fc.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + a(0) + ")" + over;
-                        return t != null && t.IsInteger ? "CAST(" + avg + " AS INTEGER)" : avg;
-                    }
-                case "ROW_NUMBER": case "RANK": case "DENSE_RANK": case "NTILE": case "LAG": case "LEAD": case "FIRST_VALUE": case "LAST_VALUE":
+                case "ROW_NUMBER":
                     if (fc.OverClause == null) throw NotSupported(fc, u + " without OVER");
                     return u.ToLowerInvariant() + "(" + string.Join(", ", p.Select(Expr)) + ")" + over;
-                case "ISNULL": case "NVL": return "ifnull(" + a(0) + ", " + a(1) + ")";
-                case "GETDATE": case "SYSDATETIME": case "CURRENT_TIMESTAMP": case "SYSDATE": return GetDate;
-                case "GETUTCDATE": case "SYSUTCDATETIME": return "strftime('%Y-%m-%d %H:%M:%f','now')";
+                case "ISNULL": return "ifnull(" + a(0) + ", " + a(1) + ")";
+                case "GETDATE": return GetDate;
                 case "NEWID": return NewId;
                 case "LEN": return "tsql_len(" + a(0) + ")";
-                case "DATALENGTH": return "tsql_datalength(" + a(0) + ")";
-                case "CHARINDEX": return "tsql_charindex(" + a(0) + ", " + a(1) + (p.Count > 2 ? ", " + a(2) : "") + ")";
-                case "PATINDEX": return "tsql_patindex(" + a(0) + ", " + a(1) + ")";
-                case "SUBSTRING": case "SUBSTR": return "substr(" + a(0) + ", " + a(1) + (p.Count > 2 ? ", " + a(2) : "") + ")";
-                case "UPPER": case "LOWER": case "LTRIM": case "RTRIM": case "REPLACE": case "ABS": case "COALESCE": case "NULLIF": case "TRIM":
+                case "SUBSTRING": return "substr(" + a(0) + ", " + a(1) + (p.Count > 2 ? ", " + a(2) : "") + ")";
+                case "UPPER": case "RTRIM": case "REPLACE":
                     return u.ToLowerInvariant() + "(" + string.Join(", ", p.Select(Expr)) + ")";
                 case "REPLICATE": return "tsql_replicate(" + a(0) + ", " + a(1) + ")";
-                case "SPACE": return "tsql_replicate(' ', " + a(0) + ")";
-                case "REVERSE": return "tsql_reverse(" + a(0) + ")";
-                case "STUFF": return "tsql_stuff(" + a(0) + ", " + a(1) + ", " + a(2) + ", " + a(3) + ")";
-                case "STR": return "tsql_str(" + string.Join(", ", p.Select(Expr)) + ")";
-                case "CHAR": case "NCHAR": case "CHR": return "char(" + a(0) + ")";
-                case "ASCII": case "UNICODE": return "unicode(" + a(0) + ")";
-                case "QUOTENAME": return "tsql_quotename(" + string.Join(", ", p.Select(Expr)) + ")";
-                case "CONCAT": return "tsql_concat(" + string.Join(", ", p.Select(Expr)) + ")";
-                case "ROUND": return "tsql_round(" + string.Join(", ", p.Select(Expr)) + ")";
-                case "FLOOR": case "CEILING": case "POWER": case "SQRT": case "SIGN": case "EXP": case "LOG": case "LOG10": case "PI": case "RAND":
-                    return "tsql_" + u.ToLowerInvariant() + "(" + string.Join(", ", p.Select(Expr)) + ")";
-                case "ISNUMERIC": return "tsql_isnumeric(" + a(0) + ")";
-                case "ISDATE": return "tsql_isdate(" + a(0) + ")";
-                case "YEAR": case "MONTH": case "DAY": return "tsql_datepart('" + u.ToLowerInvariant() + "', " + a(0) + ")";
-                case "DATEADD": return "tsql_dateadd(" + DatePart(p[0]) + ", " + a(1) + ", " + DateArg(p[2]) + ")";
+                case "YEAR": case "MONTH": return "tsql_datepart('" + u.ToLowerInvariant() + "', " + a(0) + ")";
                 case "DATEDIFF": return "tsql_datediff(" + DatePart(p[0]) + ", " + DateArg(p[1]) + ", " + DateArg(p[2]) + ")";
-                case "DATEPART": return "tsql_datepart(" + DatePart(p[0]) + ", " + DateArg(p[1]) + ")";
-                case "DATENAME": return "tsql_datename(" + DatePart(p[0]) + ", " + DateArg(p[1]) + ")";
-                case "EOMONTH": return "tsql_eomonth(" + DateArg(p[0]) + (p.Count > 1 ? ", " + a(1) : "") + ")";
-                case "TO_DATE": return "tsql_to_date(" + a(0) + (p.Count > 1 ? ", " + a(1) : "") + ")";
-                case "TO_CHAR": return "tsql_to_char(" + a(0) + (p.Count > 1 ? ", " + a(1) : "") + ")";
-                case "INSTR": return "instr(" + a(0) + ", " + a(1) + ")";
-                case "DECODE":
-                    {
-                        // Oracle DECODE(x, s1, r1, ..., default): NULL matches NULL
-                        StringBuilder sb = new StringBuilder("CASE");
-                        string x = a(0);
-                        int i = 1;
-                        for (; i + 1 < p.Count; i += 2) sb.Append(" WHEN " + x + " IS " + a(i) + " THEN " + a(i + 1));
-                        if (i < p.Count) sb.Append(" ELSE " + a(i));
-                        return sb.Append(" END").ToString();
-                    }
                 case "OBJECT_ID": return "tsql_object_id(" + string.Join(", ", p.Select(Expr)) + ")";
                 case "OBJECT_NAME": return "tsql_object_name(" + a(0) + ")";
                 case "OBJECTPROPERTY": return "tsql_objectproperty(" + a(0) + ", " + a(1) + ")";
-                case "COLUMNPROPERTY": return "tsql_columnproperty(" + a(0) + ", " + a(1) + ", " + a(2) + ")";
-                case "OBJECT_DEFINITION": return "tsql_object_definition(" + a(0) + ")";
-                case "DB_NAME": return p.Count == 0 ? Literal(F.Database) : "tsql_db_name(" + a(0) + ")";
-                case "DB_ID": return "tsql_db_id(" + (p.Count == 0 ? Literal(F.Database) : a(0)) + ")";
                 case "IDENT_CURRENT": return "tsql_ident_current(" + a(0) + ")";
                 case "SCOPE_IDENTITY": return Param(S.LastIdentity);
-                case "TYPE_NAME": return "tsql_type_name(" + a(0) + ")";
-                case "TYPE_ID": return "tsql_type_id(" + a(0) + ")";
-                case "USER_NAME": case "SUSER_SNAME": case "SUSER_NAME": case "CURRENT_USER": case "SYSTEM_USER": case "ORIGINAL_LOGIN":
-                    return Literal(S.User);
-                case "HOST_NAME": return Literal(Environment.MachineName);
-                case "APP_NAME": return Literal(".Net SqlClient Data Provider");
-                case "SERVERPROPERTY": return "tsql_serverproperty(" + a(0) + ")";
-                case "ERROR_MESSAGE": return Param(S.CurrentError == null ? null : S.CurrentError.Message);
-                case "ERROR_NUMBER": return Param(S.CurrentError == null ? null : (object)(long)S.CurrentError.Number);
-                case "ERROR_SEVERITY": return Param(S.CurrentError == null ? null : (object)(long)S.CurrentError.Class);
-                case "ERROR_STATE": return Param(S.CurrentError == null ? null : (object)(long)S.CurrentError.State);
-                case "ERROR_LINE": return Param(S.CurrentError == null ? null : (object)(long)S.CurrentError.Line);
-                case "ERROR_PROCEDURE": return Param(S.CurrentError == null ? null : S.CurrentError.Procedure);
-                case "XACT_STATE": return S.TranCount > 0 ? "1" : "0";
-                case "NEWSEQUENTIALID": return NewId;
                 default:
                     {
                         string udf = S.FindUserFunction(F.Database, null, name);
@@ -429,31 +355,22 @@ namespace SqlServerStandIn
         {
             switch (u)
             {
-                case "COUNT": case "LEN": case "DATALENGTH": case "CHARINDEX": case "PATINDEX": case "DATEDIFF": case "DATEPART": case "YEAR": case "MONTH": case "DAY":
-                case "ROW_NUMBER": case "RANK": case "DENSE_RANK": case "NTILE": case "ASCII": case "UNICODE": case "OBJECT_ID": case "DB_ID": case "ISNUMERIC": case "ISDATE": case "INSTR":
-                case "OBJECTPROPERTY": case "COLUMNPROPERTY": case "ERROR_NUMBER": case "ERROR_SEVERITY": case "ERROR_STATE": case "ERROR_LINE": case "XACT_STATE": case "TYPE_ID": case "SIGN":
+                case "COUNT": case "LEN": case "DATEDIFF": case "YEAR": case "MONTH": case "ROW_NUMBER": case "OBJECT_ID": case "OBJECTPROPERTY":
                     return SqlType.Int;
-                case "COUNT_BIG": return SqlType.BigInt;
-                case "GETDATE": case "SYSDATETIME": case "GETUTCDATE": case "SYSUTCDATETIME": case "DATEADD": case "EOMONTH": case "CURRENT_TIMESTAMP": case "SYSDATE": case "TO_DATE":
-                    return SqlType.DateTime;
-                case "NEWID": case "NEWSEQUENTIALID": return SqlType.Guid;
+                case "GETDATE": return SqlType.DateTime;
+                case "NEWID": return SqlType.Guid;
                 case "SCOPE_IDENTITY": case "IDENT_CURRENT": return SqlType.Decimal(38, 0);
-                case "POWER": case "SQRT": case "EXP": case "LOG": case "LOG10": case "PI": case "RAND": return SqlType.Float;
                 case "SUM":
                     if (arg0 == null) return null;
                     if (arg0.Kind == TypeKind.Decimal) return SqlType.Decimal(38, arg0.Scale);
                     if (arg0.IsInteger && arg0.Kind != TypeKind.BigInt) return SqlType.Int;
                     return arg0.WithoutIdentity();
-                case "AVG": case "MIN": case "MAX": case "ABS": case "ROUND": case "FLOOR": case "CEILING": case "ISNULL": case "NVL": case "LAG": case "LEAD": case "FIRST_VALUE": case "LAST_VALUE":
+                case "MIN": case "MAX": case "ISNULL":
                     return arg0 == null ? null : arg0.WithoutIdentity();
-                case "SUBSTRING": case "SUBSTR": case "UPPER": case "LOWER": case "LTRIM": case "RTRIM": case "TRIM": case "REVERSE":
+                case "SUBSTRING": case "UPPER": case "RTRIM":
                     return arg0 != null && arg0.IsString ? arg0 : SqlType.NVarChar(4000);
-                case "REPLACE": case "REPLICATE": case "SPACE": case "STUFF": case "STR": case "CHAR": case "NCHAR": case "CHR": case "QUOTENAME": case "CONCAT": case "DATENAME":
-                case "TO_CHAR":
-                case "OBJECT_NAME": case "DB_NAME": case "TYPE_NAME": case "USER_NAME": case "SUSER_SNAME": case "SUSER_NAME": case "HOST_NAME": case "APP_NAME": case "ERROR_MESSAGE":
-                case "ERROR_PROCEDURE": case "CURRENT_USER": case "SYSTEM_USER": case "ORIGINAL_LOGIN": case "SERVERPROPERTY":
+                case "REPLACE": case "REPLICATE": case "OBJECT_NAME":
                     return SqlType.NVarChar(4000);
-                case "OBJECT_DEFINITION": return SqlType.NVarCharMax;
                 default: return null;
             }
         }
@@ -467,14 +384,14 @@ namespace SqlServerStandIn
                 if (mt == null) return null;
                 return S.UserFunctionType(mt.MultiPartIdentifier, fc.FunctionName.Value, F);
             }
-            if (u == "ISNULL" || u == "NVL")
+            if (u == "ISNULL")
             {
                 SqlType t = TypeOf(fc.Parameters[0]);
                 return t != null ? t.WithoutIdentity() : TypeOf(fc.Parameters[1]);
             }
             SqlType arg0 = fc.Parameters.Count > 0 ? TypeOf(fc.Parameters[0]) : null;
             SqlType r = BuiltinType(u, arg0);
-            if (r == null && u != "SUM" && u != "AVG" && u != "MIN" && u != "MAX" && BuiltinType(u, SqlType.Int) == null)
+            if (r == null && u != "SUM" && u != "MIN" && u != "MAX" && BuiltinType(u, SqlType.Int) == null)
             {
                 return S.UserFunctionType(null, fc.FunctionName.Value, F);
             }

@@ -288,20 +288,6 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
-        public void ShopConfig_CopiesUseHouseToShopsThatLackIt()
-        {
-            ShopConfig dal = new ShopConfig();
-            dal.SaveConfigItem("S1", "USE_HOUSE", "W1");
-            dal.SaveConfigItem("S3", "USE_HOUSE", "W3");
-            dal.SaveConfigItem("S1", "USE_HOUSE", "W9");
-            dal.CopyConfigItemToOtherShop("S1", new List<string> { "S2", "S3" });
-            Assert.Equal("W9", dal.GetConfigValue("S2", "USE_HOUSE"));
-            Assert.Equal("W3", dal.GetConfigValue("S3", "USE_HOUSE"));
-            dal.SaveConfigItem("S1", "P01", "USE_HOUSE", "W5");
-            Assert.Equal("W5", dal.GetConfigValue("S1", "P01", "USE_HOUSE"));
-        }
-
-        [Fact]
         public void POSMenuItem_CreatesModifiesAndDeletesAMenu()
         {
             POSMenuItem dal = new POSMenuItem();

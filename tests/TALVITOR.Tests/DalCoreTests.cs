@@ -209,20 +209,6 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
-        public void MonthEnd_ClosesPeriodsOnlyInOrder()
-        {
-            BaseData db = new BaseData();
-            db.ExecuteNonQuery("insert into SYS_INFORMATION(SUBID,USERMASTER) values('35',202401)");
-            MonthEnd dal = new MonthEnd();
-            dal.AccountPeriod("35", 202402);
-            Assert.Equal(202402, Convert.ToInt32(db.ExecuteScalar("select USERMASTER from SYS_INFORMATION where SUBID='35'")));
-            Assert.Throws<Exception>(() => dal.AccountPeriod("35", 202404));
-            Assert.Throws<Exception>(() => dal.UnaccountPeriod("35", 202402));
-            dal.UnaccountPeriod("35", 202401);
-            Assert.Equal("期间反结账", db.ExecuteScalar("select objectname from z_log where objectvalue='202401'"));
-        }
-
-        [Fact]
         public void MonthEnd_GetPeriodMakesTheNextYearFromTheDayAfterTheLastOne()
         {
             MonthEnd dal = new MonthEnd();

@@ -43,8 +43,16 @@ namespace TALVITOR.Tests
             q.UpdateQuery();
             q.UpdateParaItems(new List<ParameterInfo> { new ParameterInfo("2", "年度", "2024") });
 
+            // as frmQueryCopy saves: the copy (its procedure writes #temp tables) and its menu, each in its own transaction
             Query copy = new Query();
+            TALVITOR.DAL.Sys.MenuItem menu = new TALVITOR.DAL.Sys.MenuItem();
+            copy.BeginTran();
+            menu.BeginTran();
             int copyId = copy.CopyQuery(id, "copy" + id);
+            menu.CreateMyMenu("Q" + id, "copy" + id, true, 5, false, 1);
+            copy.CommitTran();
+            menu.CommitTran();
+            Assert.True(menu.ExistMenuId("Q" + id));
             copy.LoadQuery(copyId);
             Assert.True(copyId > id);
             ParameterInfo p = Assert.Single(copy.LoadQueryParaItems());

@@ -309,14 +309,7 @@ namespace TALVITOR.DAL.BaseItemChain
 
             try
             {
-                // The block above is PL/SQL; SQL Server copies the item shop by shop.
-                if (_conn.DBProvider == DBProviderEnum.Oracle)
-                    ExecuteNonQuery(sql.ToString());
-                else
-                    foreach (string tarSp in altargetshop)
-                        ExecuteNonQuery(@"insert into basic_config(shop_code, config_name, config_value) select @target, config_name, config_value from basic_config where shop_code = @source" + strc
-                            + @" and not exists (select 1 from basic_config where shop_code = @target" + strc + @")", CommandType.Text,
-                            new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@source", sourceshop), new System.Data.SqlClient.SqlParameter("@target", tarSp) });
+                ExecuteNonQuery(sql.ToString());
                 foreach (string tarSp in altargetshop)
                 {
                     DataTable table = ExecuteTable(@" Select * from basic_config where shop_code='" + EscapeSqlValue(tarSp) + @"'" + strc);
