@@ -1703,6 +1703,10 @@ INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1
 VALUES ('Warehouse', 'Warehouse', '仓库', 'shopWarehouse', 'c_code', 'c_name', 'c_name')
 INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1, cfiltercol1)
 VALUES ('Person', 'Person', '人员', 'BDS_PSNINFO', 'PSNCODE', 'PSNNAME', 'PSNNAME')
+INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1, cfiltercol1)
+VALUES ('customerclass', 'customerclass', '客户分类', 'customerclass', 'cuscode', 'cusname', 'cusname')
+INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1, cfiltercol1)
+VALUES ('Shop', 'Shop', '门店', 'ShopInfo', 'ShopCode', 'ShopName', 'ShopName')
 INSERT INTO hrsetting (crefcode, crefname, ckey, cdispcol1, bloadparent) VALUES ('HrDepartment', '部门', 'depCode', 'depName', 0)
 GO
 

@@ -18,11 +18,12 @@ CREATE TABLE Designer.DataType (
     SortIndex     int           NOT NULL DEFAULT 0
 )
 GO
-INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (0, N'字符串', 1)
-INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (1, N'整数', 2)
-INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (2, N'数值', 3)
-INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (3, N'日期', 4)
-INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (4, N'逻辑', 5)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (1, N'字符串', 1)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (2, N'正整数', 2)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (3, N'整数', 3)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (4, N'数值', 4)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (5, N'日期', 5)
+INSERT INTO Designer.DataType (DataType, DataTypeName, SortIndex) VALUES (6, N'逻辑', 6)
 GO
 
 -- Voucher types used by filled-in drafts (Query.LoadVoucherTypesOfRDRecord).
@@ -89,6 +90,9 @@ INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortI
 INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('Card', N'表单', 1, 0, 3)
 INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('CardItem', N'表单项目', 1, 0, 4)
 INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('vDesVoucherType', N'单据类型', 1, 0, 5)
+INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('Customer', N'客户', 0, 0, 6)
+INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('customerclass', N'客户分类', 0, 0, 7)
+INSERT INTO Sys_AllTables (TableName, TableNameCN, IsVoucherClass, IsStop, SortIndex) VALUES ('Inventory', N'存货', 0, 0, 8)
 GO
 
 -- The fields of those tables (Query.LoadSourceField); idatatype as DataTypeEnum, OuterQuery 1 hides
@@ -105,7 +109,7 @@ CREATE TABLE Sys_AllFields (
 GO
 INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('C_USER', 1, 'USERCODE', N'用户编码', 1)
 INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('C_USER', 2, 'USERNAME', N'用户名称', 1)
-INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('C_USER', 3, 'STATUS', N'状态', 5)
+INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('C_USER', 3, 'STATUS', N'状态', 3)
 INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype, OuterQuery) VALUES ('C_USER', 4, 'PASSWORD', N'口令', 1, 1)
 INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('CL_ROLE', 1, 'ROLE_CODE', N'角色编码', 1)
 INSERT INTO Sys_AllFields (TableName, iindex, cfieldname, cfieldnamecn, idatatype) VALUES ('CL_ROLE', 2, 'ROLE_NAME', N'角色名称', 1)

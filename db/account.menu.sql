@@ -73,25 +73,44 @@ INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2102', '客户档案(简)', '21', 1, 2, 1, 0, 0, '21', 'TALVITOR.frmCustomerSmp(@menuid)')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2103', '客户门店', '21', 1, 3, 1, 0, 0, '21', 'TALVITOR.frmCustomerShop(@menuid)')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2104', '客户列表', '21', 1, 4, 1, 0, 1, '21', 'TALVITOR.Win.Query.frmBaseQuery(客户档案,@subid)')
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('2105', '客户价格', '21', 1, 5, 1, 0, 0, '21', 'TALVITOR.frmCustomerPrice(@menuid)')
 INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) SELECT MENU_ID, 'audit' FROM T_Open_Menu_1 WHERE MENU_ID IN ('2101', '2102')
 INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) SELECT MENU_ID, 'unau' FROM T_Open_Menu_1 WHERE MENU_ID IN ('2101', '2102')
 INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) VALUES ('2103', '修改')
+INSERT INTO T_Open_Menu_1_Grant (MENU_ID, OPERATE) VALUES ('2105', '修改')
 GO
 
 INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, iCommandType, cPrimaryFactTable, bAllowResetColumn) VALUES (801, '客户档案', '21', '客户档案', 0, 'Customer', 1)
 INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 1, 'CusCode', '编码', 1, 'CusCode', 'Customer', 1, 1, 90)
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 2, 'CusName', '名称', 1, 'CusName', 'Customer', 2, 2, 160)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, cgroupby, bfilterbyuser, busuallyfilter, cfilter0) VALUES (801, 2, 'CusName', '名称', 1, 'CusName', 'Customer', 2, 2, 160, 'WhereClause', 1, 1, 'like ''%?%''')
 INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 3, 'GroupCode', '分类', 1, 'GroupCode', 'Customer', 3, 3, 70)
 INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 4, 'Phone', '电话', 1, 'Phone', 'Customer', 4, 4, 110)
 INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (801, 5, 'Address', '地址', 1, 'Address', 'Customer', 5, 5, 200)
 INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, iCommandType, cPrimaryFactTable, bAllowResetColumn) VALUES (802, '客户门店', '21', '客户门店', 0, 'CustomerShop', 1)
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (802, 1, 'CusCode', '客户编码', 1, 'CustomerShop.CusCode', 'CustomerShop', 1, 1, 100)
-INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth) VALUES (802, 2, 'ShopCode', '门店编码', 1, 'CustomerShop.ShopCode', 'CustomerShop', 2, 2, 100)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, creferqry) VALUES (802, 1, 'CusCode', '客户编码', 1, 'CustomerShop.CusCode', 'CustomerShop', 1, 1, 100, 'Customer')
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, creferqry) VALUES (802, 2, 'ShopCode', '门店编码', 1, 'CustomerShop.ShopCode', 'CustomerShop', 2, 2, 100, 'Shop')
+-- The customers' prices that System_GetPrice reads: the codes pick from their references, the
+-- price (idatatype 4, numeric) is what 批量调整 adjusts; the type, unit, discount and promotion
+-- columns are kept but not shown.
+INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, iCommandType, cPrimaryFactTable, bAllowResetColumn) VALUES (803, '客户价格', '21', '客户价格', 0, 'CusInvPrice', 1)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 1, 'CusCode', '客户编码', 1, 'CusInvPrice.CusCode', 'CusInvPrice', 1, 1, 100, 1, 1, 'Customer', NULL)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 2, 'InvCode', '存货编码', 1, 'CusInvPrice.InvCode', 'CusInvPrice', 2, 2, 100, 1, 1, 'Inventory', NULL)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 3, 'Price', '价格', 1, 'CusInvPrice.Price', 'CusInvPrice', 3, 3, 90, 4, 1, NULL, '#,##0.00')
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 4, 'SDate', '起始日期', 1, 'CusInvPrice.SDate', 'CusInvPrice', 4, 4, 90, 5, 1, NULL, 'yyyy-MM-dd')
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 5, 'EDate', '结束日期', 1, 'CusInvPrice.EDate', 'CusInvPrice', 5, 5, 90, 5, 1, NULL, 'yyyy-MM-dd')
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 6, 'PriceType', '价格类型', 1, 'CusInvPrice.PriceType', 'CusInvPrice', 6, 6, 60, 3, 0, NULL, NULL)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 7, 'InvUnit', '单位', 1, 'CusInvPrice.InvUnit', 'CusInvPrice', 7, 7, 60, 1, 0, NULL, NULL)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 8, 'DisRate', '折扣率', 1, 'CusInvPrice.DisRate', 'CusInvPrice', 8, 8, 60, 4, 0, NULL, NULL)
+INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 9, 'Promotion', '促销', 1, 'CusInvPrice.Promotion', 'CusInvPrice', 9, 9, 60, 6, 0, NULL, NULL)
 GO
 
 INSERT INTO customerclass (cuscode, cusname) VALUES ('01', '批发客户')
 INSERT INTO customerclass (cuscode, cusname) VALUES ('02', '零售客户')
 INSERT INTO Customer (CusCode, CusName, GroupCode, Phone, Address) VALUES ('01001', '华东批发', '01', '021-5550100', '上海市')
+INSERT INTO Inventory (InvCode, InvName, cInvStd) VALUES ('001', '矿泉水', '550ml')
+INSERT INTO Inventory (InvCode, InvName, cInvStd) VALUES ('002', '绿茶', '500ml')
+INSERT INTO ShopInfo (ShopCode, ShopName) VALUES ('S01', '南京路店')
+INSERT INTO ShopInfo (ShopCode, ShopName) VALUES ('S02', '淮海路店')
 GO
 
 -- What the system screens list: a voucher type (frmVoucherType), a data-right class over the

@@ -12,4 +12,8 @@ INSERT INTO BDTableColumn (TableCode, ColumName, UserCode, [Order], ColumCaption
 INSERT INTO BDTableColumn (TableCode, ColumName, UserCode, [Order], ColumCaption, Width) VALUES ('Warehouse', 'c_name', '', 2, '仓库名称', 200)
 INSERT INTO BDTableColumn (TableCode, ColumName, UserCode, [Order], ColumCaption, Width, SortType) VALUES ('Person', 'PSNCODE', '', 1, '人员编码', 100, 'ASC')
 INSERT INTO BDTableColumn (TableCode, ColumName, UserCode, [Order], ColumCaption, Width) VALUES ('Person', 'PSNNAME', '', 2, '人员名称', 200)
+INSERT INTO BDTableColumn (TableCode, ColumName, UserCode, [Order], ColumCaption, Width, SortType) VALUES ('customerclass', 'cuscode', '', 1, '分类编码', 100, 'ASC')
+INSERT INTO BDTableColumn (TableCode, ColumName, UserCode, [Order], ColumCaption, Width) VALUES ('customerclass', 'cusname', '', 2, '分类名称', 200)
+INSERT INTO BDTableColumn (TableCode, ColumName, UserCode, [Order], ColumCaption, Width, SortType) VALUES ('Shop', 'ShopCode', '', 1, '门店编码', 100, 'ASC')
+INSERT INTO BDTableColumn (TableCode, ColumName, UserCode, [Order], ColumCaption, Width) VALUES ('Shop', 'ShopName', '', 2, '门店名称', 200)
 GO

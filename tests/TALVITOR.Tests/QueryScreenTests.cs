@@ -57,7 +57,7 @@ namespace TALVITOR.Tests
         private static DataRow Item(Query design, int id, int index, string code)
         {
             DataRow r = design.TblItem.NewRow();
-            r["iqryid"] = id; r["iindex"] = index; r["cfldcode"] = code; r["ccaption"] = code; r["cqryfield"] = code; r["idatatype"] = 2; r["bvisible"] = true;
+            r["iqryid"] = id; r["iindex"] = index; r["cfldcode"] = code; r["ccaption"] = code; r["cqryfield"] = code; r["idatatype"] = 4; r["bvisible"] = true;
             design.TblItem.Rows.Add(r);
             return r;
         }

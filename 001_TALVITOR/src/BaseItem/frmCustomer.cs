@@ -42,6 +42,8 @@ namespace TALVITOR
             AddEdit(clGroupBox1, "CusCode", "编码", false, new Point(8, 28), 150);
             AddEdit(clGroupBox1, "CusName", "名称", false, new Point(165, 28), 160);
             _txtParent = AddEdit(xtraTabPage1, "GroupCode", "分类", false, new Point(10, 12), 290);
+            _txtParent.AsTextEditType = TextEditTypeEnum.ButtonEdit;
+            _txtParent.ReferenceCode = "customerclass";
             AddEdit(xtraTabPage1, "Phone", "电话", true, new Point(10, 40), 290);
             AddEdit(xtraTabPage1, "Address", "地址", true, new Point(10, 68), 290);
             InitBaseItemPara();

@@ -8,19 +8,19 @@ namespace TALVITOR.Entity
     {
         String = 1,
         /// <summary>
-        /// Decimal number, sign allowed.
+        /// Whole number without sign.
         /// </summary>
-        Numeric = 2,
-        DateTime = 3,
-        Bool = 4,
+        Int = 2,
         /// <summary>
         /// Whole number, sign allowed.
         /// </summary>
-        Integer = 5,
+        Integer = 3,
         /// <summary>
-        /// Whole number without sign.
+        /// Decimal number, sign allowed.
         /// </summary>
-        Int = 6,
+        Numeric = 4,
+        DateTime = 5,
+        Bool = 6,
         /// <summary>
         /// Decimal number without sign.
         /// </summary>
