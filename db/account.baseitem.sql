@@ -564,14 +564,14 @@ GO
 CREATE TABLE CusInvPrice (
     CusCode    nvarchar(50)   NOT NULL,
     InvCode    nvarchar(30)   NOT NULL,
-    PriceType  int            NULL DEFAULT 2,
-    InvUnit    nvarchar(10)   NULL DEFAULT '',
+    PriceType  int            NOT NULL DEFAULT 2,
+    InvUnit    nvarchar(10)   NOT NULL DEFAULT '',
     SDate      datetime       NOT NULL,
     EDate      datetime       NOT NULL,
     Price      decimal(18,6)  NOT NULL,
     DisRate    decimal(18,6)  NULL DEFAULT 100,
     Promotion  bit            NULL DEFAULT 0,
-    PRIMARY KEY (CusCode, InvCode, PriceType, InvUnit, SDate)
+    PRIMARY KEY (CusCode, InvCode, PriceType, InvUnit)
 )
 GO
 

@@ -102,6 +102,11 @@ INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfie
 INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 7, 'InvUnit', '单位', 1, 'CusInvPrice.InvUnit', 'CusInvPrice', 7, 7, 60, 1, 0, NULL, NULL)
 INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 8, 'DisRate', '折扣率', 1, 'CusInvPrice.DisRate', 'CusInvPrice', 8, 8, 60, 4, 0, NULL, NULL)
 INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, ccaption, bselect, cqryfield, ctblcode, icolpos, iOrder, icolwidth, idatatype, bvisible, creferqry, cformat) VALUES (803, 9, 'Promotion', '促销', 1, 'CusInvPrice.Promotion', 'CusInvPrice', 9, 9, 60, 6, 0, NULL, NULL)
+-- The references the relation columns pick from (creferqry, the hfloginform codes), as queries
+-- whose fact table holds the fields a pick fills in (QueryApply.GetReferenceFactTableName).
+INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, cPrimaryFactTable, cFactTablename) VALUES (811, 'Customer', '21', '客户', 'Customer', 'Customer')
+INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, cPrimaryFactTable, cFactTablename) VALUES (812, 'Inventory', '21', '存货', 'Inventory', 'Inventory')
+INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, cPrimaryFactTable, cFactTablename) VALUES (813, 'Shop', '21', '门店', 'ShopInfo', 'ShopInfo')
 GO
 
 INSERT INTO customerclass (cuscode, cusname) VALUES ('01', '批发客户')

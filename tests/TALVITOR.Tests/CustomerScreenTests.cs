@@ -1,0 +1,198 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTreeList;
+using DevExpress.XtraTreeList.Nodes;
+using TALVITOR.DAL;
+using TALVITOR.DBUtility;
+using TALVITOR.Win.Forms;
+using TALVITOR.Win.Reference;
+using Xunit;
+
+namespace TALVITOR.Tests
+{
+    /// <summary>
+    /// The jobs of the customer screens (客户管理) on the stand-in's seeded account set, with the
+    /// administrator logged in; a dialog the screen opens is filled in by the test, message boxes
+    /// are answered Yes.
+    /// </summary>
+    [Collection("PubConstant")]
+    public class CustomerScreenTests : IClassFixture<SqlServerFixture>, IDisposable
+    {
+        private readonly BaseData db;
+        private readonly Timer answer = new Timer { Interval = 100 };
+        private string dialogName;
+        private Action<Form> fillDialog;
+
+        public CustomerScreenTests(SqlServerFixture server)
+        {
+            server.UsePubConstant();
+            LoginInformation.AccountCode = "001";
+            LoginInformation.LoginUserId = 1;
+            LoginInformation.IsAdmin = true;
+            LoginInformation.LoginUserCode = "admin";
+            LoginInformation.LoginDate = DateTime.Today;
+            db = new BaseData();
+            answer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                {
+                    if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes;
+                    else if (f.GetType().Name == dialogName)
+                    {
+                        dialogName = null;
+                        try { fillDialog(f); }
+                        catch { f.DialogResult = DialogResult.Cancel; }
+                    }
+                }
+            };
+            answer.Start();
+        }
+
+        public void Dispose()
+        {
+            answer.Dispose();
+        }
+
+        private void OnDialog(string name, Action<Form> fill)
+        {
+            dialogName = name;
+            fillDialog = fill;
+        }
+
+        private static T Get<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (f != null) return (T)f.GetValue(o);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        private static object Call(object o, string name, params object[] args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly,
+                    null, args.Select(a => a == null ? typeof(object) : a.GetType()).ToArray(), null);
+                if (m != null) return m.Invoke(o, args);
+            }
+            throw new MissingMethodException(name);
+        }
+
+        private static DataTable Rows(Form f)
+        {
+            return (DataTable)Get<GridControl>(f, "grid").DataSource;
+        }
+
+        [Fact]
+        public void CustomerSmp_RefusesAnEmptyNameThenAddsAnUnauditedCustomerOfTheFocusedClass()
+        {
+            using (frmCustomerSmp f = new frmCustomerSmp("2102"))
+            {
+                f.Show();
+                TreeList tl = Get<TreeList>(f, "tlView");
+                tl.FocusedNode = tl.Nodes[0].Nodes.Cast<TreeListNode>().Single(n => n.Tag.ToString() == "02");
+                Call(f, "AddItem");
+                Control name = f.Controls.Find("CusName", true)[0];
+                Assert.False((bool)Call(f, "SaveItem"));
+                name.Text = "零售二号";
+                Assert.True((bool)Call(f, "SaveItem"));
+            }
+            DataRow r = db.ExecuteTable("select GroupCode, iauditing from Customer where CusName='零售二号'").Rows[0];
+            Assert.Equal(new object[] { "02", 0 }, r.ItemArray);
+        }
+
+        [Fact]
+        public void CustomerSmp_FindsByCodeOrName()
+        {
+            using (frmCustomerSmp f = new frmCustomerSmp("2102"))
+            {
+                f.Show();
+                Get<Control>(f, "txtFindChar").Text = "华东";
+                Call(f, "SearchQuery", true);
+                Assert.Equal("01001", Rows(f).Rows.Cast<DataRow>().Single()["CusCode"]);
+            }
+        }
+
+        [Fact]
+        public void Customer_FilterNarrowsTheListByName()
+        {
+            db.ExecuteNonQuery("insert into Customer (CusCode, CusName, GroupCode, iauditing, bstopflag) values ('01002', N'华南批发', '01', 1, 0)");
+            db.ExecuteNonQuery("insert into Customer (CusCode, CusName, GroupCode, iauditing, bstopflag) values ('01003', N'华北批发', '01', 1, 0)");
+            using (frmCustomer f = new frmCustomer("2101"))
+            {
+                f.Show();
+                OnDialog("frmQueryFilter", d =>
+                {
+                    d.Controls.Find("CusName", true)[0].Text = "华南";
+                    Call(d, "btnEnter_Click", null, EventArgs.Empty);
+                });
+                Call(f, "SearchQueryAdvance");
+                Assert.Equal("01002", Rows(f).Rows.Cast<DataRow>().Single()["CusCode"]);
+            }
+        }
+
+        [Fact]
+        public void ClassPickList_ListsTheClassesAndReturnsThePickedOne()
+        {
+            using (frmReferenceBaseItem f = new frmReferenceBaseItem("customerclass", string.Empty))
+            {
+                f.Show();
+                GridView gv = (GridView)Get<GridControl>(f, "grid").MainView;
+                Assert.Equal(2, gv.RowCount);
+                gv.FocusedRowHandle = 1;
+                Call(f, "btnEnter_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "02", "零售客户" }, new[] { f.SelectedValueOfPrimary, f.SelectedValueOfDisp1 });
+            }
+        }
+
+        [Fact]
+        public void CustomerPrice_BatchAddRelatesEachPickedCustomerToEachPickedItem()
+        {
+            using (frmCustomerPrice f = new frmCustomerPrice("2105"))
+            {
+                f.Show();
+                OnDialog("frmBetachReferenceBaseItem", d =>
+                {
+                    ((frmBetachReferenceBaseItem)d).tblRefBaseItem1.Rows.Add("01001", "华东批发");
+                    ((frmBetachReferenceBaseItem)d).tblRefBaseItem2.Rows.Add("001", "矿泉水");
+                    ((frmBetachReferenceBaseItem)d).tblRefBaseItem2.Rows.Add("002", "绿茶");
+                    Call(d, "btnEnter_Click", null, EventArgs.Empty);
+                });
+                Call(f, "BetachAddRows");
+                Assert.Equal(new[] { "01001|001", "01001|002" },
+                    Rows(f).Rows.Cast<DataRow>().Select(r => r["CusCode"] + "|" + r["InvCode"]).ToArray());
+            }
+        }
+
+        [Fact]
+        public void CustomerPrice_BatchAdjustmentAddsRateAndAmountToThePricesAndSaves()
+        {
+            db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09001', '001', 2, '', '2026-01-01', '2099-12-31', 1)");
+            db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09001', '002', 2, '', '2026-01-01', '2099-12-31', 2)");
+            using (frmCustomerPrice f = new frmCustomerPrice("2105"))
+            {
+                f.Show();
+                Get<CLRadioGroup>(f, "rbMode").SelectedIndex = 1;
+                OnDialog("frmBatchAdjustment", d =>
+                {
+                    Get<CLButtonEdit>(d, "cmbBasePrice").SelectedIndex = 1;
+                    Get<CLButtonEdit>(d, "cmbTargetPrice").SelectedIndex = 0;
+                    Get<CLButtonEdit>(d, "dRate").Text = "10";
+                    Get<CLButtonEdit>(d, "dSum").Text = "5";
+                    Call(d, "btnEnter_Click", null, EventArgs.Empty);
+                });
+                Call(f, "BetachAdjsutmentPrice");
+                Assert.True((bool)Call(f, "SaveItem"));
+            }
+            Assert.Equal("6.10,7.20", string.Join(",", db.ExecuteTable("select Price from CusInvPrice where CusCode='09001' order by InvCode")
+                .Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r[0]).ToString("0.00"))));
+        }
+    }
+}
