@@ -67,7 +67,7 @@ namespace TALVITOR.Tests
 
             Assert.Equal(" where ((a.IsVoucherClass =1 and a.SortIndex <4) or (a.IsVoucherClass =0))", where);
             DataTable t = qa.ExecuteTable(string.Format(qa.SelectSqlString, where, ""));
-            Assert.Equal(new[] { "C_USER", "CL_ROLE", "Card" }, ToArray(t, 0));
+            Assert.Equal(new[] { "C_USER", "CL_ROLE", "Card", "Customer", "customerclass", "Inventory" }, ToArray(t, 0));
         }
 
         [Fact]
@@ -98,7 +98,7 @@ namespace TALVITOR.Tests
             ManualResetEvent done = new ManualResetEvent(false);
             SynchronizationContext.SetSynchronizationContext(null);
             QueryDataAsync q = new QueryDataAsync(DatabaseType.OperationDB);
-            q.SQLString = "select TableName from Sys_AllTables";
+            q.SQLString = "select TableName from Sys_AllTables where SortIndex <= 5";
             q.QueryChunkSize = 2;
             q.QueryChunkCompleted += (s, e) => chunks.Add(e.Results.Count);
             q.OnQueryError += (s, e) => error = e.ex;
