@@ -564,14 +564,14 @@ GO
 CREATE TABLE CusInvPrice (
     CusCode    nvarchar(50)   NOT NULL,
     InvCode    nvarchar(30)   NOT NULL,
-    PriceType  int            NULL DEFAULT 2,
-    InvUnit    nvarchar(10)   NULL DEFAULT '',
+    PriceType  int            NOT NULL DEFAULT 2,
+    InvUnit    nvarchar(10)   NOT NULL DEFAULT '',
     SDate      datetime       NOT NULL,
     EDate      datetime       NOT NULL,
     Price      decimal(18,6)  NOT NULL,
     DisRate    decimal(18,6)  NULL DEFAULT 100,
     Promotion  bit            NULL DEFAULT 0,
-    PRIMARY KEY (CusCode, InvCode, PriceType, InvUnit, SDate)
+    PRIMARY KEY (CusCode, InvCode, PriceType, InvUnit)
 )
 GO
 
@@ -1694,6 +1694,10 @@ INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1
 VALUES ('Warehouse', 'Warehouse', '仓库', 'shopWarehouse', 'c_code', 'c_name', 'c_name')
 INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1, cfiltercol1)
 VALUES ('Person', 'Person', '人员', 'BDS_PSNINFO', 'PSNCODE', 'PSNNAME', 'PSNNAME')
+INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1, cfiltercol1)
+VALUES ('customerclass', 'customerclass', '客户分类', 'customerclass', 'cuscode', 'cusname', 'cusname')
+INSERT INTO hfloginform (cbaseitem1, crefcode, crefname, ctable, ckey, cdispcol1, cfiltercol1)
+VALUES ('Shop', 'Shop', '门店', 'ShopInfo', 'ShopCode', 'ShopName', 'ShopName')
 GO
 
 INSERT INTO tbl_sysset (itemname, itemvalue, subid, itemdesc) VALUES ('InvFreeItems', '', '', '参与单价计算的自由项')

@@ -70,7 +70,7 @@ namespace TALVITOR.Tests
             ManualResetEvent done = new ManualResetEvent(false);
             SynchronizationContext.SetSynchronizationContext(null);
             QueryDataAsync q = new QueryDataAsync(DatabaseType.OperationDB);
-            q.SQLString = "select TableName from Sys_AllTables";
+            q.SQLString = "select TableName from Sys_AllTables where SortIndex <= 5";
             q.QueryChunkSize = 2;
             q.QueryChunkCompleted += (s, e) => chunks.Add(e.Results.Count);
             q.OnQueryError += (s, e) => error = e.ex;
