@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts TALVITOR.exe under Mono. First starts, when nothing listens on their ports yet, the
 # stand-ins it talks to: the SQL Server stand-in on 127.0.0.1:14330 (the server of bin/MyCRMDB.ini;
-# its databases TALVITOR_SYS and TALVITOR_001 are made from db/ at its first start and kept in
+# its databases TALVITOR_SYS and fgbssBase are made from db/ at its first start and kept in
 # run/sql), the parameter server stand-in on 1113 (it gives the FTP server) and vsftpd on 2121
 # (the FTP image library, in run/ftp). They keep running after the program ends.
 set -euo pipefail

@@ -1387,45 +1387,34 @@ GO
 -- ---------------------------------------------------------------------------------------------
 -- System messages (Msg.MessgeHelper, Msg.SystemMessageTemplate, Msg.ShopMessageTemplate)
 -- ---------------------------------------------------------------------------------------------
--- TemplateType 0: created on demand (GroupType groups them), 1: triggered by changes of the
--- table [Source] (ActionType = TALVITOR.Entity.DataActionEnum). ConditionSql selects the
--- source rows; [column] in MessageTemplate takes a row's value.
+-- The columns are those of frmSystemMessageTemplate; the engine (MessgeHelper, TbCLMsgTemplate)
+-- reads them too and keeps its own: Repeatable, AllRows, RunOnce, MaxField, LastValue.
+-- iitemtype 0: polling (csql selects the rows, igrouptype groups them), 1: triggered by changes of
+-- the table ctablename (itriggertime = TALVITOR.Entity.DataActionEnum). [column] in cmsgformat
+-- takes a row's value. The receivers are t_user_msg_config and t_role_msg_config (below).
 CREATE TABLE CL_sys_CLMsgTemplate (
-    TemplateId       nvarchar(20)    NOT NULL PRIMARY KEY,
-    TemplateName     nvarchar(100)   NULL,
-    TemplateType     int             NOT NULL DEFAULT 0,
-    GroupType        int             NOT NULL DEFAULT 0,
-    [Source]         nvarchar(100)   NULL,
-    VoucherName      nvarchar(50)    NULL,
-    SubId            nvarchar(10)    NULL,
-    ActionType       int             NOT NULL DEFAULT 0,
-    ConditionSql     nvarchar(max)   NULL,
-    SubjectTemplate  nvarchar(200)   NULL,
-    MessageTemplate  nvarchar(1000)  NULL,
-    MessageType      int             NOT NULL DEFAULT 0,
-    RelationField    nvarchar(100)   NULL,
-    Repeatable       int             NOT NULL DEFAULT 0,
-    AllRows          int             NOT NULL DEFAULT 0,
-    RunOnce          int             NOT NULL DEFAULT 0,
+    citemcode        nvarchar(20)    NOT NULL PRIMARY KEY,
+    citemname        nvarchar(100)   NULL,
+    iitemtype        int             NULL DEFAULT 0,
+    bstopflag        int             NULL DEFAULT 0,
+    csubid           nvarchar(10)    NULL,
+    igrouptype       int             NULL DEFAULT 0,
+    csql             nvarchar(max)   NULL,
+    cidfieldname     nvarchar(50)    NULL,
+    ctablename       nvarchar(100)   NULL,
+    itriggerobjtype  int             NULL DEFAULT 0,
+    ctriggerobjname  nvarchar(100)   NULL,
+    ctriggertime     nvarchar(20)    NULL,
+    itriggertime     int             NULL DEFAULT 0,
+    irelationtype    int             NULL DEFAULT 0,
+    crelationtext    nvarchar(100)   NULL,
+    crelationfield   nvarchar(100)   NULL,
+    cmsgformat       nvarchar(1000)  NULL,
+    Repeatable       int             NULL DEFAULT 0,
+    AllRows          int             NULL DEFAULT 0,
+    RunOnce          int             NULL DEFAULT 0,
     MaxField         nvarchar(50)    NULL,
     LastValue        nvarchar(100)   NULL
-)
-GO
-
--- FilterSql narrows the source rows for that receiver (a DataTable filter).
-CREATE TABLE CL_sys_CLMsgTemplateUser (
-    TemplateId  nvarchar(20)    NOT NULL,
-    receiver    int             NOT NULL,
-    FilterSql   nvarchar(1000)  NULL,
-    PRIMARY KEY (TemplateId, receiver)
-)
-GO
-
-CREATE TABLE CL_sys_CLMsgTemplateRole (
-    TemplateId  nvarchar(20)    NOT NULL,
-    RoleId      nvarchar(20)    NOT NULL,
-    FilterSql   nvarchar(1000)  NULL,
-    PRIMARY KEY (TemplateId, RoleId)
 )
 GO
 
@@ -1477,22 +1466,26 @@ GO
 
 -- The same set for the shops (POS).
 CREATE TABLE TB_SYSTEM_CLMsgTemplate (
-    TemplateId       nvarchar(20)    NOT NULL PRIMARY KEY,
-    TemplateName     nvarchar(100)   NULL,
-    TemplateType     int             NOT NULL DEFAULT 0,
-    GroupType        int             NOT NULL DEFAULT 0,
-    [Source]         nvarchar(100)   NULL,
-    VoucherName      nvarchar(50)    NULL,
-    SubId            nvarchar(10)    NULL,
-    ActionType       int             NOT NULL DEFAULT 0,
-    ConditionSql     nvarchar(max)   NULL,
-    SubjectTemplate  nvarchar(200)   NULL,
-    MessageTemplate  nvarchar(1000)  NULL,
-    MessageType      int             NOT NULL DEFAULT 0,
-    RelationField    nvarchar(100)   NULL,
-    Repeatable       int             NOT NULL DEFAULT 0,
-    AllRows          int             NOT NULL DEFAULT 0,
-    RunOnce          int             NOT NULL DEFAULT 0,
+    citemcode        nvarchar(20)    NOT NULL PRIMARY KEY,
+    citemname        nvarchar(100)   NULL,
+    iitemtype        int             NULL DEFAULT 0,
+    bstopflag        int             NULL DEFAULT 0,
+    csubid           nvarchar(10)    NULL,
+    igrouptype       int             NULL DEFAULT 0,
+    csql             nvarchar(max)   NULL,
+    cidfieldname     nvarchar(50)    NULL,
+    ctablename       nvarchar(100)   NULL,
+    itriggerobjtype  int             NULL DEFAULT 0,
+    ctriggerobjname  nvarchar(100)   NULL,
+    ctriggertime     nvarchar(20)    NULL,
+    itriggertime     int             NULL DEFAULT 0,
+    irelationtype    int             NULL DEFAULT 0,
+    crelationtext    nvarchar(100)   NULL,
+    crelationfield   nvarchar(100)   NULL,
+    cmsgformat       nvarchar(1000)  NULL,
+    Repeatable       int             NULL DEFAULT 0,
+    AllRows          int             NULL DEFAULT 0,
+    RunOnce          int             NULL DEFAULT 0,
     MaxField         nvarchar(50)    NULL,
     LastValue        nvarchar(100)   NULL
 )
@@ -1565,11 +1558,11 @@ CREATE PROCEDURE CL_sys_MsgTemplateListNew
 AS
 BEGIN
     SELECT t.* FROM CL_sys_CLMsgTemplate t
-    WHERE t.TemplateType = 0
-      AND (EXISTS (SELECT 1 FROM CL_sys_CLMsgTemplateUser u WHERE u.TemplateId = t.TemplateId AND u.receiver = @UserID)
-           OR EXISTS (SELECT 1 FROM CL_sys_CLMsgTemplateRole r WHERE r.TemplateId = t.TemplateId
+    WHERE t.iitemtype = 0
+      AND (EXISTS (SELECT 1 FROM CL_sys_CLMsgTemplateUser u WHERE u.TemplateId = t.citemcode AND u.receiver = @UserID)
+           OR EXISTS (SELECT 1 FROM CL_sys_CLMsgTemplateRole r WHERE r.TemplateId = t.citemcode
                       AND ',' + @RoleList + ',' LIKE '%,' + r.RoleId + ',%'))
-    ORDER BY t.TemplateId
+    ORDER BY t.citemcode
 END
 GO
 
@@ -1578,9 +1571,9 @@ CREATE PROCEDURE ROC_SP_CL_MsgTemplateListNew
 AS
 BEGIN
     SELECT t.* FROM TB_SYSTEM_CLMsgTemplate t
-    WHERE t.TemplateType = 0
-      AND EXISTS (SELECT 1 FROM TB_SYSTEM_CLMsgTemplateUser u WHERE u.TemplateId = t.TemplateId AND u.receiver = @UserID)
-    ORDER BY t.TemplateId
+    WHERE t.iitemtype = 0
+      AND EXISTS (SELECT 1 FROM TB_SYSTEM_CLMsgTemplateUser u WHERE u.TemplateId = t.citemcode AND u.receiver = @UserID)
+    ORDER BY t.citemcode
 END
 GO
 
@@ -1613,8 +1606,8 @@ CREATE TABLE t_user_message_voucher (
 )
 GO
 
--- Receivers of the templates; SystemMessageTemplate reaches them as fgbssBase..<table>, so they
--- are used in a database named fgbssBase.
+-- Receivers of the templates; SystemMessageTemplate reaches them as fgbssBase..<table>, the
+-- account set's database (db/system.sql), and MessgeHelper through CL_sys_CLMsgTemplateUser/Role.
 CREATE TABLE t_user_msg_config (
     template_code  nvarchar(20)    NOT NULL,
     user_id        int             NOT NULL,
@@ -1632,6 +1625,14 @@ CREATE TABLE t_role_msg_config (
     is_condtext    nvarchar(1000)  NULL,
     PRIMARY KEY (template_code, role_code)
 )
+GO
+
+CREATE VIEW CL_sys_CLMsgTemplateUser AS
+SELECT template_code AS TemplateId, user_id AS receiver, is_conditions AS FilterSql FROM t_user_msg_config
+GO
+
+CREATE VIEW CL_sys_CLMsgTemplateRole AS
+SELECT template_code AS TemplateId, role_code AS RoleId, is_conditions AS FilterSql FROM t_role_msg_config
 GO
 
 CREATE VIEW t_user AS

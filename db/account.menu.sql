@@ -53,7 +53,7 @@ INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('3B01', '业务类型设置', '3B', 1, 1, 1, 0, 0, '3B', 'TALVITOR.Win.Designer.frmVoucherType()')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('3B02', '图片资源', '3B', 1, 2, 1, 1, 1, '3B', 'TALVITOR.Win.Designer.frmImageResource(T_Sys_Image)')
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('3B03', 'FTP图片资源', '3B', 1, 3, 1, 1, 0, '3B', 'TALVITOR.Win.FTP.frmFTPImageResource(bas_goods)')
-INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('3B04', '流程设计', '3B', 1, 4, 1, 1, 1, '3B', 'TALVITOR.Win.DesignerWorkFlow.frmDesignerWorkFlow(0,0)')
+INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('3B04', '流程设计', '3B', 1, 4, 1, 1, 1, '3B', 'TALVITOR.Win.DesignerWorkFlow.frmDesignerWorkFlow(10,0)')
 GO
 
 INSERT INTO T_Open_Menu_1 (MENU_ID, MENU_NAME, MENU_PARENT_ID, MENU_GRADE, SHOW_INDEX, END_FLAG, SHOW_DIALOG, BEGIN_GROUP, SUB_MENU_ID, MENU_COMMAND) VALUES ('39', '协同办公', '39', 0, 3, 0, 0, 0, '39', NULL)
@@ -100,6 +100,10 @@ INSERT INTO vDesVoucherType (cVoucherName, cVouchershowname, csimplename, cappna
 INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, refcode, dmdatatableidfield, dmdatatablenamefield, cmemo) VALUES ('customer', '客户', 'Customer', 'CusCode', 'CusCode,CusName', '按客户限定用户可处理的客户档案')
 INSERT INTO base_codeList (listid, ctblnamecn, ctblname) VALUES (1, '客户档案', 'Customer')
 INSERT INTO base_codeList (listid, ctblnamecn, ctblname) VALUES (2, '客户分类', 'customerclass')
+GO
+
+-- Copied reports of a module go under the module itself.
+INSERT INTO T_Open_Menu_1_Emp (MENU_ID, SUB_MENU_ID) SELECT MENU_ID, MENU_ID + '000' FROM T_Open_Menu_1 WHERE MENU_PARENT_ID = MENU_ID
 GO
 
 -- Operations, named as frmGrant's columns: read and write on every command menu.

@@ -81,6 +81,19 @@ CREATE TABLE T_Open_Menu_1 (
 )
 GO
 
+-- A menu added without its parent and module (Sys.MenuItem.CreateMyMenu, for a copied report)
+-- takes them from its id: the parent is the longest other menu id it begins with.
+CREATE TRIGGER T_Open_Menu_1_Parent ON T_Open_Menu_1 AFTER INSERT AS
+SET NOCOUNT ON
+UPDATE T_Open_Menu_1
+SET MENU_PARENT_ID = (SELECT MAX(p.MENU_ID) FROM T_Open_Menu_1 p
+                      WHERE p.MENU_ID <> T_Open_Menu_1.MENU_ID AND T_Open_Menu_1.MENU_ID LIKE p.MENU_ID + '%'),
+    SUB_MENU_ID = SUBSTRING(MENU_ID, 1, 2)
+WHERE MENU_PARENT_ID IS NULL AND MENU_ID IN (SELECT MENU_ID FROM inserted)
+GO
+
+-- Per module (MENU_ID): the menu whose id less its last three characters is the folder that
+-- frmQueryCopy puts copied reports in (Sys.MenuItem.LoadMenuItemOfManagerbySub).
 CREATE TABLE T_Open_Menu_1_Emp (
     MENU_ID      nvarchar(20) NOT NULL PRIMARY KEY,
     SUB_MENU_ID  nvarchar(20) NOT NULL

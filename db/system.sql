@@ -119,7 +119,7 @@ GO
 
 -- First start: one account set, the administrator (role 01) and the menus of the account seed.
 INSERT INTO ACCOUNT (ACCT_CODE, ACCT_NAME, DB_NAME, MID_DB_NAME, CARD_DB_NAME, OA_DB_NAME, STOP_FLAG, HAS_POS, IS_DEFAULT, CREATE_DATE, GENDATE)
-VALUES ('001', '演示账套', 'TALVITOR_001', '', '', '', 0, 0, 1, GETDATE(), GETDATE())
+VALUES ('001', '演示账套', 'fgbssBase', '', '', '', 0, 0, 1, GETDATE(), GETDATE())
 GO
 INSERT INTO SYS_LOGINUSER (USERID, USERCODE, USERNAME, ISADMIN) VALUES (1, 'admin', '系统管理员', 1)
 INSERT INTO SYS_ROLE (ROLECODE, ROLENAME, ROLETYPE) VALUES ('01', '系统管理员', 0)
@@ -132,6 +132,7 @@ INSERT INTO CMENUDATA (MENUID, MENUNAME, MENUNAMECAPTION, SUBID, MENUTYPE, OPERA
 INSERT INTO CMENUDATA (MENUID, MENUNAME, MENUNAMECAPTION, SUBID, MENUTYPE, OPERATE) VALUES ('1102', '用户授权', '修改', '1102', '3', '修改')
 GO
 
--- The operation database of the seeded account set (made from account.sql).
-CREATE DATABASE [TALVITOR_001]
+-- The operation database of the seeded account set (made from account.sql), named as the
+-- statements of SystemMessageTemplate name it (fgbssBase..t_user_msg_config).
+CREATE DATABASE [fgbssBase]
 GO

@@ -9,6 +9,7 @@ using TALVITOR.Entity;
 using TALVITOR.Utility;
 using TALVITOR.Win.Common;
 using TALVITOR.Win.Forms;
+using TALVITOR.Win.Query;
 using TALVITOR.Win.Reference;
 
 namespace TALVITOR
@@ -125,11 +126,12 @@ namespace TALVITOR
         }
 
         /// <summary>
-        /// 按菜单命令创建菜单窗体(FunHelper.RunMethodByCommand调用)；非对话框窗体作为主窗体的MDI子窗体
+        /// 按菜单命令创建菜单窗体(FunHelper.RunMethodByCommand调用)；非对话框窗体作为主窗体的MDI子窗体。
+        /// 没有命令的菜单是复制的账表(frmQueryCopy)：按菜单名称和模块打开frmBaseQuery
         /// </summary>
         public static CLForm BuildFormByMenu(string menuId, string menuName, string command, bool showDialog)
         {
-            CLForm form = FunHelper.BuildFormByCommand(menuId, menuName, command);
+            CLForm form = command.Length == 0 ? new frmBaseQuery(menuName, menuId.Substring(0, 2)) : FunHelper.BuildFormByCommand(menuId, menuName, command);
             if (form == null)
             {
                 throw new Exception("菜单(" + menuName + ")的命令无法创建窗体：" + command);

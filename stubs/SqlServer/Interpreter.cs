@@ -28,6 +28,8 @@ namespace SqlServerStandIn
         public string ProcName;
         public object ReturnValue;
         public List<string> TempTables = new List<string>();
+        /// <summary>In a trigger: the temp table holding the rows of the table inserted.</summary>
+        public string Inserted;
     }
 
     public enum Flow { Next, Break, Continue, Return }
@@ -362,6 +364,11 @@ namespace SqlServerStandIn
                 case CreateOrAlterViewStatement s: CreateView(s, s.SchemaObjectName, f, true); return Flow.Next;
                 case DropViewStatement s: DropViews(s, f); return Flow.Next;
                 case CreateProcedureStatement s: StoreModule(s, s.ProcedureReference.Name, "P", f, false, false); return Flow.Next;
+                case CreateTriggerStatement s:
+                    if (s.TriggerType == TriggerType.InsteadOf || s.TriggerObject.TriggerScope != TriggerScope.Normal || s.TriggerActions.Any(x => x.TriggerActionType != TriggerActionType.Insert))
+                        throw Translator.NotSupported(s, "triggers other than AFTER INSERT");
+                    StoreModule(s, s.Name, "TR", f, false, false);
+                    return Flow.Next;
                 case AlterProcedureStatement s: StoreModule(s, s.ProcedureReference.Name, "P", f, true, false); return Flow.Next;
                 case CreateOrAlterProcedureStatement s: StoreModule(s, s.ProcedureReference.Name, "P", f, true, true); return Flow.Next;
                 case CreateFunctionStatement s: StoreModule(s, s.Name, FunctionKind(s), f, false, false); return Flow.Next;
@@ -782,6 +789,8 @@ namespace SqlServerStandIn
                 InsertExec(plan, f);
                 return;
             }
+            List<CreateTriggerStatement> triggers = InsertTriggers(plan);
+            object lastRowId = triggers.Count == 0 ? null : Run(() => Db.Scalar("SELECT IFNULL(MAX(rowid), 0) FROM " + Translator.Quote(plan.DbAlias) + "." + Translator.Quote(plan.Table)));
             int changes = GuardLentRows(f.IsFunction ? "temp" : plan.DbAlias, () => Run(() =>
             {
                 using (Stmt st = Db.Prepare(plan.Sql))
@@ -797,7 +806,41 @@ namespace SqlServerStandIn
                 long rowid = Db.LastInsertRowId;
                 LastIdentity = Run(() => Db.Scalar("SELECT " + Translator.Quote(plan.IdentityColumn) + " FROM " + Translator.Quote(plan.DbAlias) + "." + Translator.Quote(plan.IdentityTable) + " WHERE rowid = @r", "@r", rowid));
             }
+            foreach (CreateTriggerStatement tr in triggers) FireTrigger(tr, plan, lastRowId);
+            RowCount = changes;
             if (_client != null && !f.IsFunction) _client.SendDone(plan.CurCmd, NoCount ? -1 : changes, f.InProc);
+        }
+
+        /// <summary>The AFTER INSERT triggers (stored as modules of type TR) of an insert's table.</summary>
+        private List<CreateTriggerStatement> InsertTriggers(DmlPlan plan)
+        {
+            List<CreateTriggerStatement> list = new List<CreateTriggerStatement>();
+            if (plan.Table == null || plan.CurCmd != 0xC3) return list;
+            foreach (object[] r in Db.Query("SELECT definition FROM " + Translator.Quote(plan.DbAlias) + ".__modules WHERE type = 'TR'"))
+            {
+                CreateTriggerStatement tr = (CreateTriggerStatement)Server.ParseModule((string)r[0]);
+                if (string.Equals(tr.TriggerObject.Name.BaseIdentifier.Value, plan.Table, StringComparison.OrdinalIgnoreCase)) list.Add(tr);
+            }
+            return list;
+        }
+
+        /// <summary>Runs a trigger's statements with the rows added after lastRowId as the table inserted.</summary>
+        private void FireTrigger(CreateTriggerStatement tr, DmlPlan plan, object lastRowId)
+        {
+            string temp = "inserted_" + (++_tempCounter);
+            Run(() => Db.Exec("CREATE TEMP TABLE " + Translator.Quote(temp) + " AS SELECT * FROM " + Translator.Quote(plan.DbAlias) + "." + Translator.Quote(plan.Table) + " WHERE rowid > @r", "@r", lastRowId));
+            Frame tf = new Frame { Database = plan.DbName, InProc = true, IsProc = true, ProcName = tr.Name.BaseIdentifier.Value, Inserted = temp };
+            tf.TempTables.Add(temp);
+            bool saveNoCount = NoCount;
+            try
+            {
+                RunList(tr.StatementList.Statements, tf);
+            }
+            finally
+            {
+                NoCount = saveNoCount;
+                DropFrameTemps(tf);
+            }
         }
 
         private void InsertExec(DmlPlan plan, Frame f)

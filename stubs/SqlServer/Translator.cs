@@ -125,6 +125,10 @@ namespace SqlServerStandIn
             {
                 return new TableName { DbAlias = "temp", Table = baseName, Implicit = baseName, IsTemp = true, DbName = "tempdb" };
             }
+            if (F.Inserted != null && schema == null && n.DatabaseIdentifier == null && string.Equals(baseName, "inserted", StringComparison.OrdinalIgnoreCase))
+            {
+                return new TableName { DbAlias = "temp", Table = F.Inserted, Implicit = baseName, IsTemp = true, DbName = "tempdb" };
+            }
             bool isCatalog = false;
             string view = null;
             if (schema != null && string.Equals(schema, "sys", StringComparison.OrdinalIgnoreCase) && SysCatalogs.Contains(baseName))

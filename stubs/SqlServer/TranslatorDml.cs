@@ -16,6 +16,9 @@ namespace SqlServerStandIn
         public string IdentityTable;
         public string IdentityColumn;
         public string DbAlias;
+        /// <summary>The table and database of an insert into a database table (for its triggers).</summary>
+        public string Table;
+        public string DbName;
         /// <summary>INSERT ... EXEC: the procedure call and the target.</summary>
         public ExecuteSpecification ExecSource;
         public List<string> ExecColumns;
@@ -78,7 +81,7 @@ namespace SqlServerStandIn
                 cols = tcols.Where(c => !c.Type.Identity || string.Equals(S.IdentityInsertTable, tn.DbAlias + "." + tn.Table, StringComparison.OrdinalIgnoreCase)).Select(c => c.Name).ToList();
             }
             Dictionary<string, SqlType> colTypes = tcols.ToDictionary(c => c.Name, c => c.Type, StringComparer.OrdinalIgnoreCase);
-            DmlPlan plan = new DmlPlan { CurCmd = 0xC3, DbAlias = tn.DbAlias };
+            DmlPlan plan = new DmlPlan { CurCmd = 0xC3, DbAlias = tn.DbAlias, Table = tn.IsTemp ? null : tn.Table, DbName = tn.DbName };
             if (identity != null)
             {
                 plan.IdentityTable = tn.Table;

@@ -13,7 +13,7 @@ namespace TALVITOR.Tests
 {
     /// <summary>
     /// 003 BaseItem and BaseItemChain jobs against the SQL Server stand-in, on the seeded
-    /// account-set database TALVITOR_001 (the operation database of PubConstant).
+    /// account-set database fgbssBase (the operation database of PubConstant).
     /// </summary>
     [Collection("PubConstant")]
     public class DalBaseItemTests : IClassFixture<SqlServerFixture>

@@ -12,7 +12,7 @@ using Xunit;
 namespace TALVITOR.Tests
 {
     /// <summary>
-    /// Points the operation and system databases at the stand-in's seeded TALVITOR_001 and
+    /// Points the operation and system databases at the stand-in's seeded fgbssBase and
     /// TALVITOR_SYS (administrator admin/admin, account set 001).
     /// </summary>
     internal static class DalDb

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Threading;
 using TALVITOR.DAL;
 using TALVITOR.DAL.Designer;
@@ -263,9 +264,9 @@ namespace TALVITOR.Tests
         [Fact]
         public void MessgeHelper_CreatesMessagesFromATemplateAndOnATrigger()
         {
-            _db.ExecuteNonQuery("INSERT INTO CL_sys_CLMsgTemplate (TemplateId, TemplateType, ConditionSql, MessageTemplate, Repeatable, AllRows) VALUES ('T1', 0, 'select TableName, TableNameCN from Sys_AllTables where IsVoucherClass=1', '表[TableName]:[TableNameCN]', 1, 1)"
-                + " INSERT INTO CL_sys_CLMsgTemplate (TemplateId, TemplateType, [Source], ActionType, MessageTemplate, SubjectTemplate) VALUES ('T2', 1, 'Sys_Account', " + (int)DataActionEnum.Insert + ", '新账户[AccountName]', '账户')"
-                + " INSERT INTO CL_sys_CLMsgTemplateUser (TemplateId, receiver, FilterSql) VALUES ('T2', 7, '')");
+            _db.ExecuteNonQuery("INSERT INTO CL_sys_CLMsgTemplate (citemcode, iitemtype, csql, cmsgformat, Repeatable, AllRows) VALUES ('T1', 0, 'select TableName, TableNameCN from Sys_AllTables where IsVoucherClass=1', '表[TableName]:[TableNameCN]', 1, 1)"
+                + " INSERT INTO CL_sys_CLMsgTemplate (citemcode, iitemtype, ctablename, itriggertime, cmsgformat, citemname) VALUES ('T2', 1, 'Sys_Account', " + (int)DataActionEnum.Insert + ", '新账户[AccountName]', '账户')"
+                + " INSERT INTO t_user_msg_config (template_code, user_id, is_conditions) VALUES ('T2', 7, '')");
             MessgeHelper mh = new MessgeHelper();
             Assert.True(mh.CreateMessage(mh.LoadMessageTemplate(0, 0).Rows[0], 5, ""));
             Assert.Equal(3, mh.LoadMyMessageList(5).Rows.Count);
@@ -329,25 +330,27 @@ namespace TALVITOR.Tests
             Assert.Equal(0, dal.LoadTemplateRoles("M1").Rows.Count);
         }
 
+        // Receivers saved as the template screen saves them reopen with its column names, and the
+        // template's message reaches each of them once, however often it is made.
         [Fact]
-        public void SystemMessageTemplate_KeepsItsReceiversInTheAccountDatabaseNamedFgbssBase()
+        public void SystemMessageTemplate_ReceiversGetTheTemplatesMessageOnce()
         {
-            new BaseData(PubConstant.SysConnectionString, PubConstant.SysDBProvider).ExecuteNonQuery("CREATE DATABASE [fgbssBase]");
-            PubConstant.BuildSqlConnectionString(DatabaseType.OperationDB, "fgbssBase", "127.0.0.1", _server.Port, "sa", "sa");
-            try
-            {
-                SystemMessageTemplate dal = new SystemMessageTemplate();
-                dal.InsertTemplateUser("T9", 1, "", "");
-                dal.InsertTemplateRole("T9", "01", "", "");
-                Assert.Equal(new[] { "1" }, ToArray(dal.LoadTemplateUsers("T9"), 0));
-                Assert.Equal(new[] { "01" }, ToArray(dal.LoadTemplateRoles("T9"), 0));
-                dal.ClearTemplateUsers("T9");
-                Assert.Empty(dal.LoadTemplateUsers("T9").Rows);
-            }
-            finally
-            {
-                _server.UsePubConstant();
-            }
+            _db.ExecuteNonQuery("INSERT INTO C_USER (USERCODE, USERNAME, STATUS) VALUES ('m2', '乙', 1)"
+                + " INSERT INTO CL_sys_CLMsgTemplate (citemcode, citemname, iitemtype, igrouptype, csql, cmsgformat) VALUES ('T9', '提醒', 0, 3, 'select 1 AS n', '请盘点')");
+            int user2 = Convert.ToInt32(ScalarOf("SELECT USERID FROM C_USER WHERE USERCODE='m2'"));
+            SystemMessageTemplate dal = new SystemMessageTemplate();
+            dal.InsertTemplateUser("T9", 1, "n=1", "n=1");
+            dal.InsertTemplateUser("T9", user2, "", "");
+            dal.InsertTemplateRole("T9", "01", "", "");
+            DataTable users = dal.LoadTemplateUsers("T9");
+            Assert.Equal(new[] { "1:n=1", user2 + ":" }, ToArray(users, 0).Zip(ToArray(users, 1), (u, c) => u + ":" + c).ToArray());
+            Assert.Equal("01", dal.LoadTemplateRoles("T9").Rows[0]["crolecode"]);
+
+            MessgeHelper mh = new MessgeHelper();
+            DataRow template = mh.LoadMessageTemplate(0, 3).Rows[0];
+            Assert.True(mh.CreateMessage(template));
+            Assert.False(mh.CreateMessage(template));
+            Assert.Equal(new[] { "1", user2.ToString() }, ToArray(_db.ExecuteTable("SELECT receiver FROM CL_sys_CLMessage WHERE description='请盘点' ORDER BY receiver"), 0));
         }
 
         object ScalarOf(string sql)

@@ -290,12 +290,12 @@ namespace TALVITOR.Tests
             Assert.Equal(new Rectangle(50, 50, 85, 58), button.Bounds);
         }
 
-        // Of the user's flows the one picked comes back.
+        // A 通用流程 (saved for no user) is offered with the user's own flows; the one picked comes back.
         [Fact]
-        public void OpenWorkFlow_ReturnsThePickedFlow()
+        public void OpenWorkFlow_ReturnsThePickedCommonFlow()
         {
             TALVITOR.DAL.Designer.WorkFlow flow = new TALVITOR.DAL.Designer.WorkFlow(TALVITOR.Entity.WorkFlowType.Normal);
-            int id = flow.AddNewWorkFlow("进货流程" + Environment.TickCount, "", 1, 1, "", false);
+            int id = flow.AddNewWorkFlow("进货流程" + Environment.TickCount, "", 1, 0, "", true);
             TALVITOR.Win.DesignerWorkFlow.frmOpenWorkFlow frm = new TALVITOR.Win.DesignerWorkFlow.frmOpenWorkFlow(flow);
             When<TALVITOR.Win.DesignerWorkFlow.frmOpenWorkFlow>(f =>
             {

@@ -12,13 +12,13 @@ namespace TALVITOR.Tests
 {
     /// <summary>
     /// Starts the SQL Server stand-in (stubs/SqlServer/bin/SqlServer.dll, built by .ci/run) on a free
-    /// port with an empty data folder; at start it makes TALVITOR_SYS and TALVITOR_001 from db/.
+    /// port with an empty data folder; at start it makes TALVITOR_SYS and fgbssBase from db/.
     /// UsePubConstant points PubConstant's system and operation connections at them.
     /// </summary>
     public sealed class SqlServerFixture : IDisposable
     {
         public const string SystemDatabase = "TALVITOR_SYS";
-        public const string AccountDatabase = "TALVITOR_001";
+        public const string AccountDatabase = "fgbssBase";
 
         public readonly int Port;
         public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "talvitor_sql_" + Guid.NewGuid().ToString("N"));

@@ -1,9 +1,14 @@
 using System;
+using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using TALVITOR.DBUtility;
 using TALVITOR.Win.Common;
+using TALVITOR.Win.Query;
 using TALVITOR.Win.Sys;
 using Xunit;
 
@@ -67,6 +72,35 @@ namespace TALVITOR.Tests
             Assert.Throws<Exception>(() => AppRun.BuildFormByMenu("1108", "SQL", "TALVITOR.Win.Sys.frmNothing()", false));
         }
 
+        // A report copied twice under 客户管理 (FrmBaseQuery → frmQueryCopy) gets a menu there for
+        // each copy, the second after the first, and each menu opens its copy's columns and rows.
+        [Fact]
+        public void CopiedReport_OpensFromItsNewMenu()
+        {
+            Assert.True(AppRun.SelectAccount());
+            LoginInformation.IsAdmin = true;
+            foreach (string name in new[] { "客户档案一", "客户档案二" })
+            {
+                using (frmQueryCopy frm = new frmQueryCopy(801, new TALVITOR.DAL.Designer.Query()))
+                {
+                    ((Control)typeof(frmQueryCopy).GetField("txtNewQueryName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm)).Text = name;
+                    Assert.Equal("复制单据到我的账表完成！", Press(frm, "btnEnter_Click"));
+                }
+            }
+            DataRow[] menus = new TALVITOR.DAL.Sys.MenuItem().LoadQueryMenu("21").Select("MENU_ID <> '21'", "SHOW_INDEX");
+            Assert.Equal(new[] { "客户档案一", "客户档案二" }, menus.Skip(menus.Length - 2).Select(r => r["MENU_NAME"].ToString()).ToArray());
+            DataRow menu = menus[menus.Length - 1];
+            using (Form form = AppRun.BuildFormByMenu(menu["MENU_ID"].ToString(), "客户档案二", "", false))
+            {
+                form.Show();
+                form.GetType().GetMethod("SearchQuery", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { true });
+                Application.DoEvents();
+                GridControl grid = (GridControl)form.Controls.Find("grid", true)[0];
+                Assert.NotNull(((GridView)grid.MainView).Columns["CusName"]);
+                Assert.Equal(Convert.ToInt32(new TALVITOR.DAL.Sys.MenuItem().ExecuteScalar("SELECT COUNT(*) FROM Customer")), grid.Controls.OfType<DataGridView>().Single().RowCount);
+            }
+        }
+
         /// <summary>
         /// Types the user and password into the login form and presses its OK button; returns the
         /// text of the message box the form showed (closed at once), or null.
@@ -76,6 +110,13 @@ namespace TALVITOR.Tests
             BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
             ((Control)typeof(frmUserValidate).GetField("txtUser", flags).GetValue(frm)).Text = user;
             ((Control)typeof(frmUserValidate).GetField("txtPassword", flags).GetValue(frm)).Text = password;
+            return Press(frm, "btnEnter_Click");
+        }
+
+        /// <summary>Runs the form's click handler; returns the text of the message box it showed (closed at once), or null.</summary>
+        private static string Press(Form frm, string handler)
+        {
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
             string message = null;
             using (Timer timer = new Timer())
             {
@@ -94,7 +135,7 @@ namespace TALVITOR.Tests
                     }
                 };
                 timer.Start();
-                typeof(frmUserValidate).GetMethod("btnEnter_Click", flags).Invoke(frm, new object[] { null, EventArgs.Empty });
+                frm.GetType().GetMethod(handler, flags).Invoke(frm, new object[] { null, EventArgs.Empty });
             }
             return message;
         }

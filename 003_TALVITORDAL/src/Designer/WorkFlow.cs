@@ -412,10 +412,9 @@ namespace TALVITOR.DAL.Designer
         /// <returns>工作流行集</returns>
         public DataTable LoadWorkFlowListForDesigner(int userId)
         {
-            // Only flows created by this user are listed here. Public and role-shared flows are
-            // not included.
+            // The user's own flows and those saved for no user (通用流程 and role flows).
             string strSql = "SELECT *, FlowId AS iflowid, FlowName AS cflowname, ShowIndex AS iindex, IsStop AS bstopflag FROM [FlowMainType] WHERE FlowType = " + ((int)_flowType).ToString()
-                          + " AND UserId = " + userId.ToString() + " ORDER BY FlowName";
+                          + " AND (UserId = " + userId.ToString() + " OR UserId IS NULL) ORDER BY FlowName";
 
             return ExecuteTable(strSql);
         }

@@ -152,8 +152,8 @@ namespace TALVITOR.DAL.Msg
             //初始化消息触发表
             if (!string.IsNullOrEmpty(_tableNameSource))
             {
-                _tblMessageTemplate = ExecuteTable("select * from " + _tableNameTemplate + " where [Source]='" + _tableNameSource + "' and TemplateType=1" +
-                    (_voucherName.Length > 0 ? " and VoucherName='" + _voucherName + "'" : ""));
+                _tblMessageTemplate = ExecuteTable("select * from " + _tableNameTemplate + " where ctablename='" + _tableNameSource + "' and iitemtype=1" +
+                    (_voucherName.Length > 0 ? " and ctriggerobjname='" + _voucherName + "'" : ""));
 
                 _needAutoCreateMessage = this._tblMessageTemplate.Rows.Count > 0;
             }
@@ -205,8 +205,8 @@ namespace TALVITOR.DAL.Msg
         /// <returns>返回消息模版数据表</returns>
         public DataTable LoadMessageTemplate(int templateType, int groupType)
         {
-            return ExecuteTable("select * from " + _tableNameTemplate + " where TemplateType=" + templateType.ToString()
-                + (templateType == 0 ? " and GroupType=" + groupType.ToString() : ""));
+            return ExecuteTable("select * from " + _tableNameTemplate + " where iitemtype=" + templateType.ToString()
+                + (templateType == 0 ? " and igrouptype=" + groupType.ToString() : ""));
         }
 
         /// <summary>
@@ -283,7 +283,7 @@ namespace TALVITOR.DAL.Msg
                 && msgText.IndexOf('[') == -1)
             {
                 if (ExecuteScalar("select Top 1 MessageId from " + _tableNameMessage
-                    + " where CreatedBy='" + userId.ToString() + "' and description='" + EscapeSql(msgText) + "'") != null)
+                    + " where receiver='" + userId.ToString() + "' and description='" + EscapeSql(msgText) + "'") != null)
                     return false;
             }
 
@@ -663,7 +663,7 @@ namespace TALVITOR.DAL.Msg
         {
             //如果存在相同消息则不再创建
             if (ExecuteScalar("select Top 1 MessageId from " + _tableNameMessage
-                + " where CreatedBy='" + userId.ToString() + "' and description='" + EscapeSql(msgText) + "'") == null)
+                + " where receiver='" + userId.ToString() + "' and description='" + EscapeSql(msgText) + "'") == null)
             {
                 return TypeConvert.ToLng(ExecuteScalar(string.Format("insert into " + _tableNameMessage + "(title,description,subjectid,RelationType,RelationText,RelationField,RelationValue,status,IsShow,receiver,CreatedDate,OperatorId,Operator) values('{1}','{2}','{7}',{3},'{4}','{5}','{6}',1,0,'{0}',getdate(),{8},'{9}') Select @@IDENTITY ",
                     userId, EscapeSql(msgTitle), EscapeSql(msgText), relationType, EscapeSql(relationtext), EscapeSql(relationField), EscapeSql(relationValue), EscapeSql(subId),

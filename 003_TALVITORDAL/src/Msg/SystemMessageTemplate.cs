@@ -61,7 +61,7 @@ namespace TALVITOR.DAL.Msg
         /// </summary>
         public DataTable LoadTemplateUsers(string itemCode)
         {
-            string strSql = @"select a.user_id from fgbssBase..t_user_msg_config a left join fgbssBase..t_user b on (a.user_id=b.user_id) where a.template_code='" + EscapeSql(itemCode) + @"' and b.valid<>0";
+            string strSql = @"select a.user_id AS iuserid,a.is_conditions AS ccondition from fgbssBase..t_user_msg_config a left join fgbssBase..t_user b on (a.user_id=b.user_id) where a.template_code='" + EscapeSql(itemCode) + @"' and b.valid<>0";
             return this.ExecuteTable(strSql);
         }
 
@@ -70,7 +70,7 @@ namespace TALVITOR.DAL.Msg
         /// </summary>
         public DataTable LoadTemplateRoles(string itemCode)
         {
-            string strSql = @"select a.role_code from fgbssBase..t_role_msg_config a left join fgbssBase..t_user_role b on (a.role_code=b.role_code) where a.template_code='" + EscapeSql(itemCode) + "'";
+            string strSql = @"select a.role_code AS crolecode,a.is_conditions AS ccondition from fgbssBase..t_role_msg_config a left join fgbssBase..t_user_role b on (a.role_code=b.role_code) where a.template_code='" + EscapeSql(itemCode) + "'";
             return this.ExecuteTable(strSql);
         }
 

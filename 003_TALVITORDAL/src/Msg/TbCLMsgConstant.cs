@@ -6,20 +6,20 @@ namespace TALVITOR.DAL.Msg
     /// </summary>
     public static class TbCLMsgTemplate
     {
-        public const string MESSAGETEMPLATEID = "TemplateId";
-        public const string ACTIONTYPE = "ActionType";
+        public const string MESSAGETEMPLATEID = "citemcode";
+        public const string ACTIONTYPE = "itriggertime";
         public const string ALLROWS = "AllRows";
-        public const string CONDITIONSQL = "ConditionSql";
+        public const string CONDITIONSQL = "csql";
         public const string LASTVALUE = "LastValue";
         public const string MAXFIELD = "MaxField";
-        public const string MESSAGETEMPLATE = "MessageTemplate";
-        public const string MESSAGETYPE = "MessageType";
-        public const string RELATIONFIELD = "RelationField";
+        public const string MESSAGETEMPLATE = "cmsgformat";
+        public const string MESSAGETYPE = "irelationtype";
+        public const string RELATIONFIELD = "crelationfield";
         public const string REPEATABLE = "Repeatable";
         public const string RUNONCE = "RunOnce";
-        public const string SUBID = "SubId";
-        public const string SUBJECTTEMPLATE = "SubjectTemplate";
-        public const string VOUCHERNAME = "VoucherName";
+        public const string SUBID = "csubid";
+        public const string SUBJECTTEMPLATE = "citemname";
+        public const string VOUCHERNAME = "crelationtext";
 
         /// <summary>
         /// 门店(POS)参数名，其值替换条件语句中的TAG_POSSETTING

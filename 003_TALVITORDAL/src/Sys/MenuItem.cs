@@ -29,8 +29,9 @@ namespace TALVITOR.DAL.Sys
 		public DataTable LoadQueryParentMenu(string menuIdOfManager)
 		{
 			// The last three characters are cut off to reach the parent id, so the argument must
-			// be at least three characters long or Substring throws.
-			return ExecuteTable("SELECT T_Open_Menu_1.MENU_ID,T_Open_Menu_1.MENU_PARENT_ID,T_Open_Menu_1.MENU_NAME,T_Open_Menu_1.DEFAULT_IMAGE_INDEX,T_Open_Menu_1.MENU_ICON,T_Open_Menu_1.MENU_COMMAND,T_Open_Menu_1.STOP_FLAG,T_Open_Menu_1.SHOW_INDEX FROM T_Open_Menu_1 WHERE T_Open_Menu_1.MENU_ID='"+SqlText(menuIdOfManager.Substring(0,menuIdOfManager.Length-3))+"'  AND IS_PROHIBIT="+GetBooleanValueInSql(false)+" ORDER BY T_Open_Menu_1.SHOW_INDEX");
+			// be at least three characters long or Substring throws. The columns carry the names
+			// frmQueryCopy reads.
+			return ExecuteTable("SELECT T_Open_Menu_1.MENU_ID AS cmenuid,T_Open_Menu_1.MENU_PARENT_ID,T_Open_Menu_1.MENU_NAME AS cmenuname,T_Open_Menu_1.DEFAULT_IMAGE_INDEX,T_Open_Menu_1.MENU_ICON,T_Open_Menu_1.MENU_COMMAND,T_Open_Menu_1.STOP_FLAG,T_Open_Menu_1.SHOW_INDEX FROM T_Open_Menu_1 WHERE T_Open_Menu_1.MENU_ID='"+SqlText(menuIdOfManager.Substring(0,menuIdOfManager.Length-3))+"'  AND IS_PROHIBIT="+GetBooleanValueInSql(false)+" ORDER BY T_Open_Menu_1.SHOW_INDEX");
 		}
 		/// <summary>
 		/// 根据父菜单查询菜单
