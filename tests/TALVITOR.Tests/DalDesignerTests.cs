@@ -258,6 +258,14 @@ namespace TALVITOR.Tests
             Assert.Equal(0, dal.LoadTemplateRoles("M1").Rows.Count);
         }
 
+        // A desktop flow that 流程设计 saves for no user is on every user's desktop.
+        [Fact]
+        public void WorkFlowApply_ListsTheDesignersDesktopFlowForEveryUser()
+        {
+            int id = new WorkFlow(WorkFlowType.MY_DESKTOP).AddNewWorkFlow("桌面流程", "", 1, 0, "", true);
+            Assert.Contains(id, new WorkFlowApply(WorkFlowType.MY_DESKTOP).LoadWorkFlowList(2, false).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["FLOW_ID"])));
+        }
+
         // Receivers saved as the template screen saves them reopen with its column names, and the
         // template's message reaches each of them once, however often it is made.
         [Fact]

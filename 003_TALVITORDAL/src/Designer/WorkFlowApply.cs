@@ -121,8 +121,8 @@ namespace TALVITOR.DAL.Designer
 
             DataTable dtbData = null;
 
-            // Only the desktop type widens the filter to the user's roles; other types match on
-            // USER_ID alone.
+            // Public flows (those 流程设计 saves for no user) and the user's own are listed; only
+            // the desktop type widens the filter to the user's roles.
             if (_flowType == WorkFlowType.MY_DESKTOP)
             {
                 if (dalGrant == null)
@@ -158,7 +158,7 @@ namespace TALVITOR.DAL.Designer
             return base.ExecuteTable("SELECT WF.FlowName AS FLOW_NAME, WF.FlowType AS FLOW_TYPE, WF.RoleCode AS ROLE_ID, WF.UserId AS USER_ID, WF.FlowId AS FLOW_ID" +
                 " FROM FlowMainType WF" +
                 " WHERE WF.FlowType = " + ((int)_flowType).ToString() +
-                " and (WF.UserId = " + userId.ToString() +
+                " and (WF.IsPublic = 1 or WF.UserId = " + userId.ToString() +
                 (strinlist.Length > 0 ? " or " + strinlist : "") +
                 ")" +
                 (includeStop ? "" : " AND IsStop = 0") +
