@@ -84,7 +84,6 @@ GO
 -- A menu added without its parent and module (Sys.MenuItem.CreateMyMenu, for a copied report)
 -- takes them from its id: the parent is the longest other menu id it begins with.
 CREATE TRIGGER T_Open_Menu_1_Parent ON T_Open_Menu_1 AFTER INSERT AS
-SET NOCOUNT ON
 UPDATE T_Open_Menu_1
 SET MENU_PARENT_ID = (SELECT MAX(p.MENU_ID) FROM T_Open_Menu_1 p
                       WHERE p.MENU_ID <> T_Open_Menu_1.MENU_ID AND T_Open_Menu_1.MENU_ID LIKE p.MENU_ID + '%'),

@@ -831,14 +831,12 @@ namespace SqlServerStandIn
             Run(() => Db.Exec("CREATE TEMP TABLE " + Translator.Quote(temp) + " AS SELECT * FROM " + Translator.Quote(plan.DbAlias) + "." + Translator.Quote(plan.Table) + " WHERE rowid > @r", "@r", lastRowId));
             Frame tf = new Frame { Database = plan.DbName, InProc = true, IsProc = true, ProcName = tr.Name.BaseIdentifier.Value, Inserted = temp };
             tf.TempTables.Add(temp);
-            bool saveNoCount = NoCount;
             try
             {
                 RunList(tr.StatementList.Statements, tf);
             }
             finally
             {
-                NoCount = saveNoCount;
                 DropFrameTemps(tf);
             }
         }
