@@ -1,5 +1,6 @@
-// Stand-in for SQL Server: stored procedures and functions. Their CREATE text is kept in the
-// __modules table of each database and interpreted statement by statement when called.
+// Stand-in for SQL Server: stored procedures, functions and AFTER INSERT triggers (fired by
+// Interpreter.RunDml). Their CREATE text is kept in the __modules table of each database and
+// interpreted statement by statement when called.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
