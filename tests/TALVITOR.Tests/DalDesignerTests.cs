@@ -44,8 +44,16 @@ namespace TALVITOR.Tests
             q.UpdateQuery();
             q.UpdateParaItems(new List<ParameterInfo> { new ParameterInfo("2", "年度", "2024") });
 
+            // as frmQueryCopy saves: the copy (its procedure writes #temp tables) and its menu, each in its own transaction
             Query copy = new Query();
+            TALVITOR.DAL.Sys.MenuItem menu = new TALVITOR.DAL.Sys.MenuItem();
+            copy.BeginTran();
+            menu.BeginTran();
             int copyId = copy.CopyQuery(id, "copy" + id);
+            menu.CreateMyMenu("Q" + id, "copy" + id, true, 5, false, 1);
+            copy.CommitTran();
+            menu.CommitTran();
+            Assert.True(menu.ExistMenuId("Q" + id));
             copy.LoadQuery(copyId);
             Assert.True(copyId > id);
             ParameterInfo p = Assert.Single(copy.LoadQueryParaItems());
@@ -63,7 +71,7 @@ namespace TALVITOR.Tests
             ManualResetEvent done = new ManualResetEvent(false);
             SynchronizationContext.SetSynchronizationContext(null);
             QueryDataAsync q = new QueryDataAsync(DatabaseType.OperationDB);
-            q.SQLString = "select TableName from Sys_AllTables";
+            q.SQLString = "select TableName from Sys_AllTables where SortIndex <= 5";
             q.QueryChunkSize = 2;
             q.QueryChunkCompleted += (s, e) => chunks.Add(e.Results.Count);
             q.OnQueryError += (s, e) => error = e.ex;
