@@ -86,7 +86,7 @@ GO
 
 -- First start: one account set and the menus of the account seed.
 INSERT INTO ACCOUNT (ACCT_CODE, ACCT_NAME, DB_NAME, MID_DB_NAME, CARD_DB_NAME, OA_DB_NAME, STOP_FLAG, HAS_POS, IS_DEFAULT, CREATE_DATE, GENDATE)
-VALUES ('001', '演示账套', 'TALVITOR_001', '', '', '', 0, 0, 1, GETDATE(), GETDATE())
+VALUES ('001', '演示账套', 'fgbssBase', '', '', '', 0, 0, 1, GETDATE(), GETDATE())
 GO
 INSERT INTO CMENUDATA (MENUID, MENUNAME, MENUNAMECAPTION, SUBID, MENUTYPE, OPERATE) VALUES ('11', '系统管理', '系统管理', '-1', '1', NULL)
 INSERT INTO CMENUDATA (MENUID, MENUNAME, MENUNAMECAPTION, SUBID, MENUTYPE, OPERATE) VALUES ('1101', '修改密码', '修改密码', '11', '2', NULL)
@@ -95,8 +95,9 @@ INSERT INTO CMENUDATA (MENUID, MENUNAME, MENUNAMECAPTION, SUBID, MENUTYPE, OPERA
 INSERT INTO CMENUDATA (MENUID, MENUNAME, MENUNAMECAPTION, SUBID, MENUTYPE, OPERATE) VALUES ('1102', '用户授权', '修改', '1102', '3', '修改')
 GO
 
--- The operation database of the seeded account set (made from account.sql).
-CREATE DATABASE [TALVITOR_001]
+-- The operation database of the seeded account set (made from account.sql), named as the
+-- statements of SystemMessageTemplate name it (fgbssBase..t_user_msg_config).
+CREATE DATABASE [fgbssBase]
 GO
 
 -- Platform users and roles (User.Grant.LoadUsers/LoadRoles/LoadUserRoleList through SysSchema):
@@ -104,15 +105,15 @@ GO
 -- C_USER, CL_ROLE and C_USERROLE. A user of role 01 is an administrator.
 CREATE VIEW sys_loginUsers AS
 SELECT u.USERID AS iuserid, u.USERCODE AS userCode, u.USERCODE AS cusercode, u.USERNAME AS cusername,
-       CASE WHEN EXISTS (SELECT 1 FROM TALVITOR_001.dbo.C_USERROLE r WHERE r.USERID = u.USERID AND r.ROLECODE = '01') THEN 1 ELSE 0 END AS isadmin
-FROM TALVITOR_001.dbo.C_USER u
+       CASE WHEN EXISTS (SELECT 1 FROM fgbssBase.dbo.C_USERROLE r WHERE r.USERID = u.USERID AND r.ROLECODE = '01') THEN 1 ELSE 0 END AS isadmin
+FROM fgbssBase.dbo.C_USER u
 GO
 
 CREATE VIEW CUSERROLEDATA AS
 SELECT ROLE_TYPE AS roletype, ROLE_CODE AS rolecode, ROLE_NAME AS rolename, ROLE_CODE AS crolecode, ROLE_NAME AS crolename
-FROM TALVITOR_001.dbo.CL_ROLE
+FROM fgbssBase.dbo.CL_ROLE
 GO
 
 CREATE VIEW CUSERROLEGRADE AS
-SELECT USERID AS userId, ROLECODE AS roleCode FROM TALVITOR_001.dbo.C_USERROLE
+SELECT USERID AS userId, ROLECODE AS roleCode FROM fgbssBase.dbo.C_USERROLE
 GO
