@@ -18,6 +18,16 @@ namespace DevExpress.XtraEditors
             SetStyle(ControlStyles.StandardDoubleClick, false);
             TabStop = true;
         }
+
+        /// <summary>
+        /// Each press is a press: Mono sends a quick second press as a double-click, which raises
+        /// no Click without StandardDoubleClick; it goes on as a plain button-down.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == 0x0203) m.Msg = 0x0201;
+            base.WndProc(ref m);
+        }
     }
 
     public class SimpleButton : BaseButton, IButtonControl
