@@ -281,7 +281,7 @@ namespace DevExpress.XtraEditors
             set
             {
                 m_splitterPosition = Math.Max(0, value);
-                PerformLayout();
+                LayoutPanels();
                 Invalidate();
             }
         }
@@ -294,6 +294,21 @@ namespace DevExpress.XtraEditors
         protected override void OnLayout(LayoutEventArgs levent)
         {
             base.OnLayout(levent);
+            LayoutPanels();
+        }
+
+        /// <summary>
+        /// Also run at once on a new size or splitter position, while the designer code holds the
+        /// layout, so the panels have their size before their anchored children are placed.
+        /// </summary>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            LayoutPanels();
+            base.OnSizeChanged(e);
+        }
+
+        private void LayoutPanels()
+        {
             Rectangle r = DisplayRectangle;
             int pos = Math.Min(m_splitterPosition, Math.Max(0, r.Width - SplitterWidth));
             m_panel1.Bounds = new Rectangle(r.X, r.Y, pos, r.Height);
