@@ -591,7 +591,6 @@ namespace TALVITOR.Win.BaseItem
         private GridColumn gcDoDrop, gcDoModify;
 
         private bool itemclicking = false;
-        protected int panEditHeight;
         protected DAL.Designer.QueryApply _dalQuery;
         private TALVITOR.Win.Query.frmQueryFilter frmFilter;
 
@@ -1566,11 +1565,11 @@ namespace TALVITOR.Win.BaseItem
 
         public void ShowEditForm()
         {
-            // A height of 0 marks the panel as hidden. It is reopened at the height saved when it
-            // was last hidden.
-            if (panEdit.Height == 0)
+            // The panel is hidden by Visible, not by a height of 0: under Mono a 0-high panel can
+            // read back its former height.
+            if (!panEdit.Visible)
             {
-                panEdit.Height = panEditHeight;
+                panEdit.Visible = true;
                 foreach (Control c in panEdit.Controls)
                 {
                     if (c is CLButtonEdit)
@@ -1586,12 +1585,9 @@ namespace TALVITOR.Win.BaseItem
 
         public void HiddenEditForm()
         {
-            if (panEdit.Height > 0)
+            if (panEdit.Visible)
             {
-                // The current height is remembered before collapsing, so ShowEditForm can restore
-                // it.
-                panEditHeight = panEdit.Height;
-                panEdit.Height = 0;
+                panEdit.Visible = false;
             }
         }
        
