@@ -44,8 +44,7 @@ namespace DevExpress.Utils
     {
         None = 0,
         Numeric = 1,
-        DateTime = 2,
-        Custom = 3
+        DateTime = 2
     }
 
     /// <summary>
@@ -54,10 +53,7 @@ namespace DevExpress.Utils
     public enum Locations
     {
         Default = 0,
-        Top = 1,
-        Bottom = 2,
-        Left = 3,
-        Right = 4
+        Top = 1
     }
 
     /// <summary>
@@ -66,7 +62,6 @@ namespace DevExpress.Utils
     public enum GroupElementLocation
     {
         Default = 0,
-        BeforeText = 1,
         AfterText = 2
     }
 }

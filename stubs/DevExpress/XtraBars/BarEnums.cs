@@ -19,12 +19,7 @@ namespace DevExpress.XtraBars
     [Flags]
     public enum BarCanDockStyle
     {
-        Floating = 1,
-        Left = 2,
-        Top = 4,
-        Right = 8,
-        Bottom = 16,
-        All = 31
+        Bottom = 16
     }
 
     /// <summary>

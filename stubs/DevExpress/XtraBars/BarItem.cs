@@ -347,13 +347,6 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>
-    /// A caption on a bar (a label view).
-    /// </summary>
-    public class BarStaticItem : BarItem
-    {
-    }
-
-    /// <summary>
     /// Shown by its caption, as the project uses it (a label before an edit item).
     /// </summary>
     public class BarListItem : BarItem

@@ -104,16 +104,6 @@ namespace DevExpress.XtraBars.Docking
             m_manager = manager;
         }
 
-        public int Count
-        {
-            get { return m_panels.Count; }
-        }
-
-        public DockPanel this[int index]
-        {
-            get { return m_panels[index]; }
-        }
-
         public void AddRange(DockPanel[] panels)
         {
             foreach (DockPanel p in panels)

@@ -78,7 +78,7 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>
-        /// Changes the value: EditValueChanging may cancel or replace it, then the shown text is
+        /// Changes the value: the item's EditValueChanging may cancel or replace it, then the shown text is
         /// refreshed (unless the value came from the text) and EditValueChanged is raised. Returns
         /// false when the change was cancelled.
         /// </summary>
@@ -90,8 +90,8 @@ namespace DevExpress.XtraEditors
                 if (!fromText) RefreshDisplay();
                 return true;
             }
-            ChangingEventArgs e = new ChangingEventArgs(old, value);
-            OnEditValueChanging(e);
+            ChangingEventArgs e = new ChangingEventArgs(value);
+            m_properties.RaiseEditValueChanging(this, e);
             if (e.Cancel)
             {
                 if (fromText) RefreshDisplay();
@@ -125,15 +125,7 @@ namespace DevExpress.XtraEditors
             return m_properties.GetDisplayText(m_editValue);
         }
 
-        public event ChangingEventHandler EditValueChanging;
-
         public event EventHandler EditValueChanged;
-
-        protected virtual void OnEditValueChanging(ChangingEventArgs e)
-        {
-            m_properties.RaiseEditValueChanging(this, e);
-            if (EditValueChanging != null) EditValueChanging(this, e);
-        }
 
         protected virtual void OnEditValueChanged(EventArgs e)
         {

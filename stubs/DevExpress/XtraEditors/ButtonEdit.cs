@@ -1,5 +1,5 @@
 // Stand-in (written from the project's callers) for the DevExpress controls: a text editor with
-// buttons (Properties.Buttons) at its side. Pressing a button raises ButtonPressed, releasing it
+// buttons (Properties.Buttons) at its side. Pressing a button opens a combo's popup, releasing it
 // over the button raises ButtonClick, on the editor and on its repository item.
 using System;
 using System.Collections.Generic;
@@ -32,8 +32,6 @@ namespace DevExpress.XtraEditors
 
         public event ButtonPressedEventHandler ButtonClick;
 
-        public event ButtonPressedEventHandler ButtonPressed;
-
         protected virtual void OnButtonClick(ButtonPressedEventArgs e)
         {
             Properties.RaiseButtonClick(this, e);
@@ -42,8 +40,6 @@ namespace DevExpress.XtraEditors
 
         protected virtual void OnButtonPressed(ButtonPressedEventArgs e)
         {
-            Properties.RaiseButtonPressed(this, e);
-            if (ButtonPressed != null) ButtonPressed(this, e);
         }
 
         /// <summary>

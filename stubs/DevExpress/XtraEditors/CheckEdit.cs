@@ -3,7 +3,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -129,11 +128,6 @@ namespace DevExpress.XtraEditors
         {
             get { return Properties == null ? string.Empty : Properties.Caption; }
             set { if (Properties != null) Properties.Caption = value; }
-        }
-
-        public new bool Focus()
-        {
-            return Box.Focus();
         }
 
         public override bool Focused
@@ -352,8 +346,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>
-    /// Shows an image (EditValue: an Image, or the bytes of one) sized by Properties.SizeMode;
-    /// with Properties.ShowMenu the right-click menu loads, saves, copies, pastes and deletes it.
+    /// Shows an image (EditValue: an Image, or the bytes of one) sized by Properties.SizeMode.
     /// </summary>
     public class PictureEdit : BaseEdit
     {
@@ -405,34 +398,7 @@ namespace DevExpress.XtraEditors
         protected override void OnPropertiesChanged()
         {
             SetStyle(ControlStyles.Selectable, Properties.AllowFocused);
-            ContextMenuStrip = Properties.ShowMenu ? BuildMenu() : null;
             base.OnPropertiesChanged();
-        }
-
-        private ContextMenuStrip BuildMenu()
-        {
-            ContextMenuStrip menu = new ContextMenuStrip();
-            menu.Items.Add("Load...", null, delegate
-            {
-                using (OpenFileDialog dlg = new OpenFileDialog())
-                {
-                    dlg.Filter = "Images|*.bmp;*.jpg;*.jpeg;*.gif;*.png|All files|*.*";
-                    if (dlg.ShowDialog(FindForm()) == DialogResult.OK) Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(dlg.FileName)));
-                }
-            });
-            menu.Items.Add("Save As...", null, delegate
-            {
-                if (m_image == null) return;
-                using (SaveFileDialog dlg = new SaveFileDialog())
-                {
-                    dlg.Filter = "PNG|*.png";
-                    if (dlg.ShowDialog(FindForm()) == DialogResult.OK) m_image.Save(dlg.FileName, ImageFormat.Png);
-                }
-            });
-            menu.Items.Add("Copy", null, delegate { if (m_image != null) Clipboard.SetImage(m_image); });
-            menu.Items.Add("Paste", null, delegate { if (!Properties.ReadOnly && Clipboard.ContainsImage()) Image = Clipboard.GetImage(); });
-            menu.Items.Add("Delete", null, delegate { if (!Properties.ReadOnly) Image = null; });
-            return menu;
         }
 
         protected override bool UsesParentBackColor

@@ -9,10 +9,7 @@ namespace DevExpress.XtraEditors
     {
         Default = 0,
         MiddleCenter = 1,
-        MiddleLeft = 2,
-        MiddleRight = 3,
-        TopCenter = 4,
-        BottomCenter = 5
+        TopCenter = 4
     }
 
     /// <summary>

@@ -164,11 +164,6 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        public new bool Focus()
-        {
-            return InnerList.Focus();
-        }
-
         public override bool Focused
         {
             get { return InnerList.Focused; }
@@ -214,7 +209,7 @@ namespace DevExpress.XtraEditors
         /// <summary>
         /// The selected items of a list box.
         /// </summary>
-        public class SelectedItemCollection : IEnumerable
+        public class SelectedItemCollection
         {
             private readonly BaseListBoxControl m_owner;
 
@@ -226,16 +221,6 @@ namespace DevExpress.XtraEditors
             public int Count
             {
                 get { return m_owner.InnerList.SelectedItems.Count; }
-            }
-
-            public object this[int index]
-            {
-                get { return m_owner.InnerList.SelectedItems[index]; }
-            }
-
-            public IEnumerator GetEnumerator()
-            {
-                return m_owner.InnerList.SelectedItems.GetEnumerator();
             }
         }
     }

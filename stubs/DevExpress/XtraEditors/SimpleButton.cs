@@ -1,7 +1,6 @@
 // Stand-in (written from the project's callers) for the DevExpress controls: push buttons drawn
 // with their Appearance and look-and-feel face colour. A SimpleButton works as a form's accept or
-// cancel button (IButtonControl: DialogResult, PerformClick); a CheckButton stays down while
-// Checked.
+// cancel button (IButtonControl: DialogResult, PerformClick).
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -71,7 +70,7 @@ namespace DevExpress.XtraEditors
             set { m_dialogResult = value; }
         }
 
-        public void NotifyDefault(bool value)
+        void IButtonControl.NotifyDefault(bool value)
         {
             m_isDefault = value;
             Invalidate();
@@ -83,9 +82,9 @@ namespace DevExpress.XtraEditors
         }
 
         /// <summary>
-        /// Drawn pushed (a pressed or checked button).
+        /// Drawn pushed (a pressed button).
         /// </summary>
-        protected virtual bool IsPushed
+        private bool IsPushed
         {
             get { return (m_mouseDown && m_mouseOver) || m_keyDown; }
         }
@@ -219,16 +218,6 @@ namespace DevExpress.XtraEditors
                     ir = new Rectangle(content.X + (content.Width - img.Width) / 2, content.Y, img.Width, img.Height);
                     content = new Rectangle(content.X, ir.Bottom, content.Width, Math.Max(0, content.Bottom - ir.Bottom));
                 }
-                else if (m_imageLocation == ImageLocation.BottomCenter)
-                {
-                    ir = new Rectangle(content.X + (content.Width - img.Width) / 2, content.Bottom - img.Height, img.Width, img.Height);
-                    content = new Rectangle(content.X, content.Y, content.Width, Math.Max(0, ir.Top - content.Y));
-                }
-                else if (m_imageLocation == ImageLocation.MiddleRight)
-                {
-                    ir = new Rectangle(content.Right - img.Width, content.Y + (content.Height - img.Height) / 2, img.Width, img.Height);
-                    content = new Rectangle(content.X, content.Y, Math.Max(0, ir.Left - content.X), content.Height);
-                }
                 else
                 {
                     ir = new Rectangle(content.X, content.Y + (content.Height - img.Height) / 2, img.Width, img.Height);
@@ -261,41 +250,9 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>
-    /// A button that toggles Checked on each click and is drawn down while checked.
+    /// The base of the project's check button, which nothing checks: a plain button.
     /// </summary>
     public class CheckButton : SimpleButton
     {
-        private bool m_checked;
-
-        [DefaultValue(false)]
-        public bool Checked
-        {
-            get { return m_checked; }
-            set
-            {
-                if (m_checked == value) return;
-                m_checked = value;
-                Invalidate();
-                OnCheckedChanged(EventArgs.Empty);
-            }
-        }
-
-        internal event EventHandler CheckedChanged;
-
-        private void OnCheckedChanged(EventArgs e)
-        {
-            if (CheckedChanged != null) CheckedChanged(this, e);
-        }
-
-        protected override bool IsPushed
-        {
-            get { return m_checked || base.IsPushed; }
-        }
-
-        protected override void OnClick(EventArgs e)
-        {
-            Checked = !Checked;
-            base.OnClick(e);
-        }
     }
 }

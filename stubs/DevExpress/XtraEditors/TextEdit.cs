@@ -267,11 +267,6 @@ namespace DevExpress.XtraEditors
             return MaskBox.Focus();
         }
 
-        public new void Select()
-        {
-            MaskBox.Select();
-        }
-
         public override bool Focused
         {
             get { return MaskBox.Focused; }

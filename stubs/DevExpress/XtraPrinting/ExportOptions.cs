@@ -12,24 +12,19 @@ namespace DevExpress.XtraPrinting
         Text = 1
     }
 
+    /// <summary>
+    /// The written file holds no hyperlinks, so exportHyperlinks has nothing to switch.
+    /// </summary>
     public class XlsExportOptions
     {
-        public XlsExportOptions()
-            : this(TextExportMode.Value, true, true)
-        {
-        }
-
         public XlsExportOptions(TextExportMode textExportMode, bool showGridLines, bool exportHyperlinks)
         {
             TextExportMode = textExportMode;
             ShowGridLines = showGridLines;
-            ExportHyperlinks = exportHyperlinks;
         }
 
-        public TextExportMode TextExportMode { get; set; }
+        public TextExportMode TextExportMode { get; private set; }
 
-        public bool ShowGridLines { get; set; }
-
-        public bool ExportHyperlinks { get; set; }
+        public bool ShowGridLines { get; private set; }
     }
 }

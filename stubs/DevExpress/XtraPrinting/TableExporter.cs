@@ -81,7 +81,7 @@ namespace DevExpress.XtraPrinting
                     WriteHtml(table, filePath);
                     break;
                 case ExportFormat.Xls:
-                    WriteXls(table, filePath, options ?? new XlsExportOptions());
+                    WriteXls(table, filePath, options ?? new XlsExportOptions(TextExportMode.Value, true, true));
                     break;
                 case ExportFormat.Pdf:
                     WritePdf(table, filePath);

@@ -1,6 +1,5 @@
 // Stand-in (written from the project's callers) for the DevExpress tree list: a tree of nodes shown
-// in columns. Nodes are made by AppendNode (unbound) or read from a table whose rows name their
-// parent (DataSource with KeyFieldName/ParentFieldName). It keeps the focused node (BeforeFocusNode
+// in columns. Nodes are made by AppendNode. It keeps the focused node (BeforeFocusNode
 // may refuse a change; FocusedNodeChanged and AfterFocusNode follow), node checks, expanding and
 // collapsing, and edits cells in place (check cells turn over on a click). TreeListRows draws it.
 using System;
@@ -35,14 +34,6 @@ namespace DevExpress.XtraTreeList
         private int m_nextId;
         private int m_loadCount;
         private int m_initCount;
-
-        // bound mode
-        private object m_dataSource;
-        private IList m_list;
-        private IBindingList m_bindingList;
-        private PropertyDescriptorCollection m_props;
-        private string m_keyFieldName = "ID";
-        private string m_parentFieldName = "ParentID";
 
         // in-place editing
         private readonly Dictionary<RepositoryItem, BaseEdit> m_editors = new Dictionary<RepositoryItem, BaseEdit>();
@@ -417,137 +408,6 @@ namespace DevExpress.XtraTreeList
 
         #endregion
 
-        #region data binding (parent-id table)
-
-        /// <summary>
-        /// A table (DataTable, DataView or list) whose rows become nodes: KeyFieldName is a
-        /// row's id, ParentFieldName the id of its parent (a row whose parent is not found is a
-        /// root node).
-        /// </summary>
-        [DefaultValue(null)]
-        [AttributeProvider(typeof(IListSource))]
-        public object DataSource
-        {
-            get { return m_dataSource; }
-            set
-            {
-                m_dataSource = value;
-                if (m_bindingList != null) m_bindingList.ListChanged -= List_ListChanged;
-                m_list = value == null ? null : ListBindingHelper.GetList(value) as IList;
-                m_bindingList = m_list as IBindingList;
-                if (m_bindingList != null) m_bindingList.ListChanged += List_ListChanged;
-                LoadBoundNodes();
-            }
-        }
-
-        [DefaultValue("ID")]
-        public string KeyFieldName
-        {
-            get { return m_keyFieldName; }
-            set { m_keyFieldName = value ?? string.Empty; LoadBoundNodes(); }
-        }
-
-        [DefaultValue("ParentID")]
-        public string ParentFieldName
-        {
-            get { return m_parentFieldName; }
-            set { m_parentFieldName = value ?? string.Empty; LoadBoundNodes(); }
-        }
-
-        private void List_ListChanged(object sender, ListChangedEventArgs e)
-        {
-            if (e.ListChangedType == ListChangedType.ItemChanged) InvalidateNodes();
-            else LoadBoundNodes();
-        }
-
-        private void LoadBoundNodes()
-        {
-            if (m_list == null || m_initCount > 0) return;
-            m_props = ListBindingHelper.GetListItemProperties(m_list);
-            // A tree list without columns shows every field but the id fields.
-            if (m_columns.Count == 0 && m_props != null)
-            {
-                foreach (PropertyDescriptor pd in m_props)
-                {
-                    if (string.Equals(pd.Name, m_keyFieldName, StringComparison.OrdinalIgnoreCase) || string.Equals(pd.Name, m_parentFieldName, StringComparison.OrdinalIgnoreCase)) continue;
-                    TreeListColumn c = new TreeListColumn();
-                    c.FieldName = pd.Name;
-                    c.Caption = pd.Name;
-                    c.VisibleIndex = m_visibleColumns.Count;
-                    m_columns.Add(c);
-                }
-            }
-            object focusedRow = m_focusedNode == null ? null : m_focusedNode.m_dataRow;
-            Dictionary<string, bool> expanded = new Dictionary<string, bool>();
-            foreach (TreeListNode n in AllNodes())
-            {
-                if (n.m_dataRow != null && n.Expanded) expanded[KeyText(n.m_dataRow)] = true;
-            }
-            BeginUnboundLoad();
-            try
-            {
-                HideEditor();
-                m_nodes.Clear();
-                Dictionary<string, TreeListNode> byKey = new Dictionary<string, TreeListNode>();
-                List<TreeListNode> made = new List<TreeListNode>();
-                foreach (object row in m_list)
-                {
-                    TreeListNode node = new TreeListNode(this, m_nextId++);
-                    node.m_dataRow = row is DataRowView ? ((DataRowView)row).Row : row;
-                    m_byId[node.Id] = node;
-                    string key = KeyText(node.m_dataRow);
-                    if (!byKey.ContainsKey(key)) byKey.Add(key, node);
-                    made.Add(node);
-                }
-                foreach (TreeListNode node in made)
-                {
-                    object parentValue = GetRowValue(node.m_dataRow, m_parentFieldName);
-                    TreeListNode parent = null;
-                    if (parentValue != null && !(parentValue is DBNull)) byKey.TryGetValue(Convert.ToString(parentValue, CultureInfo.InvariantCulture), out parent);
-                    if (parent != null && parent.IsSelfOrDescendantOf(node)) parent = null;
-                    (parent == null ? m_nodes : parent.Nodes).AddInternal(node);
-                    if (expanded.ContainsKey(KeyText(node.m_dataRow))) node.SetExpandedCore(true);
-                    if (focusedRow != null && node.m_dataRow == focusedRow) m_focusedNode = node;
-                }
-            }
-            finally
-            {
-                EndUnboundLoad();
-            }
-        }
-
-        private string KeyText(object row)
-        {
-            return Convert.ToString(GetRowValue(row, m_keyFieldName), CultureInfo.InvariantCulture);
-        }
-
-        internal object GetRowValue(object row, string field)
-        {
-            DataRow dr = row as DataRow;
-            if (dr != null)
-            {
-                if (dr.RowState == DataRowState.Deleted || !dr.Table.Columns.Contains(field)) return null;
-                return dr[field];
-            }
-            PropertyDescriptor pd = m_props == null ? null : m_props.Find(field, true);
-            return pd == null ? null : pd.GetValue(row);
-        }
-
-        internal void SetRowValue(object row, string field, object value)
-        {
-            DataRow dr = row as DataRow;
-            if (dr != null)
-            {
-                if (!dr.Table.Columns.Contains(field)) return;
-                dr[field] = DevExpress.XtraGrid.Views.Grid.GridView.ConvertValue(value, dr.Table.Columns[field].DataType);
-                return;
-            }
-            PropertyDescriptor pd = m_props == null ? null : m_props.Find(field, true);
-            if (pd != null && !pd.IsReadOnly) pd.SetValue(row, value);
-        }
-
-        #endregion
-
         #region in-place editing
 
         internal RepositoryItem GetColumnItem(TreeListColumn column)
@@ -570,8 +430,7 @@ namespace DevExpress.XtraTreeList
         }
 
         /// <summary>
-        /// A click on a check cell: CellValueChanging with the new value, then the value is set
-        /// and CellValueChanged follows.
+        /// A click on a check cell: CellValueChanging with the new value, then the value is set.
         /// </summary>
         internal void ToggleCheckCell(TreeListNode node, TreeListColumn column)
         {
@@ -590,7 +449,6 @@ namespace DevExpress.XtraTreeList
             }
             if (CellValueChanging != null) CellValueChanging(this, new CellValueChangedEventArgs(node, column, value));
             node.SetValue(column, value);
-            if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(node, column, value));
         }
 
         internal void ShowEditor(TreeListNode node, TreeListColumn column, char startChar)
@@ -662,7 +520,6 @@ namespace DevExpress.XtraTreeList
                     m_editor.ErrorText = ex.Message;
                     return false;
                 }
-                if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(node, column, value));
             }
             HideEditor();
             return true;
@@ -802,11 +659,6 @@ namespace DevExpress.XtraTreeList
         /// </summary>
         public event CellValueChangedEventHandler CellValueChanging;
 
-        /// <summary>
-        /// Raised after an edited value went into the node.
-        /// </summary>
-        public event CellValueChangedEventHandler CellValueChanged;
-
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
 
         /// <summary>
@@ -869,7 +721,6 @@ namespace DevExpress.XtraTreeList
         {
             if (disposing)
             {
-                if (m_bindingList != null) m_bindingList.ListChanged -= List_ListChanged;
                 foreach (RepositoryItem item in new List<RepositoryItem>(m_repositoryItems)) item.Dispose();
                 if (m_defaultItem != null) m_defaultItem.Dispose();
             }

@@ -21,7 +21,6 @@ namespace DevExpress.XtraTreeList.Nodes
         private int m_stateImageIndex = -1;
         internal TreeList m_treeList;
         internal TreeListNodes m_owner;
-        internal object m_dataRow;
 
         internal TreeListNode(TreeList treeList, int id)
         {
@@ -139,28 +138,15 @@ namespace DevExpress.XtraTreeList.Nodes
         public object GetValue(object columnID)
         {
             int index = ColumnIndex(columnID);
-            if (m_dataRow != null)
-            {
-                string field = FieldOf(columnID, index);
-                return field == null || m_treeList == null ? null : m_treeList.GetRowValue(m_dataRow, field);
-            }
             return index >= 0 && index < m_values.Count ? m_values[index] : null;
         }
 
         public void SetValue(object columnID, object val)
         {
             int index = ColumnIndex(columnID);
-            if (m_dataRow != null)
-            {
-                string field = FieldOf(columnID, index);
-                if (field != null && m_treeList != null) m_treeList.SetRowValue(m_dataRow, field, val);
-            }
-            else
-            {
-                if (index < 0) return;
-                while (m_values.Count <= index) m_values.Add(null);
-                m_values[index] = val;
-            }
+            if (index < 0) return;
+            while (m_values.Count <= index) m_values.Add(null);
+            m_values[index] = val;
             Changed();
         }
 
@@ -195,13 +181,6 @@ namespace DevExpress.XtraTreeList.Nodes
                 return byField == null ? -1 : byField.AbsoluteIndex;
             }
             return -1;
-        }
-
-        private string FieldOf(object columnID, int index)
-        {
-            if (columnID is string) return (string)columnID;
-            if (m_treeList != null && index >= 0 && index < m_treeList.Columns.Count) return m_treeList.Columns[index].FieldName;
-            return null;
         }
 
         /// <summary>

@@ -125,11 +125,6 @@ namespace DevExpress.XtraEditors.Controls
         private bool m_defaultsOnly;
         internal bool Initializing;
 
-        public int Count
-        {
-            get { return m_list.Count; }
-        }
-
         public EditorButton this[int index]
         {
             get { return m_list[index]; }
@@ -229,17 +224,9 @@ namespace DevExpress.XtraEditors.Controls
     /// </summary>
     public class ChangingEventArgs : CancelEventArgs
     {
-        private readonly object m_oldValue;
-
-        public ChangingEventArgs(object oldValue, object newValue)
+        public ChangingEventArgs(object newValue)
         {
-            m_oldValue = oldValue;
             NewValue = newValue;
-        }
-
-        public object OldValue
-        {
-            get { return m_oldValue; }
         }
 
         public object NewValue { get; set; }

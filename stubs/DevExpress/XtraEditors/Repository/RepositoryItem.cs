@@ -151,11 +151,6 @@ namespace DevExpress.XtraEditors.Repository
 
         #region ISupportInitialize
 
-        protected bool IsInitializing
-        {
-            get { return m_initCount > 0; }
-        }
-
         public virtual void BeginInit()
         {
             m_initCount++;

@@ -123,19 +123,9 @@ namespace DevExpress.XtraEditors.Repository
         /// </summary>
         public event ButtonPressedEventHandler ButtonClick;
 
-        /// <summary>
-        /// Raised when a button of an editor made from this item is pressed (mouse down).
-        /// </summary>
-        internal event ButtonPressedEventHandler ButtonPressed;
-
         internal void RaiseButtonClick(object sender, ButtonPressedEventArgs e)
         {
             if (ButtonClick != null) ButtonClick(sender, e);
-        }
-
-        internal void RaiseButtonPressed(object sender, ButtonPressedEventArgs e)
-        {
-            if (ButtonPressed != null) ButtonPressed(sender, e);
         }
 
         public override void BeginInit()

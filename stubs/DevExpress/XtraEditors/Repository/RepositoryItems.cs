@@ -363,7 +363,7 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         /// <summary>
-        /// True: right-click shows the load/save/copy/paste/delete menu.
+        /// The callers turn the picture menu off; the stand-in has none.
         /// </summary>
         public bool ShowMenu
         {

@@ -41,7 +41,7 @@ namespace DevExpress.XtraGrid.Columns
         private bool m_visible;
         private int m_visibleIndex = -1;
         private int m_width = 75;
-        private int m_minWidth = 20;
+        internal const int MinWidth = 20;
         internal GridView m_view;
 
         public GridColumn()
@@ -218,12 +218,6 @@ namespace DevExpress.XtraGrid.Columns
         internal void SetWidthQuietly(int width)
         {
             m_width = Math.Max(width, 1);
-        }
-
-        public int MinWidth
-        {
-            get { return m_minWidth; }
-            set { m_minWidth = value; OnChanged(true); }
         }
 
         /// <summary>

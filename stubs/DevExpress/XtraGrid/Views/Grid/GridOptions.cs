@@ -25,7 +25,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     public enum NewItemRowPosition
     {
         None = 0,
-        Top = 1,
         Bottom = 2
     }
 
@@ -136,9 +135,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         private bool m_showDateTimeGroupIntervalItems = true;
         private bool m_showGroupSortSummaryItems = true;
 
-        /// <summary>
-        /// Whether right-clicking a column header opens the sort/group menu.
-        /// </summary>
         public bool EnableColumnMenu
         {
             get { return m_enableColumnMenu; }

@@ -1921,7 +1921,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     {
                         w = Math.Max(w, TextRenderer.MeasureText(c.SummaryText, font).Width + 12);
                     }
-                    c.Width = Math.Max(c.MinWidth, w);
+                    c.Width = Math.Max(GridColumn.MinWidth, w);
                 }
             }
             finally

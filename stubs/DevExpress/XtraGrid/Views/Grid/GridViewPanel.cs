@@ -189,7 +189,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 DataGridViewColumn dc = m_rows.Columns[i];
                 GridColumn c = cols[i];
                 dc.HeaderText = c.DisplayCaption;
-                dc.MinimumWidth = Math.Max(2, Math.Min(c.MinWidth, c.Width));
+                dc.MinimumWidth = Math.Max(2, Math.Min(GridColumn.MinWidth, c.Width));
                 if (fill) dc.FillWeight = Math.Max(1f, c.Width * scale);
                 else dc.Width = Math.Max(dc.MinimumWidth, c.Width);
                 dc.Frozen = i < frozen;
@@ -509,7 +509,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             m_headerDownColumn = m_columns[ht.ColumnIndex];
             Rectangle r = m_rows.GetCellDisplayRectangle(ht.ColumnIndex, -1, false);
             m_headerResize = e.X >= r.Right - 5 || e.X <= r.Left + 3 || m_rows.Cursor == Cursors.SizeWE;
-            if (e.Button == MouseButtons.Right && m_view.OptionsMenu.EnableColumnMenu) ShowColumnMenu(m_headerDownColumn, e.Location);
         }
 
         private void OnHeaderMouseMove(MouseEventArgs e)
@@ -538,28 +537,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (column.OptionsColumn.AllowGroup == DefaultBoolean.False) return false;
             return m_view.OptionsCustomization.AllowGroup || column.OptionsColumn.AllowGroup == DefaultBoolean.True;
-        }
-
-        private void ShowColumnMenu(GridColumn column, Point location)
-        {
-            ContextMenuStrip menu = new ContextMenuStrip();
-            if (m_view.OptionsCustomization.AllowSort)
-            {
-                menu.Items.Add("升序排列", null, delegate { m_view.SortBy(column, ColumnSortOrder.Ascending); });
-                menu.Items.Add("降序排列", null, delegate { m_view.SortBy(column, ColumnSortOrder.Descending); });
-                menu.Items.Add("清除排序", null, delegate { m_view.SortBy(column, ColumnSortOrder.None); }).Enabled = column.SortOrder != ColumnSortOrder.None;
-            }
-            if (CanGroup(column))
-            {
-                bool grouped = m_view.GroupColumns.Contains(column);
-                if (menu.Items.Count > 0) menu.Items.Add(new ToolStripSeparator());
-                menu.Items.Add(grouped ? "取消按此列分组" : "按此列分组", null, delegate { m_view.GroupBy(column, !grouped); });
-                menu.Items.Add(m_view.OptionsView.ShowGroupPanel ? "隐藏分组区" : "显示分组区", null, delegate { m_view.OptionsView.ShowGroupPanel = !m_view.OptionsView.ShowGroupPanel; });
-            }
-            if (menu.Items.Count > 0) menu.Items.Add(new ToolStripSeparator());
-            menu.Items.Add("最佳列宽", null, delegate { m_view.BestFitColumns(); });
-            menu.Closed += delegate { m_rows.BeginInvoke((MethodInvoker)menu.Dispose); };
-            menu.Show(m_rows, location);
         }
 
         /// <summary>
