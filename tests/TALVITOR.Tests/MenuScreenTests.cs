@@ -75,6 +75,16 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void Grant_StartButtonLiesInItsPanel()
+        {
+            using (frmGrant f = new frmGrant())
+            {
+                Control start = Get<Control>(f, "btnStartGrant");
+                Assert.True(start.Parent.ClientRectangle.Contains(start.Bounds));
+            }
+        }
+
+        [Fact]
         public void DataRight_IsSwitchedOnAndGrantedToAUser()
         {
             using (frmDataGrantControl f = new frmDataGrantControl())

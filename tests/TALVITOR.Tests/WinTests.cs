@@ -32,6 +32,25 @@ namespace TALVITOR.Tests
             Assert.Equal("新值", content);
         }
 
+        // 数量输入: a quick second press on a key types it again (Mono sends it as a double-click).
+        [Fact]
+        public void InputNumber_QuickPressesEachTypeTheKey()
+        {
+            using (TALVITOR.Win.POSControls.frmInputNumber form = new TALVITOR.Win.POSControls.frmInputNumber("数量", DataTypeEnum.Numeric))
+            {
+                form.Show();
+                Application.DoEvents();
+                CLButton one = form.Controls.Find("key", true)[0].Controls.OfType<CLButton>().First(b => b.Text == "1");
+                System.Reflection.MethodInfo wndProc = typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                // button down, up, double-click, up
+                foreach (int msg in new[] { 0x201, 0x202, 0x203, 0x202 })
+                {
+                    wndProc.Invoke(one, new object[] { Message.Create(one.Handle, msg, (System.IntPtr)1, System.IntPtr.Zero) });
+                }
+                Assert.Equal("11", form.InputString);
+            }
+        }
+
         [Fact]
         public void CLGrid_BuildsColumnsAndSumsFromSettings()
         {
