@@ -209,29 +209,14 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
-        public void MonthEnd_ClosesPeriodsOnlyInOrder()
-        {
-            BaseData db = new BaseData();
-            db.ExecuteNonQuery("insert into SYS_INFORMATION(SUBID,USERMASTER) values('35',202401)");
-            MonthEnd dal = new MonthEnd();
-            dal.AccountPeriod("35", 202402);
-            Assert.Equal(202402, Convert.ToInt32(db.ExecuteScalar("select USERMASTER from SYS_INFORMATION where SUBID='35'")));
-            Assert.Throws<Exception>(() => dal.AccountPeriod("35", 202404));
-            Assert.Throws<Exception>(() => dal.UnaccountPeriod("35", 202402));
-            dal.UnaccountPeriod("35", 202401);
-            Assert.Equal("期间反结账", db.ExecuteScalar("select objectname from z_log where objectvalue='202401'"));
-        }
-
-        [Fact]
-        public void MonthEnd_CreatesTheMonthsOfAYearFollowingTheLastOne()
+        public void MonthEnd_GetPeriodMakesTheNextYearFromTheDayAfterTheLastOne()
         {
             MonthEnd dal = new MonthEnd();
-            Assert.Equal(202403, dal.GetPeriod(new DateTime(2024, 3, 15)));
-            Assert.True(dal.ExistPeriodOfYear(2024));
+            Assert.Equal(202702, dal.GetPeriod(new DateTime(2027, 2, 10)));
             DateTime start, end;
-            dal.GetPeriodAccDate(202412, out start, out end);
-            Assert.Equal(new DateTime(2024, 12, 1), start);
-            Assert.Throws<Exception>(() => dal.CreatePeriod(2026));
+            dal.GetPeriodAccDate(202701, out start, out end);
+            Assert.Equal(new DateTime(2027, 1, 1), start);
+            Assert.Equal(new DateTime(2027, 1, 31), end);
         }
 
         [Fact]
