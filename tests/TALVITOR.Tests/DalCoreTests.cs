@@ -220,6 +220,15 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void MonthEnd_ExistPeriodOfYearIsFalseWithoutPeriodsFromThatYearOn()
+        {
+            MonthEnd dal = new MonthEnd();
+            dal.GetPeriod(new DateTime(2028, 3, 1));
+            Assert.True(dal.ExistPeriodOfYear(2028));
+            Assert.False(dal.ExistPeriodOfYear(2099));
+        }
+
+        [Fact]
         public void FTPResource_CreatesAResourceAndQueuesItForThePOS()
         {
             BaseData db = new BaseData();

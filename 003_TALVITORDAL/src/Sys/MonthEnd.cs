@@ -116,7 +116,8 @@ namespace TALVITOR.DAL.Sys
         {
             // The year is compared as year + "00", so a period from any later year also makes this
             // true.
-            return null != base.ExecuteScalar("SELECT MIN(PERIOD) FROM SYS_MONTH_END WHERE PERIOD >= " + year.ToString()+"00");
+            object period = base.ExecuteScalar("SELECT MIN(PERIOD) FROM SYS_MONTH_END WHERE PERIOD >= " + year.ToString()+"00");
+            return null != period && DBNull.Value != period;
         }
 
         /// <summary>

@@ -249,7 +249,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
                             this.GetItemControlName( TypeConvert.ToInt( itemRow["iitemid"] ) ),
                             new System.Drawing.Point( TypeConvert.ToInt( itemRow["icox"] ), TypeConvert.ToInt( itemRow["icoy"] ) ),
                             new System.Drawing.Size( TypeConvert.ToInt( itemRow["iwidth"] ), TypeConvert.ToInt( itemRow["iheight"] ) ),
-                            TypeConvert.ToInt( itemRow["iforecolor"] ) > 0 ? System.Drawing.Color.FromArgb( TypeConvert.ToInt( itemRow["iforecolor"] ) ) : System.Drawing.Color.LightSteelBlue );
+                            TypeConvert.ToInt( itemRow["iforecolor"] ) != 0 ? System.Drawing.Color.FromArgb( TypeConvert.ToInt( itemRow["iforecolor"] ) ) : System.Drawing.Color.LightSteelBlue );
                         break;
                     case 2:
                         //箭头
@@ -259,7 +259,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
                             new System.Drawing.Size( TypeConvert.ToInt( itemRow["iwidth"] ), TypeConvert.ToInt( itemRow["iheight"] ) ),
                             ( TALVITOR.Win.Forms.ArrowDirectEnum )TypeConvert.ToInt( itemRow["iarrowdirect"] ),
                             TypeConvert.ToInt( itemRow["ilinewidth"] ),
-                            TypeConvert.ToInt( itemRow["iforecolor"] ) > 0 ? System.Drawing.Color.FromArgb( TypeConvert.ToInt( itemRow["iforecolor"] ) ) : System.Drawing.Color.LightSteelBlue );
+                            TypeConvert.ToInt( itemRow["iforecolor"] ) != 0 ? System.Drawing.Color.FromArgb( TypeConvert.ToInt( itemRow["iforecolor"] ) ) : System.Drawing.Color.LightSteelBlue );
                         break;
                     case 3:
                         //普通项目
@@ -395,7 +395,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
                         new System.Drawing.Size( TypeConvert.ToInt( row["iwidth"] ), TypeConvert.ToInt( row["iheight"] ) ),
                         TypeConvert.ToString( row["cfontfamily"] ),
                         TypeConvert.ToInt( row["itextalign"] ),
-                        TypeConvert.ToInt( row["iforecolor"] ) > 0 ? Color.FromArgb( TypeConvert.ToInt( row["iforecolor"] ) ) : Color.Black );
+                        TypeConvert.ToInt( row["iforecolor"] ) != 0 ? Color.FromArgb( TypeConvert.ToInt( row["iforecolor"] ) ) : Color.Black );
             }
         }
 

@@ -301,14 +301,13 @@ namespace TALVITOR.Win.DesignerWorkFlow
                         CreateMenuItem(row);
                         break;
                     case 1:
-                        // A stored colour is used only when it is above zero. Zero or a negative
-                        // value falls back to LightSteelBlue.
+                        // A stored colour is used unless it is zero, which falls back to LightSteelBlue.
                         dsgFlow.CreateLine(GetItemControlName(TypeConvert.ToInt(row["iitemid"])), new Point(TypeConvert.ToInt(row["icox"]), TypeConvert.ToInt(row["icoy"])),
-                            new Size(TypeConvert.ToInt(row["iwidth"]), TypeConvert.ToInt(row["iheight"])), TypeConvert.ToInt(row["iforecolor"]) > 0 ? Color.FromArgb(TypeConvert.ToInt(row["iforecolor"])) : Color.LightSteelBlue);
+                            new Size(TypeConvert.ToInt(row["iwidth"]), TypeConvert.ToInt(row["iheight"])), TypeConvert.ToInt(row["iforecolor"]) != 0 ? Color.FromArgb(TypeConvert.ToInt(row["iforecolor"])) : Color.LightSteelBlue);
                         break;
                     case 2:
                         dsgFlow.CreateArrow(GetItemControlName(TypeConvert.ToInt(row["iitemid"])), new Point(TypeConvert.ToInt(row["icox"]), TypeConvert.ToInt(row["icoy"])),
-                            new Size(TypeConvert.ToInt(row["iwidth"]), TypeConvert.ToInt(row["iheight"])), (ArrowDirectEnum)TypeConvert.ToInt(row["iarrowdirect"]), TypeConvert.ToInt(row["ilinewidth"]), TypeConvert.ToInt(row["iforecolor"]) > 0 ? Color.FromArgb(TypeConvert.ToInt(row["iforecolor"])) : Color.LightSteelBlue);
+                            new Size(TypeConvert.ToInt(row["iwidth"]), TypeConvert.ToInt(row["iheight"])), (ArrowDirectEnum)TypeConvert.ToInt(row["iarrowdirect"]), TypeConvert.ToInt(row["ilinewidth"]), TypeConvert.ToInt(row["iforecolor"]) != 0 ? Color.FromArgb(TypeConvert.ToInt(row["iforecolor"])) : Color.LightSteelBlue);
                         break;
                     case 3:
                         CreateOtherItem(row);
@@ -397,7 +396,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
             {
                 dsgFlow.CreateLabel(GetItemControlName(TypeConvert.ToInt(row["iitemid"])),
                     TypeConvert.ToString(row["ctext"]), new Point(TypeConvert.ToInt(row["icox"]), TypeConvert.ToInt(row["icoy"])),
-                    new Size(TypeConvert.ToInt(row["iwidth"]), TypeConvert.ToInt(row["iheight"])), TypeConvert.ToString(row["cfontfamily"]), TypeConvert.ToInt(row["itextalign"]), TypeConvert.ToInt(row["iforecolor"]) > 0 ? Color.FromArgb(TypeConvert.ToInt(row["iforecolor"])) : Color.Black);
+                    new Size(TypeConvert.ToInt(row["iwidth"]), TypeConvert.ToInt(row["iheight"])), TypeConvert.ToString(row["cfontfamily"]), TypeConvert.ToInt(row["itextalign"]), TypeConvert.ToInt(row["iforecolor"]) != 0 ? Color.FromArgb(TypeConvert.ToInt(row["iforecolor"])) : Color.Black);
             }
         }
 
@@ -599,8 +598,6 @@ namespace TALVITOR.Win.DesignerWorkFlow
             row["icoy"] = arrow.Top;
             row["iwidth"] = arrow.Width;
             row["iheight"] = arrow.Height;
-            // ToArgb of an opaque colour is negative, so on reload it takes the rule that only
-            // values above zero are used.
             row["iforecolor"] = arrow.ForeColor.ToArgb();
             row["ilinewidth"] = arrow.LineWidth;
             row["iarrowdirect"] = (int)arrow.ArrowDirect;
@@ -696,6 +693,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
             {
                 row["cfontfamily"] = FontHelper.GetFontFamily(ctrl.Font);
                 row["ctext"] = ctrl.Text;
+                row["iforecolor"] = ctrl.ForeColor.ToArgb();
                 row["itextalign"] = (int)((CLLabelSimple)ctrl).TextAlign;
                 row["iborder"] = ((CLLabelSimple)ctrl).BorderStyle == System.Windows.Forms.BorderStyle.FixedSingle ? 1 : 0;
             }
@@ -1328,6 +1326,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
                 {
                     row["cfontfamily"] = FontHelper.GetFontFamily(ctrl.Font);
                     row["ctext"] = ctrl.Text;
+                    row["iforecolor"] = ctrl.ForeColor.ToArgb();
                     row["itextalign"] = (int)((CLLabelSimple)ctrl).TextAlign;
                     row["iborder"] = ((CLLabelSimple)ctrl).BorderStyle == System.Windows.Forms.BorderStyle.FixedSingle ? 1 : 0;
                 }
