@@ -223,8 +223,8 @@ namespace TALVITOR.Tests
         public void MonthEnd_ExistPeriodOfYearIsFalseWithoutPeriodsFromThatYearOn()
         {
             MonthEnd dal = new MonthEnd();
-            dal.GetPeriod(new DateTime(2028, 3, 1));
-            Assert.True(dal.ExistPeriodOfYear(2028));
+            dal.GetPeriod(new DateTime(2027, 2, 10));
+            Assert.True(dal.ExistPeriodOfYear(2027));
             Assert.False(dal.ExistPeriodOfYear(2099));
         }
 
