@@ -172,6 +172,26 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void CustomerPrice_SavesAKeyTypedIntoTheNewItemRow()
+        {
+            using (frmCustomerPrice f = new frmCustomerPrice("2105"))
+            {
+                f.Show();
+                GridControl grid = Get<GridControl>(f, "grid");
+                GridView gv = (GridView)grid.MainView;
+                Call(f, "InsertRow");
+                gv.FocusedColumn = gv.Columns["CusCode"];
+                Call(grid.Controls.OfType<DataGridView>().Single(), "OnKeyPress", new KeyPressEventArgs('0'));
+                grid.Controls.OfType<DevExpress.XtraEditors.BaseEdit>().Single(c => c.Visible).Text = "01001";
+                gv.FocusedColumn = gv.Columns["InvCode"];
+                gv.SetFocusedValue("002");
+                gv.SetRowCellValue(gv.FocusedRowHandle, "Price", 3.5m);
+                Assert.True((bool)Call(f, "SaveItem"));
+            }
+            Assert.Equal(3.5m, Convert.ToDecimal(db.ExecuteScalar("select Price from CusInvPrice where CusCode='01001' and InvCode='002'")));
+        }
+
+        [Fact]
         public void CustomerPrice_BatchAdjustmentAddsRateAndAmountToThePricesAndSaves()
         {
             db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09001', '001', 2, '', '2026-01-01', '2099-12-31', 1)");

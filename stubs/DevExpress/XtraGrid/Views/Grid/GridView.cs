@@ -89,6 +89,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private GridColumn m_editorColumn;
         private bool m_editorModified;
         private bool m_loadingEditor;
+        private bool m_postingEditor;
 
         public GridView()
         {
@@ -1429,6 +1430,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             if (handle == NoRowHandle && m_order.Count > 0) handle = m_order.Count - 1;
             m_focusedRowHandle = handle;
+            // An editor open in the new row now edits the data row it became.
+            if (m_editor != null && m_editorRow == GridControl.NewItemRowHandle) m_editorRow = handle;
             if (!m_optionsSelection.MultiSelect) ResetSelectionToFocus();
             if (m_panel != null)
             {
@@ -1725,11 +1728,21 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// </summary>
         public bool PostEditor()
         {
-            if (m_editor == null || !m_editorModified) return true;
+            // An editor whose value is being posted is not validated again (by UpdateCurrentRow
+            // from a ValidatingEditor handler).
+            if (m_editor == null || !m_editorModified || m_postingEditor) return true;
             BaseEdit editor = m_editor;
             object value = editor.EditValue;
             BaseContainerValidateEditorEventArgs ve = new BaseContainerValidateEditorEventArgs(value);
-            if (ValidatingEditor != null) ValidatingEditor(this, ve);
+            m_postingEditor = true;
+            try
+            {
+                if (ValidatingEditor != null) ValidatingEditor(this, ve);
+            }
+            finally
+            {
+                m_postingEditor = false;
+            }
             // A validation handler may have filled the row and closed the editor itself.
             if (m_editor != editor) return true;
             if (!ve.Valid)
