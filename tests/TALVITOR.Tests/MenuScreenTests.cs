@@ -217,14 +217,14 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
-        public void Customer_ListShowsOnlyTheCustomersGrantedToTheUser()
+        public void Customer_ListFollowsTheCustomerSwitchOfDataRights()
         {
             db.ExecuteNonQuery("IF NOT EXISTS (SELECT 1 FROM Customer WHERE CusCode='02001') INSERT INTO Customer (CusCode, CusName, GroupCode) VALUES ('02001', '零售客户甲', '02')");
             int id = DalDb.NewUser("dr1", "x");
             new DataItemGrant().InsertUserDataGrant(id, "customer", "01001", true, true);
             LoginInformation.IsAdmin = false;
             LoginInformation.LoginUserId = id;
-            try
+            Func<string[]> list = () =>
             {
                 using (TALVITOR.frmCustomer f = new TALVITOR.frmCustomer("2101"))
                 {
@@ -232,11 +232,19 @@ namespace TALVITOR.Tests
                     Get<RadioGroup>(f, "rgAuditing").EditValue = 2;
                     Call(f, "SearchQuery");
                     DataTable rows = (DataTable)Get<GridControl>(f, "grid").DataSource;
-                    Assert.Equal("01001", Assert.Single(rows.Rows.Cast<DataRow>())["CusCode"]);
+                    return rows.Rows.Cast<DataRow>().Select(r => r["CusCode"].ToString()).ToArray();
                 }
+            };
+            try
+            {
+                // 客户 unticked in 数据权限控制: every customer
+                Assert.Equal(Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM Customer")), list().Length);
+                new DataItemGrant().ChangeGrantItemControlFlag("customer", true);
+                Assert.Equal(new[] { "01001" }, list());
             }
             finally
             {
+                new DataItemGrant().ChangeGrantItemControlFlag("customer", false);
                 LoginInformation.IsAdmin = true;
                 LoginInformation.LoginUserId = 1;
             }

@@ -136,10 +136,10 @@ namespace TALVITOR.DAL.BaseItem
             {
                 _dalDataGrant = new DataItemGrant(_conn);
                 _dataGrantId = _dalDataGrant.GetControledGrantIdByTableName(_tableName);
-                if (_dataGrantId.Length > 0)
+                if (_dataGrantId.Length > 0 && _dalDataGrant.NeedControlGrant(_dataGrantId))
                 {
-                    // An empty grant id leaves the filter empty, so the table is not restricted
-                    // for this user.
+                    // An empty grant id, or a grant type not ticked in 数据权限控制, leaves the
+                    // filter empty, so the table is not restricted for this user.
                     _dataGrantFilterSql = (string)_dalDataGrant.CreateGrantFilterSql(LoginInformation.LoginUserId, _dataGrantId, false);
                 }
             }
