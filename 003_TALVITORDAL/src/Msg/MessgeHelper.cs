@@ -601,9 +601,13 @@ namespace TALVITOR.DAL.Msg
                         else
                             row = DataRowVersion.Current;
 
-                        contionSql = contionSql.Replace(TbCLMsgSource.TAG_SOURCEID, TypeConvert.ToLng(rowUpdate[TbCLMsgSource.SOURCEID, row]).ToString());
-                        contionSql = contionSql.Replace(TbCLMsgSource.TAG_PRIMARYKEY, TypeConvert.ToLng(rowUpdate[TbCLMsgSource.SPRIMARY_PRIMARYKEY, row]).ToString());
-                        contionSql = contionSql.Replace(TbCLMsgSource.TAG_ITEMCODE, TypeConvert.ToLng(rowUpdate[TbCLMsgSource.ITEMCODE, row]).ToString());
+                        //档案表没有来源字段,只替换触发行中有的
+                        if (rowUpdate.Table.Columns.Contains(TbCLMsgSource.SOURCEID))
+                            contionSql = contionSql.Replace(TbCLMsgSource.TAG_SOURCEID, TypeConvert.ToLng(rowUpdate[TbCLMsgSource.SOURCEID, row]).ToString());
+                        if (rowUpdate.Table.Columns.Contains(TbCLMsgSource.SPRIMARY_PRIMARYKEY))
+                            contionSql = contionSql.Replace(TbCLMsgSource.TAG_PRIMARYKEY, TypeConvert.ToLng(rowUpdate[TbCLMsgSource.SPRIMARY_PRIMARYKEY, row]).ToString());
+                        if (rowUpdate.Table.Columns.Contains(TbCLMsgSource.ITEMCODE))
+                            contionSql = contionSql.Replace(TbCLMsgSource.TAG_ITEMCODE, TypeConvert.ToLng(rowUpdate[TbCLMsgSource.ITEMCODE, row]).ToString());
 
                         //替换条件中的自定义字段
                         if (contionSql.IndexOf("[") != -1)
