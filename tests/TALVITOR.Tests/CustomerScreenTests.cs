@@ -179,7 +179,8 @@ namespace TALVITOR.Tests
                 f.Show();
                 GridControl grid = Get<GridControl>(f, "grid");
                 GridView gv = (GridView)grid.MainView;
-                Call(f, "InsertRow");
+                Application.DoEvents();
+                Call(grid.Controls.OfType<DataGridView>().Single(), "OnCellMouseDown", new DataGridViewCellMouseEventArgs(0, 0, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
                 gv.FocusedColumn = gv.Columns["CusCode"];
                 Call(grid.Controls.OfType<DataGridView>().Single(), "OnKeyPress", new KeyPressEventArgs('0'));
                 grid.Controls.OfType<DevExpress.XtraEditors.BaseEdit>().Single(c => c.Visible).Text = "01001";

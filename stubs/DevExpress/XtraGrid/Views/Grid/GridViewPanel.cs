@@ -445,6 +445,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (m_view.IsEditing && !m_view.CloseEditor()) return;
             callBase();
             if (e.Button != MouseButtons.Left) return;
+            // Without a focused row (an empty grid) the clicked cell may already be the current one.
+            if (m_view.FocusedRowHandle == GridView.NoRowHandle) OnCurrentCellChanged();
             if (d.Kind == DisplayRowKind.Group)
             {
                 // A click on the plus/minus box opens or closes the group.
