@@ -1413,11 +1413,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (showError) ShowError(ex.Message);
                 return false;
             }
-            m_newRow = null;
             m_rowModified = false;
             m_dirty = true;
-            m_displayDirty = true;
+            // The rows are read again while the new row is still there, so the focus goes from it
+            // straight to the row it became (not through another row).
             EnsureData();
+            m_newRow = null;
+            m_displayDirty = true;
             int prev = m_focusedRowHandle;
             int handle = NoRowHandle;
             for (int h = 0; h < m_order.Count; h++)
@@ -1432,7 +1434,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             m_focusedRowHandle = handle;
             // An editor open in the new row now edits the data row it became.
             if (m_editor != null && m_editorRow == GridControl.NewItemRowHandle) m_editorRow = handle;
-            if (!m_optionsSelection.MultiSelect) ResetSelectionToFocus();
+            ResetSelectionToFocus();
             if (m_panel != null)
             {
                 m_panel.RequestRows();
