@@ -277,17 +277,16 @@ namespace TALVITOR.Updater
             }
 
             WriteItemToGrid(true, "--已经完成", 0);
-            pb.Value = pb.Maximum;
-            pb.Update();
+            RunOnForm(delegate { pb.Value = pb.Maximum; pb.Update(); });
 
             if (updated) {
-                lblstatus.Text = "解除警告#....第三方控件有更新,将会重新启动自动更新程序.....";
+                RunOnForm(delegate { lblstatus.Text = "解除警告#....第三方控件有更新,将会重新启动自动更新程序....."; });
                 File.Delete(@"AppUpdate.xml");
                 FileInfo fi = new FileInfo(@"AppUpdateNew.xml");
                 fi.MoveTo(@"AppUpdate.xml");
                 hasupdate = true;
             } else {
-                lblstatus.Text = "正在验证待更新文件#......";
+                RunOnForm(delegate { lblstatus.Text = "正在验证待更新文件#......"; });
             }
 
             File.Delete(@"AppUpdateNew.xml");
@@ -303,9 +302,7 @@ namespace TALVITOR.Updater
             FileStream fs = null;
             FileStream fs2 = null;
             //写入进度条 0
-            pb.Value = 0;
-            pb.Update();
-            lblstatus.Text = "正在更新#" + filename;
+            RunOnForm(delegate { pb.Value = 0; pb.Update(); lblstatus.Text = "正在更新#" + filename; });
             WriteItemToGrid(true, @"    正在更新" + filename, 0);
 
             EnsureInCurrentDirectory(path, filename);
@@ -317,8 +314,7 @@ namespace TALVITOR.Updater
                 fs2 = new FileStream(path.Length == 0 ? filename : path + @"\" + filename, FileMode.Create);
                 long length = fs.Length;
                 WriteItemToGrid(false, @"    正在更新" + filename, length);
-                pb.Maximum = (int)length;
-                pb.Update();
+                RunOnForm(delegate { pb.Maximum = (int)length; pb.Update(); });
                 byte[] btArray = new byte[fs.Length];
 
                 int bufferSize = (int)length;
@@ -335,9 +331,7 @@ namespace TALVITOR.Updater
                     //记录累积的大小
                     num += iSize;
 
-                    pb.Value += iSize;
-
-                    pb.Update();
+                    RunOnForm(delegate { pb.Value += iSize; pb.Update(); });
                     //剩余多少
                     iLen -= iSize;
 
@@ -372,9 +366,7 @@ namespace TALVITOR.Updater
             Byte[] buffSize = new Byte[512];
             int bytesRead = 0;
             //写入进度条 0
-            pb.Value = 0;
-            pb.Update();
-            lblstatus.Text = "正在更新#" + filename;
+            RunOnForm(delegate { pb.Value = 0; pb.Update(); lblstatus.Text = "正在更新#" + filename; });
             WriteItemToGrid(true, @"    正在更新" + filename, 0);
 
             EnsureInCurrentDirectory(path, filename);
@@ -388,8 +380,7 @@ namespace TALVITOR.Updater
                 long filelength = request.GetResponse().ContentLength;
 
                 WriteItemToGrid(false, @"    正在更新" + filename, filelength);
-                pb.Maximum = (int)filelength;
-                pb.Update();
+                RunOnForm(delegate { pb.Maximum = (int)filelength; pb.Update(); });
                 request.AddRange(0, (int)filelength - 1);
                 stream = request.GetResponse().GetResponseStream();
 
@@ -397,8 +388,7 @@ namespace TALVITOR.Updater
                 while (bytesRead > 0) {
                     fileStream.Write(buffSize, 0, bytesRead);
                     bytesRead = stream.Read(buffSize, 0, 512);
-                    pb.Value += bytesRead;
-                    pb.Update();
+                    RunOnForm(delegate { pb.Value += bytesRead; pb.Update(); });
                 }
                 fileStream.Close();
                 stream.Close();
@@ -424,13 +414,12 @@ namespace TALVITOR.Updater
             UpdateDBAccess();
             if (hasupdate) {
                 WriteItemToGrid(true, "解除警告#....第三方控件有更新,将会重新启动自动更新程序.....", 0);
-                lblstatus.Text = "解除警告#....第三方控件有更新,将会重新启动自动更新程序.....";
+                RunOnForm(delegate { lblstatus.Text = "解除警告#....第三方控件有更新,将会重新启动自动更新程序....."; });
             } else {
                 WriteItemToGrid(true, @"无需更新", 0);
-                lblstatus.Text = "正在读取待更新的数据库文件';......";
+                RunOnForm(delegate { lblstatus.Text = "正在读取待更新的数据库文件';......"; });
             }
-            pb.Value = pb.Maximum;
-            pb.Update();
+            RunOnForm(delegate { pb.Value = pb.Maximum; pb.Update(); });
         }
 
         /// <summary>
@@ -488,8 +477,7 @@ namespace TALVITOR.Updater
                 } else {
                     this.IsDoing = false;
 
-                    lblstatus.Text = "解除警告#....更新失败,未能更新成功,请联系宏港软件客服........";
-                    btnStart.Enabled = true;
+                    RunOnForm(delegate { lblstatus.Text = "解除警告#....更新失败,未能更新成功,请联系宏港软件客服........"; btnStart.Enabled = true; });
                     if (th != null) {
                         th.Abort();
                     }
@@ -505,14 +493,13 @@ namespace TALVITOR.Updater
             FileStream fs = null;
             FileStream fs2 = null;
             //写入进度条 0
-            pb.Value = 0;
-            pb.Update();
+            RunOnForm(delegate { pb.Value = 0; pb.Update(); });
             string title = updateid > 0 ? "数据库脚本[" + updateid.ToString() + "]" : filename;
             if (updateid > 0) {
-                lblstatus.Text = "更新数据库#" + title;
+                RunOnForm(delegate { lblstatus.Text = "更新数据库#" + title; });
                 WriteItemToGrid(true, @"    执行" + title, 0);
             } else {
-                lblstatus.Text = "正在更新#" + filename;
+                RunOnForm(delegate { lblstatus.Text = "正在更新#" + filename; });
                 WriteItemToGrid(true, @"    正在更新" + filename, 0);
             }
             try {
@@ -520,7 +507,7 @@ namespace TALVITOR.Updater
                 fs2 = new FileStream(filename, FileMode.Create);
                 long length = fs.Length;
                 WriteItemToGrid(false, string.Empty, length);
-                pb.Maximum = (int)length;
+                RunOnForm(delegate { pb.Maximum = (int)length; });
                 byte[] btArray = new byte[fs.Length];
 
                 int bufferSize = (int)length;
@@ -538,9 +525,7 @@ namespace TALVITOR.Updater
                     //记录累积的大小
                     num += iSize;
 
-                    pb.Value += iSize;
-
-                    pb.Update();
+                    RunOnForm(delegate { pb.Value += iSize; pb.Update(); });
                     //剩余多少
                     iLen -= iSize;
 
@@ -592,14 +577,13 @@ namespace TALVITOR.Updater
             Byte[] buffSize = new Byte[512];
             int bytesRead = 0;
             //写入进度条 0
-            pb.Value = 0;
-            pb.Update();
+            RunOnForm(delegate { pb.Value = 0; pb.Update(); });
             string title = updateid > 0 ? "数据库脚本[" + updateid.ToString() + "]" : filename;
             if (updateid > 0) {
-                lblstatus.Text = "更新数据库#" + title;
+                RunOnForm(delegate { lblstatus.Text = "更新数据库#" + title; });
                 WriteItemToGrid(true, @"    执行" + title, 0);
             } else {
-                lblstatus.Text = "正在更新#" + filename;
+                RunOnForm(delegate { lblstatus.Text = "正在更新#" + filename; });
                 WriteItemToGrid(true, @"    正在更新" + filename, 0);
             }
 
@@ -611,7 +595,7 @@ namespace TALVITOR.Updater
 
                 WriteItemToGrid(false, string.Empty, filelength);
                 if (filelength > 0) {
-                    pb.Maximum = (int)filelength;
+                    RunOnForm(delegate { pb.Maximum = (int)filelength; });
                     request.AddRange(0, (int)filelength - 1);
                     stream = request.GetResponse().GetResponseStream();
 
@@ -619,8 +603,7 @@ namespace TALVITOR.Updater
                     while (bytesRead > 0) {
                         fileStream.Write(buffSize, 0, bytesRead);
                         bytesRead = stream.Read(buffSize, 0, 512);
-                        pb.Value += bytesRead;
-                        pb.Update();
+                        RunOnForm(delegate { pb.Value += bytesRead; pb.Update(); });
                     }
                     stream.Close();
                 }
@@ -721,6 +704,17 @@ namespace TALVITOR.Updater
         }
 
         /// <summary>
+        /// 在窗口的线程上写控件(更新在自己的线程上运行)
+        /// </summary>
+        private void RunOnForm(MethodInvoker action) {
+            if (this.InvokeRequired) {
+                this.Invoke(action);
+            } else {
+                action();
+            }
+        }
+
+        /// <summary>
         /// 更新文件和数据库脚本
         /// 需利用线程进行刷新控件
         /// </summary>
@@ -738,19 +732,20 @@ namespace TALVITOR.Updater
             try {
                 UpdateFiles();
                 this.IsDoing = false;
-                btnStart.Enabled = true;
+                RunOnForm(delegate { btnStart.Enabled = true; });
                 if (_running) {
-                    this.DialogResult = DialogResult.OK;
-                    this.Close();
+                    RunOnForm(delegate { this.DialogResult = DialogResult.OK; this.Close(); });
                 }
             } catch (Exception ex) {
                 if (th.ThreadState == System.Threading.ThreadState.AbortRequested) {
                     //不做处理   
                 } else {
                     this.IsDoing = false;
-                    lblstatus.Text = "解除警告#....更新失败，请重新启动解除警告程序......";
-                    btnStart.Enabled = true;
-                    MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    RunOnForm(delegate {
+                        lblstatus.Text = "解除警告#....更新失败，请重新启动解除警告程序......";
+                        btnStart.Enabled = true;
+                        MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    });
                     if (th != null) {
                         th.Abort();
                     }
