@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
@@ -12,6 +11,7 @@ using TALVITOR.DBUtility;
 using TALVITOR.Win.Forms;
 using TALVITOR.Win.Reference;
 using Xunit;
+using static TALVITOR.Tests.Members;
 
 namespace TALVITOR.Tests
 {
@@ -62,27 +62,6 @@ namespace TALVITOR.Tests
         {
             dialogName = name;
             fillDialog = fill;
-        }
-
-        private static T Get<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        private static object Call(object o, string name, params object[] args)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly,
-                    null, args.Select(a => a == null ? typeof(object) : a.GetType()).ToArray(), null);
-                if (m != null) return m.Invoke(o, args);
-            }
-            throw new MissingMethodException(name);
         }
 
         private static DataTable Rows(Form f)

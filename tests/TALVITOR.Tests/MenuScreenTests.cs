@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
@@ -20,6 +19,7 @@ using TALVITOR.Win.Designer;
 using TALVITOR.Win.Sys;
 using TALVITOR.Win.User;
 using Xunit;
+using static TALVITOR.Tests.Members;
 
 namespace TALVITOR.Tests
 {
@@ -52,22 +52,6 @@ namespace TALVITOR.Tests
         public void Dispose()
         {
             answer.Dispose();
-        }
-
-        private static T Get<T>(object o, string name)
-        {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        private static void Call(object o, string name, params object[] args)
-        {
-            o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null,
-                args.Select(a => a == null ? typeof(object) : a.GetType()).ToArray(), null).Invoke(o, args);
         }
 
         [Fact]
