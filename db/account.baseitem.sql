@@ -233,9 +233,10 @@ CREATE TABLE customerclass (
 GO
 
 CREATE TABLE CustomerShop (
-    id        int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id        int IDENTITY(1,1) NOT NULL,
     CusCode   nvarchar(50)  NOT NULL,
-    ShopCode  nvarchar(20)  NOT NULL
+    ShopCode  nvarchar(20)  NOT NULL,
+    PRIMARY KEY (CusCode, ShopCode)
 )
 GO
 

@@ -241,6 +241,19 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void BaseItemRelation_DeletesAPairSavedByTheSameTable()
+        {
+            BaseItemRelation dal = new BaseItemRelation("CustomerShop");
+            DataTable t = new BaseData().ExecuteTable("select * from CustomerShop");
+            t.Rows.Add(null, "01001", "S01");
+            dal.UpdateDataSet(t);
+            t.AcceptChanges();
+            t.Rows[0].Delete();
+            dal.UpdateDataSet(t);
+            Assert.Equal(0, Convert.ToInt32(Scalar("select count(*) from CustomerShop")));
+        }
+
+        [Fact]
         public void ForeignCurrency_AdjustmentsCloseThePreviousPeriodAndSetTheRate()
         {
             Exec("insert into syscurrency(strExchange,strcode,rate) values('USD','USD',7)");
