@@ -120,6 +120,8 @@ namespace TALVITOR.Win.DesignerHost
                 _view.Dock = DockStyle.Fill;
                 _view.Controls.Add(_root);
                 _root.Visible = true;
+                // Mono's ShowDialog disables every other open form, the root too: it stays enabled while its view is.
+                _root.EnabledChanged += delegate { if (!_root.Enabled && _view.Enabled) _root.Enabled = true; };
                 Application.AddMessageFilter(this);
                 _view.Disposed += delegate { Application.RemoveMessageFilter(this); };
             }
