@@ -1720,8 +1720,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private void Editor_Leave(object sender, EventArgs e)
         {
-            if (sender != m_editor) return;
-            if (!CloseEditor() && m_editor != null && m_panel != null) m_panel.RefocusEditor(m_editor);
+            if (sender == m_editor) CloseEditor();
         }
 
         /// <summary>
@@ -1799,6 +1798,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (m_editor == null) return;
             m_editor.ErrorText = string.IsNullOrEmpty(text) ? "无效的值" : text;
+            // The editor keeps the focus (back from a message box a handler showed).
+            if (m_panel != null) m_panel.RefocusEditor(m_editor);
         }
 
         private void ShowError(string text)
