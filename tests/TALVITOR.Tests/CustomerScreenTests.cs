@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
@@ -27,6 +28,7 @@ namespace TALVITOR.Tests
         private readonly Timer answer = new Timer { Interval = 100 };
         private string dialogName;
         private Action<Form> fillDialog;
+        private string message;
 
         public CustomerScreenTests(SqlServerFixture server)
         {
@@ -41,7 +43,11 @@ namespace TALVITOR.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                 {
-                    if (f.GetType().Name == "MessageBoxForm") f.DialogResult = DialogResult.Yes;
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        message = message ?? (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                        f.DialogResult = DialogResult.Yes;
+                    }
                     else if (f.GetType().Name == dialogName)
                     {
                         dialogName = null;
@@ -193,6 +199,24 @@ namespace TALVITOR.Tests
             }
             Assert.Equal("6.10,7.20", string.Join(",", db.ExecuteTable("select Price from CusInvPrice where CusCode='09001' order by InvCode")
                 .Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r[0]).ToString("0.00"))));
+        }
+
+        [Fact]
+        public void CustomerPrice_RefusesAnEditedRowThatRepeatsASavedPair()
+        {
+            db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09002', '001', 2, '', '2026-01-01', '2099-12-31', 1)");
+            db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09002', '002', 2, '', '2026-01-01', '2099-12-31', 2)");
+            using (frmCustomerPrice f = new frmCustomerPrice("2105"))
+            {
+                f.Show();
+                Get<CLRadioGroup>(f, "rbMode").SelectedIndex = 1;
+                GridView gv = (GridView)Get<GridControl>(f, "grid").MainView;
+                int row = Enumerable.Range(0, gv.RowCount).Single(i => gv.GetRowCellDisplayText(i, "CusCode") == "09002" && gv.GetRowCellDisplayText(i, "InvCode") == "002");
+                gv.SetRowCellValue(row, "InvCode", "001");
+                Assert.False((bool)Call(f, "SaveItem"));
+            }
+            Assert.Contains("行条目已经存在", message);
+            Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("select count(*) from CusInvPrice where CusCode='09002'")));
         }
     }
 }

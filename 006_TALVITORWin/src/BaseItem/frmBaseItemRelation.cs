@@ -817,11 +817,12 @@ namespace TALVITOR.Win.BaseItem
                     // the record it was loaded from from counting as a duplicate of itself.
                     if (drRow.RowState == DataRowState.Modified)
                     {
-                        filter.Append(" and " + primaryFld1 + " <>'" + drRow[primaryFld1, System.Data.DataRowVersion.Original].ToString().Replace("'", "''") + "'");
+                        filter.Append(" and not (" + primaryFld1 + " ='" + drRow[primaryFld1, System.Data.DataRowVersion.Original].ToString().Replace("'", "''") + "'");
                         if (primaryFld2.Length > 0)
                         {
-                            filter.Append(" and " + primaryFld2 + " <>'" + drRow[primaryFld2, System.Data.DataRowVersion.Original].ToString().Replace("'", "''") + "'");
+                            filter.Append(" and " + primaryFld2 + " ='" + drRow[primaryFld2, System.Data.DataRowVersion.Original].ToString().Replace("'", "''") + "'");
                         }
+                        filter.Append(")");
                     }
 
                     try

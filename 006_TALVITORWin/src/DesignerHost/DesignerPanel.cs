@@ -767,9 +767,10 @@ namespace TALVITOR.Win.DesignerHost
             anArrow.Name = name;
             anArrow.Location = location;
             anArrow.Size = size;
-            // Both colours are set to arrowColor. lineWidth is not used in this method.
+            // Both colours are set to arrowColor.
             anArrow.BackColor = arrowColor;
             anArrow.ForeColor = arrowColor;
+            anArrow.LineWidth = lineWidth;
             anArrow.ArrowDirect = arrowDirect;
             _frmPanel.Controls.Add(anArrow);
             this._host.Add(anArrow, name);

@@ -648,6 +648,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
             arrow.Size = size;
             arrow.BackColor = arrowColor;
             arrow.ForeColor = arrowColor;
+            arrow.LineWidth = lineWidth;
             arrow.ArrowDirect = arrowDirect;
 
             this.panFlow.Controls.Add( arrow );
