@@ -392,7 +392,7 @@ namespace TALVITOR.BLLClient
 
                             sbhtml.AppendLine("<textarea rows=\"3\" cols=\"30\" name=\"txt\" id=\"answeritem_0\" onchange=\"doanswer(this.value)\">" + WebUtility.HtmlEncode(myanswer) + "</textarea>\r\n");
                         }
-                        sbhtml.AppendLine("<br/><button type=\"button\"" + (_buildcss ? " class=\"button green\"" : "") + " style=\"width:60%" + (hadAnswered ? ";display:none" : "") + "\" id=\"btnsumitanswer\"  onclick=\"doanswer('1')\" >确认</button>\r\n");//样式写在css文件中
+                        sbhtml.AppendLine("<br/><button type=\"button\"" + (_buildcss ? " class=\"button green\"" : "") + " style=\"width:60%" + (hadAnswered ? ";display:none" : "") + "\" id=\"btnsumitanswer\"  onclick=\"doanswer(document.getElementById('answeritem_0').value)\" >确认</button>\r\n");//样式写在css文件中
                         sbhtml.AppendLine("</div>\r\n");
                         break;
 
@@ -815,6 +815,8 @@ namespace TALVITOR.BLLClient
                 {
                     // Questions with no recorded option count, other than true/false, use the
                     // non-split layout.
+                    sbhtml.AppendLine(question.Replace("\n", "<br/>"));
+                    sbhtml.AppendLine("<br/>");
                     BuildAnswerItems(sbhtml, dritem, showtime, subjectType, showAnswer);
                     return;
                 }
@@ -922,7 +924,7 @@ namespace TALVITOR.BLLClient
 
                             sbhtml.AppendLine("<textarea rows=\"3\" cols=\"30\" name=\"txt\" id=\"answeritem_0\" onchange=\"doanswer(this.value)\">" + WebUtility.HtmlEncode(myanswer) + "</textarea>\r\n");
                         }
-                        sbhtml.AppendLine("<br/><button type=\"button\"  class=\"button green\" style=\"width:60%" + (hadAnswered ? ";display:none" : "") + "\" id=\"btnsumitanswer\"  onclick=\"doanswer('1')\" >确认</button>\r\n");//样式写在css文件中
+                        sbhtml.AppendLine("<br/><button type=\"button\"  class=\"button green\" style=\"width:60%" + (hadAnswered ? ";display:none" : "") + "\" id=\"btnsumitanswer\"  onclick=\"doanswer(document.getElementById('answeritem_0').value)\" >确认</button>\r\n");//样式写在css文件中
                         sbhtml.AppendLine("</div>\r\n");
                         break;
 
