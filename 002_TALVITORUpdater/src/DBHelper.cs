@@ -109,7 +109,7 @@ namespace TALVITOR.Updater
         {
             if (sqlString.Length == 0)
                 return;
-            Regex r = new Regex(@"^\s*GO\s*$");
+            Regex r = new Regex(@"^\s*GO\s*$", RegexOptions.Multiline);
             OleDbConnection conn = null;
             OleDbTransaction tran = null;
             // Stays true until the first non-empty statement. This delays opening the connection
