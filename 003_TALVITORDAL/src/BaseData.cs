@@ -180,21 +180,21 @@ namespace TALVITOR.DAL
                 if (!_conn.HasTransaction)
                     return SqlHelper.ExecuteDataTable((SqlConnection)_conn.Connection, CommandType.StoredProcedure, spName, commandTimeout, (SqlParameter[])commandParameters);
                 else
-                    return SqlHelper.ExecuteDataTable((SqlTransaction)_conn.Transaction, CommandType.StoredProcedure, spName, (SqlParameter[])commandParameters);
+                    return SqlHelper.ExecuteDataTable((SqlTransaction)_conn.Transaction, CommandType.StoredProcedure, spName, commandTimeout, (SqlParameter[])commandParameters);
             }
             else if (this._conn.DBProvider == DBProviderEnum.Oracle)
             {
                 if (!_conn.HasTransaction)
                     return OracleHelper.ExecuteDataTable((OracleConnection)_conn.Connection, CommandType.StoredProcedure, spName, commandTimeout, (OracleParameter[])commandParameters);
                 else
-                    return OracleHelper.ExecuteDataTable((OracleTransaction)_conn.Transaction, CommandType.StoredProcedure, spName, (OracleParameter[])commandParameters);
+                    return OracleHelper.ExecuteDataTable((OracleTransaction)_conn.Transaction, CommandType.StoredProcedure, spName, commandTimeout, (OracleParameter[])commandParameters);
             }
             else
             {
                 if (!_conn.HasTransaction)
                     return OleDbHelper.ExecuteDataTable((OleDbConnection)_conn.Connection, CommandType.StoredProcedure, spName, commandTimeout, (OleDbParameter[])commandParameters);
                 else
-                    return OleDbHelper.ExecuteDataTable((OleDbTransaction)_conn.Transaction, CommandType.StoredProcedure, spName, (OleDbParameter[])commandParameters);
+                    return OleDbHelper.ExecuteDataTable((OleDbTransaction)_conn.Transaction, CommandType.StoredProcedure, spName, commandTimeout, (OleDbParameter[])commandParameters);
             }
         }
 
@@ -787,12 +787,12 @@ namespace TALVITOR.DAL
         {
             get
             {
-                // The result joins the login date to everything from character 11 of the server
-                // time string. For a string in the form yyyy-MM-dd HH:mm:ss, characters 0 to 9 are
+                // The result joins the login date, a space, and everything from character 11 of the
+                // server time string. For a string in the form yyyy-MM-dd HH:mm:ss, characters 0 to 9 are
                 // the date, 10 is the separator, and 11 onward is HH:mm:ss. A server string
                 // shorter than 11 characters makes Substring throw.
                 string st = this.ServerTime;
-                return LoginInformation.LoginDate.ToString("yyyy-MM-dd") + st.Substring(11);
+                return LoginInformation.LoginDate.ToString("yyyy-MM-dd") + " " + st.Substring(11);
             }
         }
 
