@@ -801,7 +801,7 @@ namespace TALVITOR.DAL.BaseItem
             // otherwise the preceding one is tried.
             object obj = this.ExecuteScalar("SELECT MIN(" + _primarykey + ") FROM " + _tableName + " WHERE " + _primarykey + ">'" + EscapeSqlValue(curvalue) + "'"
                 + (_dataGrantFilterSql.Length > 0 ? " AND " + _dataGrantFilterSql : string.Empty));
-            if(obj == null)
+            if(obj == null || obj == DBNull.Value)
                 obj = this.ExecuteScalar("SELECT MAX(" + _primarykey + ") FROM " + _tableName + " WHERE " + _primarykey + "<'" + EscapeSqlValue(curvalue) + "'"
                     + (_dataGrantFilterSql.Length > 0 ? " AND " + _dataGrantFilterSql : string.Empty));
             if (obj == null)
