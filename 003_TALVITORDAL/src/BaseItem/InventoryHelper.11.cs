@@ -188,8 +188,8 @@ namespace TALVITOR.DAL.BaseItem
             {
                 Object returnValue = ExecuteScalar("SELECT OBJECT_ID(N'WarehouseLocation')");
                 // OBJECT_ID returns NULL for a missing object, which may arrive as DBNull rather
-                // than null, so this comparison is the only guard shown.
-                existsFN_getWHLocation = returnValue == null ? 0 : 1;
+                // than null, so both are treated as missing.
+                existsFN_getWHLocation = (returnValue == null || returnValue == DBNull.Value) ? 0 : 1;
             }
 
             // When the location function is used, it picks the location for this item and the
