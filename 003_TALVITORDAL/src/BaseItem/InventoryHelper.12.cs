@@ -188,7 +188,7 @@ namespace TALVITOR.DAL.BaseItem
         public DataTable LoadInventorysForPOS(string invClassCode, string filterString, int topCount)
         {
             string quert = "select " + (topCount > 0 ? "top " + topCount.ToString() : "") + @" t1.InvName, t1.InvCode, t1.InvNameSpell, t1.InvClsCode, t2.Barcode 
-                    from Inv_InventoryDef t1(nolock) " + (invClassCode.Length > 0 ? "left join Inv_InvClass t3(nolock) on left(t1.InvClsCode, " + invClassCode.Length + ") = '" + SqlText(invClassCode) + "'" : "") + @" left join Inv_PriceList t2(nolock) on t1.InvCode = t2.InvCode where t1.InvScreenFlag = 1" +
+                    from Inv_InventoryDef t1(nolock) left join Inv_PriceList t2(nolock) on t1.InvCode = t2.InvCode where t1.InvScreenFlag = 1" + (invClassCode.Length > 0 ? " and left(t1.InvClsCode, " + invClassCode.Length + ") = '" + SqlText(invClassCode) + "'" : "") +
                                 (filterString.Length > 0 ? String.Format(@" and (t1.InvCode = '{0}' 
                                             or t2.Barcode like '%{0}%'
                                             or t1.InvNameSpell like '{0}%')", SqlText(filterString)) : "") + @"
@@ -229,7 +229,7 @@ namespace TALVITOR.DAL.BaseItem
         public DataTable LoadInventorysForImagePOS(string invClassCode, string filterString, int topCount)
         {
             string quert = "select " + (topCount > 0 ? "top " + topCount.ToString() : "") + @" *, cast(0 as bit) isnofree
-                    from Inv_InventoryDef t1(nolock) " + (invClassCode.Length > 0 ? "left join Inv_InvClass t3(nolock) on left(t1.InvClsCode, " + invClassCode.Length + ") = '" + SqlText(invClassCode) + "'" : "") + @" left join Inv_PriceList t2(nolock) on t1.InvCode = t2.InvCode where t1.inveditflag = 1 and t1.InvScreenFlag = 1" +
+                    from Inv_InventoryDef t1(nolock) left join Inv_PriceList t2(nolock) on t1.InvCode = t2.InvCode where t1.inveditflag = 1 and t1.InvScreenFlag = 1" + (invClassCode.Length > 0 ? " and left(t1.InvClsCode, " + invClassCode.Length + ") = '" + SqlText(invClassCode) + "'" : "") +
                                 (filterString.Length > 0 ? String.Format(@" and (t1.InvCode = '{0}' 
                                             or t2.Barcode like '%{0}%'
                                             or t1.InvNameSpell like '{0}%')", SqlText(filterString)) : "") + @"
@@ -304,7 +304,7 @@ namespace TALVITOR.DAL.BaseItem
         public DataTable LoadWarehouse(string filterByUser)
         {
             return ExecuteTable("select WhCode, WhName, InvtEmtpyType WhType, WhArea, WhTelephone, WhLeader, WhFax, WhAddress, WhMemo, WhDepCode from Inv_WarehouseDef " +
-                (filterByUser.Length > 0 ? "where WhCode in (select CkCode from ck_Ext4 where UCode = '" + SqlText(filterByUser) + "')" : "") +
+                (!String.IsNullOrEmpty(filterByUser) ? "where WhCode in (select CkCode from ck_Ext4 where UCode = '" + SqlText(filterByUser) + "')" : "") +
                 " order by WhCode");
         }
 
