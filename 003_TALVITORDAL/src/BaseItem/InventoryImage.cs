@@ -69,10 +69,10 @@ namespace TALVITOR.DAL.BaseItem
             if (value == null)
                 throw new ArgumentNullException("classname");
             long number;
-            // Whole numbers are written as unquoted numeric literals, so "-42" becomes -42.
-            // Anything else ends up quoted.
+            // Whole numbers are written as quoted text exactly as given, so "-42" becomes '-42'.
+            // Anything else ends up quoted as well.
             if (long.TryParse(value, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out number))
-                return number.ToString(CultureInfo.InvariantCulture);
+                return "'" + EscapeSqlText(value) + "'";
             // Input already wrapped in quotes is passed through unchanged, but only if every inner
             // quote is doubled. For example, 'ab''c' passes, while 'ab'c' falls through and is
             // escaped again.
