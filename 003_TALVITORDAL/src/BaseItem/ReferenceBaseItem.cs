@@ -160,7 +160,7 @@ namespace TALVITOR.DAL.BaseItem
         /// <summary>
         /// 構造函數
         /// </summary>
-        /// <param name="refCode">參考資料代碼(hfloginform.cbaseitem1)</param>
+        /// <param name="refCode">參考資料代碼(hfloginform.crefcode)</param>
         public ReferenceBaseItem(string refCode)
         {
             crefcode = refCode;
@@ -203,7 +203,7 @@ namespace TALVITOR.DAL.BaseItem
                 return;
             }
 
-            DataTable tbl_set = ExecuteTable("select * from hfloginform where cbaseitem1='" + crefcode.Replace("'", "''") + "'");
+            DataTable tbl_set = ExecuteTable("select * from hfloginform where crefcode='" + crefcode.Replace("'", "''") + "'");
             if (tbl_set.Rows.Count <= 0)
             {
                 throw new Exception("表單設定檔沒有此 REFERENCECODE 資料。");
@@ -586,7 +586,7 @@ namespace TALVITOR.DAL.BaseItem
             }
 
             //使用 HFLOGINUSER 時, 以 distinct 取回資料
-            bool useDistinct = cfromtables.Equals("HFLOGINUSER", StringComparison.OrdinalIgnoreCase);
+            bool useDistinct = needDistinct || cfromtables.Equals("HFLOGINUSER", StringComparison.OrdinalIgnoreCase);
 
             StringBuilder sbResult = new StringBuilder();
             sbResult.Append("select ");
