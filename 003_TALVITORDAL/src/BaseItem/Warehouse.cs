@@ -79,7 +79,7 @@ namespace TALVITOR.DAL.BaseItem
 			string[] toParts = new string[5];
 			toParts[0] = "UPDATE tiMain SET c_to_wh = '";
 			toParts[1] = EscapeSql(newShopCode);
-			toParts[2] = "' WHERE c_from_wh = '";
+			toParts[2] = "' WHERE c_to_wh = '";
 			toParts[3] = EscapeSql(oldShopCode);
 			toParts[4] = "'";
 			ExecuteNonQuery(string.Concat(toParts));
