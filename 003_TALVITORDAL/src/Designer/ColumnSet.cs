@@ -206,9 +206,9 @@ namespace TALVITOR.DAL.Designer
             vx[3] = qryId.ToString();
             vx[4] = "')) ";
 
-            TypeConvert.ToInt(ExecuteScalar(string.Concat(vx)));
+            tempID = TypeConvert.ToInt(ExecuteScalar(string.Concat(vx)));
 
-            return (tempID != qryId);
+            return (tempID != 0);
         }
 
         public void CreateColumnFromHRSetDict(string tableCode)
@@ -561,6 +561,8 @@ namespace TALVITOR.DAL.Designer
                 string nxtSql = drr["RefLinkTableCode"].ToString();
                 if (filterSql.Length > 0)
                     nxtSql = nxtSql.Replace("{Filter}", string.Concat(nxtSql.IndexOf(" WHERE ", StringComparison.OrdinalIgnoreCase) != -1 ? " AND " : " WHERE ", filterSql, " "));
+                else
+                    nxtSql = nxtSql.Replace("{Filter}", " ");
 
                 if (TypeConvert.ToInt(drr["LinkType"]) == 1)
                 {
@@ -629,7 +631,7 @@ namespace TALVITOR.DAL.Designer
 
         public void DeleteModule(string tblCode, string moduleName)
         {
-            ExecuteNonQuery("DELETE FROM BDTableColumn WHERE TableCode='" + SqlText(tblCode) + "' AND ModuleName='" + SqlText(moduleName) + "'");
+            ExecuteNonQuery("DELETE FROM BDTableColumn WHERE TableCode='" + SqlText(tblCode) + "' AND UserCode='" + SqlText(string.Concat("#", moduleName)) + "'");
         }
 
         public void LoadModuleColumnSettings(string moduleName, string tblCode, ref DataTable tblColSetting)
