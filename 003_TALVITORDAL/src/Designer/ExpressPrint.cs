@@ -3,6 +3,7 @@ namespace TALVITOR.DAL.Designer {
     using System.Data;
     using System.Data.Common;
     using System.Data.SqlClient;
+    using System.Globalization;
     using System.Text;
     using TALVITOR.DBUtility;
     using TALVITOR.Entity;
@@ -173,19 +174,19 @@ namespace TALVITOR.DAL.Designer {
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_14);
             sql.Append(GetBooleanValueInSql(true));
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_16);
-            sql.Append(pageWidth.ToString());
+            sql.Append(pageWidth.ToString(CultureInfo.InvariantCulture));
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_17);
-            sql.Append(pageHeight.ToString());
+            sql.Append(pageHeight.ToString(CultureInfo.InvariantCulture));
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_17);
-            sql.Append(marginLeft.ToString());
+            sql.Append(marginLeft.ToString(CultureInfo.InvariantCulture));
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_17);
-            sql.Append(marginRight.ToString());
+            sql.Append(marginRight.ToString(CultureInfo.InvariantCulture));
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_17);
-            sql.Append(marginTop.ToString());
+            sql.Append(marginTop.ToString(CultureInfo.InvariantCulture));
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_17);
-            sql.Append(marginBottom.ToString());
+            sql.Append(marginBottom.ToString(CultureInfo.InvariantCulture));
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_17);
-            if (this._tblMain.Columns[NeatErpFieldConstant.CardCode].DataType == typeof(string)) {
+            if (!(backgroundImage is byte[])) {
                 sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_25 + EscapeFormatLiteral(TypeConvert.ToString(backgroundImage)) + NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_25);
             } else if (backgroundImage == null) {
                 sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_23);
