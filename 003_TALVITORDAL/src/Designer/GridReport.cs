@@ -286,11 +286,10 @@ namespace TALVITOR.DAL.Designer
             {
                 if (isDefault)  //单证功能号相同，只能有一个缺省值为 true
                     ExecuteNonQuery(string.Format("UPDATE SysRptMain SET IsDefault=0 WHERE CardCode='{0}'", EscapeSqlText(cardCode)));
-                // On Access the id is read before the insert runs, with 10000 used when the scalar
-                // cannot be converted. The insert text has no {0} placeholder, so newid does not
-                // reach the inserted row and no exchange task is queued.
+                // On Access the id is read after the insert runs, with 10000 used when the scalar
+                // cannot be converted. No exchange task is queued on this path.
+                ExecuteNonQuery(sb.ToString());
                 newid = TypeConvert.ToLng(ExecuteScalar("SELECT @@IDENTITY"), 10000);
-                ExecuteNonQuery(string.Format(sb.ToString(), newid));
                 this.CommitTran();
                 return newid;
             }
@@ -323,11 +322,11 @@ namespace TALVITOR.DAL.Designer
                 {
                     sb.Remove(0, sb.Length);
                     sb.Append(" INSERT INTO SysRptQuerys(RTP_Id,RtpName,QryId,QryTitle,Ssqry,Makevis,isWhere,QryDefault,RptAuthor,WinAuthor,ContactWay) Select ");
-                    sb.Append(sourceid.ToString());
+                    sb.Append(targetid.ToString());
                     sb.Append(",RtpName,QryId,QryTitle,Ssqry,Makevis,isWhere,QryDefault,RptAuthor,WinAuthor,ContactWay  From SysRptQuerys  Where RTP_ID=");
-                    sb.Append(targetid.ToString());
+                    sb.Append(sourceid.ToString());
                     sb.Append(" And QryId>0 And RTP_ID=");
-                    sb.Append(targetid.ToString());
+                    sb.Append(sourceid.ToString());
                     ExecuteNonQuery(sb.ToString());
 
                     sb.Remove(0, sb.Length);
@@ -366,9 +365,9 @@ namespace TALVITOR.DAL.Designer
                 if (targetid > 0)
                 {
                     sb.Append("insert into SysRptQuerys (RTP_ID,RtpName,QryId,QryTitle,Ssqry,Makevis,isWhere,QryDefault,RptAuthor,WinAuthor,ContactWay,UploadDate) ");
-                    sb.Append("Select "); sb.Append(sourceid.ToString()); sb.Append(",RtpName,QryId,QryTitle,Ssqry,Makevis,isWhere,QryDefault,RptAuthor,WinAuthor,ContactWay");
+                    sb.Append("Select "); sb.Append(targetid.ToString()); sb.Append(",RtpName,QryId,QryTitle,Ssqry,Makevis,isWhere,QryDefault,RptAuthor,WinAuthor,ContactWay");
                     sb.Append(","); sb.Append(ServerTimeFunctionName);
-                    sb.Append(" From SysRptQuerys Where RTP_ID="); sb.Append(targetid.ToString());
+                    sb.Append(" From SysRptQuerys Where RTP_ID="); sb.Append(sourceid.ToString());
                     ExecuteNonQuery(sb.ToString());
 
                     ExecuteNonQuery("DELETE FROM SysRptItem WHERE RTP_Id=" + targetid.ToString());
