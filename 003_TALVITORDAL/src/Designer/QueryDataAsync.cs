@@ -123,6 +123,7 @@ namespace TALVITOR.DAL.Designer
             }
 
             isRunning = true;
+            Cancelled = false;
             // A fresh list per run, so rows from an earlier execution are not mixed in.
             Results = new List<object[]>();
             try
@@ -181,9 +182,9 @@ namespace TALVITOR.DAL.Designer
 
                 reader = Command.ExecuteReader();
 
-                // The table is only rebuilt when the column count changes, so a new query with the
-                // same number of columns but different names or types reuses the old schema.
-                if (tblResult == null || tblResult.Columns.Count != reader.FieldCount)
+                // The table is rebuilt whenever the column count, names or types change, so the
+                // old schema is reused only for an identical result shape.
+                if (SchemaDiffers(reader))
                 {
                     if (tblResult != null)
                     {
@@ -290,6 +291,18 @@ namespace TALVITOR.DAL.Designer
                     Connection = null;
                 }
             }
+        }
+
+        private bool SchemaDiffers(SqlDataReader r)
+        {
+            if (tblResult == null || tblResult.Columns.Count != r.FieldCount)
+                return true;
+            for (int i = 0; i < r.FieldCount; i++)
+            {
+                if (tblResult.Columns[i].ColumnName != r.GetName(i) || tblResult.Columns[i].DataType != r.GetFieldType(i))
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>
