@@ -96,14 +96,13 @@ namespace TALVITOR.DAL.Designer
       stringBuilder.Append(",ItemDefaultValue = '" + UserDefine.EscapeSql(defaultValue) + "'");
       stringBuilder.Append(" where className = '" + UserDefine.EscapeSql(className) + "' and Column_Name = '" + UserDefine.EscapeSql(itemName) + "'");
       bool para = false;
-      string fldCode = string.Empty;
+      string fldCode = TALVITOR.Utility.TypeConvert.ToString(this.ExecuteScalar("Select FldCode from S_DataDefine where className = '" + UserDefine.EscapeSql(className) + "' and Column_Name = '" + UserDefine.EscapeSql(itemName) + "'"));
       // The caption is compared before the update runs, so the label tables are only relabelled
       // when the caption really changes. If the row is missing, fldCode stays empty and
       // UpdateVoucherItem returns without doing anything.
       if (itemCaption != TALVITOR.Utility.TypeConvert.ToString(this.ExecuteScalar("Select Caption from S_DataDefine where className = '" + UserDefine.EscapeSql(className) + "' and Column_Name = '" + UserDefine.EscapeSql(itemName) + "'")))
       {
         para = true;
-        fldCode = TALVITOR.Utility.TypeConvert.ToString(this.ExecuteScalar("Select FldCode from S_DataDefine where className = '" + UserDefine.EscapeSql(className) + "' and Column_Name = '" + UserDefine.EscapeSql(itemName) + "'"));
       }
       // The S_DataDefine update and every metadata update share one transaction, so either all of
       // them take effect or, if any of them fails, none do.
