@@ -273,11 +273,14 @@ namespace TALVITOR.DAL.Designer
 			this.BeginTran();
 			try
 			{
-				// Returns -1 when the source form does not exist; the transaction is left open in
+				// Returns -1 when the source form does not exist; the transaction is rolled back in
 				// that case.
 				DataTable tblCard = this.ExecuteTable("Select * From [Card] Where CardID=" + sourceid);
 				if (tblCard.Rows.Count == 0)
+				{
+					this.RollbackTran();
 					return -1;
+				}
 
 				if (isdefault)
 					this.ExecuteNonQuery("Update Card Set IsDefault=0 Where CardType='" + SqlText(cardcode) + "'");
