@@ -526,13 +526,14 @@ namespace TALVITOR.DAL.Designer
 			DataRow r=FindRowColItemRow(part,0,col);
 			if(r!=null)
 			{
-				return TALVITOR.Utility.TypeConvert.ToInt(r["rowheight"]);
+				return TALVITOR.Utility.TypeConvert.ToInt(r["colwidth"]);
 			}
 			return 0;
 		}
 		public DataRow FindItemRow(string itemcode)
 		{
-			return _tblItem.Rows.Find(new object[] { itemcode });
+			DataRow[] rows=_tblItem.Select("itemcode='"+SqlText(itemcode)+"'");
+			return rows.Length>0?rows[0]:null;
 		}
 		public DataRow FindRowColItemRow(TALVITOR.Entity.ReportSectionEnum section,int row,int col)
 		{
