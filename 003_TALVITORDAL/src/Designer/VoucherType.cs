@@ -435,10 +435,13 @@ namespace TALVITOR.DAL.Designer
                 + SqlValue(voucherShowName));
             if (dt.Rows.Count == 1)   //如果只有一笔数据 则返回单一的分化号
             {
-                // Only the first two characters of cSubId are used, upper-cased, so a value
-                // shorter than two characters makes Substring throw. A single row whose prefix is
+                // Only the first two characters of cSubId are used, upper-cased, and a value
+                // shorter than two characters gives the default sub id. A single row whose prefix is
                 // "AC" is mapped by module name instead, for example "AppB" gives "A2".
-                String sSubId = TypeConvert.ToString(dt.Rows[0][0]).Substring(0, 2).ToUpper();
+                String sSubId = TypeConvert.ToString(dt.Rows[0][0]);
+                if (sSubId.Length < 2)
+                    return defaultSubId;
+                sSubId = sSubId.Substring(0, 2).ToUpper();
                 if (sSubId != "AC")
                     return sSubId;
 
