@@ -701,8 +701,9 @@ namespace TALVITOR.DAL.EA
                 if (dtEAStream.Rows.Count == 0)
                 {
                     // A document with no stream row reports the approved status (40326) without
-                    // writing anything. The transaction opened above is left as it is on this
+                    // writing anything. The transaction opened above is closed before this
                     // early return.
+                    CommitTran();
                     return "40326";
                 }
                 rowEAStream = dtEAStream.Rows[0];
@@ -978,6 +979,7 @@ namespace TALVITOR.DAL.EA
                     //审批退回
                     if (flowFlag[0] == '1')
                     {
+                        auditLevel = TypeConvert.ToInt(dtFlow.Rows[0]["eafLevel"]);
                         if (auditLevel > 1)
                         {
                             auditLevel--;
@@ -1293,9 +1295,9 @@ namespace TALVITOR.DAL.EA
 
             easID = TypeConvert.ToInt(ExecuteScalar("select easID from tblEAStream where eaoCode='" + SqlText(eaoCde) + "' and eaoID='" + SqlText(this.eaoID) + "'"));
 
-            // Track rows are joined to flow levels by levelSequence = eafLevel, without filtering
-            // on easID, so rows of other documents at the same number can appear.
-            dt = ExecuteTable("select b.eafLevel,c.userCode,c.entryTime,c.eaaText,c.text from tblEAStream a left join tblEAFlow b on a.eafID=b.eafID left join tblEAStreamTrack c on c.levelSequence=b.eafLevel where a.easID=" + easID + " order by c.entryTime");
+            // Track rows are joined to flow levels by levelSequence = eafLevel, and only rows of
+            // this document are included.
+            dt = ExecuteTable("select b.eafLevel,c.userCode,c.entryTime,c.eaaText,c.text from tblEAStream a left join tblEAFlow b on a.eafID=b.eafID left join tblEAStreamTrack c on c.levelSequence=b.eafLevel and c.easID=a.easID where a.easID=" + easID + " order by c.entryTime");
             if (dt.Rows.Count == 0)
             {
                 return string.Empty;
@@ -1361,7 +1363,7 @@ namespace TALVITOR.DAL.EA
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DeleteMessage(int easID, string ordercode, string orderstyle)
         {
-            ExecuteNonQuery("delete from tblEAFeedback where easid=" + easID + " and ordercode='" + SqlText(ordercode) + "' and cstyle='" + SqlText(orderstyle) + "'");
+            ExecuteNonQuery("delete from tblEAFeedback where easid=" + easID + " and ordercode='" + SqlText(ordercode) + "' and orderstyle='" + SqlText(orderstyle) + "'");
         }
 
         /// <summary>
