@@ -160,7 +160,7 @@ values('{0}','{1}','{2}','{3}')";
         /// </summary>
         public string GetVoucherPrimaryField(string voucherName)
         {
-            string strSql = "select voucher_field from t_user_message_voucher where voucher_code='" + EscapeSql(GetVoucherShowName(voucherName)) + "'";
+            string strSql = "select voucher_field from t_user_message_voucher where voucher_code='" + EscapeSql(voucherName) + "'";
             return TALVITOR.Utility.TypeConvert.ToString(ExecuteScalar(strSql));
         }
 
@@ -169,7 +169,7 @@ values('{0}','{1}','{2}','{3}')";
         /// </summary>
         public string GetVoucherTableName(string voucherName)
         {
-            string strSql = "select voucher_table from t_user_message_voucher where voucher_code='" + EscapeSql(GetVoucherShowName(voucherName)) + "'";
+            string strSql = "select voucher_table from t_user_message_voucher where voucher_code='" + EscapeSql(voucherName) + "'";
             return TALVITOR.Utility.TypeConvert.ToString(ExecuteScalar(strSql));
         }
     }
