@@ -77,10 +77,10 @@ namespace TALVITOR.DAL.Sys
 		public string NewMenuID(string menuParentId)
 		{
 			//取已存在的ID的最大值
-			object obj=this.ExecuteScalar("SELECT MAX(MENU_ID) FROM T_Open_Menu_1 WHERE MENU_PARENT_ID = '"+SqlText(menuParentId)+"' AND MENU_ID<>'"+SqlText(menuParentId)+"'");
+			object obj=this.ExecuteScalar("SELECT MAX(MENU_ID) FROM T_Open_Menu_1 WHERE MENU_PARENT_ID = '"+SqlText(menuParentId)+"' AND MENU_ID<>'"+SqlText(menuParentId)+"' AND MENU_ID<>'"+SqlText(menuParentId+"A")+"'");
 			//如果是没有记录，则
 			if(obj==System.DBNull.Value)
-				return menuParentId+"A";
+				return menuParentId+"01";
 			// The part of the largest id after the parent prefix is parsed and incremented, then
 			// padded to two digits: parent "0102" with max "010207" gives "010208". It assumes
 			// child ids are the parent id plus a numeric suffix, so a first child "0102A" would
