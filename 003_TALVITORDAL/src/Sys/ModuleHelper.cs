@@ -78,7 +78,7 @@ namespace TALVITOR.DAL.Sys
                     subList.Add("29");
                     break;
                 case ModuleEnum.KPI:
-                    subList.Add("35");
+                    subList.Add("3C");
                     break;
                 case ModuleEnum.Interface:
                     subList.Add("17");
