@@ -448,7 +448,8 @@ namespace TALVITOR.DAL
                 // marks a script task.
                 cmdText = @"INSERT INTO "+_exchangeParaTableName+@" (ExchangeID,InputTime,BaseItemPrimaryValue,BaseItemName,
                 TargetShopString,DataAction,Maker,ContentTxt)
-                values(SUBSTRING(Replace(Newid(),'-',''),1,32),getdate(),'00000','ExecuteSql','{0}',10,'{2}','{1}')";
+                values(SUBSTRING(Replace(Newid(),'-',''),1,32),getdate(),'00000','ExecuteSql','{0}',10,'{2}','{1}')
+                SELECT SCOPE_IDENTITY()";
             }
             else
             {
@@ -457,7 +458,8 @@ namespace TALVITOR.DAL
                             SET @ExchangeID=substring(REPLACE(NEWID(),'-',''),1,32)
                             insert into jmDataExchangeTaskInfo(ExchangeID,InputTime,BaseItemPrimaryValue,BaseItemName,
                             TargetShopString,DataAction,Maker,ContentTxt)
-                            values(@ExchangeID,getdate(),'00000','ExecuteSql','{0}',10,'{2}','{1}')";
+                            values(@ExchangeID,getdate(),'00000','ExecuteSql','{0}',10,'{2}','{1}')
+                            SELECT SCOPE_IDENTITY()";
             }
             long count = 0;
             string insert;
