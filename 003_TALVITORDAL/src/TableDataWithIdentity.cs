@@ -81,11 +81,11 @@ namespace TALVITOR.DAL
 
             if (e.StatementType == StatementType.Insert)
             {
-                // SCOPE_IDENTITY is read on the same connection right after the insert, inside the
+                // @@IDENTITY is read on the same connection right after the insert, inside the
                 // RowUpdated event, so it returns the key just generated for this row. Without
                 // this the row keeps its client-side key.
-                object oId = ExecuteScalar("SELECT SCOPE_IDENTITY()");
-                if (oId != null)
+                object oId = ExecuteScalar("SELECT @@IDENTITY");
+                if (oId != null && oId != System.DBNull.Value)
                 {
                     e.Row[_idColName] = oId;
                 }
