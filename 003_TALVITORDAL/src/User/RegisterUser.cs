@@ -65,10 +65,10 @@ namespace TALVITOR.DAL.User
                         //如果已经登陆,就保持原下标
                         if (registedIndex == 0)
                         {
-                            // Reuses the stored index plus one. This keeps the caller's index when
-                            // it starts at zero.
+                            // Reuses the stored index. This keeps the original index when the
+                            // caller's index starts at zero.
                             registedIndex = TypeConvert.ToInt(ExecuteScalar("SELECT C_REGISTED FROM TBPUBLOGIN WHERE C_LOGINID=" + userId
-                                        + " AND C_SUBSYSID='" + EscapeSql(subId) + "' AND c_machine='" + EscapeSql(machine) + "'")) + 1;  
+                                        + " AND C_SUBSYSID='" + EscapeSql(subId) + "' AND c_machine='" + EscapeSql(machine) + "'"));  
                         }
                         
                         doInsert = false;
