@@ -309,10 +309,7 @@ namespace TALVITOR.DAL.User
                 }
                 if (_filterSqlDataGrant.Length > 0)
                 {
-                    if (sb.Length > 0)
-                    {
-                        sb.Append(" AND ");
-                    }
+                    sb.Append(" AND ");
                     sb.Append(_filterSqlDataGrant);
                 }
             }
