@@ -1007,7 +1007,7 @@ namespace TALVITOR.DAL
                 // The date is turned into a yyyymm number, for example March 2024 becomes 202403.
                 // Sys_SoftPara is used only as a FROM table so that Access can evaluate the
                 // expression.
-                int yearmon = TypeConvert.ToInt(this.ExecuteScalar(string.Concat(new object[] { "Select Year(#", date, "#)*100+Month(#", date, "#) From Sys_SoftPara" })));
+                int yearmon = TypeConvert.ToInt(this.ExecuteScalar(string.Concat(new object[] { "Select Year(#", date.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture), "#)*100+Month(#", date.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture), "#) From Sys_SoftPara" })));
                 // A non-positive result means the date expression produced nothing, and the month
                 // is treated as open.
                 if (yearmon <= 0)
