@@ -240,6 +240,12 @@ namespace TALVITOR.DBUtility
         ///</summary>
         public void Dispose()
         {
+            // A borrowed connection belongs to the instance it came from.
+            if (_isPassivityConnect)
+            {
+                return;
+            }
+
             // Disposes the transaction object but leaves TranLevel unchanged.
             if (_tran.Transaction != null)
             {
@@ -276,12 +282,26 @@ namespace TALVITOR.DBUtility
             {
                 // The connection is opened here if needed and closed again by the outermost Commit
                 // or Rollback.
-                if (_connect.State != System.Data.ConnectionState.Open)
+                bool openedHere = false;
+                try
                 {
-                    _connect.Open();
-                }
+                    if (_connect.State != System.Data.ConnectionState.Open)
+                    {
+                        _connect.Open();
+                        openedHere = true;
+                    }
 
-                this._tran.Transaction = _connect.BeginTransaction(iso);
+                    this._tran.Transaction = _connect.BeginTransaction(iso);
+                }
+                catch
+                {
+                    this._tran.TranLevel = 0;
+                    if (openedHere && _connect.State == ConnectionState.Open)
+                    {
+                        _connect.Close();
+                    }
+                    throw;
+                }
             }
 
             // Inner levels get the same transaction object as the outermost one.
