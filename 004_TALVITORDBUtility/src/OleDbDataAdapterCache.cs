@@ -17,13 +17,13 @@ namespace TALVITOR.DBUtility
 		//克隆DataAdapter
 		private static OleDbDataAdapter CloneDataAdapter(Object originalDataAdapter)
 		{
-			// All four commands must be set on the source adapter, or this line and the next three
-			// throw a NullReferenceException. An adapter with only a select command cannot be
+			// The select command must be set; the other commands that are not set on the source
+			// adapter stay unset on the copy, so an adapter with only a select command can also be
 			// cached.
 			OleDbCommand selectCommand=(OleDbCommand)((OleDbDataAdapter)originalDataAdapter).SelectCommand.Clone();
-			OleDbCommand insertCommand=(OleDbCommand)((OleDbDataAdapter)originalDataAdapter).InsertCommand.Clone();
-			OleDbCommand deleteCommand=(OleDbCommand)((OleDbDataAdapter)originalDataAdapter).DeleteCommand.Clone();
-			OleDbCommand updateCommand=(OleDbCommand)((OleDbDataAdapter)originalDataAdapter).UpdateCommand.Clone();
+			OleDbCommand insertCommand=((OleDbDataAdapter)originalDataAdapter).InsertCommand==null?null:(OleDbCommand)((OleDbDataAdapter)originalDataAdapter).InsertCommand.Clone();
+			OleDbCommand deleteCommand=((OleDbDataAdapter)originalDataAdapter).DeleteCommand==null?null:(OleDbCommand)((OleDbDataAdapter)originalDataAdapter).DeleteCommand.Clone();
+			OleDbCommand updateCommand=((OleDbDataAdapter)originalDataAdapter).UpdateCommand==null?null:(OleDbCommand)((OleDbDataAdapter)originalDataAdapter).UpdateCommand.Clone();
 			OleDbDataAdapter dataAdapterCopy=new OleDbDataAdapter();
 			dataAdapterCopy.SelectCommand=selectCommand;
 			dataAdapterCopy.InsertCommand=insertCommand;
