@@ -27,13 +27,16 @@ namespace TALVITOR.DBUtility
                     System.Data.DataTable dt = (OleDbHelper.GetConnection(connection) as System.Data.OleDb.OleDbConnection).GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
                     if (dt != null)
                     {
-                        if (dt.PrimaryKey.Length == 0)
+                        // TABLE_NAME is matched row by row, since two schemas may hold the same
+                        // table name.
+                        foreach (DataRow row in dt.Rows)
                         {
-                            // Rows.Find needs a primary key; TABLE_NAME as key throws if two
-                            // schemas hold the same table name.
-                            dt.PrimaryKey = new DataColumn[] { dt.Columns["TABLE_NAME"] };
+                            if (string.Compare(row["TABLE_NAME"] as string, tableName, true, dt.Locale) == 0)
+                            {
+                                return true;
+                            }
                         }
-                        return (dt.Rows.Find(tableName) != null);
+                        return false;
                     }
                 }
                 catch
