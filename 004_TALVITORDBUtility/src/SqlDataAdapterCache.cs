@@ -27,12 +27,13 @@ namespace TALVITOR.DBUtility {
         static SqlDataAdapter CloneDataAdapter(object originalDataAdapter)
         {
             SqlDataAdapter dataAdapter = new SqlDataAdapter();
-            // Every one of the four commands must be set on the source adapter, or Clone is called
-            // on null and this throws. A source that is not a SqlDataAdapter fails the cast.
+            // The select command must be set on the source adapter, or Clone is called on null and
+            // this throws; missing insert, update or delete commands stay null in the copy. A source
+            // that is not a SqlDataAdapter fails the cast.
             dataAdapter.SelectCommand = (SqlCommand)((SqlDataAdapter)originalDataAdapter).SelectCommand.Clone();
-            dataAdapter.InsertCommand = (SqlCommand)((SqlDataAdapter)originalDataAdapter).InsertCommand.Clone();
-            dataAdapter.UpdateCommand = (SqlCommand)((SqlDataAdapter)originalDataAdapter).UpdateCommand.Clone();
-            dataAdapter.DeleteCommand = (SqlCommand)((SqlDataAdapter)originalDataAdapter).DeleteCommand.Clone();
+            dataAdapter.InsertCommand = ((SqlDataAdapter)originalDataAdapter).InsertCommand == null ? null : (SqlCommand)((SqlDataAdapter)originalDataAdapter).InsertCommand.Clone();
+            dataAdapter.UpdateCommand = ((SqlDataAdapter)originalDataAdapter).UpdateCommand == null ? null : (SqlCommand)((SqlDataAdapter)originalDataAdapter).UpdateCommand.Clone();
+            dataAdapter.DeleteCommand = ((SqlDataAdapter)originalDataAdapter).DeleteCommand == null ? null : (SqlCommand)((SqlDataAdapter)originalDataAdapter).DeleteCommand.Clone();
 
             return dataAdapter;
         }
