@@ -47,10 +47,10 @@ namespace TALVITOR.DBUtility
                 buffer.Append(VariableName.Substring(0, nPos));
                 while (nPos != -1)
                 {
-                    // '!' is searched from the start of the remaining text, so each segment must
-                    // run from an @ to the next '!'. If there is no '!', the whole remainder
+                    // '!' is searched from the @ onward, so each segment
+                    // runs from an @ to the next '!'. If there is no '!', the whole remainder
                     // becomes the name.
-                    int nPos1 = VariableName.IndexOf('!');
+                    int nPos1 = VariableName.IndexOf('!', nPos);
                     string varName = nPos1 > 0 ? VariableName.Substring(nPos + 1, nPos1 - nPos - 1) : VariableName;
                     string varValue = GetSingleVariableValue(varName);
                     if (varName == varValue)
@@ -99,7 +99,7 @@ namespace TALVITOR.DBUtility
             }
             else if (originText.ToString().IndexOf(@"@POSBA@") != -1)
             {
-                return originText.ToString().Replace(@"@POSBA@", PubConstant.GetAppSetting(@"@POSBA@"));
+                return originText.ToString().Replace(@"@POSBA@", PubConstant.GetAppSetting(@"POSBA"));
             }
             else if (originText.ToString().IndexOf(@"@POSCA@") != -1)
             {
