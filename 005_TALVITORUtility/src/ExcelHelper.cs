@@ -28,8 +28,8 @@ namespace TALVITOR.Utility
         {
             StringBuilder sbConnection = new StringBuilder();
             // Jet is tried only while no driver has been chosen yet (or Jet was chosen) and the
-            // extension is not ".xls". Every other case goes to ACE.
-            if ((-1 == exceltype || 0 == exceltype) && !Path.GetExtension(filename).Equals(".xls", StringComparison.OrdinalIgnoreCase))
+            // extension is ".xls". Every other case goes to ACE.
+            if ((-1 == exceltype || 0 == exceltype) && Path.GetExtension(filename).Equals(".xls", StringComparison.OrdinalIgnoreCase))
             {
                 sbConnection.Append("Provider=Microsoft.Jet.OLEDB.4.0;");
                 sbConnection.Append("Data Source=");
@@ -187,12 +187,12 @@ namespace TALVITOR.Utility
                             for (int i = 0; i < dr.FieldCount; i++)
                             {
                                 // With a header row, empty header cells are skipped, so ColIndex
-                                // values can have gaps. FieldName is always "Column" plus the
+                                // values can have gaps. FieldName is always "F" plus the
                                 // 1-based position, and the caption is the header text.
                                 if (colNameInRowIndex <= 0 || dr[i].ToString().Length > 0)
                                 {
                                     int index = i + 1;//列序号
-                                    lstFields.Add(new ExcelFieldInfo(index, "Column" + (index).ToString(), colNameInRowIndex <= 0 ? ("Column" + index.ToString()) : dr[i].ToString()));
+                                    lstFields.Add(new ExcelFieldInfo(index, "F" + (index).ToString(), colNameInRowIndex <= 0 ? ("Column" + index.ToString()) : dr[i].ToString()));
                                 }
                             }
                         }
@@ -295,9 +295,9 @@ namespace TALVITOR.Utility
                 //重置列标题
                 foreach (var field in lstFields)
                 {
-                    // Each FieldName must exist as a column name in the filled table, or the
-                    // indexer returns null.
-                    dataTable.Columns[field.FieldName].Caption = field.FieldCaption;
+                    // Each FieldName (or its alias, when given) must exist as a column name in the
+                    // filled table, or the indexer returns null.
+                    dataTable.Columns[string.IsNullOrEmpty(field.FieldNameAlias) ? field.FieldName : field.FieldNameAlias].Caption = field.FieldCaption;
                 }
             }
             return dataTable;
