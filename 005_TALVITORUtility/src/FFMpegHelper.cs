@@ -64,6 +64,8 @@ namespace TALVITOR.Utility
                 sw.AutoFlush = true;
                 sw.WriteLine("");
                 sw.WriteLine("");
+                sw.WriteLine("exit");
+                sw.Close();
                 // Waits at most 60000 ms, one minute, then returns whether or not conversion
                 // finished.
                 p.WaitForExit(60000);
