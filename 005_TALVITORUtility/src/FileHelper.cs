@@ -188,10 +188,12 @@ namespace TALVITOR.Utility
 				Directory.CreateDirectory(Path.GetDirectoryName(fileName));//不存在就创建文件夹
 			FileStream fs = new FileStream(fileName, append ? FileMode.OpenOrCreate : FileMode.Create, FileAccess.Write);
             // Encoding.ASCII is replaced by the system ANSI code page (Encoding.Default), so
-            // non-ASCII characters keep their ANSI bytes instead of becoming '?'. This branch
-            // ignores append and writes from the start of the file.
+            // non-ASCII characters keep their ANSI bytes instead of becoming '?'. In append mode
+            // this branch writes at the end of the file.
             if (encoding == Encoding.ASCII)
             {
+                if (append)
+                    fs.Seek(0, SeekOrigin.End);
                 byte[] bytes = Encoding.Default.GetBytes(text);
                 BinaryWriter bw = new BinaryWriter(fs);
                 bw.Write(bytes);
@@ -350,7 +352,7 @@ namespace TALVITOR.Utility
                     return;
 
                 MemoryStream stream = (MemoryStream)iData.GetData("Preferred DropEffect", true);
-                int flag = stream.ReadByte();
+                int flag = stream == null ? 5 : stream.ReadByte();
                 // Only the two values written by CopyFilesToClipboard (2 for move, 5 for copy) are
                 // handled; any other effect leaves the clipboard untouched and nothing is copied.
                 if (flag != 2 && flag != 5)
