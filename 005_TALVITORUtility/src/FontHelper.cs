@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace TALVITOR.Utility
@@ -44,7 +45,7 @@ namespace TALVITOR.Utility
         {
             // The six fields are always present, for example "Arial,9,1,0,0,0" for bold Arial at
             // 9.
-            return ft.FontFamily.Name + "," + ft.Size.ToString() +
+            return ft.FontFamily.Name + "," + ft.Size.ToString(CultureInfo.InvariantCulture) +
                 "," + ((ft.Bold) ? "1" : "0") + "," + ((ft.Italic) ? "1" : "0") +
                 "," + ((ft.Underline) ? "1" : "0") + "," + ((ft.Strikeout) ? "1" : "0");
         }
@@ -77,10 +78,10 @@ namespace TALVITOR.Utility
                         fs |= FontStyle.Underline;
                     if (sep[5] == "1")
                         fs |= FontStyle.Strikeout;
-                    return new Font(sep[0], float.Parse(sep[1]), fs);
+                    return new Font(sep[0], float.Parse(sep[1], CultureInfo.InvariantCulture), fs);
                 }
                 else
-                    return new Font(sep[0], float.Parse(sep[1]), fs);
+                    return new Font(sep[0], float.Parse(sep[1], CultureInfo.InvariantCulture), fs);
             }
             else
                 return SystemFonts.DefaultFont;
