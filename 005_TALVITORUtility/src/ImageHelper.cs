@@ -65,6 +65,8 @@ namespace TALVITOR.Utility
                       0, 0, Width, Height, System.Drawing.GraphicsUnit.Pixel);
 
 
+            g.Dispose();
+
             // The caller owns the returned Bitmap and must dispose it. The source image is neither
             // disposed nor altered.
             return imgThumbnail;
@@ -128,6 +130,7 @@ namespace TALVITOR.Utility
 
             g.DrawImage(sourceImage, new System.Drawing.Rectangle(0, 0, widthOfThumbnailImage, heightOfThumbnailImage),
                        0, 0, Width, Height, System.Drawing.GraphicsUnit.Pixel);
+            g.Dispose();
 
 
             return imgThumbnail;
@@ -270,6 +273,7 @@ namespace TALVITOR.Utility
             // The source is disposed only after DrawImage has copied its pixels into imgThumbnail.
             // Disposing earlier would make the draw fail.
             image.Dispose();
+            g.Dispose();
 
 
             return imgThumbnail;
@@ -319,7 +323,7 @@ namespace TALVITOR.Utility
                     format = System.Drawing.Imaging.ImageFormat.Wmf;
                     break;
                 case "jpg":
-                    format = System.Drawing.Imaging.ImageFormat.Icon;
+                    format = System.Drawing.Imaging.ImageFormat.Jpeg;
                     break;
                 default:
                     format = System.Drawing.Imaging.ImageFormat.Jpeg;
@@ -367,10 +371,12 @@ namespace TALVITOR.Utility
         public static bool SaveImageAsJPEG(System.Drawing.Image img, string FileName, long Qty)
         {
             //保存到文件
-            System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(img);
-            // This copies the Image into a new Bitmap so the Bitmap overload can be used for any
-            // Image subtype.
-            return SaveImageAsJPEG(bmp, FileName, Qty);
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(img))
+            {
+                // This copies the Image into a new Bitmap so the Bitmap overload can be used for any
+                // Image subtype.
+                return SaveImageAsJPEG(bmp, FileName, Qty);
+            }
 
         }
 
