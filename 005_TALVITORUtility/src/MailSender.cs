@@ -51,9 +51,13 @@ namespace TALVITOR.Utility
         public void Send(string server, string sender, string recipient, string subject, string body, bool isBodyHtml, Encoding encoding, bool isAuthentication, bool sendAsync, params string[] files)
         {
             SmtpClient smtpClient = new SmtpClient(server);
+            MailMessage msg = null;
+            bool pending = false;
+            try
+            {
             // The addresses are parsed here, so an empty or malformed sender or recipient throws
             // before any connection is made.
-            MailMessage msg = new MailMessage(sender, recipient);
+            msg = new MailMessage(sender, recipient);
             msg.SubjectEncoding = encoding;
             msg.BodyEncoding = encoding;
             msg.Subject = subject;
@@ -87,11 +91,21 @@ namespace TALVITOR.Utility
                 // The message itself is passed as the user state so the completion handler can
                 // read its subject back.
                 smtpClient.SendAsync(msg, msg);
+                pending = true;
             }
             else
             {
                 // Blocks until the server accepts the message or an SmtpException is thrown.
                 smtpClient.Send(msg);
+            }
+            }
+            finally
+            {
+                if (!pending)
+                {
+                    if (msg != null) msg.Dispose();
+                    smtpClient.Dispose();
+                }
             }
         }
         /// <summary>
@@ -108,14 +122,16 @@ namespace TALVITOR.Utility
             {
                 Console.WriteLine(subject + "的发送操作被取消");
             }
-            if (e.Error != null)
+            else if (e.Error != null)
             {
                 Console.WriteLine("邮件发送时发生错误" + e.Error.ToString());
             }
             else
             {
-                Console.WriteLine("邮件发送失败,可能是您输入的内容不符合邮件的规范,请检查！");
+                Console.WriteLine(subject + "邮件发送成功");
             }
+            mm.Dispose();
+            ((SmtpClient)sender).Dispose();
         }
 
         /// <summary>
