@@ -177,10 +177,13 @@ namespace TALVITOR.Utility
                 dataBuffer = new byte[256];
 
                 int receiveBuffer;
-                // A single Read takes at most 256 bytes and may return only part of the reply;
-                // anything beyond that is not read.
-                receiveBuffer = stream.Read(dataBuffer, 0, dataBuffer.Length);
-                stringUTF8 = Encoding.ASCII.GetString(dataBuffer, 0, receiveBuffer);
+                // The reply is read 256 bytes at a time until the server closes the connection.
+                MemoryStream received = new MemoryStream();
+                while ((receiveBuffer = stream.Read(dataBuffer, 0, dataBuffer.Length)) > 0)
+                {
+                    received.Write(dataBuffer, 0, receiveBuffer);
+                }
+                stringUTF8 = Encoding.ASCII.GetString(received.ToArray());
                 stream.Close();
             }
             catch (SocketException se)
