@@ -343,6 +343,10 @@ namespace TALVITOR.Utility
             {
                 result = "\"" + TypeConvert.ToDateTimeString(obj) + "\"";
             }
+            else if (type == typeof(Guid) || type == typeof(char) || type == typeof(TimeSpan) || type.IsEnum)
+            {
+                result = "\"" + StringToJson(obj) + "\"";
+            }
             else if (!string.IsNullOrEmpty(TypeConvert.ToString(obj)))
             {
                 result = obj.ToString();
@@ -389,11 +393,12 @@ namespace TALVITOR.Utility
                     int j;
                     for (j = 0; j < pi.Length; j++)
                     {
-                        // A property whose value is null throws here. Values are passed on as
+                        // A null value uses the declared property type. Values are passed on as
                         // strings, so StringFormat quotes them by runtime type only for string;
                         // the type only drives the other branches.
-                        Type type = pi[j].GetValue(list[i], null).GetType();
-                        Json.Append(("\"") + pi[j].Name.ToString() + ("\":") + StringFormat(pi[j].GetValue(list[i], null).ToString(), type));
+                        object value = pi[j].GetValue(list[i], null);
+                        Type type = value == null ? pi[j].PropertyType : value.GetType();
+                        Json.Append(("\"") + pi[j].Name.ToString() + ("\":") + StringFormat(value == null ? null : value.ToString(), type));
 
                         if (j < pi.Length - 1)
                         {
@@ -427,7 +432,11 @@ namespace TALVITOR.Utility
                 // makes GetGetMethod return null and throws.
                 object objectValue = propertyinfo[i].GetGetMethod().Invoke(jsonObject, null);
                 string Value = string.Empty;
-                if (objectValue is string)
+                if (objectValue == null)
+                {
+                    Value = "null";
+                }
+                else if (objectValue is string)
                 {
                     Value = ("\"") + StringToJson(objectValue.ToString()) + ("\"");
                 }
@@ -489,9 +498,8 @@ namespace TALVITOR.Utility
                 string[] arrva = new string[6];
 
                 arrva[0] = Json;
-                // Each element opens a "{" that is never closed. The element count therefore
-                // decides how unbalanced the output is.
-                arrva[1] = "{\"";
+                // Each element is written as an index key followed by its object.
+                arrva[1] = "\"";
                 arrva[2] = i.ToString();
                 arrva[3] = "\":";
                 arrva[4] = ObjectToJson(obj);
@@ -520,12 +528,11 @@ namespace TALVITOR.Utility
             {
                 string[] arrva = new string[5];
 
-                arrva[0] = "{\"";
+                arrva[0] = "\"";
                 arrva[1] = i.ToString();
                 arrva[2] = "\":";
-                // Each element is converted to text first, so ObjectToJson reflects over string's
-                // public properties and emits only its Length.
-                arrva[3] = ObjectToJson(obj.ToString());
+                // Each element is converted to text first and written as a quoted string.
+                arrva[3] = "\"" + StringToJson(obj.ToString()) + "\"";
                 arrva[4] = ",";
 
                 Json = Json + string.Concat(arrva);
@@ -556,7 +563,7 @@ namespace TALVITOR.Utility
                 js[1] = ("\"");
                 js[2] = dt.TableName;
                 js[3] = ("\":");
-                js[4] = DataTableToJson(dt);
+                js[4] = dt.Rows.Count == 0 ? "[]" : DataTableToJson(dt);
                 js[5] = (",");
 
                 json = string.Concat(js);
@@ -768,10 +775,10 @@ namespace TALVITOR.Utility
                 {
                     dataType = dataReader.GetFieldType(i);
                     string jsonName = dataReader.GetName(i);
-                    // Each value is converted to text before formatting. For string columns the
+                    // Each non-binary value is converted to text before formatting. For string columns the
                     // text is quoted and escaped, and DBNull becomes an empty string rather than
                     // null.
-                    dataValue = StringFormat(dataReader[i].ToString(), dataType);
+                    dataValue = StringFormat(dataType == typeof(byte[]) ? dataReader[i] : dataReader[i].ToString(), dataType);
                     jsonBuilder.Append("\"" + jsonName + "\":" + dataValue);
                     if (i < dataReader.FieldCount - 1)
                     {
