@@ -172,7 +172,7 @@ namespace TALVITOR.Utility
         /// <returns></returns>
         public static bool IsDecimal(string inputData)
         {
-            Regex DecimalString = new Regex(@"^[0-9]{1,9}.[0-9]{1,2}$");
+            Regex DecimalString = new Regex(@"^[0-9]{1,9}(\.[0-9]{1,2})?$");
             Match m = DecimalString.Match(inputData);
             return m.Success;
         }
@@ -184,7 +184,7 @@ namespace TALVITOR.Utility
         /// <returns></returns>
         public static bool IsDecimalSign(string inputData)
         {
-            Regex DecimalString = new Regex("^[+-]?[0-9]{1,9}.[0-9]{1,2}$");
+            Regex DecimalString = new Regex(@"^[+-]?[0-9]{1,9}(\.[0-9]{1,2})?$");
             Match m = DecimalString.Match(inputData);
             return m.Success;
         }
@@ -533,7 +533,7 @@ namespace TALVITOR.Utility
 
                 sb.Append(variant);
                 sb.Append(CommonDefine.c_strBackSlashChar);
-                src = src.Substring(curRightPos + 1);
+                src = curRightPos >= 0 ? src.Substring(curRightPos + 1) : string.Empty;
                 curLeftPos = src.IndexOf('[');
                 if (curLeftPos != -1)
                 {
@@ -609,7 +609,7 @@ namespace TALVITOR.Utility
                     sb.Append(CommonDefine.c_strBackSlashChar);
                 }
 
-                src = src.Substring(curRightPos + 1);
+                src = curRightPos >= 0 ? src.Substring(curRightPos + 1) : string.Empty;
                 curLeftPos = src.IndexOf('[');
                 if (curLeftPos != -1)
                 {
