@@ -18,7 +18,7 @@ namespace TALVITOR.Utility
         {
             // The folder path is joined in unescaped, so a semicolon in it would split the
             // connection string.
-            string connString = "Driver={Microsoft Text Driver (*.txt; *.csv)};" + "Dbq=" + txtfolder + ";Extensions=txt";
+            string connString = "Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=" + txtfolder + ";Extended Properties=\"text;HDR=Yes;FMT=Delimited\"";
             OleDbConnection conn = new OleDbConnection(connString);
 
             try
