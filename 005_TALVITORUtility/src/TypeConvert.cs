@@ -31,7 +31,7 @@ namespace TALVITOR.Utility
             // The image is re-encoded in the format it reports as its own rather than a chosen
             // one.
             image.Save(ms, image.RawFormat);
-            byte[] result = ms.GetBuffer();//读取内存流中的所有字节
+            byte[] result = ms.ToArray();//读取内存流中的所有字节
 
             ms.Close(); // 关闭写入流，  
 
@@ -74,7 +74,7 @@ namespace TALVITOR.Utility
                 imageType = ImageFormat.Jpeg;
             ms = new MemoryStream();
             image.Save(ms, imageType);
-            byte[] arr = ms.GetBuffer();
+            byte[] arr = ms.ToArray();
             if (bitmap != null)
                 bitmap.Dispose();
             ms.Close();
@@ -115,7 +115,7 @@ namespace TALVITOR.Utility
 
             image.Save(ms, imageType);
 
-            byte[] arr = ms.GetBuffer();
+            byte[] arr = ms.ToArray();
             ms.Close();
             return arr;
         }
@@ -135,7 +135,7 @@ namespace TALVITOR.Utility
                 return null;
             MemoryStream ms = new MemoryStream();
             image.Save(ms, format);
-            byte[] result = ms.GetBuffer();//读取内存流中的所有字节
+            byte[] result = ms.ToArray();//读取内存流中的所有字节
 
             ms.Close(); // 关闭写入流,  
 
@@ -155,7 +155,6 @@ namespace TALVITOR.Utility
                 return null;
             ms = new MemoryStream(arrImage);
             image = System.Drawing.Image.FromStream(ms);
-            ms.Close();
             return image;
         }
 
@@ -174,7 +173,7 @@ namespace TALVITOR.Utility
             // PNG is always used, so the Base64 text decodes to a lossless image whatever the
             // source format was.
             img.Save(ms, ImageFormat.Png);
-            arrayImage = ms.GetBuffer();
+            arrayImage = ms.ToArray();
             ms.Close();
 
 
@@ -196,7 +195,6 @@ namespace TALVITOR.Utility
             arrayImage = Convert.FromBase64String(base64string);
             ms = new MemoryStream(arrayImage);
             img = new Bitmap(ms);
-            ms.Close();
             return img;
         }
         #endregion
@@ -882,7 +880,7 @@ namespace TALVITOR.Utility
                     // days gives 2.
                     return TypeConvert.ToInt(ts1.Subtract(ts2).Duration().TotalDays);
                 case DatePartEnum.Month:
-                    return TypeConvert.ToInt(ts1.Subtract(ts2).Duration().TotalDays);
+                    return (DateTime.Parse(endDate).Year - DateTime.Parse(startDate).Year) * 12 + DateTime.Parse(endDate).Month - DateTime.Parse(startDate).Month;
                 case DatePartEnum.Year:
                     // Year is signed and counts calendar years only: 2020-12-31 to 2021-01-01
                     // gives 1, and swapping the dates gives -1.
@@ -1054,11 +1052,11 @@ namespace TALVITOR.Utility
                 decimal tempNum = Math.Round(1 / minNum, 0);//1/minNum结果无法精确化保留一位小数，minNum的值为0.1的时候，计算结果会是9.99999999999999999999999999，Ceiling后为10
 
                 // When minNum is 2 or more, 1 / minNum is 0.5 or less. Math.Round's default mode
-                // sends that to 0 (0.5 rounds to the even 0, and 0.2 to 0). This guard then
-                // returns the input rather than dividing by zero.
+                // sends that to 0 (0.5 rounds to the even 0, and 0.2 to 0). This branch then
+                // rounds up to a multiple of minNum directly rather than dividing by zero.
                 if (tempNum == 0)
                 {
-                    return originNum;
+                    return Math.Ceiling(originNum / minNum) * minNum;
                 }
 
                 return Math.Ceiling((originNum * tempNum)) / tempNum;
