@@ -453,7 +453,7 @@ namespace TALVITOR.Utility
                     if (lenRead != 0) {
                         fsOutputFile.Write(bufferData, 0, lenRead);
                     }
-                } while (lenRead == bufferSize);
+                } while (lenRead != 0);
             } catch {
                 ((GZipResult)result).Errors = true;
             } finally {
@@ -527,7 +527,7 @@ namespace TALVITOR.Utility
                 }
 
                 // Create the compressed file and write the data to it
-                destinationHandle = new FileStream(destinationFile, FileMode.OpenOrCreate, FileAccess.Write);
+                destinationHandle = new FileStream(destinationFile, FileMode.Create, FileAccess.Write);
                 compressedzipStream = new GZipStream(destinationHandle, CompressionMode.Compress, true);
                 compressedzipStream.Write(buffer, 0, buffer.Length);
             } catch {
