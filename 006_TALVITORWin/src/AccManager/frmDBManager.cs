@@ -578,8 +578,7 @@ namespace TALVITOR.Win.AccManager
             // first step in btnEnter_Click.
             if (defAccCode == accCode)
             {
-                MsgBox.ShowErrorMessage("主要的零售数据库账套，无法删除！", this.Text);
-                return;
+                throw new Exception("主要的零售数据库账套，无法删除！");
             }
             // The ledger record is removed before the database is dropped. If the drop throws, the
             // transaction rolls back the record deletion.
@@ -593,7 +592,7 @@ namespace TALVITOR.Win.AccManager
             catch (Exception Err)
             {
                 cls.RollbackTran();
-                MsgBox.ShowErrorMessage(Err.Message, Text);
+                throw;
             }
         }
 
