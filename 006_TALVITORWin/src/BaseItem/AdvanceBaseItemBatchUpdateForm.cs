@@ -219,6 +219,7 @@ namespace TALVITOR.Win.BaseItem
             // field do not remain.
             if (this.txtValue.AsTextEditType == Win.Forms.TextEditTypeEnum.ComboBoxEdit)
                  txtValue.Items.Clear();
+            txtValue.ReferenceCode = string.Empty;
             txtValue.DataType = (DataTypeEnum)Utility.TypeConvert.ToInt(drSel["idatatype"]);
             if (txtValue.DataType == DataTypeEnum.String)
             {
