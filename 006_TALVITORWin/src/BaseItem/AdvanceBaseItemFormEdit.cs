@@ -176,7 +176,7 @@ namespace TALVITOR.Win.BaseItem
 
             #region 如果是编码只读状态，那么所有都不能添加修改、以及审核
             //是否是编码只读状态
-            if (_allowEdit && PubConstant.AppSettingCache.Contains("codingreadonly"))
+            if (PubConstant.AppSettingCache.Contains("codingreadonly"))
             {
                 // The codingreadonly setting removes edit, approve and revoke rights for every
                 // user, administrators included.
@@ -1304,6 +1304,7 @@ namespace TALVITOR.Win.BaseItem
             catch (Exception ex)
             {
                 MsgBox.ShowErrorMessage(ex.Message, this.Text);
+                e.Cancel = true;
             }
         }
 
