@@ -618,8 +618,13 @@ namespace TALVITOR.Win.BaseItem
             }
             catch (System.Exception err)
             {
-                // Setup errors are shown rather than thrown, so the form still opens, with default
-                // rights if the grant check did not run.
+                // Setup errors are shown rather than thrown, so the form still opens. A non-admin
+                // user then gets no edit or audit rights.
+                if (!LoginInformation.IsAdmin)
+                {
+                    _allowEdit = _allowAuditing = _allowUnAuditing = false;
+                    barEditItem.Caption = "查看";
+                }
                 MsgBox.ShowErrorMessage(err.Message, "初始化失败");
             }
         }
