@@ -679,7 +679,7 @@ namespace TALVITOR.Win.BaseItem {
             if (MsgBox.ShowQuestionMessage("你确定要删除" + tlView.FocusedNode.GetDisplayText(1) + "吗?", "删除") == DialogResult.No)
                 return;
             DeleteItem(tlView.FocusedNode.Tag);
-            tlView.Nodes.Remove(tlView.FocusedNode);
+            (tlView.FocusedNode.ParentNode == null ? tlView.Nodes : tlView.FocusedNode.ParentNode.Nodes).Remove(tlView.FocusedNode);
             // Once the last node is deleted, the form switches to add mode so the edit panel is
             // not left showing a deleted item.
             if (tlView.Nodes.Count > 0)
@@ -1244,6 +1244,7 @@ namespace TALVITOR.Win.BaseItem {
             }
             catch (Exception ex)
             {
+                e.Cancel = true;
                 MsgBox.ShowErrorMessage(ex.Message, this.Text);
             }
         }
@@ -1260,6 +1261,7 @@ namespace TALVITOR.Win.BaseItem {
             }
             catch(Exception ex)
             {
+                e.CanFocus = false;
                 MsgBox.ShowErrorMessage(ex.Message, this.Text);
             }
         }
