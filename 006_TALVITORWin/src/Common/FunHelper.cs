@@ -319,7 +319,7 @@ namespace TALVITOR.Win.Common
             {
                 #region 非静态，构造函数
                 Form form = null;
-                paras = BuildConstructorParas(type, paraAry);
+                paras = paraAry.Length > 0 ? BuildConstructorParas(type, paraAry) : new object[0];
                 if (paras == null)
                 {
                     return null;
@@ -489,7 +489,7 @@ namespace TALVITOR.Win.Common
         /// <returns></returns>
         private static object[] BuildMethodParas(Type type, string methodName, string paraAry, out MethodInfo method)
         {
-            string[] strparas = paraAry.Split(',');
+            string[] strparas = paraAry.Length > 0 ? paraAry.Split(',') : new string[0];
             object[] paras = new object[strparas.Length];
             MethodInfo[] methods = type.GetMethods();
             foreach (MethodInfo info in methods)
