@@ -28,7 +28,14 @@ namespace TALVITOR.Win.DesignerHost
             {
 
                 _tblSourceVoucherItem = tblSourceVoucherItem;
-                this.InitSourceItemList();
+                try
+                {
+                    this.InitSourceItemList();
+                }
+                catch (Exception ex)
+                {
+                    MsgBox.ShowErrorMessage(ex.Message, this.Text);
+                }
 
 
                 txtAlignment.Items.AddRange(new object[] { "左边,顶部", "居中,顶部", "右边,顶部", "左边,中间", "居中,中间", "右边,中间", "左边,底部", "居中,底部", "右边,底部" });
