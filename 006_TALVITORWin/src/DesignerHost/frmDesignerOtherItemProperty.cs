@@ -251,7 +251,7 @@ namespace TALVITOR.Win.DesignerHost
             _control.Top = TypeConvert.ToInt(txtTop.Text);
             _control.Width = TypeConvert.ToInt(txtWidth.Text);
             _control.Height = TypeConvert.ToInt(txtHeight.Text);
-            if (picImage.Image == null)
+            if (_control is CLLabelSimple)
             {
                 // Without a chosen font, the label keeps the font it already has.
                 if (txtFont.KeyValue.Length > 0)
