@@ -308,9 +308,21 @@ namespace TALVITOR.Win.DesignerWorkFlow
 				}
 				else
 				{
-					// Desktop flows have no style or module choice, so the lists stay unloaded.
+					// Desktop flows have no style or module choice, so the module list stays unloaded.
 					this.rbStyle.Visible = false;
 					this.txtSub.Visible = false;
+					// The user and role lists still load so an existing owner can be shown and kept.
+					DAL.User.UserInfo dalUser = new TALVITOR.DAL.User.UserInfo();
+					DataTable tblData = dalUser.LoadUsers(true);
+					foreach (DataRow dr in tblData.Rows)
+					{
+						this.txtUser.Items.Add("[" + dr["iuserid"].ToString() + "]" + dr["cusername"].ToString());
+					}
+					tblData = dalUser.LoadRoles();
+					foreach (DataRow dr in tblData.Rows)
+					{
+						this.txtRole.Items.Add("[" + dr["crolecode"].ToString() + "]" + dr["crolename"].ToString());
+					}
 				}
 
 				if (addNew)
