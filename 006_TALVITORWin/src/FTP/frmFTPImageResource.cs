@@ -251,7 +251,7 @@ namespace TALVITOR.Win.FTP
                 this.picImage.Image = null;
                 this._imgIndex = 0;
                 lstImgIndex.Remove(resourceIndex);
-                this.lstImage.Items.Remove(this.lstImage.SelectedItem);
+                this.lstImage.Items.RemoveAt(this.lstImage.SelectedIndex);
             }
         }
 
