@@ -1589,8 +1589,13 @@ namespace TALVITOR.Win.Forms
                         //需要参照弹出框
                         if (referencebyUser==true)
                         {
-                            if (_frmReference == null)
+                            if (_frmReference == null || _frmReference.ReferenctCode != _referenceCode)
                             {
+                                if (_frmReference != null)
+                                {
+                                    _frmReference.Dispose();
+                                }
+
                                 _frmReference = new frmReferenceBaseItem(_referenceCode, _referenceFilterSql, "%" + referenceValue + "%",_refrencefilterStopItem);
                                 if (_referencemulti == true)
                                 {
