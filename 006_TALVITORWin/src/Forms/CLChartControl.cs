@@ -41,8 +41,7 @@ namespace TALVITOR.Win.Forms
         public void BuildChart(int chartType, string xcolCaption, string ycolCaption,
             Type xcolType, List<string> lstSeriesValue, DataTable tblSeriesPoint)
         {
-            // An existing Diagram that is not an XYDiagram gives null here, and the axis setup
-            // below then throws.
+            // An existing Diagram that is not an XYDiagram is replaced by a new XYDiagram.
             XYDiagram diagram = null;
             if (this.Diagram == null)
             {
@@ -50,7 +49,7 @@ namespace TALVITOR.Win.Forms
             }
             else
             {
-                diagram = this.Diagram as XYDiagram;
+                diagram = (this.Diagram as XYDiagram) ?? new XYDiagram();
             }
             
             ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
@@ -187,7 +186,7 @@ namespace TALVITOR.Win.Forms
             diagram.AxisY.VisibleInPanesSerializable = "-1";
             diagram.AxisY.Title.Text = ycolCaption;
 
-            if (this.Diagram == null)
+            if (this.Diagram != diagram)
             {
                 this.Diagram = diagram;
             }
