@@ -1244,6 +1244,7 @@ namespace TALVITOR.Win.Forms
                                 }
                             }
                         }
+                        if (mergeRows && temp != null && mergedRow > 0) temp.SpanRowCount = mergedRow + 1;
                     }
                 }
             }
@@ -1608,8 +1609,8 @@ namespace TALVITOR.Win.Forms
                     }
                 }
             }
-            curRow = 1;
-            curCol = 1;
+            curRow = -1;
+            curCol = 0;
         }
 
         /// <summary>
