@@ -172,24 +172,23 @@ namespace TALVITOR.Win.Forms
         {
             if (m.Msg == WM_PASTE)
             {
-                // Paste goes through SendKeys so each character passes the OnKeyPress rules
-                // instead of being inserted raw.
+                // Paste posts each character as WM_CHAR so each character passes the OnKeyPress
+                // rules instead of being inserted raw.
                 ClearSelection();
                 //paste
-                SendKeys.Send(Clipboard.GetText());
+                foreach (char c in Clipboard.GetText()) SendCharKey(c);
                 OnTextChanged(EventArgs.Empty);
                 return;
             }
             else if (m.Msg == WM_COPY)
             {
-                // SetText throws on an empty string, so copying with nothing selected raises an
-                // exception here.
-                Clipboard.SetText(base.SelectedText);
+                // SetText throws on an empty string, so copying with nothing selected is skipped.
+                if (base.SelectionLength > 0) Clipboard.SetText(base.SelectedText);
                 return;
             }
             else if (m.Msg == WM_CUT)
             {
-                Clipboard.SetText(base.SelectedText);
+                if (base.SelectionLength > 0) Clipboard.SetText(base.SelectedText);
                 // Removal goes through ClearSelection so a separator inside the cut range is kept.
                 ClearSelection();
                 OnTextChanged(EventArgs.Empty);
@@ -209,6 +208,7 @@ namespace TALVITOR.Win.Forms
         {
             if (keyData == (Keys.V | Keys.Control))
             {
+                if (this.Properties.ReadOnly) return true;
                 ClearSelection();
                 //paste
                 string pasteText = Clipboard.GetText();
@@ -224,7 +224,7 @@ namespace TALVITOR.Win.Forms
             else if (keyData == (Keys.C | Keys.Control))
             {
                 //copy
-                Clipboard.SetText(base.SelectedText);
+                if (base.SelectionLength > 0) Clipboard.SetText(base.SelectedText);
                 return true;
             }
 
@@ -303,7 +303,8 @@ namespace TALVITOR.Win.Forms
                 ClearSelection();
             }
 
-	        // Assumes the text is never empty here; an empty text would throw on index 0.
+	        // An empty text is first reset to a formatted zero so index 0 exists.
+	        if (base.Text.Length == 0) base.Text = 0.ToString(this.m_valueFormatStr);
 	        bool isNegativeValue = (base.Text[0] == this.m_negativeSign);
 	        // Keeps the caret after the sign so digits are never typed in front of it.
 	        if (isNegativeValue && base.SelectionStart == 0)
@@ -429,9 +430,9 @@ namespace TALVITOR.Win.Forms
             m.Msg = WM_CHAR;
             m.WParam = new IntPtr((int)c);
             m.LParam = IntPtr.Zero;
-            // Calls DefWndProc directly so WndProc's WM_PASTE handling is not re-entered for each
-            // character.
-            DefWndProc(ref m);
+            // Routes through WndProc so the character reaches OnKeyPress and is filtered like a
+            // typed key.
+            WndProc(ref m);
         }
 
         /// <summary>
