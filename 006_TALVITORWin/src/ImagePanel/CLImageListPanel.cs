@@ -195,7 +195,10 @@ namespace TALVITOR.Win.ImagePanel
                         break;
                     }
                     else
+                    {
+                        n = 0;
                         break;
+                    }
                 }
             }
             if (n == -1)
@@ -565,13 +568,17 @@ namespace TALVITOR.Win.ImagePanel
 
             if (alList[index].Selected)
             {
+                alList[index].Selected = false;
                 alSelectedItems.Remove(alList[index]);
+                if (this.curImage == alList[index])
+                    this.curImage = null;
             }
 
             //更新左边的控件
             this.Controls.Remove(obj);
             //更新图片集合信息
             this.alList.RemoveAt(index);
+            this.selectindex = this.curImage == null ? -1 : this.alList.IndexOf(this.curImage);
 
 
             obj = null;
@@ -632,10 +639,10 @@ namespace TALVITOR.Win.ImagePanel
             // FileMode.Open throws if the file does not exist.
             FileStream imgStream = new FileStream(imageFileName, FileMode.Open);
             Bitmap img = new Bitmap(imgStream);
-            imgStream.Close();
-            imgStream.Dispose();
 
             Image imgNew = GetThumbnailImage(img, widthOfThumbnailImage);
+            imgStream.Close();
+            imgStream.Dispose();
             return imgNew;
         }
         /// <summary>
