@@ -107,6 +107,7 @@ namespace TALVITOR.Win.ImagePanel
 
             picBox.BackColor = Color.DarkGray;
             picBox.Location = new Point(3, 3);
+            picBox.Size = new System.Drawing.Size(this.Size.Width - 6, this.Size.Height - 6);
             picBox.Name = imageName;
             picBox.SizeMode = PictureBoxSizeMode.StretchImage;
             if (img != null)
