@@ -454,6 +454,8 @@ namespace TALVITOR.Win.ImagePanel
                 // Turns the cell position into a list index using the current column count, before
                 // SetRowCol resets it.
                 curIndex = curIndex + ns;
+                _curpic = (CLImagePanel)_container.Items[curIndex];
+                this.Text = "图片浏览(第" + (curIndex + 1).ToString() + "张/共" + _container.Items.Count.ToString() + "张)";
 
                 pic00.Image = pic.Image;
             }
