@@ -183,12 +183,14 @@ namespace TALVITOR.Win.POSControls
                     }
                     try
                     {
-                        Image img = ImageHelper.FromFile(loadFileName, rectPic.Width, rectPic.Height, this.BackColor, isServerFile);
+                        using (Image img = ImageHelper.FromFile(loadFileName, rectPic.Width, rectPic.Height, this.BackColor, isServerFile))
+                        {
                         // Centres the image when it is smaller than the frame; a larger side is
                         // drawn from the frame's edge. A 60-wide image in a 108-wide frame starts
                         // 24 pixels in.
                         e.Graphics.DrawImage(img, rectPic.X + (rectPic.Width > img.Width ? (rectPic.Width - img.Width) / 2 : 0),
                             rectPic.Y + (rectPic.Height > img.Height ? (rectPic.Height - img.Height) / 2 : 0));
+                        }
                     }
                     catch { }
                 }
