@@ -163,6 +163,10 @@ namespace TALVITOR.Win.POSControls
         public void Clear()
         {
             this.Controls.Clear();
+            for (int i = 0; i < this.alList.Count; i++)
+            {
+                this.alList[i].Dispose();
+            }
             this.alList.Clear();
         }
 
@@ -236,7 +240,7 @@ namespace TALVITOR.Win.POSControls
             }
             if (index == -1)
             {
-                index = this.lstHeight.Count - 1;
+                index = Math.Min(this.lstHeight.Count, this.lstWidth.Count) - 1;
             }
             // Only the height is compared, so a width that differs at the same height is not
             // applied.
