@@ -116,6 +116,7 @@ namespace TALVITOR.Win.Query
                 {
                     this.barPrint.Visibility = this.barPrintview.Visibility = canPrint ? BarItemVisibility.Always : BarItemVisibility.Never;
                     this.barExport.Visibility = canExport ? BarItemVisibility.Always : BarItemVisibility.Never;
+                    this.barExport.Enabled = canExport;
                 }
             }
 
@@ -350,9 +351,9 @@ namespace TALVITOR.Win.Query
                 }
                 _filterSqlHaving = frmFilter.FilterSqlHaving;
                 _filterSqlWhere = frmFilter.FilterSqlWhere;
-                SearchQuery(false);
                 _curQueryFilter = frmFilter.queryFilterApply1;
                 _curQueryFilter.CopyTo(queryFilter);
+                SearchQuery(false);
             }
         }
 
