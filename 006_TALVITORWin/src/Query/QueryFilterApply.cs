@@ -1050,7 +1050,10 @@ namespace TALVITOR.Win.Query
                     //如果不包括该参数，则追加在条件sql里面
                     if (paraRow == null)
                     {
-                        filterSql.Append(" and ");
+                        if (filterSql.Length > 0)
+                        {
+                            filterSql.Append(" and ");
+                        }
                         filterSql.Append("(");
                         string tblCode = TypeConvert.ToString(row["ctblcode"]);
                         if (tblCode.Length > 0)
@@ -1142,7 +1145,11 @@ namespace TALVITOR.Win.Query
                     {
                         filtersqlWhere = filtersqlWhere + " and ";
                     }
-                    filtersqlWhere = filtersqlWhere + datagrandSql;
+                    else
+                    {
+                        filtersqlWhere = " where ";
+                    }
+                    filtersqlWhere = filtersqlWhere + "(" + datagrandSql + ")";
                 }
             }
             else
