@@ -396,11 +396,11 @@ namespace TALVITOR.Win.Query
                     string strAlias = string.Empty, strTemp = string.Empty;
                     if ( _status == 1 )
                     {
-                        strAlias = cprimarytblalias.Text.Length > 0 ? cprimarytblalias.Text : cprimarytbl.Text;
+                        strAlias = cprimarytblalias.Text.Length > 0 ? cprimarytblalias.Text : cprimarytbl.KeyValue;
                     }
                     else
                     {
-                        strAlias = csubtblalias.Text.Length > 0 ? csubtblalias.Text : csubtbl.Text;
+                        strAlias = csubtblalias.Text.Length > 0 ? csubtblalias.Text : csubtbl.KeyValue;
                     }
                     int index = -1;
                     if ( _rowItem != null )
@@ -583,11 +583,12 @@ namespace TALVITOR.Win.Query
                     strTemp = TypeConvert.ToString( dr[ "cprimarytblalias" ] ).Length > 0 ? TypeConvert.ToString( dr[ "cprimarytblalias" ] ) : TypeConvert.ToString( dr[ "cprimarytbl" ] );
                     if ( strTemp.Equals( strTblAlias, StringComparison.OrdinalIgnoreCase ) )
                     {
-                        // These rows take the main-table values of _rowItem; in the status 0
+                        // These rows take the joined-table values of _rowItem for status 2 and its
+                        // main-table values otherwise; in the status 0
                         // branch _rowItem is not set here, so it holds whatever the last load or
                         // save left.
-                        dr[ "cprimarytbl" ] = _rowItem[ "cprimarytbl" ];
-                        dr[ "cprimarytblalias" ] = _rowItem[ "cprimarytblalias" ];
+                        dr[ "cprimarytbl" ] = _rowItem[ _status == 2 ? "csubtbl" : "cprimarytbl" ];
+                        dr[ "cprimarytblalias" ] = _rowItem[ _status == 2 ? "csubtblalias" : "cprimarytblalias" ];
                     }
 
                 }
@@ -615,6 +616,7 @@ namespace TALVITOR.Win.Query
             if ( status == 0 || status == 1 ) //status=0 第1个表被选中 status=1 主表被选中  
             {
                 cprimarytbl.AsTextEditType = TextEditTypeEnum.ButtonEdit;
+                cprimarytbl.ReadOnly = status == 1;
                 if ( status == 0 )
                     cprimarytblalias.Visible = false;
                 else if ( status == 1 )
@@ -629,6 +631,7 @@ namespace TALVITOR.Win.Query
             else
             {
                 cprimarytbl.AsTextEditType = TextEditTypeEnum.ComboBoxEdit;
+                cprimarytbl.ReadOnly = false;
                 cprimarytbl.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
                 cprimarytblalias.Visible = false;
                 csubtbl.Visible =
