@@ -129,9 +129,9 @@ namespace TALVITOR.Win.Query
 
             int iqryid = this._dalQuery.NewQueryId();
 
-            // Same two-character precondition as in the cross-table path. The subsystem code is
-            // taken from the parent menu id, not from the combo.
-            string subid = _parentMenuId.Substring(0, 2);
+            // The subsystem code is taken from the parent menu id, whose first two characters also
+            // open the new menu's report; without a parent menu it is taken from the combo.
+            string subid = _parentMenuId.Length == 0 ? this.csubid.GetKeyFromComboItem(this.csubid.Text) : _parentMenuId.Substring(0, 2);
 
 
             #region 创建ds_queryMain
@@ -248,7 +248,7 @@ namespace TALVITOR.Win.Query
                 // DialogResult, so the wizard stays open for another attempt.
                 this._dalQuery.RollbackTran();
                 if (!isPOS)
-                    this._dalMenu.CommitTran();
+                    this._dalMenu.RollbackTran();
                 MsgBox.ShowErrorMessage(exp.Message, this.Text);
                 return;
             }
@@ -928,7 +928,7 @@ namespace TALVITOR.Win.Query
             {
                 this._dalQuery.RollbackTran();
                 if (!isPOS)
-                    this._dalMenu.CommitTran();
+                    this._dalMenu.RollbackTran();
                 MsgBox.ShowErrorMessage(exp.Message, this.Text);
                 return;
             }
