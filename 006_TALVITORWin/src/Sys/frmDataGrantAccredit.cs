@@ -106,9 +106,9 @@ namespace TALVITOR.Win.Sys
             // as readable and writable and the all checkbox is ticked.
             if (_tblUserGrant.Rows.Count == 1 && TypeConvert.ToString(_tblUserGrant.Rows[0]["enumcodevalue"]) == "*")
             {
-                chkAccreditAll.Checked = true;
                 allGrant = true;
             }
+            chkAccreditAll.Checked = allGrant;
 
             string valueItem = string.Empty;
             TreeListNode node = null;
