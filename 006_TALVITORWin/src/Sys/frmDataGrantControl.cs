@@ -34,9 +34,9 @@ namespace TALVITOR.Win.Sys
 
         private void gvItem_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
         {
-            // A handle of -1 means no row has focus, as when the table is empty; the description
-            // is cleared instead of reading a row.
-            if (e.FocusedRowHandle == -1)
+            // A negative handle means no data row has focus, as when the table is empty or a group
+            // row is focused; the description is cleared instead of reading a row.
+            if (e.FocusedRowHandle < 0)
             {
                 this.lblGrantMemo.Text = string.Empty;
                 return;
