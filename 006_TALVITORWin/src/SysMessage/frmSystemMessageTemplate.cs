@@ -171,10 +171,12 @@ namespace TALVITOR.Win.SysMessage
             foreach (DataRow drow in _tblRole.Rows)
             {
                 drow["bselected"] = false;
+                drow["ccondition"] = DBNull.Value;
             }
             foreach (DataRow drow in _tblUser.Rows)
             {
                 drow["bselected"] = false;
+                drow["ccondition"] = DBNull.Value;
             }
 
             txtUserList.Text = string.Empty;
@@ -218,7 +220,7 @@ namespace TALVITOR.Win.SysMessage
             else
             {
                 //触发器消息
-                if (itriggerobjtype.SelectedIndex == 0)
+                if (itriggerobjtype.SelectedIndex <= 0)
                 {
                     if (ctriggerobjname0.Text.Length == 0)
                     {
@@ -287,8 +289,8 @@ namespace TALVITOR.Win.SysMessage
             else
             {
                 //触发器消息
-                drow["itriggerobjtype"] = itriggerobjtype.SelectedIndex;
-                drow["ctriggerobjname"] = itriggerobjtype.SelectedIndex == 0 ? ctriggerobjname0.Text : ctriggerobjname1.Text;
+                drow["itriggerobjtype"] = Math.Max(itriggerobjtype.SelectedIndex, 0);
+                drow["ctriggerobjname"] = itriggerobjtype.SelectedIndex <= 0 ? ctriggerobjname0.Text : ctriggerobjname1.Text;
                 drow["ctriggertime"] = ctriggertime.Text;
                 // ctriggertime's items and lstAction are filled side by side in _inittrigger, so a
                 // selected index maps straight to its action; adding an item to one list without
@@ -297,7 +299,7 @@ namespace TALVITOR.Win.SysMessage
                 drow["itriggertime"] = (int)lstAction[ctriggertime.SelectedIndex];
 
                 string tableNmae = string.Empty;
-                if (itriggerobjtype.SelectedIndex == 0)
+                if (itriggerobjtype.SelectedIndex <= 0)
                 {
                     //基础档案
                     switch (ctriggerobjname0.Text)
@@ -404,10 +406,12 @@ namespace TALVITOR.Win.SysMessage
             foreach (DataRow tmpDrow in _tblRole.Rows)
             {
                 tmpDrow["bselected"] = false;
+                tmpDrow["ccondition"] = DBNull.Value;
             }
             foreach (DataRow tmpDrow in _tblUser.Rows)
             {
                 tmpDrow["bselected"] = false;
+                tmpDrow["ccondition"] = DBNull.Value;
             }
 
             // Each stored user link is matched to the loaded user table by its primary key. Links
