@@ -22,6 +22,7 @@ namespace TALVITOR.Win.User
         private List<string> lstGrantFuns;
         private EditStatusType _editStatus = EditStatusType.Browse;
         private bool _existAccountInRoleGrant;
+        private string _grantAccountCode = string.Empty;
         public frmGrant()
         {
             // The wait dialog is stopped in finally, so a loading error still closes it before the
@@ -185,7 +186,7 @@ namespace TALVITOR.Win.User
                     // own submenus.
                     rowsMenu = dtMenu.Select(
                         "cmenuid like '" + rowModule["cmenuid"].ToString() + "%'",
-                        "cparentmenuid,iorder");
+                        "cmenuid");
                     LoadMenuDirectory(rowsMenu, moduleNode);
                 }
                 rootNode.Expanded = true;
@@ -357,6 +358,7 @@ namespace TALVITOR.Win.User
         /// </summary>
         private void LoadUserGrant()
         {
+            this._grantAccountCode = this.GetAccountCode();
             if (this.tlRoleAndUser.FocusedNode == null
                 || this.tlRoleAndUser.FocusedNode.Level == 0)
                 return;
@@ -485,7 +487,7 @@ namespace TALVITOR.Win.User
                 if (this.tlRoleAndUser.FocusedNode.ParentNode.GetDisplayText(0) == "角色")
                 {
                     if (this._existAccountInRoleGrant)
-                        accountCode = this.GetAccountCode();
+                        accountCode = this._grantAccountCode;
                     string roleCode = this.tlRoleAndUser.FocusedNode.Tag.ToString();
                     foreach (DataRow rowChanged in dtGrantChanged.Rows)
                         _dalGrant.UpdateRoleMenuGrant(accountCode, roleCode,
@@ -493,7 +495,7 @@ namespace TALVITOR.Win.User
                 }
                 else
                 {
-                    accountCode = this.GetAccountCode();
+                    accountCode = this._grantAccountCode;
                     int userId = TypeConvert.ToInt(this.tlRoleAndUser.FocusedNode.Tag);
                     // A user node whose Tag converts to 0 writes nothing but still reports
                     // success. The edits stay pending in the table.
@@ -936,7 +938,15 @@ namespace TALVITOR.Win.User
         /// <param name="e">事件參數</param>
         private void barAccount_EditValueChanged(object sender, EventArgs e)
         {
-            this.TrySaveGrant(true);
+            try
+            {
+                if (this.TrySaveGrant(false) && this._tblSysGrants != null)
+                    this.LoadUserGrant();
+            }
+            catch (Exception ex)
+            {
+                MsgBox.ShowErrorMessage(ex.Message, this.Text);
+            }
         }
 
         /// <summary>
