@@ -247,6 +247,7 @@ namespace TALVITOR.Win.User
             catch (Exception ex)
             {
                 _tblRole.RejectChanges();
+                if (_rowRole != null && _rowRole.RowState == DataRowState.Detached) _rowRole = null;
                 MsgBox.ShowErrorMessage(ex.Message, this.Text);
             }
         }
