@@ -73,7 +73,7 @@ namespace TALVITOR.Win.Reference
         private static string FindReferenceCode(string fieldName)
         {
             TALVITOR.DAL.BaseData dal = new TALVITOR.DAL.BaseData();
-            string refCode = TypeConvert.ToString(dal.ExecuteScalar("select cbaseitem1 from hfloginform where ckey=@ckey order by cbaseitem1",
+            string refCode = TypeConvert.ToString(dal.ExecuteScalar("select crefcode from hfloginform where ckey=@ckey order by cbaseitem1",
                 CommandType.Text, new SqlParameter[] { new SqlParameter("@ckey", fieldName) }));
             if (refCode.Length == 0)
             {
