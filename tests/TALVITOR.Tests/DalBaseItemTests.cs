@@ -194,6 +194,16 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void InventoryHelper_POSItemListKeepsOnlyTheItemsOfTheClass()
+        {
+            Exec("insert into Inv_InvClass(InvClsCode,InvClsName) values('P1','Drinks');insert into Inv_InvClass(InvClsCode,InvClsName) values('P2','Food')"
+                + ";insert into Inv_InventoryDef(InvCode,InvName,InvClsCode) values('PI1','Tea','P1');insert into Inv_InventoryDef(InvCode,InvName,InvClsCode) values('PI2','Bun','P2')");
+            InventoryHelper dal = new InventoryHelper();
+            Assert.Equal(new[] { "PI1" }, Codes(dal.LoadInventorysForPOS("P1", "", 0), "InvCode"));
+            Assert.Equal(new[] { "PI1" }, Codes(dal.LoadInventorysForImagePOS("P1", "", 0), "InvCode"));
+        }
+
+        [Fact]
         public void ReferenceBaseItem_FindsByKeyThenByNamePart()
         {
             Exec("insert into Customer(CusCode,CusName) values('R1','Rover');insert into Customer(CusCode,CusName) values('R2','R1 Rival')");
