@@ -203,7 +203,7 @@ namespace TALVITOR.DAL.Designer
 			sb.Append("," + (allowmulticode ? "1" : "0"));
 			sb.Append("," + (allowmergeshow ? "1" : "0"));
 			// Writes up to ten decimals without trailing zeros, e.g. 1.50 becomes "1.5".
-			sb.Append("," + defaultnum.ToString("0.##########"));
+			sb.Append("," + defaultnum.ToString("0.##########", System.Globalization.CultureInfo.InvariantCulture));
 			sb.Append("," + defaultrptid);
 			sb.Append(",'" + SqlText(fontfamily) + "'");
 			sb.Append(" ");
