@@ -187,9 +187,9 @@ namespace TALVITOR.DAL.EA
                 sbSql.Append(",'" + SqlText(date) + "'");
                 // A new submission always starts at level 1.
                 sbSql.Append(",1");
-                sbSql.Append("," + num);
-                sbSql.Append("," + sum);
-                sbSql.Append("," + profitrate);
+                sbSql.Append("," + num.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                sbSql.Append("," + sum.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                sbSql.Append("," + profitrate.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 sbSql.Append(")");
                 sbSql.Append(";");
                 ExecuteNonQuery(sbSql.ToString());
@@ -246,9 +246,9 @@ namespace TALVITOR.DAL.EA
                 // Resubmitting clears the opinion and puts the document back at level 1 with the
                 // unapproved status.
                 sbSql.Append(",eamOpinion=null,eaStatus='未审批',eaCurrLevel=1");
-                sbSql.Append(",num=" + num);
-                sbSql.Append(",sum=" + sum);
-                sbSql.Append(",profitRate=" + profitrate);
+                sbSql.Append(",num=" + num.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                sbSql.Append(",sum=" + sum.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                sbSql.Append(",profitRate=" + profitrate.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 sbSql.Append(" where easID=" + easID + ";");
 
                 ExecuteNonQuery(sbSql.ToString());
