@@ -88,6 +88,15 @@ namespace TALVITOR.Tests
             q.StartQueryExecution();
             Assert.True(done.WaitOne(30000));
             Assert.NotNull(error);
+
+            // a cancelled instance runs again, and a new column name gets a new table
+            q.CancelQuery();
+            done.Reset();
+            q.SQLString = "select TableNameCN from Sys_AllTables where SortIndex <= 5";
+            q.StartQueryExecution();
+            Assert.True(done.WaitOne(30000));
+            Assert.Equal(1, rest);
+            Assert.Equal("TableNameCN", q.tblResult.Columns[0].ColumnName);
         }
 
         [Fact]
@@ -173,6 +182,18 @@ namespace TALVITOR.Tests
             loaded.LoadReport(id);
             Assert.Equal("存货表", loaded.TblMain.Rows[0]["RepeortName"]);
             Assert.Equal("cinvcode", loaded.GetVoucherItemCode("存货编码", ""));
+        }
+
+        [Fact]
+        public void GridReport_CopyGivesTheTargetTheQueriesOfTheSource()
+        {
+            GridReport gr = new GridReport();
+            long source = gr.AddPrintModule("CP", "源", "", "", false, false, false, "", 20, true, "", "");
+            long target = gr.AddPrintModule("CP", "目标", "", "", false, false, false, "", 20, true, "", "");
+            _db.ExecuteNonQuery("INSERT INTO SysRptQuerys (RTP_ID, RtpName, QryId, QryTitle) VALUES (" + source + ", '源', 3, '存货')");
+            gr.CopyPrintModule(source, target);
+            Assert.Equal("存货", ScalarOf("SELECT QryTitle FROM SysRptQuerys WHERE RTP_ID=" + target));
+            Assert.Equal(1, Convert.ToInt32(ScalarOf("SELECT COUNT(*) FROM SysRptQuerys WHERE RTP_ID=" + source)));
         }
 
         [Fact]
