@@ -78,6 +78,8 @@ namespace TALVITOR.Tests
             ModuleHelper.StartModule(ModuleEnum.Base);
             Assert.Equal("v1", PubConstant.GetAppSetting("testitem"));
             Assert.Equal(new DateTime(2024, 1, 1), ModuleHelper.GetModuleStartDate(ModuleEnum.Base));
+            ModuleHelper.StartModule(ModuleEnum.KPI);
+            Assert.Equal(new DateTime(2024, 1, 1), ModuleHelper.GetModuleStartDate(ModuleEnum.KPI));
         }
 
         [Fact]
@@ -172,6 +174,7 @@ namespace TALVITOR.Tests
         {
             MenuItem dal = new MenuItem();
             Assert.Equal("Z103", dal.NewMenuID("Z1"));
+            Assert.Equal("Z10101", dal.NewMenuID("Z101"));
             Assert.Equal(3, dal.NewMenuOrderIndex("Z1"));
             dal.CreateMyMenu("Z103", "我的菜单", true, 0, false, 3);
             Assert.True(dal.ExistMenuId("Z103"));
