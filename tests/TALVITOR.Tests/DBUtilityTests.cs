@@ -120,6 +120,9 @@ namespace TALVITOR.Tests
             CLConnection conn = new CLConnection("Server=127.0.0.1,1;Database=d;User=sa;Password=x;Connect Timeout=3", DBProviderEnum.SqlServer);
             Assert.Throws<SqlException>(() => conn.Open());
             Assert.False(conn.HasTransaction);
+            // A begin that cannot open the connection leaves no transaction level behind.
+            Assert.Throws<SqlException>(() => conn.BeginTransaction());
+            Assert.False(conn.HasTransaction);
             Assert.Equal(System.Data.ConnectionState.Closed, conn.State);
         }
 
@@ -134,6 +137,10 @@ namespace TALVITOR.Tests
             // With a % the names run from @ to !, and settings fill them.
             PubConstant.SetAppSetting("WhOfTest", "A01");
             Assert.Equal("in %A01", VariableHelper.GetVariableValue("in %@WhOfTest!"));
+            // A '!' before the first @, as in "!=", is not taken as a name's end.
+            Assert.Equal("a!=1 and b like '%A01'", VariableHelper.GetVariableValue("a!=1 and b like '%@WhOfTest!'"));
+            PubConstant.SetAppSetting("POSBA", "B01");
+            Assert.Equal("ba='B01'", VariableHelper.GetVariableValue("ba='@POSBA@'"));
         }
 
         [Fact]
