@@ -52,6 +52,18 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void TypeConvert_ImagetoByteReturnsOnlyTheImage()
+        {
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(2, 2))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                // Only the encoded bytes, as the image resource screen stores them.
+                Assert.Equal(ms.ToArray(), TypeConvert.ImagetoByte(bmp, ".png"));
+            }
+        }
+
+        [Fact]
         public void StringHelper_Rules()
         {
             Assert.Equal("ZGabc", StringHelper.GetChineseFirstChar("中国abc"));
