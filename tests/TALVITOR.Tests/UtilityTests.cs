@@ -75,6 +75,9 @@ namespace TALVITOR.Tests
             Assert.Equal("ab   ", StringHelper.GetFixLenString("ab", 5));
             Assert.True(StringHelper.IsIDNo("11010519491231002X"));
             Assert.False(StringHelper.IsIDNo("99010519491231002X"));
+            // A pasted number with a letter in it is no decimal; one without a point is.
+            Assert.False(StringHelper.IsDecimal("1a5"));
+            Assert.True(StringHelper.IsDecimal("152"));
         }
 
         [Fact]
