@@ -136,6 +136,13 @@ namespace TALVITOR.Win.BaseItem
             }
             catch (Exception er)
             {
+                // A non-admin user gets no edit or audit rights when setup fails.
+                if (!LoginInformation.IsAdmin)
+                {
+                    _allowEdit = _allowAuditing = _allowUnAuditing = false;
+                    this.barEditItem.Caption = "查看";
+                    SetBarStatus();
+                }
                 MsgBox.ShowErrorMessage(er.Message, "初始化失败");
             }
         }
