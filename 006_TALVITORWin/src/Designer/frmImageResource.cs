@@ -464,7 +464,7 @@ namespace TALVITOR.Win.Designer
                     picImage.Image = null;
                     _imgIndex = 0;
                     lstImgIndex.Remove(newImageIndex);
-                    lstImage.Items.Remove(lstImage.SelectedItem);
+                    lstImage.Items.RemoveAt(lstImage.SelectedIndex);
                 }
             }
             catch (Exception err)
