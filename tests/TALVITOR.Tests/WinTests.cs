@@ -88,6 +88,27 @@ namespace TALVITOR.Tests
             Assert.True(v.OptionsView.ShowFooter);
         }
 
+        // Printing a list: equal cells at the end of a merged column are merged as well.
+        [Fact]
+        public void CLGrid_PrintMergesTheLastRunOfEqualCells()
+        {
+            DataTable set = new DataTable();
+            foreach (string c in "cfldcode,ccaption,cformat".Split(',')) set.Columns.Add(c);
+            foreach (string c in "icolpos,icolwidth,itextalign".Split(',')) set.Columns.Add(c, typeof(int));
+            foreach (string c in "bvisible,bsysflag,bfixed,bmergerow,bprint,bneedsum,bneedsubsum".Split(',')) set.Columns.Add(c, typeof(bool));
+            set.Rows.Add("cls", "分类", "", 1, 80, 1, true, false, false, true, true, false, false);
+            DataTable data = new DataTable();
+            data.Columns.Add("cls");
+            foreach (string v in new[] { "饮料", "零食", "零食" }) data.Rows.Add(v);
+
+            CLGrid grid = new CLGrid();
+            grid.MainView = new GridView();
+            grid.CreateGridColumns(set);
+            grid.DataSource = data;
+            TALVITOR.Report.RenderTable table = grid.ToRenderTable(false);
+            Assert.Equal(2, table[2, 0].SpanRowCount);
+        }
+
         [Fact]
         public void CLButtonEdit_ModesSwitchEditorAndFormat()
         {
