@@ -154,6 +154,20 @@ namespace TALVITOR.Tests
             Assert.NotNull(db.ExecuteScalar("select VALUE from USRGAIAPARAM where GRP_CODE='Audit' and ITEM_CODE='CurtailSJ'"));
         }
 
+        // The default account set cannot be deleted: without a backup step the refusal keeps the
+        // screen open instead of reporting the delete as done.
+        [Fact]
+        public void DBManager_DeleteOfTheDefaultAccountSetIsRefused()
+        {
+            using (frmDBManager f = new frmDBManager("delete"))
+            {
+                f.Show();
+                Get<CheckEdit>(f, "chkBackup").Checked = false;
+                Call(f, "btnEnter_Click", null, EventArgs.Empty);
+                Assert.True(f.Visible);
+            }
+        }
+
         [Fact]
         public void Grant_NewUserCopyingANewRoleIsInItAndOpensOnlyItsMenus()
         {
