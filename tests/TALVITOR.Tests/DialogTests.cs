@@ -277,6 +277,21 @@ namespace TALVITOR.Tests
             Assert.Equal(new Rectangle(40, 10, 200, 20), edit.Bounds);
         }
 
+        // A picture whose image the user clears is kept as an empty picture.
+        [Fact]
+        public void OtherItemProperty_PictureWithItsImageClearedIsAccepted()
+        {
+            CLPictureBox pic = new CLPictureBox { Image = new Bitmap(4, 4) };
+            using (frmDesignerOtherItemProperty f = new frmDesignerOtherItemProperty(pic))
+            {
+                f.Show();
+                Click(f, "btnClearImage");
+                Click(f, "btnEnter");
+                Assert.Equal(DialogResult.OK, f.DialogResult);
+            }
+            Assert.Null(pic.Image);
+        }
+
         [Fact]
         public void DesignerPanel_NewMenuButtonTakesItsMenuAndCaption()
         {
