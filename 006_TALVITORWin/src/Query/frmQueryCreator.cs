@@ -431,8 +431,8 @@ namespace TALVITOR.Win.Query
 
             // New query ids are requested only after every validation has passed.
             int iqryid = this._dalQuery.NewQueryId();
-            // The parent menu id must have at least two characters, otherwise Substring throws.
-            string subid = _parentMenuId.Substring(0, 2);
+            // Without a parent menu the subsystem code is taken from the combo.
+            string subid = _parentMenuId.Length == 0 ? this.csubid.GetKeyFromComboItem(this.csubid.Text) : _parentMenuId.Substring(0, 2);
 
             #endregion
 
