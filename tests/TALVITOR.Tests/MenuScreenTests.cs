@@ -74,6 +74,24 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void Grant_EditsAreSavedToTheAccountSetTheyWereMadeIn()
+        {
+            int id = DalDb.NewUser("g1", "x");
+            using (frmGrant f = new frmGrant())
+            {
+                TreeList tree = Get<TreeList>(f, "tlRoleAndUser");
+                tree.FocusedNode = tree.Nodes[1].Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single(n => Convert.ToInt32(n.Tag) == id);
+                Get<DataTable>(f, "_tblSysGrants").Rows.Find("1101")["read"] = "√";
+                // another account set picked with the edit pending; the save is answered Yes
+                Get<DevExpress.XtraBars.BarEditItem>(f, "barAccount").EditValue = "[002]其他";
+            }
+            DataTable menus;
+            UserEnum grade;
+            new Grant().LoadUserMenuList("001", id, "11", out menus, out grade);
+            Assert.Equal(new[] { "1101" }, menus.Rows.Cast<DataRow>().Select(m => m["cmenuid"].ToString()).ToArray());
+        }
+
+        [Fact]
         public void DataRight_IsSwitchedOnAndGrantedToAUser()
         {
             using (frmDataGrantControl f = new frmDataGrantControl())
@@ -92,6 +110,31 @@ namespace TALVITOR.Tests
                 Call(f, "SaveGrantDataItems");
             }
             Assert.Equal("01001", dal.LoadUserDataGrantList(7, "customer").Rows[0]["enumcodevalue"]);
+        }
+
+        [Fact]
+        public void DataRight_SwitchingAwayFromAnAllGrantKeepsTheItemGrants()
+        {
+            DataItemGrant dal = new DataItemGrant();
+            dal.ChangeGrantItemControlFlag("customer", true);
+            dal.ChangeGrantItemControlFlag("credit", true);
+            int id = DalDb.NewUser("dr2", "x");
+            dal.InsertUserDataGrant(id, "credit", "*", true, true);
+            dal.InsertUserDataGrant(id, "customer", "01001", true, true);
+            try
+            {
+                using (frmDataGrantAccredit f = new frmDataGrantAccredit(dal, id, "dr2", "credit"))
+                {
+                    Get<TALVITOR.Win.Forms.CLButtonEdit>(f, "cmbGrants").SelectedIndex = Get<List<string>>(f, "lstGrant").IndexOf("customer");
+                    Call(f, "SaveGrantDataItems");
+                }
+                Assert.Equal(new object[] { "01001" }, dal.LoadUserDataGrantList(id, "customer").Rows.Cast<DataRow>().Select(r => r["enumcodevalue"]).ToArray());
+            }
+            finally
+            {
+                dal.ChangeGrantItemControlFlag("customer", false);
+                dal.DeleteUserDataGrant(id, "credit");
+            }
         }
 
         [Fact]
