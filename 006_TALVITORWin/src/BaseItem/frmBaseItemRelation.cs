@@ -126,6 +126,7 @@ namespace TALVITOR.Win.BaseItem
                 barPrint.Visibility = barPrintview.Visibility = allowPrint ? BarItemVisibility.Always : BarItemVisibility.Never;
 
                 barExport.Visibility = allowExport ? BarItemVisibility.Always : BarItemVisibility.Never;
+                barExport.Enabled = allowExport;
             }
 
             //初始化参数
