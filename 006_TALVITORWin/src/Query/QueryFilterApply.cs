@@ -1101,7 +1101,10 @@ namespace TALVITOR.Win.Query
                 string gandSql = _dalQuery.GetDataGrandSql();
                 if (gandSql.Length > 0)
                 {
-                    filterSql.Append(" and ");
+                    if (filterSql.Length > 0)
+                    {
+                        filterSql.Append(" and ");
+                    }
                     filterSql.Append(gandSql);
                 }
 
