@@ -219,7 +219,7 @@ namespace TALVITOR.Win.POSControls
         /// <summary>
         /// Chooses the largest ladder step whose height fits in panelHeight. Returns true only when
         /// imageSize actually changed; it does not redraw. If even the smallest height is too tall,
-        /// or every height fits, the last step is used.
+        /// the first step is used; if every height fits, the last.
         /// </summary>
         public bool FitImageSizeToPanelHeight(int panelHeight)
         {
@@ -232,6 +232,7 @@ namespace TALVITOR.Win.POSControls
                 {
                     if (i <= 0)
                     {
+                        index = 0;
                         break;
                     }
                     index = i - 1;
