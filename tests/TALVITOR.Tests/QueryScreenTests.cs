@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using TALVITOR.DAL.Designer;
+using TALVITOR.DAL.Sys;
 using TALVITOR.DBUtility;
 using TALVITOR.Win.Common;
 using Xunit;
@@ -51,6 +52,47 @@ namespace TALVITOR.Tests
                 GridControl grid = (GridControl)f.Controls.Find("grid", true)[0];
                 Assert.Equal(3, grid.Controls.OfType<DataGridView>().Single().RowCount);
                 Assert.Equal("12", ((GridView)grid.MainView).Columns["SortIndex"].SummaryText);
+            }
+        }
+
+        [Fact]
+        public void DesignedReportWithADataScopeAndNoFilterShowsTheGrantedRows()
+        {
+            Query design = new Query();
+            int id = design.NewQueryId();
+            DataRow m = design.TblMain.NewRow();
+            m["iqryid"] = id; m["cqryname"] = "customers"; m["cqrycaption"] = "客户"; m["csubid"] = "39"; m["cprimarytable"] = "Customer"; m["icommandtype"] = 0;
+            design.TblMain.Rows.Add(m);
+            Item(design, id, 1, "CusCode")["bselect"] = true;
+            DataRow scope = Item(design, id, 2, "customer");
+            scope["cqryfield"] = "CusCode"; scope["cgroupby"] = "DataGrand"; scope["bvisible"] = false;
+            design.UpdateQuery();
+            int user = DalDb.NewUser("q1", "x");
+            DataItemGrant grants = new DataItemGrant();
+            grants.InsertUserDataGrant(user, "customer", "01001", true, true);
+            grants.ChangeGrantItemControlFlag("customer", true);
+            // data rights are in use once a department grant type exists
+            grants.ExecuteNonQuery("INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, refcode) VALUES ('dept', '部门', 'Department')");
+            LoginInformation.IsAdmin = false;
+            LoginInformation.LoginUserId = user;
+            try
+            {
+                using (Form f = FunHelper.BuildFormByCommand("3902", "客户", "TALVITOR.Win.Query.frmBaseQuery(customers,@subid)"))
+                {
+                    f.Show();
+                    Application.DoEvents();
+                    f.GetType().GetMethod("SearchQuery", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { true });
+                    Application.DoEvents();
+                    GridControl grid = (GridControl)f.Controls.Find("grid", true)[0];
+                    Assert.Equal(1, grid.Controls.OfType<DataGridView>().Single().RowCount);
+                }
+            }
+            finally
+            {
+                grants.ChangeGrantItemControlFlag("customer", false);
+                grants.ExecuteNonQuery("DELETE FROM sys_datagranttype WHERE dmgranttypecode='dept'");
+                LoginInformation.IsAdmin = true;
+                LoginInformation.LoginUserId = 1;
             }
         }
 
