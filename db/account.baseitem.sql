@@ -708,7 +708,7 @@ AS
 EXEC ts_GetInveBillPrice @InvCode, @FreeSql, @InvUnit, @CustomerCode, @PriceType, @Price OUTPUT
 GO
 
--- The name InventoryHelper.4 calls for the remaining price types (Price_7).
+-- The name InventoryHelper.PriceByType calls for the remaining price types (Price_7).
 CREATE PROCEDURE [什么名字1]
     @InvCode nvarchar(30), @FreeSql nvarchar(600), @InvUnit nvarchar(10), @CustomerCode nvarchar(50), @PriceType int,
     @Price decimal(18,6) OUTPUT
@@ -1004,7 +1004,7 @@ GO
 
 -- ---------------------------------------------------------------------------------------------
 -- Gifts, accessories, POS item lists, kitchen print, warehouses, images, multi-codes
--- (InventoryHelper.12)
+-- (InventoryHelper.PresentAndPos)
 -- ---------------------------------------------------------------------------------------------
 CREATE TABLE Inv_Present (
     Present_ID  int IDENTITY(1,1) NOT NULL PRIMARY KEY,
