@@ -829,19 +829,18 @@ namespace TALVITOR.Utility
                 if (style != "")
                 {
                     style = style.Substring(1);
-                    string[] array = style.Split(new char[]
+                    string[] positions = style.Split(new char[]
                     {
                         ','
                     });
-                    string[] array2 = array;
-                    for (int i = 0; i < array2.Length; i++)
+                    for (int i = 0; i < positions.Length; i++)
                     {
-                        string str = array2[i];
+                        string position = positions[i];
                         // The positions come from NewStyle, which already holds the earlier
                         // separators, so inserting in ascending order puts each one back at its
                         // original index. Example: NewStyle "ab|c|d" with "|" gives 2 and 4, and
                         // "xyzw" becomes "xy|zw" and then "xy|z|w".
-                        StrList = StrList.Insert(Convert.ToInt32(str), SplitString);
+                        StrList = StrList.Insert(Convert.ToInt32(position), SplitString);
                     }
                 }
                 result = StrList;
