@@ -20,7 +20,7 @@ namespace TALVITOR.Updater
 			bool isUpdate;
 			bool restartApplication;
 			Process[] processesByName;
-			Startup.SetupRunner.kLjw4iIsCLsZtxc4lksN0j();
+			Startup.SetupRunner.Run();
 			currentProcess = Process.GetCurrentProcess();
 			processesByName = Process.GetProcessesByName(currentProcess.ProcessName);
 			// The list includes this process, so a length above one means another copy is already
@@ -81,7 +81,7 @@ namespace TALVITOR.Updater
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void RunSetup()
 		{
-			Startup.SetupRunner.kLjw4iIsCLsZtxc4lksN0j();
+			Startup.SetupRunner.Run();
 		}
 	}
 }

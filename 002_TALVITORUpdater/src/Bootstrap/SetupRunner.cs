@@ -3,7 +3,7 @@ namespace Startup
 {
 	internal static class SetupRunner
 	{
-		internal static void kLjw4iIsCLsZtxc4lksN0j()
+		internal static void Run()
 		{
 		}
 	}
