@@ -469,8 +469,8 @@ namespace TALVITOR.DAL.BaseItem
                 string parentValue = EscapeSqlValue(parentPrimaryValue);
                 // EndGrade becomes 1 when no other key starts with the parent key plus at least
                 // one more character. For example, parent '01' stays 0 while '0101' exists.
-                bool flag = null == ExecuteScalar("SELECT TOP 1 * FROM " + _tableName + " WHERE " + _primarykey + " LIKE '" + parentValue + "_%'");
-                this.ExecuteNonQuery("UPDATE " + this._tableName + " SET EndGrade=" + (flag ? "1" : "0")
+                bool isEndGrade = null == ExecuteScalar("SELECT TOP 1 * FROM " + _tableName + " WHERE " + _primarykey + " LIKE '" + parentValue + "_%'");
+                this.ExecuteNonQuery("UPDATE " + this._tableName + " SET EndGrade=" + (isEndGrade ? "1" : "0")
                     + " WHERE " + this._primarykey + "='" + parentValue + "'");
             }
             // The parent's flag change is published as an update to the parent record.

@@ -159,9 +159,9 @@ namespace TALVITOR.DAL.Designer {
             if (cardCode.Length == 0) {
                 throw new Exception(NeatErpMsgConstant.PubArgNull);
             }
-            bool flag = this._tblMain.Columns.Contains(NeatErpFieldConstant.CEXPTYPE);
+            bool hasExpTypeColumn = this._tblMain.Columns.Contains(NeatErpFieldConstant.CEXPTYPE);
             StringBuilder sql = new StringBuilder();
-            sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_3 + (flag ? NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_4 : "") + NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_5);
+            sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_3 + (hasExpTypeColumn ? NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_4 : "") + NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_5);
             sql.Append(EscapeFormatLiteral(cardCode));
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_10);
             sql.Append(EscapeFormatLiteral(expressCompany));
@@ -199,7 +199,7 @@ namespace TALVITOR.DAL.Designer {
                 }
             }
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_17 + this.ServerTimeFunctionName);
-            if (flag) {
+            if (hasExpTypeColumn) {
                 sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_27);
             }
             sql.Append(NeatErpSPs.ExpressPrintMaintain_sp_D_ExpressPrintModule_29);

@@ -129,7 +129,7 @@ namespace TALVITOR.DAL.Designer
         return;
       // PackInfo FabCode fields are handled as a special kind: they are hidden in ADOX_COLUMNS,
       // get ItemRefType 3 when no reference is set, and count as user-defined.
-      bool flag = className == "PackInfo" && fldCode.StartsWith("FabCode");
+      bool isFabCode = className == "PackInfo" && fldCode.StartsWith("FabCode");
       StringBuilder stringBuilder = new StringBuilder();
       stringBuilder.Append("Update dat set ");
       if (changepara)
@@ -140,7 +140,7 @@ namespace TALVITOR.DAL.Designer
           stringBuilder.Append("'");
           stringBuilder.Append(UserDefine.EscapeSql(itemCaption));
           stringBuilder.Append("', ItemUserDefine = ");
-          stringBuilder.Append(flag || className == "C_Order" ? "1" : "0");
+          stringBuilder.Append(isFabCode || className == "C_Order" ? "1" : "0");
         }
         else
           stringBuilder.Append("null, ItemUserDefine = 0");
@@ -157,7 +157,7 @@ namespace TALVITOR.DAL.Designer
         stringBuilder.Append(", ItemRefType = 2");
       else if (refrenceList.Length > 0)
         stringBuilder.Append(", ItemRefType = 1");
-      else if (!flag)
+      else if (!isFabCode)
         stringBuilder.Append(", ItemRefType = 0");
       else
         stringBuilder.Append(", ItemRefType = 3");
@@ -182,7 +182,7 @@ namespace TALVITOR.DAL.Designer
         {
           stringBuilder.Append(UserDefine.EscapeSql(itemCaption));
           stringBuilder.Append("'");
-          if (flag)
+          if (isFabCode)
             stringBuilder.Append(", Pattern = null");
         }
         else
@@ -229,7 +229,7 @@ namespace TALVITOR.DAL.Designer
         {
           stringBuilder.Append(UserDefine.EscapeSql(itemCaption));
           stringBuilder.Append("'");
-          stringBuilder.Append(flag ? ", Visible = false" : ", Visible = true");
+          stringBuilder.Append(isFabCode ? ", Visible = false" : ", Visible = true");
         }
         else
         {
@@ -247,7 +247,7 @@ namespace TALVITOR.DAL.Designer
         stringBuilder.Append(", ItemRefType = 2");
       else if (refrenceList.Length > 0)
         stringBuilder.Append(", ItemRefType = 1");
-      else if (!flag)
+      else if (!isFabCode)
         stringBuilder.Append(", ItemRefType = 0");
       else
         stringBuilder.Append(", ItemRefType = 3");
