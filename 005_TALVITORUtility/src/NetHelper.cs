@@ -84,12 +84,12 @@ namespace TALVITOR.Utility
         /// <returns>True or False</returns>
         public static bool IsNetAddress(IPAddress ip)
         {
-            int num = ip.GetAddressBytes()[0];
+            int firstByte = ip.GetAddressBytes()[0];
             // Returns false for 127.x, 10.x, 172.16.x and 192.168.x addresses only; 172.17 to
             // 172.31 count as network addresses, and the bytes are read as IPv4 even for an IPv6
             // address.
-            if (((num == 0x7f) || (num == 10)) || ((num == 0xac) &&
-                (ip.GetAddressBytes()[1] == 0x10)) || ((num == 0xc0) && (ip.GetAddressBytes()[1] == 0xa8)))
+            if (((firstByte == 0x7f) || (firstByte == 10)) || ((firstByte == 0xac) &&
+                (ip.GetAddressBytes()[1] == 0x10)) || ((firstByte == 0xc0) && (ip.GetAddressBytes()[1] == 0xa8)))
             {
                 return false;
             }
