@@ -317,25 +317,24 @@ namespace TALVITOR.Updater
                 RunOnForm(delegate { pb.Maximum = (int)length; pb.Update(); });
                 byte[] btArray = new byte[fs.Length];
 
-                int bufferSize = (int)length;
-                int num = 0;
+                int readTotal = 0;
 
-                int iLen = bufferSize;
+                int iLen = (int)length;
 
                 int iSize = 0;
                 while (true) {
                     //按块读取，每次读到多少返回多少
-                    iSize = fs.Read(btArray, num, iLen);
+                    iSize = fs.Read(btArray, readTotal, iLen);
                     if (iSize == 0)
                         break;
                     //记录累积的大小
-                    num += iSize;
+                    readTotal += iSize;
 
                     RunOnForm(delegate { pb.Value += iSize; pb.Update(); });
                     //剩余多少
                     iLen -= iSize;
 
-                    fs2.Write(btArray, num - iSize, iSize);
+                    fs2.Write(btArray, readTotal - iSize, iSize);
                 }
                 fs2.Close();
                 fs.Close();
@@ -510,26 +509,25 @@ namespace TALVITOR.Updater
                 RunOnForm(delegate { pb.Maximum = (int)length; });
                 byte[] btArray = new byte[fs.Length];
 
-                int bufferSize = (int)length;
-                int num = 0;
+                int readTotal = 0;
 
-                int iLen = bufferSize;
+                int iLen = (int)length;
 
                 int iSize = 0;
                 while (true) {
                     //按块读取，每次读到多少返回多少
-                    iSize = fs.Read(btArray, num, iLen);
+                    iSize = fs.Read(btArray, readTotal, iLen);
                     if (iSize == 0)
                         break;
 
                     //记录累积的大小
-                    num += iSize;
+                    readTotal += iSize;
 
                     RunOnForm(delegate { pb.Value += iSize; pb.Update(); });
                     //剩余多少
                     iLen -= iSize;
 
-                    fs2.Write(btArray, num - iSize, iSize);
+                    fs2.Write(btArray, readTotal - iSize, iSize);
                 }
                 if (updateid > 0) {
                     String _ReadNoteString = ReadStringFromFileStream(fs2);
