@@ -70,17 +70,17 @@ namespace TALVITOR.DAL.Designer
     [MethodImpl(MethodImplOptions.NoInlining)]
     public DataRow LoadUserDefineByTableName(string tableName, string itemName)
     {
-      string str = string.Empty;
+      string className = string.Empty;
       string lowerName = tableName.ToLower();
       if (lowerName == "s_palletcarton_a")
-        str = "PackInfo";
+        className = "PackInfo";
       else if (lowerName == "b_item")
-        str = "B_Item";
+        className = "B_Item";
       // Only the two mapped tables have field definitions here; any other table name returns null
       // without querying.
-      if (str == string.Empty)
+      if (className == string.Empty)
         return null;
-      DataTable dataTable = this.ExecuteTable("Select * from S_DataDefine where  className = '" + str + "' and Column_Name = '" + UserDefine.EscapeSql(itemName) + "'");
+      DataTable dataTable = this.ExecuteTable("Select * from S_DataDefine where  className = '" + className + "' and Column_Name = '" + UserDefine.EscapeSql(itemName) + "'");
       return dataTable.Rows.Count == 0 ? null : dataTable.Rows[0];
     }
 
