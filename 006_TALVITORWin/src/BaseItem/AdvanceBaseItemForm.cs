@@ -843,19 +843,19 @@ namespace TALVITOR.Win.BaseItem
                 //加判断是否要显示停用的项目
                 if (chkIncludeStopItem.Enabled && !chkIncludeStopItem.Checked)
                 {
-                    bool flag = false;
+                    bool excludeStopItems = false;
                     if (rgAuditing.Enabled)
                     {
                         if (TypeConvert.ToInt(rgAuditing.EditValue) == 1)
                         {
-                            flag = true;
+                            excludeStopItems = true;
                         }
                     }
                     else
                     {
-                        flag = true;
+                        excludeStopItems = true;
                     }
-                    if (flag)
+                    if (excludeStopItems)
                     {
                         if (sbFilterSql.Length > 0)
                         {
