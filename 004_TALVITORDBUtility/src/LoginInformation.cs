@@ -15,7 +15,7 @@ namespace TALVITOR.DBUtility
         /// <summary>
         /// Starts at grade value 1 until login assigns the real grade.
         /// </summary>
-        public static TALVITOR.Entity.UserEnum UserGrade = (TALVITOR.Entity.UserEnum)1;
+        public static TALVITOR.Entity.UserEnum UserGrade = TALVITOR.Entity.UserEnum.Normal;
         public static bool IsEveryOne = false;
         public static string LoginUserShowName;
         public static string LoginUserCode;
