@@ -528,10 +528,10 @@ namespace TALVITOR.Utility
                 return "";
             try
             {
-                string result2 = Convert.ToString(Str);
+                string text = Convert.ToString(Str);
                 // Empty text is not passed to Decrypt. Any exception from Decrypt yields "".
-                if (result2.Length > 0)
-                    result = DEncrypt.DEncrypt.Decrypt(result2);
+                if (text.Length > 0)
+                    result = DEncrypt.DEncrypt.Decrypt(text);
                 else
                     result = string.Empty;
             }
@@ -553,10 +553,10 @@ namespace TALVITOR.Utility
                 return "";
             try
             {
-                string result2 = Convert.ToString(Str);
+                string text = Convert.ToString(Str);
                 // Empty text is not passed to Encrypt. Any exception from Encrypt yields "".
-                if (result2.Length > 0)
-                    result = DEncrypt.DEncrypt.Encrypt(result2);
+                if (text.Length > 0)
+                    result = DEncrypt.DEncrypt.Encrypt(text);
                 else
                     result = string.Empty;
             }
