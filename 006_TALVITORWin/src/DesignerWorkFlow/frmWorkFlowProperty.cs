@@ -278,11 +278,12 @@ namespace TALVITOR.Win.DesignerWorkFlow
 				{
 					throw new Exception("请先打开流程！");
 				}
+				DataTable tblData;
 				if (dalFlow.FlowType != Entity.WorkFlowType.MY_DESKTOP)
 				{
 					#region 载入可用模块
 					DAL.Sys.MenuItem dalModule = new DAL.Sys.MenuItem();
-					DataTable tblData = dalModule.LoadModule(false);
+					tblData = dalModule.LoadModule(false);
 					// The blank first entry lets a general flow have no controlling module.
 					this.txtSub.Items.Add("");
 					foreach (DataRow dr in tblData.Rows)
@@ -292,38 +293,27 @@ namespace TALVITOR.Win.DesignerWorkFlow
 						this.txtSub.Items.Add("[" + dr["cmenuid"].ToString() + "]" + dr["cmenuname"].ToString());
 					}
 					#endregion
-					#region 载入用户和角色数据
-					DAL.User.UserInfo dalUser = new TALVITOR.DAL.User.UserInfo();
-					tblData = dalUser.LoadUsers(true);
-					foreach (DataRow dr in tblData.Rows)
-					{
-						this.txtUser.Items.Add("[" + dr["iuserid"].ToString() + "]" + dr["cusername"].ToString());
-					}
-					tblData = dalUser.LoadRoles();
-					foreach (DataRow dr in tblData.Rows)
-					{
-						this.txtRole.Items.Add("[" + dr["crolecode"].ToString() + "]" + dr["crolename"].ToString());
-					}
-					#endregion
 				}
 				else
 				{
 					// Desktop flows have no style or module choice, so the module list stays unloaded.
 					this.rbStyle.Visible = false;
 					this.txtSub.Visible = false;
-					// The user and role lists still load so an existing owner can be shown and kept.
-					DAL.User.UserInfo dalUser = new TALVITOR.DAL.User.UserInfo();
-					DataTable tblData = dalUser.LoadUsers(true);
-					foreach (DataRow dr in tblData.Rows)
-					{
-						this.txtUser.Items.Add("[" + dr["iuserid"].ToString() + "]" + dr["cusername"].ToString());
-					}
-					tblData = dalUser.LoadRoles();
-					foreach (DataRow dr in tblData.Rows)
-					{
-						this.txtRole.Items.Add("[" + dr["crolecode"].ToString() + "]" + dr["crolename"].ToString());
-					}
 				}
+				// Both kinds of flow load the user and role lists, so an existing owner can be shown and kept.
+				#region 载入用户和角色数据
+				DAL.User.UserInfo dalUser = new TALVITOR.DAL.User.UserInfo();
+				tblData = dalUser.LoadUsers(true);
+				foreach (DataRow dr in tblData.Rows)
+				{
+					this.txtUser.Items.Add("[" + dr["iuserid"].ToString() + "]" + dr["cusername"].ToString());
+				}
+				tblData = dalUser.LoadRoles();
+				foreach (DataRow dr in tblData.Rows)
+				{
+					this.txtRole.Items.Add("[" + dr["crolecode"].ToString() + "]" + dr["crolename"].ToString());
+				}
+				#endregion
 
 				if (addNew)
 				{
