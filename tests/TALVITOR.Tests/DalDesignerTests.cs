@@ -295,6 +295,16 @@ namespace TALVITOR.Tests
             Assert.Contains(id, new WorkFlowApply(WorkFlowType.MY_DESKTOP).LoadWorkFlowList(2, false).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["FLOW_ID"])));
         }
 
+        // 流程设计's 删除流程 takes the flow itself away, not only its steps.
+        [Fact]
+        public void WorkFlow_DeleteRemovesTheFlowsMainRow()
+        {
+            WorkFlow wf = new WorkFlow(WorkFlowType.Normal);
+            int id = wf.AddNewWorkFlow("待删流程", "", 1, 0, "", true);
+            wf.DeleteWorkFlow(id);
+            Assert.Null(ScalarOf("SELECT FlowId FROM FlowMainType WHERE FlowId=" + id));
+        }
+
         // Receivers saved as the template screen saves them reopen with its column names, and the
         // template's message reaches each of them once, however often it is made.
         [Fact]

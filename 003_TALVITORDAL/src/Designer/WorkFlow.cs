@@ -328,6 +328,7 @@ namespace TALVITOR.DAL.Designer
                 ExecuteNonQuery("DELETE FROM FlowItemType WHERE FlowId = " + flowId.ToString());
                 // Import parameters belonging to the flow are removed together with its steps.
                 ExecuteNonQuery("DELETE FROM FlowImportParams WHERE FlowId = " + flowId.ToString());
+                ExecuteNonQuery("DELETE FROM FlowMainType WHERE FlowId = @FlowId", CommandType.Text, new SqlParameter[] { new SqlParameter("@FlowId", flowId) });
 
                 base.CommitTran();
 
