@@ -63,6 +63,39 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void QueryApply_DataScopeHoldsForEveryRowColumnFilterGroup()
+        {
+            _db.ExecuteNonQuery("INSERT INTO Customer (CusCode, CusName, GroupCode) VALUES ('01002', '华北批发', '01')"
+                + " INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, cPrimaryFactTable) VALUES (921, 'cusrows', '39', '客户', 'Customer')"
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, bselect) VALUES (921, 1, 'CusCode', 'CusCode', 1)"
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, cgroupby, bvisible) VALUES (921, 2, 'customer', 'CusCode', 'DataGrand', 0)"
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, cgroupby, cfilter0, cValue2) VALUES (921, 3, 'cusrow', 'CusCode', 'Row', '= ''01002''', '= ''01001''')");
+            int user = DalDb.NewUser("qr", "x");
+            TALVITOR.DAL.Sys.DataItemGrant grants = new TALVITOR.DAL.Sys.DataItemGrant();
+            grants.InsertUserDataGrant(user, "customer", "01001", true, true);
+            grants.ChangeGrantItemControlFlag("customer", true);
+            // data rights are in use once a department grant type exists
+            grants.ExecuteNonQuery("INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, refcode) VALUES ('dept', '部门', 'Department')");
+            LoginInformation.IsAdmin = false;
+            LoginInformation.LoginUserId = user;
+            try
+            {
+                QueryApply qa = new QueryApply();
+                qa.LoadQuery("cusrows", "39");
+                qa.CreateSelectSql(true);
+                DataTable t = qa.ExecuteTable(string.Format(qa.SelectSqlString, qa.CreateFilterSql(FilterPart.Both), ""));
+                Assert.Equal(new[] { "01001" }, ToArray(t, 0));
+            }
+            finally
+            {
+                grants.ChangeGrantItemControlFlag("customer", false);
+                grants.ExecuteNonQuery("DELETE FROM sys_datagranttype WHERE dmgranttypecode='dept'");
+                LoginInformation.IsAdmin = true;
+                LoginInformation.LoginUserId = 1;
+            }
+        }
+
+        [Fact]
         public void QueryDataAsync_ReturnsRowsInChunksAndTheRestOnCompletion()
         {
             List<int> chunks = new List<int>();

@@ -1035,8 +1035,8 @@ namespace TALVITOR.DAL.Designer
             }
 
             // Only the combined Row/Column filter carries the data-grant condition. It is AND-ed
-            // after the OR groups without extra parentheses, so AND binds tighter than the
-            // preceding ORs.
+            // after the OR groups, which are put in parentheses first so that it holds for every
+            // group.
             if (filterPart == FilterPart.Both)
             {
                 string datagrantSql = this.GetDataGrandSql();
@@ -1044,7 +1044,8 @@ namespace TALVITOR.DAL.Designer
                 {
                     if (sb.Length > 0)
                     {
-                        sb.Append(" and ");
+                        sb.Insert(0, "(");
+                        sb.Append(") and ");
                     }
                     sb.Append(datagrantSql);
                 }
