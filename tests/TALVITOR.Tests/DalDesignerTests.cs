@@ -60,6 +60,10 @@ namespace TALVITOR.Tests
             Assert.Equal("年度", p.ItemName);
             Assert.Equal("2024", p.ItemValue);
             Assert.Equal("2", p.ParaType);
+
+            // the designer's instance loads the copy in place of its own query
+            q.LoadQuery(copyId);
+            Assert.Equal(copyId, Convert.ToInt32(Assert.Single(q.TblMain.Rows.Cast<DataRow>())["iqryid"]));
         }
 
         [Fact]

@@ -219,8 +219,9 @@ namespace TALVITOR.DAL.Designer
 		/// </summary>
 		public void LoadQuery(int qryId)
 		{
-			// Fill adds to the same dataset, so rows already loaded that share a key are refreshed
-			// and the others stay in the tables.
+			// The tables are emptied first (schema and keys stay), so only this query's rows are
+			// left in them.
+			this.dataSet.Clear();
 			this.dataAdapter.SelectCommand.Parameters[0].Value = qryId;
             this._daItem.SelectCommand.Parameters[0].Value = qryId;
             this._daTable.SelectCommand.Parameters[0].Value = qryId;
