@@ -107,11 +107,12 @@ namespace TALVITOR.DBUtility
             if (ConnectStringCache.ContainsKey(key))
             {
                 string connStr = ConnectStringCache[key] as string;
-                // Only a database name wrapped in braces is swapped. A cached string containing
-                // "{Main}", with GetDBName giving "Main" and dbName "Test", becomes "{Test}". If
-                // the cached string has no braced name, it comes back unchanged. The cached copy
-                // itself is never altered.
+                // A database name wrapped in braces is swapped: a cached string containing
+                // "{Main}", with GetDBName giving "Main" and dbName "Test", becomes "{Test}". So is
+                // the name after "DataBase=", where the SQL Server and MySQL strings built here
+                // hold it. The cached copy itself is never altered.
                 connStr = connStr.Replace("{" + GetDBName(dbType) + "}", "{" + dbName + "}");
+                connStr = connStr.Replace("DataBase=" + GetDBName(dbType), "DataBase=" + dbName);
                 return connStr;
             }
             return string.Empty;

@@ -29,6 +29,8 @@ namespace TALVITOR.Tests
             Assert.Equal("srv,1500", b.DataSource);
             Assert.Equal("sa", b.UserID);
             Assert.Equal("db1", b.InitialCatalog);
+            // The same server's string for another database, as frmDBManager asks for master.
+            Assert.Equal("Server=srv,1500;User=sa;Password=pw;DataBase=master", PubConstant.GetConnectionString(DatabaseType.Report, "master"));
         }
 
         [Fact]
