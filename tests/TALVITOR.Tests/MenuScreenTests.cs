@@ -318,5 +318,29 @@ namespace TALVITOR.Tests
             Assert.NotEqual(DialogResult.OK, confirm("ap2", "a2"));
             Assert.NotEqual(DialogResult.OK, confirm("ap1", "bad"));
         }
+
+        // 流程设计: an item deleted on the canvas is offered for saving when the flow is left.
+        [Fact]
+        public void DesignerWorkFlow_DeletedItemIsSavedOnLeavingTheFlow()
+        {
+            TALVITOR.DAL.Designer.WorkFlow design = new TALVITOR.DAL.Designer.WorkFlow(WorkFlowType.MY_DESKTOP);
+            int id = design.AddNewWorkFlow("删除项目", "", 1, 0, "", true);
+            design.LoadWorkFlow(id);
+            DataRow row = design.TblItem.NewRow();
+            row["iflowid"] = id; row["iitemid"] = 1; row["citemsection"] = "F"; row["iitemtype"] = 1;
+            row["icox"] = 10; row["icoy"] = 10; row["iwidth"] = 80; row["iheight"] = 2;
+            design.TblItem.Rows.Add(row);
+            design.UpdateData();
+            using (TALVITOR.Win.DesignerWorkFlow.frmDesignerWorkFlow f = new TALVITOR.Win.DesignerWorkFlow.frmDesignerWorkFlow(WorkFlowType.MY_DESKTOP, id))
+            {
+                Call(f, "LoadFlow");
+                TALVITOR.Win.DesignerHost.DesignerPanel canvas = Get<TALVITOR.Win.DesignerHost.DesignerPanel>(f, "dsgFlow");
+                canvas.SelectControl(canvas.GetControl("label_1"));
+                canvas.RemoveSelectedItem();
+                Assert.Equal(true, Call(f, "TrySaveFlow"));
+            }
+            design.LoadWorkFlow(id);
+            Assert.Equal(0, design.TblItem.Rows.Count);
+        }
     }
 }

@@ -1276,6 +1276,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
                     }
                 }
             }
+            _hasChangeItem = true;
         }
         /// <summary>
         /// 设置项目属性
