@@ -418,6 +418,26 @@ namespace TALVITOR.Tests
             File.Delete(Path.Combine(helper.LocalDirectory, "9301" + Path.GetExtension(file)));
         }
 
+        // A resource queued while a timer pass holds the queue is added once the pass is over.
+        [Fact]
+        public void UploadFtpResourceFileAsync_WaitsForTheTimerPass()
+        {
+            string file = Path.GetTempFileName();
+            FTPHelper helper = new FTPHelper();
+            helper.LoadUploadTaskFromFile();
+            int before = helper.UploadTaskQueue.Count;
+            System.Threading.Tasks.Task queued;
+            lock (helper)
+            {
+                queued = System.Threading.Tasks.Task.Run(() => helper.UploadFtpResourceFileAsync(9302, "card", "", file, 0));
+                Assert.False(queued.Wait(2000));
+            }
+            queued.Wait();
+            Assert.Equal(before + 1, helper.UploadTaskQueue.Count);
+            File.Delete(file);
+            File.Delete(Path.Combine(helper.LocalDirectory, "9302" + Path.GetExtension(file)));
+        }
+
         private static void When(Action<Form> act)
         {
             Timer t = new Timer { Interval = 50 };

@@ -518,7 +518,11 @@ namespace TALVITOR.Win.FTP
             // 本地文件存为 图片ID.扩展名 备用
             localFileName = CopyLocalFile(localFileName, resouceId, sExentsion, buildThumbnailImageWidth);
             FtpUploadTaskItem task = new FtpUploadTaskItem(sRemoteDirectory, localFileName);
-            UploadTaskQueue.Enqueue(task);//加入列队
+            // The timer pass dequeues and re-enqueues on a thread-pool thread under this lock.
+            lock (this)
+            {
+                UploadTaskQueue.Enqueue(task);//加入列队
+            }
         }
         /// <summary>
         /// 将文件集加入上传任务队列
@@ -528,9 +532,12 @@ namespace TALVITOR.Win.FTP
         {
             // UploadTaskQueue must already exist (after a load or an async upload). Otherwise this
             // throws NullReferenceException.
-            foreach (FtpUploadTaskItem task in lstUploadTaskItem)
+            lock (this)
             {
-                UploadTaskQueue.Enqueue(task);
+                foreach (FtpUploadTaskItem task in lstUploadTaskItem)
+                {
+                    UploadTaskQueue.Enqueue(task);
+                }
             }
         }
         /// <summary>
