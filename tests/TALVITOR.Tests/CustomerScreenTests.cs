@@ -124,6 +124,38 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void Customer_NonAdminSeesOnlyTheCustomersOfTheGrantedClass()
+        {
+            db.ExecuteNonQuery("insert into Customer (CusCode, CusName, GroupCode, iauditing, bstopflag) values ('01101', N'批发三号', '01', 1, 0)");
+            db.ExecuteNonQuery("insert into Customer (CusCode, CusName, GroupCode, iauditing, bstopflag) values ('02101', N'零售三号', '02', 1, 0)");
+            // the query's data-grant item limits the list by class; data rights are in use once a department grant type exists
+            db.ExecuteNonQuery("insert into sys_datagranttype (dmgranttypecode, dmgranttypename, dmisadminsetallow, refcode, dmdatatableidfield) values ('cusclass', N'客户分类', 1, 'customerclass', 'cuscode')");
+            db.ExecuteNonQuery("insert into sys_datagranttype (dmgranttypecode, dmgranttypename, refcode) values ('dept', N'部门', 'Department')");
+            db.ExecuteNonQuery("insert into qrydict_detail (iqryid, iindex, cfldcode, ccaption, cqryfield, ctblcode, cgroupby) values (801, 6, 'cusclass', N'客户分类', 'GroupCode', 'Customer', 'DataGrand')");
+            int user = DalDb.NewUser("c21", "x");
+            db.ExecuteNonQuery("insert into sys_usergrant (userid, granttypecode, enumcodevalue) values (" + user + ", 'cusclass', '02')");
+            LoginInformation.IsAdmin = false;
+            LoginInformation.LoginUserId = user;
+            try
+            {
+                using (frmCustomer f = new frmCustomer("2101"))
+                {
+                    f.Show();
+                    DataRow[] rows = Rows(f).Select();
+                    Assert.Contains(rows, r => (string)r["CusCode"] == "02101");
+                    Assert.All(rows, r => Assert.Equal("02", r["GroupCode"]));
+                }
+            }
+            finally
+            {
+                db.ExecuteNonQuery("delete from qrydict_detail where iqryid=801 and iindex=6");
+                db.ExecuteNonQuery("delete from sys_datagranttype where dmgranttypecode in ('cusclass', 'dept')");
+                LoginInformation.IsAdmin = true;
+                LoginInformation.LoginUserId = 1;
+            }
+        }
+
+        [Fact]
         public void ClassPickList_ListsTheClassesAndReturnsThePickedOne()
         {
             using (frmReferenceBaseItem f = new frmReferenceBaseItem("customerclass", string.Empty))

@@ -834,6 +834,15 @@ namespace TALVITOR.Win.BaseItem
                     }
                     sbFilterSql.Append(((CommonBaseItem)this._dalBase).DataGrantFilterSql);
                 }
+                // Non-admins also see only the rows the query's data-grant items allow (DataGrand).
+                if (this._filterDataGrant.Length > 0)
+                {
+                    if (sbFilterSql.Length > 0)
+                    {
+                        sbFilterSql.Append(" and ");
+                    }
+                    sbFilterSql.Append(this._filterDataGrant);
+                }
                 // The root node (level 0) shows everything. Deeper nodes restrict the rows to
                 // their category code prefix.
                 if (lstParentColumns.Count > 0 && tlView.FocusedNode.Level > 0)
