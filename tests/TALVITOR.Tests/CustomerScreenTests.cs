@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTreeList;
@@ -150,6 +151,29 @@ namespace TALVITOR.Tests
             {
                 db.ExecuteNonQuery("delete from qrydict_detail where iqryid=801 and iindex=6");
                 db.ExecuteNonQuery("delete from sys_datagranttype where dmgranttypecode in ('cusclass', 'dept')");
+                LoginInformation.IsAdmin = true;
+                LoginInformation.LoginUserId = 1;
+            }
+        }
+
+        [Fact]
+        public void Customer_NonAdminWithoutPrintGrantHasNoPrintOrExport()
+        {
+            db.ExecuteNonQuery("insert into sys_datagranttype (dmgranttypecode, dmgranttypename, dmisadminsetallow) values ('print', N'打印', 1)");
+            LoginInformation.IsAdmin = false;
+            LoginInformation.LoginUserId = DalDb.NewUser("c22", "x");
+            try
+            {
+                using (frmCustomer f = new frmCustomer("2101"))
+                {
+                    f.Show();
+                    Assert.Equal(BarItemVisibility.Never, Get<BarItem>(f, "barPrint").Visibility);
+                    Assert.False(Get<BarItem>(f, "barExport").Enabled);
+                }
+            }
+            finally
+            {
+                db.ExecuteNonQuery("delete from sys_datagranttype where dmgranttypecode='print'");
                 LoginInformation.IsAdmin = true;
                 LoginInformation.LoginUserId = 1;
             }

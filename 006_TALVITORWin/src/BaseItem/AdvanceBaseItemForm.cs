@@ -750,8 +750,11 @@ namespace TALVITOR.Win.BaseItem
             _dalQuery.CreateSelectSql(false);
             if (!LoginInformation.IsAdmin)
             {
-                bool canUsePrint = false, isCompleteControl = false;
-                _dalQuery.CheckPrintDataGrant(LoginInformation.LoginUserId, ref canUsePrint, ref isCompleteControl);
+                bool canUsePrint = false, canExport = false;
+                _dalQuery.CheckPrintDataGrant(LoginInformation.LoginUserId, ref canUsePrint, ref canExport);
+                this.barPrint.Visibility = canUsePrint ? BarItemVisibility.Always : BarItemVisibility.Never;
+                this.barExport.Visibility = canExport ? BarItemVisibility.Always : BarItemVisibility.Never;
+                this.barExport.Enabled = canExport;
                 // For non-admin users, the data permission filter and the print permission are
                 // loaded from the query definition.
                 this._filterDataGrant = _dalQuery.GetDataGrandSql();
