@@ -146,6 +146,13 @@ namespace TALVITOR.Tests
                     Assert.Contains(rows, r => (string)r["CusCode"] == "02101");
                     Assert.All(rows, r => Assert.Equal("02", r["GroupCode"]));
                 }
+                using (frmCustomerSmp f = new frmCustomerSmp("2102"))
+                {
+                    f.Show();
+                    DataRow[] rows = Rows(f).Select();
+                    Assert.Contains(rows, r => (string)r["CusCode"] == "02101");
+                    Assert.All(rows, r => Assert.Equal("02", r["GroupCode"]));
+                }
             }
             finally
             {

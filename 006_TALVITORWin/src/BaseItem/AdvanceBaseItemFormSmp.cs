@@ -1828,9 +1828,9 @@ namespace TALVITOR.Win.BaseItem
             {
                 bool checkPrintBtnGrant = false;
                 bool checkRowidDataGrant = false;
-                // The out values are not used here. Only the row-level data grant filter obtained
-                // on the next line is kept for non-admin users.
+                // The row-level data grant filter is built here, before the first CreateSelectSql.
                 _dalQuery.CheckPrintDataGrant(LoginInformation.LoginUserId,ref checkPrintBtnGrant,ref checkRowidDataGrant);
+                _dalQuery.CreateDataGrandSql();
                 _filterDataGrant = _dalQuery.GetDataGrandSql();
             }
             
@@ -1908,6 +1908,15 @@ namespace TALVITOR.Win.BaseItem
                         sbFilterSql.Append(" and ");
                     }
                     sbFilterSql.Append((_dalBase as DAL.BaseItem.CommonBaseItem).DataGrantFilterSql);
+                }
+                // Non-admins also see only the rows the query's data-grant items allow (DataGrand).
+                if (_filterDataGrant.Length > 0)
+                {
+                    if (sbFilterSql.Length > 0)
+                    {
+                        sbFilterSql.Append(" and ");
+                    }
+                    sbFilterSql.Append(_filterDataGrant);
                 }
 
                 // Only nodes below the root level narrow the grid. A root node shows all rows.
