@@ -177,6 +177,12 @@ namespace TALVITOR.Tests
                     Assert.Equal(BarItemVisibility.Never, Get<BarItem>(f, "barPrint").Visibility);
                     Assert.False(Get<BarItem>(f, "barExport").Enabled);
                 }
+                using (frmCustomerSmp f = new frmCustomerSmp("2102"))
+                {
+                    f.Show();
+                    Assert.Equal(BarItemVisibility.Never, Get<BarItem>(f, "barPrint").Visibility);
+                    Assert.False(Get<BarItem>(f, "barExport").Enabled);
+                }
             }
             finally
             {

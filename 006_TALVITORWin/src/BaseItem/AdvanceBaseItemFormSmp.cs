@@ -1827,9 +1827,12 @@ namespace TALVITOR.Win.BaseItem
             if(!LoginInformation.IsAdmin)
             {
                 bool checkPrintBtnGrant = false;
-                bool checkRowidDataGrant = false;
+                bool checkExportBtnGrant = false;
+                _dalQuery.CheckPrintDataGrant(LoginInformation.LoginUserId,ref checkPrintBtnGrant,ref checkExportBtnGrant);
+                barPrint.Visibility = checkPrintBtnGrant ? BarItemVisibility.Always : BarItemVisibility.Never;
+                barExport.Visibility = checkExportBtnGrant ? BarItemVisibility.Always : BarItemVisibility.Never;
+                barExport.Enabled = checkExportBtnGrant;
                 // The row-level data grant filter is built here, before the first CreateSelectSql.
-                _dalQuery.CheckPrintDataGrant(LoginInformation.LoginUserId,ref checkPrintBtnGrant,ref checkRowidDataGrant);
                 _dalQuery.CreateDataGrandSql();
                 _filterDataGrant = _dalQuery.GetDataGrandSql();
             }
