@@ -287,5 +287,27 @@ namespace TALVITOR.Tests
             Assert.Contains("行条目已经存在", message);
             Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("select count(*) from CusInvPrice where CusCode='09002'")));
         }
+
+        [Fact]
+        public void CustomerPrice_StaysOnTheNodeWithTheEditsWhenTheSaveIsRefused()
+        {
+            db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09003', '001', 2, '', '2026-01-01', '2099-12-31', 1)");
+            db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09003', '002', 2, '', '2026-01-01', '2099-12-31', 2)");
+            using (frmCustomerPrice f = new frmCustomerPrice("2105"))
+            {
+                f.Show();
+                Get<CLRadioGroup>(f, "rbMode").SelectedIndex = 1;
+                TreeList tl = Get<TreeList>(f, "tlParent");
+                TreeListNode first = tl.AppendNode(null, null);
+                tl.AppendNode(null, null);
+                GridView gv = (GridView)Get<GridControl>(f, "grid").MainView;
+                int row = Enumerable.Range(0, gv.RowCount).Single(i => gv.GetRowCellDisplayText(i, "CusCode") == "09003" && gv.GetRowCellDisplayText(i, "InvCode") == "002");
+                gv.SetRowCellValue(row, "InvCode", "001");
+                tl.FocusedNode = tl.Nodes[1];
+                Assert.Same(first, tl.FocusedNode);
+                Assert.NotNull(Rows(f).GetChanges());
+            }
+            Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("select count(*) from CusInvPrice where CusCode='09003' and InvCode='002'")));
+        }
     }
 }

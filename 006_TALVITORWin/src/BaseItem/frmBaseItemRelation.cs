@@ -602,12 +602,13 @@ namespace TALVITOR.Win.BaseItem
                 //保存
                 if (!TrySaveItem(false))
                 {
-                    e.CanFocus = true;
+                    e.CanFocus = false;
                     return;
                 }
             }
             catch (Exception exc)
             {
+                e.CanFocus = false;
                 MsgBox.ShowErrorMessage(exc.Message, this.Text);
             }
         }
