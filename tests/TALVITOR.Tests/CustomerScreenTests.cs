@@ -139,19 +139,15 @@ namespace TALVITOR.Tests
             LoginInformation.LoginUserId = user;
             try
             {
-                using (frmCustomer f = new frmCustomer("2101"))
+                foreach (Func<Form> open in new Func<Form>[] { () => new frmCustomer("2101"), () => new frmCustomerSmp("2102") })
                 {
-                    f.Show();
-                    DataRow[] rows = Rows(f).Select();
-                    Assert.Contains(rows, r => (string)r["CusCode"] == "02101");
-                    Assert.All(rows, r => Assert.Equal("02", r["GroupCode"]));
-                }
-                using (frmCustomerSmp f = new frmCustomerSmp("2102"))
-                {
-                    f.Show();
-                    DataRow[] rows = Rows(f).Select();
-                    Assert.Contains(rows, r => (string)r["CusCode"] == "02101");
-                    Assert.All(rows, r => Assert.Equal("02", r["GroupCode"]));
+                    using (Form f = open())
+                    {
+                        f.Show();
+                        DataRow[] rows = Rows(f).Select();
+                        Assert.Contains(rows, r => (string)r["CusCode"] == "02101");
+                        Assert.All(rows, r => Assert.Equal("02", r["GroupCode"]));
+                    }
                 }
             }
             finally
@@ -171,17 +167,14 @@ namespace TALVITOR.Tests
             LoginInformation.LoginUserId = DalDb.NewUser("c22", "x");
             try
             {
-                using (frmCustomer f = new frmCustomer("2101"))
+                foreach (Func<Form> open in new Func<Form>[] { () => new frmCustomer("2101"), () => new frmCustomerSmp("2102") })
                 {
-                    f.Show();
-                    Assert.Equal(BarItemVisibility.Never, Get<BarItem>(f, "barPrint").Visibility);
-                    Assert.False(Get<BarItem>(f, "barExport").Enabled);
-                }
-                using (frmCustomerSmp f = new frmCustomerSmp("2102"))
-                {
-                    f.Show();
-                    Assert.Equal(BarItemVisibility.Never, Get<BarItem>(f, "barPrint").Visibility);
-                    Assert.False(Get<BarItem>(f, "barExport").Enabled);
+                    using (Form f = open())
+                    {
+                        f.Show();
+                        Assert.Equal(BarItemVisibility.Never, Get<BarItem>(f, "barPrint").Visibility);
+                        Assert.False(Get<BarItem>(f, "barExport").Enabled);
+                    }
                 }
             }
             finally
