@@ -203,6 +203,9 @@ namespace TALVITOR.Tests
             Assert.Equal(230m, pa.PageWidth);
             Assert.Equal("[单号]", pa.tblReportItem.Rows[0]["itemtext"]);
             Assert.False(pa.LoadExpressPrintModule("none"));
+            Assert.False(pa.HadPrintedOrder("快递", "PO1"));
+            pa.InsertPrintLog("快递", "PO1", "admin");
+            Assert.True(pa.HadPrintedOrder("快递", "PO1"));
         }
 
         [Fact]

@@ -114,7 +114,7 @@ namespace TALVITOR.DAL.Designer
 
         public bool HadPrintedOrder(string type, string ordercode)
         {
-            return !(null == ExecuteScalar("SELECT 1 FROM printlist WHERE PR_NO = '" + SqlText(ordercode) + "' AND printtype = '" + SqlText(type) + "' AND ROWNUM = 1"));
+            return !(null == ExecuteScalar("SELECT 1 FROM printlist WHERE PR_NO = '" + SqlText(ordercode) + "' AND printtype = '" + SqlText(type) + "'" + (_conn.DBProvider == DBProviderEnum.Oracle ? " AND ROWNUM = 1" : "")));
         }
 
         public long InsertPrintLog(string type, string orderCode, string maker)
