@@ -134,6 +134,17 @@ namespace TALVITOR.Tests
             Assert.True(done.WaitOne(30000));
             Assert.Equal(1, rest);
             Assert.Equal("TableNameCN", q.tblResult.Columns[0].ColumnName);
+
+            // a cancelled run still reading keeps its reader and rows: no next run starts before it ends
+            ManualResetEvent chunk = new ManualResetEvent(false);
+            q.QueryChunkSize = 1;
+            q.QueryChunkCompleted += (s, e) => { chunk.Set(); Thread.Sleep(200); };
+            done.Reset();
+            q.StartQueryExecution();
+            Assert.True(chunk.WaitOne(30000));
+            q.CancelQuery();
+            Assert.Throws<Exception>(() => q.StartQueryExecution());
+            Assert.True(done.WaitOne(30000));
         }
 
         [Fact]

@@ -122,6 +122,12 @@ namespace TALVITOR.DAL.Designer
                 throw new Exception("A query must also be set");
             }
 
+            // A cancelled run keeps the shared reader, connection and rows until its worker ends.
+            if (Worker != null && Worker.IsBusy)
+            {
+                throw new Exception("A query is still running");
+            }
+
             isRunning = true;
             Cancelled = false;
             // A fresh list per run, so rows from an earlier execution are not mixed in.
@@ -310,10 +316,9 @@ namespace TALVITOR.DAL.Designer
         /// </summary>
         public void CancelQuery()
         {
-            // Only sets flags; the worker notices at its next row, and the BackgroundWorker's own
-            // cancellation is not requested.
+            // Only sets the flag; the worker notices at its next row and then ends the run, and the
+            // BackgroundWorker's own cancellation is not requested.
             Cancelled = true;
-            isRunning = false;
         }
 
         public void Dispose()
