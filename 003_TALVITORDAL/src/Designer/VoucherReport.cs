@@ -431,7 +431,7 @@ namespace TALVITOR.DAL.Designer
             sqlBuilder.Append(",");
             sqlBuilder.Append("'" + SqlText(sideText) + "'");
             sqlBuilder.Append(isBody1 == true ? "," + GetBooleanValueInSql(bodyAutoHeight) : "");
-            sqlBuilder.Append("," + ServerTimeFunctionName + "())");
+            sqlBuilder.Append(",{0})");
             long retvar;
             BeginTran();
             try
@@ -548,7 +548,7 @@ namespace TALVITOR.DAL.Designer
                     sb.Append(sourceid.ToString());
                     sb.Append(") b set a.NeedPageTotal=b.NeedPageTotal,a.NeedGrossTotal=b.NeedGrossTotal,a.PageSummaryCaption=b.PageSummaryCaption,a.SUMHIGHT=b.SUMHIGHT,a.DEFAULTFONT=b.DEFAULTFONT,a.FONTFAMILY=b.FONTFAMILY,a.SIDETEXT=b.SIDETEXT");
                     sb.Append(",a.MODIFYTIME=" + ServerTimeFunctionName);
-                    sb.Append("() where a.RDID=");
+                    sb.Append(" where a.RDID=");
                     sb.Append(newid.ToString());
                     ExecuteNonQuery(sb.ToString());
                     // The old children of the target are deleted before the source rows are
