@@ -212,9 +212,9 @@ namespace TALVITOR.DAL
             // table name is treated as empty. Matching is case-insensitive on both sides.
             return TypeConvert.ToInt(
                 ExecuteScalar(
-                    @"select data_type 
-						from cols 
-						where upper(column_name) = upper('" + (fieldName ?? string.Empty).Replace("'", "''") + "') and upper(table_name)=upper('" + (_tableName ?? string.Empty).Replace("'", "''") + "')"));
+                    @"select xtype 
+						from syscolumns 
+						where upper(name) = upper('" + (fieldName ?? string.Empty).Replace("'", "''") + "') and upper(object_name(id))=upper('" + (_tableName ?? string.Empty).Replace("'", "''") + "')"));
         }
         #endregion
     }

@@ -270,6 +270,7 @@ namespace TALVITOR.Tests
             row["itemdesc"] = "gold";
             dal.UpdateRow();
             Assert.Equal("gold", new GeneralUpdateTable("tbl_cardexchangemode").LoadRow("金卡")["itemdesc"]);
+            Assert.Equal(231, dal.GetSqlDataType("ItemDesc"));
             dal.DeleteRow("金卡");
             Assert.Null(dal.LoadRow("金卡"));
         }
