@@ -397,17 +397,16 @@ namespace TALVITOR.DAL
         /// <param name="SourceDBName">复制的目标对象数据库名称</param>
         public bool CreateAndCopyDataDb(string dbName,string path,string SourceDBName)
         {
+            // The empty database must exist before CopyDatabase, which reads the target's file
+            // list and restores over it.
+            CreateDataBase(dbName, path);//如果失败，则报异常,到这里表示创建一个空的数据库有成功了，但下一步
             try
             {
-                // The empty database must exist before CopyDatabase, which reads the target's file
-                // list and restores over it.
-                CreateDataBase(dbName, path);//如果失败，则报异常,到这里表示创建一个空的数据库有成功了，但下一步
-
                 CopyDatabase(SourceDBName, dbName, path);
             }
             catch
             {
-                // Any failure in either step drops the new database, so a half-made copy is not
+                // A failure of the copy drops the new database, so a half-made copy is not
                 // left on the server; the original exception is then rethrown.
                 DeleteDatabase(dbName);
                 throw;

@@ -153,6 +153,10 @@ namespace TALVITOR.Tests
             mgr.DeleteDatabase("TALVITOR_T2");
             Assert.False(mgr.ExistDBName("TALVITOR_T2"));
             Assert.Equal("001", acc.GetDefaultAccountCode());
+            mgr.CreateDataBase("TALVITOR_T3", dir);
+            Assert.ThrowsAny<Exception>(() => mgr.CreateAndCopyDataDb("TALVITOR_T3", dir, "fgbssBase"));
+            Assert.True(mgr.ExistDBName("TALVITOR_T3"));
+            mgr.DeleteDatabase("TALVITOR_T3");
             Directory.Delete(dir, true);
         }
 
