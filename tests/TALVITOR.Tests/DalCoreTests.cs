@@ -380,6 +380,17 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void DataItemIO_ImportFromTheBackupCopiesEachColumn()
+        {
+            DataItemIO dal = new DataItemIO();
+            dal.ExecuteNonQuery("create table gk_t(code nvarchar(10), qty int default 0)");
+            dal.ExecuteNonQuery("create table gk_b(code nvarchar(10), qty int)");
+            dal.ExecuteNonQuery("insert into gk_b(code,qty) values('A',5)");
+            dal.ImportFromGKBaking("gk_t", "gk_b");
+            Assert.Equal(5, Convert.ToInt32(dal.ExecuteScalar("select qty from gk_t where code='A'")));
+        }
+
+        [Fact]
         public void DataItemIO_SavesTheExcelImportTemplate()
         {
             DataItemIO dal = new DataItemIO();

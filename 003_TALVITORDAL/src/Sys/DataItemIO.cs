@@ -821,8 +821,7 @@ UPDATE cw_discount_bill
                 StringBuilder sbRe1 = new StringBuilder();
                 StringBuilder sbRe2 = new StringBuilder();
                 // The insert column list and the select list are built in parallel from the same
-                // rows, so column N of the insert takes expression N of the select. The select
-                // list uses each column's data_default text.
+                // rows, so column N of the insert takes column N of the select, by the same name.
                 foreach (DataRow dr in dtFields.Rows)
                 {
                     if (sbRe1.Length > 0)
@@ -831,11 +830,11 @@ UPDATE cw_discount_bill
                         sbRe2.Append(",");
                     }
                     sbRe1.Append(dr["COLUMN_NAME"].ToString());
-                    sbRe2.Append(dr["data_default"].ToString());
+                    sbRe2.Append(dr["COLUMN_NAME"].ToString());
                 }
                 // The generated script deletes first and inserts second in a single batch. For
                 // table T with a com column, the shape is "delete from [T] where
-                // com=[T].dbo.SYS_initCom() insert into [T](c1,c2)select d1,d2 from [B] where
+                // com=[T].dbo.SYS_initCom() insert into [T](c1,c2)select c1,c2 from [B] where
                 // com=[T].dbo.SYS_initCom()".
                 sbRe.Append(" insert into " + SqlName(tableName) + "(" + sbRe1.ToString() + ")");
                 sbRe.Append("select " + sbRe2.ToString());
