@@ -227,6 +227,15 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void MonthEnd_ClosesJanuaryAfterThePreviousDecember()
+        {
+            MonthEnd dal = new MonthEnd();
+            dal.ExecuteNonQuery("insert into SYS_INFORMATION(SUBID,USERMASTER) values('T1',202412)");
+            dal.AccountPeriod("T1", 202501);
+            Assert.Equal(202501, Convert.ToInt32(dal.ExecuteScalar("select USERMASTER from SYS_INFORMATION where SUBID='T1'")));
+        }
+
+        [Fact]
         public void MonthEnd_ExistPeriodOfYearIsFalseWithoutPeriodsFromThatYearOn()
         {
             MonthEnd dal = new MonthEnd();

@@ -205,9 +205,9 @@ namespace TALVITOR.DAL.Sys
             DataTable dtAccounts;
 
             periodMax = TypeConvert.ToInt(ExecuteScalar("SELECT USERMASTER FROM SYS_INFORMATION WHERE SUBID = '" + SqlQuote(subId) + "'"));
-            // A positive closed period must be period - 1 or period - 100. For 202405, that means
-            // 202404 or 202305. Zero or no value skips the check.
-            if (periodMax > 0 && periodMax != (period - 1) && periodMax != (period - 100))
+            // A positive closed period must be period - 1 or, for January, period - 89. For 202405,
+            // that means 202404; for 202501, 202412. Zero or no value skips the check.
+            if (periodMax > 0 && periodMax != (period - 1) && periodMax != (period - 89))
             {
                 throw (new Exception("当前结账期间是：" + periodMax.ToString() + "，请先结转上一期间！"));
             }
