@@ -80,6 +80,10 @@ namespace TALVITOR.Tests
             Assert.Equal(new DateTime(2024, 1, 1), ModuleHelper.GetModuleStartDate(ModuleEnum.Base));
             ModuleHelper.StartModule(ModuleEnum.KPI);
             Assert.Equal(new DateTime(2024, 1, 1), ModuleHelper.GetModuleStartDate(ModuleEnum.KPI));
+            dal.UpdateSystemStartDate("2025-01-01");
+            Assert.Equal("2025-01-01", dal.GetValue("SystemStartDate"));
+            Assert.Equal("2025-01-01", dal.GetValue("11", "11FirstDate"));
+            dal.UpdateSystemStartDate("2024-01-01");
         }
 
         [Fact]

@@ -110,12 +110,12 @@ namespace TALVITOR.DAL.Sys
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateSystemStartDate(string startDate)
         {
-            // Every item whose name contains "Data" is rewritten when the stored start date
+            // Every item whose name contains "Date" is rewritten when the stored start date
             // differs. Each write goes through SetValue, so the cache and the exchange queue are
             // updated along with it.
             if (startDate != this.GetValue("SystemStartDate"))
             {
-                DataTable table = base.ExecuteTable("select itemname,subid from tbl_sysset where INSTR(itemname,'Data') > 0");
+                DataTable table = base.ExecuteTable("select itemname,subid from tbl_sysset where itemname like '%Date%'");
                 foreach (DataRow row in table.Rows)
                 {
                     this.SetValue(row["subid"].ToString(), row["itemname"].ToString(), startDate);
