@@ -37,10 +37,10 @@ namespace TALVITOR.DAL.BaseItem
             string filter = "";
             if (oldInvCode.Length > 0)
             {
-                filter = "REGEXP_REPLACE(cinvcode, '([\r\n])+', '') <> '" + EscapeSql(oldInvCode) + "'";
+                filter = " and REGEXP_REPLACE(cinvcode, '([\r\n])+', '') <> '" + EscapeSql(oldInvCode) + "'";
             }
             System.Text.StringBuilder errorMessage = new System.Text.StringBuilder();            
-            if (oldInvCode.Length == 0 && this.ExecuteScalar("select cinvcode from inventory where cinvname='" + EscapeSql(invname) + "'  and decode(cinvstd,null,' ',cinvstd)='" + EscapeSql(invstyle) + "'" + filter) != null)
+            if (this.ExecuteScalar("select cinvcode from inventory where cinvname='" + EscapeSql(invname) + "'  and decode(cinvstd,null,' ',cinvstd)='" + EscapeSql(invstyle) + "'" + filter) != null)
             {
                 errorMessage.Append("系统已经存在相同存货名称和规格型号的记录,如果不需要该存货信息,请删除.");
             }
