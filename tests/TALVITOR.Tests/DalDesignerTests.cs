@@ -319,6 +319,16 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void PhoneMessage_AddsTemplates()
+        {
+            PhoneMessage pm = new PhoneMessage();
+            pm.AddNewTemplate("生日", "生日快乐", "select Phone from members", "Phone", "", "08:00", "20:00", 0, true);
+            pm.AddNewTemplate("回访", "谢谢", "select Phone from members", "select 1", "Phone", "", "08:00", "20:00", 0, true);
+            Assert.Equal("生日快乐", pm.LoadTemplateInfo("生日").Rows[0]["MsgFormat"]);
+            Assert.Equal("select 1", pm.LoadTemplateInfo("回访").Rows[0]["SqlWhenSend"]);
+        }
+
+        [Fact]
         public void GridReportApply_ListsThePrintLogWithThePrintingUser()
         {
             GridReportApply dal = new GridReportApply();

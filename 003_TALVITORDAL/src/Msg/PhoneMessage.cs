@@ -77,10 +77,8 @@ namespace TALVITOR.DAL.Msg
             string sql, string phoneFieldName, string idFieldName,
             string sendStartTime, string sendEndTime, int sendType, bool stopFlag)
         {
-            var extsql = !(127 == TypeConvert.ToInt(ExecuteScalar(@"SELECT count(column_name) FROM USER_TAB_COLUMNS
-WHERE TABLE_NAME ='tm_msgtemplate'
-and column_name = 'SQLWHENSEND'")));
-            ExecuteNonQuery("insert into tm_msgtemplate(Name,[MsgFormat],[Sql],SQLWHENSEND"
+            var extsql = ExistCol("tm_msgtemplate", "SQLWHENSEND");
+            ExecuteNonQuery("insert into tm_msgtemplate(Name,[MsgFormat],[Sql]" + (extsql ? ",SQLWHENSEND" : "")
                 + ",[PhoneFieldName],[IDFieldName],[SendStartTime],[SendEndTime],[SendType],[StopFlag])"
                 + " values('"
                 + SqlEscape(templateName) + "','"
@@ -98,9 +96,7 @@ and column_name = 'SQLWHENSEND'")));
            string sql,string sqlwhensend, string phoneFieldName, string idFieldName,
            string sendStartTime, string sendEndTime, int sendType, bool stopFlag)
         {
-            var extsql = !(127 == TypeConvert.ToInt(ExecuteScalar(@"SELECT count(column_name) FROM USER_TAB_COLUMNS
-WHERE TABLE_NAME ='tm_msgtemplate'
-and column_name = 'SQLWHENSEND'")));
+            var extsql = ExistCol("tm_msgtemplate", "SQLWHENSEND");
             ExecuteNonQuery("insert into tm_msgtemplate(Name,[MsgFormat],[Sql],SQLWHENSEND"
                 + ",[PhoneFieldName],[IDFieldName],[SendStartTime],[SendEndTime],[SendType],[StopFlag])"
                 + " values('"
