@@ -311,11 +311,18 @@ namespace TALVITOR.Tests
             PhoneMessage pm = new PhoneMessage();
             pm.CreateMessage("", "再见", "13900139000");
             int calls = 0;
-            pm.OnSendMessage += (s, e) => { calls++; e.Success = false; };
+            pm.OnSendMessage += (s, e) => { calls++; e.Success = calls == 5; };
             pm.LoadMessageToWaitList();
 
             Assert.False(pm.SendMessageFromWaitList());
             Assert.Equal(3, calls);
+            Assert.Null(ScalarOf("SELECT ID FROM tm_msg WHERE Phone='13900139000'"));
+
+            // a message that gets through on its second try is logged as sent
+            pm.CreateMessage("", "再见", "13700137000");
+            pm.LoadMessageToWaitList();
+            Assert.True(pm.SendMessageFromWaitList());
+            Assert.Equal("成功", ScalarOf("SELECT Status FROM tm_MsgTask_Log WHERE Phone='13700137000'"));
         }
 
         [Fact]

@@ -517,6 +517,10 @@ and m.[group]='"+SqlEscape(personGroup)
                         {
                             listMessageWait.Enqueue(msgInfo);
                         }
+                        else
+                        {
+                            DeleteMessage(msgInfo.MsgID);
+                        }
                     }
 
                 }
@@ -570,12 +574,7 @@ and m.[group]='"+SqlEscape(personGroup)
                     if (string.IsNullOrEmpty(executeSqlWhenSend)
                         && ExecuteScalar("select top 1 ID from tm_MsgTask_Log where MsgID = " + msgID.ToString() + " and Status <> '成功'") != null)
                     {
-                        ExecuteNonQuery("update tm_msgtask_log set Status = '失败' where MsgID = " + msgID.ToString()
-                            + ";delete from tm_msg where ID = " + msgID.ToString());
-                    }
-                    else
-                    {
-                        ExecuteNonQuery("delete from tm_msg where ID = " + msgID.ToString());
+                        ExecuteNonQuery("update tm_msgtask_log set Status = '失败' where MsgID = " + msgID.ToString());
                     }
                     return false;
                 }
