@@ -204,13 +204,12 @@ namespace TALVITOR.Utility
                 char c = s.ToString().ToCharArray()[i];
                 switch (c)
                 {
-                    // Both ']' and '}' are written as "\]", and further down '[' and '{' as "\[".
-                    // These are not standard JSON escapes, and JsonStringToNormal does not reverse
-                    // them.
+                    // ']' is written as "\]", and further down '[' as "\[" (not standard JSON escapes);
+                    // '}' and '{' as "\u007d" and "\u007b". JsonStringToNormal reverses all four.
                     case ']':
                     case '}':
                         {
-                            sb.Append("\\]");
+                            sb.Append(c == ']' ? "\\]" : "\\u007d");
                             break;
                         }
                     case '/':
@@ -251,7 +250,7 @@ namespace TALVITOR.Utility
                     case '[':
                     case '{':
                         {
-                            sb.Append("\\[");
+                            sb.Append(c == '[' ? "\\[" : "\\u007b");
                             break;
                         }
                     case '\\':
@@ -285,6 +284,10 @@ namespace TALVITOR.Utility
             s = ((string)s).Replace("\\n", "\n");
             s = ((string)s).Replace("\\r", "\r");
             s = ((string)s).Replace("\\t", "\t");
+            s = ((string)s).Replace("\\]", "]");
+            s = ((string)s).Replace("\\[", "[");
+            s = ((string)s).Replace("\\u007d", "}");
+            s = ((string)s).Replace("\\u007b", "{");
             s = ((string)s).Replace("\\\\", @"\");
 
             return (string)s;

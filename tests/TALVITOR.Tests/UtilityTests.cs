@@ -161,10 +161,12 @@ namespace TALVITOR.Tests
             table.Columns.Add("id", typeof(int));
             table.Columns.Add("name", typeof(string));
             table.Rows.Add(1, "甲");
+            table.Rows.Add(2, "{乙}[丙]");
             DataTable back = SerializeHelper.DeserializeDataTable(SerializeHelper.SerializeDataTableXml(table));
             Assert.Equal("甲", back.Rows[0]["name"]);
             DataTable json = SerializeHelper.JsonToDataTable(SerializeHelper.DataTableToJson(table, "t"));
             Assert.Equal("甲", json.Rows[0]["name"].ToString());
+            Assert.Equal("{乙}[丙]", json.Rows[1]["name"].ToString());
         }
 
         [Fact]
