@@ -981,7 +981,7 @@ namespace TALVITOR.Utility
         /// <returns></returns>
         public static string GetSoapExceptionInfo(string Message)
         {
-            MatchCollection arrayMatches = Regex.Matches(Message, @":.*:\s+");// \s  匹配任何空白字符，包括空格、制表符、换页符等等。等价于[ \f\n\r\t\v]。
+            MatchCollection arrayMatches = Regex.Matches(Message, @":.*:\s+(.*)");// \s  匹配任何空白字符，包括空格、制表符、换页符等等。等价于[ \f\n\r\t\v]。
             if (arrayMatches.Count < 1)
             {
                 return Message;
@@ -993,7 +993,7 @@ namespace TALVITOR.Utility
                 return result;
             }
 
-            arrayMatches = Regex.Matches(Message, @"Exception:.*:\s+");// \s  匹配任何空白字符，包括空格、制表符、换页符等等。等价于[ \f\n\r\t\v]。
+            arrayMatches = Regex.Matches(Message, @"Exception:.*:\s+(.*)");// \s  匹配任何空白字符，包括空格、制表符、换页符等等。等价于[ \f\n\r\t\v]。
             if (arrayMatches.Count > 0)
             {
                 return arrayMatches[0].Groups[1].Value;

@@ -78,6 +78,7 @@ namespace TALVITOR.Tests
             // A pasted number with a letter in it is no decimal; one without a point is.
             Assert.False(StringHelper.IsDecimal("1a5"));
             Assert.True(StringHelper.IsDecimal("152"));
+            Assert.Equal("库存不足", StringHelper.GetSoapExceptionInfo("System.Web.Services.Protocols.SoapException: 服务器无法处理请求。 ---> System.Exception: 库存不足"));
         }
 
         [Fact]
