@@ -432,7 +432,7 @@ namespace TALVITOR.Updater
             try {
                 string url = GetRemoteURL();//path;
                 if (IsFTP) {
-                    url = Path.Combine(url, subpath);
+                    url = Path.Combine(url, subpath.Substring(1));
                     if (url.Substring(url.Length - 1, 1) != @"\") {
                         url = url + @"\";
                     }
