@@ -323,6 +323,12 @@ namespace TALVITOR.Tests
             pm.LoadMessageToWaitList();
             Assert.True(pm.SendMessageFromWaitList());
             Assert.Equal("成功", ScalarOf("SELECT Status FROM tm_MsgTask_Log WHERE Phone='13700137000'"));
+
+            // a landline can't take a message: it is logged as failed once and not sent again
+            pm.CreateMessage("", "再见", "021-12345678");
+            pm.LoadMessageToWaitList();
+            pm.SendMessageFromWaitList();
+            Assert.Null(ScalarOf("SELECT ID FROM tm_msg WHERE Phone='021-12345678'"));
         }
 
         [Fact]

@@ -567,7 +567,8 @@ and m.[group]='"+SqlEscape(personGroup)
                     if (!StringHelper.IsMobilePhone(phone.Trim()))
                     {
                         ExecuteNonQuery("insert into tm_MsgTask_Log([MsgID],[Phone],[Content],[CreateDate],[SendDate],[Status]) "
-                            + " select [ID],[Phone],[Content],[SendTime],getdate(),'失败' from tm_msg where ID = " + msgID.ToString());
+                            + " select [ID],[Phone],[Content],[SendTime],getdate(),'失败' from tm_msg where ID = " + msgID.ToString()
+                            + ";delete from tm_msg where ID = " + msgID.ToString());
                         return true;
                     }
 
