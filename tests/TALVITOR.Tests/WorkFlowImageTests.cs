@@ -1,4 +1,5 @@
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using TALVITOR.DAL.Designer;
 using TALVITOR.DAL.Sys;
@@ -43,9 +44,14 @@ namespace TALVITOR.Tests
                     if (open.GetType().Name == "MessageBoxForm") { open.Close(); break; }
             };
             closer.Start();
+            int other = new ImageResource("card").CreateImage("other", "moon", Png, ".png", "");
             using (frmImageResource frm = new frmImageResource("card", id, false))
             {
                 Assert.Equal(id, frm.SelectedImageIndex);
+                // a picture added to another existing class shows that class's list
+                Members.Call(frm, "AddImage", "other", "sun", ".png", Png);
+                Assert.Equal("other", Members.Get<Control>(frm, "cmbClass").Text);
+                Assert.Equal(new[] { "moon", "sun" }, Members.Get<DevExpress.XtraEditors.ListBoxControl>(frm, "lstImage").Items.Cast<string>());
             }
             closer.Dispose();
             Assert.Equal(Png, new WorkFlow(WorkFlowType.MY_DESKTOP).GetOrderImage(id));

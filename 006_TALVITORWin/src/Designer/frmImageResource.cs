@@ -433,17 +433,20 @@ namespace TALVITOR.Win.Designer
                 MsgBox.ShowErrorMessage(err.Message, this.Text);
                 return;
             }
-            // A class not yet in the combo is added and made current. That reloads the list from
-            // the database, and the reload selects the new row because _imgIndex already holds its
-            // number.
+            // A class not yet in the combo is added. A class other than the one shown is made
+            // current; that reloads the list from the database, and the reload selects the new row
+            // because _imgIndex already holds its number.
             if (!isBeen)
             {
                 cmbClass.Properties.Items.Add(classname);
+            }
+            if (classname != cmbClass.Text)
+            {
                 cmbClass.Text = classname;
             }
             else
             {
-                // For a known class the new row is appended locally, keeping both lists in the
+                // For the class shown the new row is appended locally, keeping both lists in the
                 // same order. Selecting it loads and shows the stored thumbnail.
                 lstImgIndex.Add(_imgIndex);
                 lstImage.Items.Add(imagename);
