@@ -319,9 +319,10 @@ namespace TALVITOR.Tests
             Assert.NotEqual(DialogResult.OK, confirm("ap1", "bad"));
         }
 
-        // 流程设计: an item deleted on the canvas is offered for saving when the flow is left.
-        [Fact]
-        public void DesignerWorkFlow_DeletedItemIsSavedOnLeavingTheFlow()
+        // 流程设计: an item deleted on the canvas is offered for saving when the flow is left, also
+        // for a new or copied flow (its property dialog filled in).
+        [Theory, InlineData("TrySaveFlow"), InlineData("AddFlow"), InlineData("CopyAndAddFlow")]
+        public void DesignerWorkFlow_DeletedItemIsSavedOnLeavingTheFlow(string leave)
         {
             TALVITOR.DAL.Designer.WorkFlow design = new TALVITOR.DAL.Designer.WorkFlow(WorkFlowType.MY_DESKTOP);
             int id = design.AddNewWorkFlow("删除项目", "", 1, 0, "", true);
@@ -337,7 +338,14 @@ namespace TALVITOR.Tests
                 TALVITOR.Win.DesignerHost.DesignerPanel canvas = Get<TALVITOR.Win.DesignerHost.DesignerPanel>(f, "dsgFlow");
                 canvas.SelectControl(canvas.GetControl("label_1"));
                 canvas.RemoveSelectedItem();
-                Assert.Equal(true, Call(f, "TrySaveFlow"));
+                answer.Tick += delegate
+                {
+                    Form p = Application.OpenForms.OfType<TALVITOR.Win.DesignerWorkFlow.frmWorkFlowProperty>().FirstOrDefault(o => o.Visible);
+                    if (p == null) return;
+                    Get<Control>(p, "txtFlowName").Text = "新流程";
+                    Call(p, "btnEnter_Click", null, EventArgs.Empty);
+                };
+                Assert.NotEqual(false, Call(f, leave));
             }
             design.LoadWorkFlow(id);
             Assert.Equal(0, design.TblItem.Rows.Count);

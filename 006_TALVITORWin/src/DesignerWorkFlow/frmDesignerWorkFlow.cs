@@ -826,6 +826,10 @@ namespace TALVITOR.Win.DesignerWorkFlow
             }
             if (fwp.ShowDialog() == DialogResult.OK)
             {
+                if (!TrySaveFlow())
+                {
+                    return;
+                }
                 // The last argument is true when the flow has neither a user nor a role, which
                 // makes the flow unassigned.
                 int flowId = _dalFlow.AddNewWorkFlow(fwp.FlowName, fwp.SubId, fwp.ShowOrderIndex, fwp.UserId, fwp.RoleCode, fwp.UserId==0 && fwp.RoleCode.Length==0);
@@ -851,8 +855,12 @@ namespace TALVITOR.Win.DesignerWorkFlow
             }
             if (fwp.ShowDialog() == DialogResult.OK)
             {
-                // Copying starts from the flow as stored in the database, so unsaved canvas edits
-                // are not part of the copy.
+                if (!TrySaveFlow())
+                {
+                    return;
+                }
+                // Copying starts from the flow as stored in the database, so canvas edits not
+                // saved at the question above are not part of the copy.
                 int flowId = _dalFlow.CopyAndAddNewWorkFlow(TypeConvert.ToInt(_dalFlow.TblMain.Rows[0]["iflowid"]), fwp.FlowName, fwp.SubId, fwp.ShowOrderIndex, fwp.UserId, fwp.RoleCode, fwp.UserId==0 && fwp.RoleCode.Length ==0);
                 _dalFlow.LoadWorkFlow(flowId);
                 LoadFlow();
