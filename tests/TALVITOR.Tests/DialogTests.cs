@@ -407,8 +407,11 @@ namespace TALVITOR.Tests
             FTPHelper helper = new FTPHelper();
             helper.UploadFtpResourceFileAsync(9301, "card", "", file, 0);
             helper.StartFtpUploadAsync(false);
+            // a timer pass still running as the uploads end: the dialog waits for it
+            System.Threading.Tasks.Task pass = System.Threading.Tasks.Task.Run(() => { lock (helper) System.Threading.Thread.Sleep(1500); });
+            System.Threading.Thread.Sleep(200);
             bool shown = false;
-            When(f => { shown = true; f.Close(); });
+            When(f => { shown = pass.IsCompleted; f.Close(); });
             helper.EndFtpUploadAsync();
             Assert.True(shown);
             Assert.Empty(helper.UploadTaskQueue);
@@ -436,6 +439,32 @@ namespace TALVITOR.Tests
             Assert.Equal(before + 1, helper.UploadTaskQueue.Count);
             File.Delete(file);
             File.Delete(Path.Combine(helper.LocalDirectory, "9302" + Path.GetExtension(file)));
+        }
+
+        // The image jobs wait for a timer pass as well, so the pass can't switch their folder midway.
+        [Fact]
+        public void ResourceJobs_WaitForTheTimerPass()
+        {
+            PubConstant.FTPServer = "127.0.0.1";
+            PubConstant.FTPPort = server.Port;
+            PubConstant.FTPUser = FtpServerFixture.User;
+            PubConstant.FTPPassword = FtpServerFixture.Password;
+            string file = Path.GetTempFileName();
+            FTPHelper helper = new FTPHelper();
+            System.Threading.Tasks.Task[] jobs;
+            lock (helper)
+            {
+                jobs = new[] {
+                    System.Threading.Tasks.Task.Run(() => helper.UploadFtpResourceFile(9303, "card", "", file)),
+                    System.Threading.Tasks.Task.Run(() => helper.DownloadFtpResourceFile(9304, "card", "", ".png")),
+                    System.Threading.Tasks.Task.Run(() => helper.DeleteFtpResourceFile(9304, "card", "", ".png")) };
+                Assert.Equal(-1, System.Threading.Tasks.Task.WaitAny(jobs, 2000));
+            }
+            System.Threading.Tasks.Task.WaitAll(jobs);
+            Assert.True(File.Exists(Path.Combine(server.Root, "resourcefile", "card", "default", "9303" + Path.GetExtension(file))));
+            PubConstant.FTPServer = PubConstant.FTPPassword = string.Empty;
+            File.Delete(file);
+            File.Delete(Path.Combine(helper.LocalDirectory, "9303" + Path.GetExtension(file)));
         }
 
         private static void When(Action<Form> act)

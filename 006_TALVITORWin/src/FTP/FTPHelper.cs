@@ -17,7 +17,8 @@ namespace TALVITOR.Win.FTP
     {
         /// <summary>
         /// The one client keeps its remote and local directories between calls, so each operation
-        /// below sets them first. The background timer also changes RemoteDirectory.
+        /// below sets them first. The background timer also changes RemoteDirectory, so each
+        /// operation runs under lock (this), as a timer pass does.
         /// </summary>
         public FtpClient ftp;
 
@@ -69,22 +70,25 @@ namespace TALVITOR.Win.FTP
             {
                 className = "default";
             }
-            // 打开FTP文件目录
-            ftp.LocalDirectory = Path.GetDirectoryName(localFileName);
-            // Remote layout is resourcefile/table/class. For example, table "T" with an empty
-            // class gives "resourcefile/T/default". The download, delete and async methods build
-            // the same path and must stay in step.
-            ftp.RemoteDirectory = "resourcefile/" + tableName + "/" + className;
-            // The listing result is discarded. The call is made for its directory-creating side
-            // effect.
-            ftp.ListDirectory("*.abc", true);// 如果远程目录不存在，则根据相关参数来创建目录
-            string sSourceFileTitle = Path.GetFileName(localFileName);
-            string sExentsion = Path.GetExtension(localFileName);
+            lock (this)
+            {
+                // 打开FTP文件目录
+                ftp.LocalDirectory = Path.GetDirectoryName(localFileName);
+                // Remote layout is resourcefile/table/class. For example, table "T" with an empty
+                // class gives "resourcefile/T/default". The download, delete and async methods build
+                // the same path and must stay in step.
+                ftp.RemoteDirectory = "resourcefile/" + tableName + "/" + className;
+                // The listing result is discarded. The call is made for its directory-creating side
+                // effect.
+                ftp.ListDirectory("*.abc", true);// 如果远程目录不存在，则根据相关参数来创建目录
+                string sSourceFileTitle = Path.GetFileName(localFileName);
+                string sExentsion = Path.GetExtension(localFileName);
 
-            //远程文件名：根据本地文件名判断
-            ftp.Upload(sSourceFileTitle, resouceId.ToString() + sExentsion);
-            //本地文件存为 图片ID.扩展名 备用
-            CopyLocalFile(localFileName, resouceId, sExentsion, 0);
+                //远程文件名：根据本地文件名判断
+                ftp.Upload(sSourceFileTitle, resouceId.ToString() + sExentsion);
+                //本地文件存为 图片ID.扩展名 备用
+                CopyLocalFile(localFileName, resouceId, sExentsion, 0);
+            }
         }
 
         /// <summary>
@@ -199,42 +203,45 @@ namespace TALVITOR.Win.FTP
                 className = "default";
             }
 
-            // 开始下载的FTP图片 ，可以在本端存放
-            ftp.LocalDirectory = LocalDirectory;
-            if (!Directory.Exists(ftp.LocalDirectory))
+            lock (this)
             {
-                Directory.CreateDirectory(ftp.LocalDirectory);
-            }
-            // This must name the file Download writes into LocalDirectory, since that file is
-            // encrypted and deleted by name below.
-            string sFileName = Path.Combine(ftp.LocalDirectory, resouceId + extName);
+                // 开始下载的FTP图片 ，可以在本端存放
+                ftp.LocalDirectory = LocalDirectory;
+                if (!Directory.Exists(ftp.LocalDirectory))
+                {
+                    Directory.CreateDirectory(ftp.LocalDirectory);
+                }
+                // This must name the file Download writes into LocalDirectory, since that file is
+                // encrypted and deleted by name below.
+                string sFileName = Path.Combine(ftp.LocalDirectory, resouceId + extName);
 
-            ftp.RemoteDirectory = "resourcefile/" + tableName + "/" + className;
-            try
-            {
-                ftp.Download(resouceId + extName);
-                if (this.NeedEncryptWhenDownload)
+                ftp.RemoteDirectory = "resourcefile/" + tableName + "/" + className;
+                try
                 {
-                    // 加密本地文件
-                    FileDEncrypt.EncryptFile(sFileName, sFileName + "_");
-                    // Only the encrypted "_" file stays in the cache.
-                    File.Delete(sFileName);
-                    sFileName += "_";
+                    ftp.Download(resouceId + extName);
+                    if (this.NeedEncryptWhenDownload)
+                    {
+                        // 加密本地文件
+                        FileDEncrypt.EncryptFile(sFileName, sFileName + "_");
+                        // Only the encrypted "_" file stays in the cache.
+                        File.Delete(sFileName);
+                        sFileName += "_";
+                    }
+                    return sFileName;
                 }
-                return sFileName;
-            }
-            catch (System.Net.WebException ex)
-            {
-                //如果文件不存在,返回550
-                if (ex.Message.IndexOf("550") != -1)
+                catch (System.Net.WebException ex)
                 {
-                    // A missing remote file is not an error. The empty string tells callers
-                    // nothing was fetched.
-                    return string.Empty;
-                }
-                else
-                {
-                    throw ex;
+                    //如果文件不存在,返回550
+                    if (ex.Message.IndexOf("550") != -1)
+                    {
+                        // A missing remote file is not an error. The empty string tells callers
+                        // nothing was fetched.
+                        return string.Empty;
+                    }
+                    else
+                    {
+                        throw ex;
+                    }
                 }
             }
         }
@@ -251,17 +258,20 @@ namespace TALVITOR.Win.FTP
             {
                 className = "default";
             }
-            ftp.RemoteDirectory = "resourcefile/" + tableName + "/" + className;
-            try
+            lock (this)
             {
-                ftp.DeleteFile(resouceId.ToString() + extName);
-            }
-            catch (System.Net.WebException ex)
-            {
-                // Deleting a file the server does not have (550) is treated as done.
-                if (ex.Message.IndexOf("550") == -1)
+                ftp.RemoteDirectory = "resourcefile/" + tableName + "/" + className;
+                try
                 {
-                    throw ex;
+                    ftp.DeleteFile(resouceId.ToString() + extName);
+                }
+                catch (System.Net.WebException ex)
+                {
+                    // Deleting a file the server does not have (550) is treated as done.
+                    if (ex.Message.IndexOf("550") == -1)
+                    {
+                        throw ex;
+                    }
                 }
             }
         }
@@ -275,16 +285,19 @@ namespace TALVITOR.Win.FTP
         /// <param name="localFileFullName">本地文件名（路径中的目录名用于创建远程目录）</param>
         public void UploadFtpFile(string remoteDiretory, string localFileFullName)
         {
-            // 打开FTP文件目录
-            ftp.LocalDirectory = Path.GetDirectoryName(localFileFullName);
-            ftp.RemoteDirectory = remoteDiretory;
-            // 如果远程目录不存在，则根据相关参数来创建目录
-            ftp.ListDirectory("*.abc", true);
-            string sSourceFileTitle = Path.GetFileName(localFileFullName);
+            lock (this)
+            {
+                // 打开FTP文件目录
+                ftp.LocalDirectory = Path.GetDirectoryName(localFileFullName);
+                ftp.RemoteDirectory = remoteDiretory;
+                // 如果远程目录不存在，则根据相关参数来创建目录
+                ftp.ListDirectory("*.abc", true);
+                string sSourceFileTitle = Path.GetFileName(localFileFullName);
 
-            // The remote name is the local file name, unlike resource uploads, which rename to
-            // id+extension.
-            ftp.Upload(sSourceFileTitle, sSourceFileTitle);
+                // The remote name is the local file name, unlike resource uploads, which rename to
+                // id+extension.
+                ftp.Upload(sSourceFileTitle, sSourceFileTitle);
+            }
         }
 
         /// <summary>
@@ -294,37 +307,40 @@ namespace TALVITOR.Win.FTP
         /// <param name="localFileFullName">本地文件名（路径中的目录名为本地存储目录）</param>
         public void DownloadFtpFile(string remoteDiretory, string localFileFullName)
         {
-            // 打开FTP文件目录
-            ftp.LocalDirectory = Path.GetDirectoryName(localFileFullName);
-            if (!Directory.Exists(ftp.LocalDirectory))
+            lock (this)
             {
-                Directory.CreateDirectory(ftp.LocalDirectory);
-            }
-            ftp.RemoteDirectory = remoteDiretory;
-            try
-            {
-                string sSourceFileTitle = Path.GetFileName(localFileFullName);
-                ftp.Download(sSourceFileTitle);
-                if (this.NeedEncryptWhenDownload)
+                // 打开FTP文件目录
+                ftp.LocalDirectory = Path.GetDirectoryName(localFileFullName);
+                if (!Directory.Exists(ftp.LocalDirectory))
                 {
-                    // With encryption on, the file ends up as the given name plus "_", and the
-                    // plain download is removed. The caller must look for the suffixed name.
-                    localFileFullName = Path.Combine(ftp.LocalDirectory, sSourceFileTitle);
-                    // 加密本地文件
-                    FileDEncrypt.EncryptFile(localFileFullName, localFileFullName + "_");
-                    File.Delete(localFileFullName);
+                    Directory.CreateDirectory(ftp.LocalDirectory);
                 }
-            }
-            catch (System.Net.WebException ex)
-            {
-                if (ex.Message.IndexOf("550") != -1)
+                ftp.RemoteDirectory = remoteDiretory;
+                try
                 {
-                    // On 550 no local file is created and nothing is reported.
-                    return;
+                    string sSourceFileTitle = Path.GetFileName(localFileFullName);
+                    ftp.Download(sSourceFileTitle);
+                    if (this.NeedEncryptWhenDownload)
+                    {
+                        // With encryption on, the file ends up as the given name plus "_", and the
+                        // plain download is removed. The caller must look for the suffixed name.
+                        localFileFullName = Path.Combine(ftp.LocalDirectory, sSourceFileTitle);
+                        // 加密本地文件
+                        FileDEncrypt.EncryptFile(localFileFullName, localFileFullName + "_");
+                        File.Delete(localFileFullName);
+                    }
                 }
-                else
+                catch (System.Net.WebException ex)
                 {
-                    throw ex;
+                    if (ex.Message.IndexOf("550") != -1)
+                    {
+                        // On 550 no local file is created and nothing is reported.
+                        return;
+                    }
+                    else
+                    {
+                        throw ex;
+                    }
                 }
             }
         }
@@ -336,16 +352,19 @@ namespace TALVITOR.Win.FTP
         /// <param name="filename">远程文件名</param>
         public void DeleteFtpFile(string remoteDiretory, string filename)
         {
-            ftp.RemoteDirectory = remoteDiretory;
-            try
+            lock (this)
             {
-                ftp.DeleteFile(filename);
-            }
-            catch (System.Net.WebException ex)
-            {
-                if (ex.Message.IndexOf("550") == -1)
+                ftp.RemoteDirectory = remoteDiretory;
+                try
                 {
-                    throw ex;
+                    ftp.DeleteFile(filename);
+                }
+                catch (System.Net.WebException ex)
+                {
+                    if (ex.Message.IndexOf("550") == -1)
+                    {
+                        throw ex;
+                    }
                 }
             }
         }
@@ -415,26 +434,30 @@ namespace TALVITOR.Win.FTP
                 }
                 catch
                 { }
-                // ---------------------------------------------------------------
-                // 如果线程结束时，任务队列中还有任务，则弹出进度条形状在同步进行上传
-                if (UploadTaskQueue.Count > 0)
+                // A pass still running holds the lock; the queue is sent and saved after it.
+                lock (this)
                 {
-                    try
+                    // ---------------------------------------------------------------
+                    // 如果线程结束时，任务队列中还有任务，则弹出进度条形状在同步进行上传
+                    if (UploadTaskQueue.Count > 0)
                     {
-                        frmFtpUploadByTaskQueue f = new frmFtpUploadByTaskQueue(this);
-                        if (!f.IsDisposed)
+                        try
                         {
-                            f.ShowDialog();
+                            frmFtpUploadByTaskQueue f = new frmFtpUploadByTaskQueue(this);
+                            if (!f.IsDisposed)
+                            {
+                                f.ShowDialog();
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            MsgBox.ShowErrorMessage( ex.Message, "FTP上传");
                         }
                     }
-                    catch (Exception ex)
-                    {
-                        MsgBox.ShowErrorMessage( ex.Message, "FTP上传");
-                    }
+                    // Saving drains the queue, so from here on the unsent tasks exist only in
+                    // FTPUploadTask.xml.
+                    AddUploadTaskToFile();
                 }
-                // Saving drains the queue, so from here on the unsent tasks exist only in
-                // FTPUploadTask.xml.
-                AddUploadTaskToFile();
             }
             catch (Exception ex)
             {
