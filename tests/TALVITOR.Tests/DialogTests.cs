@@ -364,6 +364,20 @@ namespace TALVITOR.Tests
             Assert.Null(db.ExecuteScalar("SELECT 1 FROM CL_ROLE WHERE ROLE_CODE='r9'"));
         }
 
+        // 角色编辑 opened on its own saves the role filled in.
+        [Fact]
+        public void RoleEditor_OnItsOwnAddsTheRole()
+        {
+            db.ExecuteNonQuery("DELETE FROM CL_ROLE WHERE ROLE_CODE='r8'");
+            using (frmRoleEditor f = new frmRoleEditor())
+            {
+                Find<CLButtonEdit>(f, "crolecode").Text = "r8";
+                Find<CLButtonEdit>(f, "crolename").Text = "角色八";
+                Members.Call(f, "btnEnter_Click", null, EventArgs.Empty);
+            }
+            Assert.Equal("角色八", db.ExecuteScalar("SELECT ROLE_NAME FROM CL_ROLE WHERE ROLE_CODE='r8'"));
+        }
+
         [Fact]
         public void User_AddsAUserWithItsPassword()
         {

@@ -136,13 +136,14 @@ namespace TALVITOR.Win.User
         #endregion
 
         /// <summary>
-        /// This constructor leaves the table null, so confirming from it fails in ValidateData
-        /// before anything is saved.
+        /// This constructor loads the role table itself, as frmRole does, so a role added from it
+        /// is checked against the saved codes and stored.
         /// </summary>
         public frmRoleEditor()
         {
             InitializeComponent();
             _role = new TALVITOR.DAL.User.Role();
+            _tblRole = _role.LoadRoles();
             AddNew();
         }
 
