@@ -185,6 +185,33 @@ namespace TALVITOR.Tests
             }
         }
 
+        // 批量更改 of a joined sub-table's mnemonic over all rows reads and matches that table's rows on its join key.
+        [Fact]
+        public void Customer_BatchUpdateOfASubTableMnemonicMatchesItsJoinKey()
+        {
+            db.ExecuteNonQuery("create table CusExt (ExtCode nvarchar(50) not null primary key, ccusname nvarchar(100), ccussmpname nvarchar(20))");
+            db.ExecuteNonQuery("insert into CusExt values ('01001', N'华东批发', '')");
+            db.ExecuteNonQuery("insert into qrydict_table (iQryId, iOrder, cFieldName, cJoinType, cJoinTable, cJoinColumn1, cJoinColumn2) values (801, 1, 'Customer', 'left join', 'CusExt', 'CusCode', 'ExtCode')");
+            db.ExecuteNonQuery("insert into qrydict_detail (iqryid, iindex, cfldcode, ccaption, cqryfield, ctblcode) values (801, 7, 'ccussmpname', N'助记码', 'ccussmpname', 'CusExt')");
+            try
+            {
+                foreach (Func<Form> open in new Func<Form>[] { () => new frmCustomer("2101"), () => new frmCustomerSmp("2102") })
+                {
+                    using (Form f = open())
+                    {
+                        f.Show();
+                        db.ExecuteNonQuery("update CusExt set ccussmpname=''");
+                        Call(f, "BatchUpdateItem", 0, "ccussmpname", 0, null, "", "", true, "ccusname");
+                        Assert.Equal("HDPF", db.ExecuteScalar("select ccussmpname from CusExt"));
+                    }
+                }
+            }
+            finally
+            {
+                db.ExecuteNonQuery("delete from qrydict_table where iQryId=801; delete from qrydict_detail where iqryid=801 and iindex=7");
+            }
+        }
+
         [Fact]
         public void ClassPickList_ListsTheClassesAndReturnsThePickedOne()
         {

@@ -423,12 +423,12 @@ namespace TALVITOR.Win.BaseItem
             if (!tableName.Equals(_dalQuery.PrimaryTable, StringComparison.OrdinalIgnoreCase))
             {
                 //不是主表字段需要去对应子表的主键字段
-                DataRow[] drs = _dalQuery.QuerySourceTable.Select("cprimarytbl='" + _dalQuery.PrimaryTable + "' and csubtbl='" + tableName + "'");
+                DataRow[] drs = _dalQuery.QuerySourceTable.Select("cFieldName='" + _dalQuery.PrimaryTable + "' and cJoinTable='" + tableName + "'");
                 if (drs.Length == 0)
                 {
                     throw new Exception("无法更新的字段！");
                 }
-                primaryFldName = TypeConvert.ToString(drs[0]["csubfld0"]);
+                primaryFldName = TypeConvert.ToString(drs[0]["cJoinColumn2"]);
             }
             //构建更新的表达式
             string updateExp = string.Empty;
@@ -517,14 +517,14 @@ namespace TALVITOR.Win.BaseItem
                         // The mnemonic option needs a separate value for each row, so the whole
                         // table is read and updated one row at a time. The first character of each
                         // Chinese character in the source name is stored.
-                        DataTable dt = _dalBase.ExecuteTable("select " + _primaryColName + "," + updatesmpnameFromSourceName + " from " + tableName);
+                        DataTable dt = _dalBase.ExecuteTable("select " + primaryFldName + "," + updatesmpnameFromSourceName + " from " + tableName);
                         foreach (DataRow row in dt.Rows)
                         {
-                            _dalBase.ExecuteNonQuery(string.Format(updateSql, "'" + StringHelper.GetChineseFirstChar(row[updatesmpnameFromSourceName].ToString()).Replace("'", "''") + "'", row[_primaryColName].ToString().Replace("'", "''")));
-                            AfterBatchUpdateItem(fld, row[_primaryColName].ToString());
+                            _dalBase.ExecuteNonQuery(string.Format(updateSql, "'" + StringHelper.GetChineseFirstChar(row[updatesmpnameFromSourceName].ToString()).Replace("'", "''") + "'", row[primaryFldName].ToString().Replace("'", "''")));
+                            AfterBatchUpdateItem(fld, row[primaryFldName].ToString());
                             if (task != null && task.NeedExchange)
                             {
-                                task.CreateNewExchangeTask(row[_primaryColName].ToString(), DataActionEnum.Update);
+                                task.CreateNewExchangeTask(row[primaryFldName].ToString(), DataActionEnum.Update);
                             }
                         }
                     }

@@ -1638,15 +1638,15 @@ namespace TALVITOR.Win.BaseItem
             string updateTbl = Utility.TypeConvert.ToString(fldItem["ctblcode"]);
             string keyField = _primaryColName;
             // A field from a table other than the query's primary table is updated through the
-            // relation row, using csubfld0 as the key column of that table.
+            // relation row, using its join column (cJoinColumn2) as the key column of that table.
             if(!updateTbl.Equals(_dalQuery.PrimaryTable,StringComparison.OrdinalIgnoreCase))
             {
-                System.Data.DataRow[] relRows = _dalQuery.QuerySourceTable.Select("cprimarytbl='" + _dalQuery.PrimaryTable + "' and csubtbl='" + updateTbl + "'");
+                System.Data.DataRow[] relRows = _dalQuery.QuerySourceTable.Select("cFieldName='" + _dalQuery.PrimaryTable + "' and cJoinTable='" + updateTbl + "'");
                 if (relRows.Length == 0)
                 {
                     throw new System.Exception("无法更新的字段！");
                 }
-                keyField = Utility.TypeConvert.ToString(relRows[0]["csubfld0"]);
+                keyField = Utility.TypeConvert.ToString(relRows[0]["cJoinColumn2"]);
             }
             
                       
@@ -1713,16 +1713,16 @@ namespace TALVITOR.Win.BaseItem
                 {
                     if (isUpdatesmpname)
                     {
-                        System.Data.DataTable dtTemp = _dalBase.ExecuteTable("select " + _primaryColName + "," + updatesmpnameFromSourceName + " from " + updateTbl);
+                        System.Data.DataTable dtTemp = _dalBase.ExecuteTable("select " + keyField + "," + updatesmpnameFromSourceName + " from " + updateTbl);
                         foreach (System.Data.DataRow row in dtTemp.Rows)
                         {
                             // Each row's simple code is built from the first characters of its
                             // source name and written per key.
-                            _dalBase.ExecuteNonQuery(string.Format(updateCmd, "'" + EscapeSqlText(Utility.StringHelper.GetChineseFirstChar(row[updatesmpnameFromSourceName].ToString())) + "'", EscapeSqlText(row[_primaryColName].ToString())));
-                            AfterBatchUpdateItem(updateFld, row[_primaryColName].ToString());
+                            _dalBase.ExecuteNonQuery(string.Format(updateCmd, "'" + EscapeSqlText(Utility.StringHelper.GetChineseFirstChar(row[updatesmpnameFromSourceName].ToString())) + "'", EscapeSqlText(row[keyField].ToString())));
+                            AfterBatchUpdateItem(updateFld, row[keyField].ToString());
                             if (exchangeTask != null && exchangeTask.NeedExchange)
                             {
-                                exchangeTask.CreateNewExchangeTask(row[_primaryColName].ToString(), TALVITOR.Entity.DataActionEnum.Update);
+                                exchangeTask.CreateNewExchangeTask(row[keyField].ToString(), TALVITOR.Entity.DataActionEnum.Update);
                             }
                         }
                     }
