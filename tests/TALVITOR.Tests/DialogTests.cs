@@ -412,10 +412,7 @@ namespace TALVITOR.Tests
         [Fact]
         public void EndFtpUploadAsync_UploadsTheQueueLeft()
         {
-            PubConstant.FTPServer = "127.0.0.1";
-            PubConstant.FTPPort = server.Port;
-            PubConstant.FTPUser = FtpServerFixture.User;
-            PubConstant.FTPPassword = FtpServerFixture.Password;
+            UseServer();
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "queued");
             FTPHelper helper = new FTPHelper();
@@ -459,10 +456,7 @@ namespace TALVITOR.Tests
         [Fact]
         public void ResourceJobs_WaitForTheTimerPass()
         {
-            PubConstant.FTPServer = "127.0.0.1";
-            PubConstant.FTPPort = server.Port;
-            PubConstant.FTPUser = FtpServerFixture.User;
-            PubConstant.FTPPassword = FtpServerFixture.Password;
+            UseServer();
             string file = Path.GetTempFileName();
             FTPHelper helper = new FTPHelper();
             System.Threading.Tasks.Task[] jobs;
@@ -479,6 +473,14 @@ namespace TALVITOR.Tests
             PubConstant.FTPServer = PubConstant.FTPPassword = string.Empty;
             File.Delete(file);
             File.Delete(Path.Combine(helper.LocalDirectory, "9303" + Path.GetExtension(file)));
+        }
+
+        private void UseServer()
+        {
+            PubConstant.FTPServer = "127.0.0.1";
+            PubConstant.FTPPort = server.Port;
+            PubConstant.FTPUser = FtpServerFixture.User;
+            PubConstant.FTPPassword = FtpServerFixture.Password;
         }
 
         private static void When(Action<Form> act)
