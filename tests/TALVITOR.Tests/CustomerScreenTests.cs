@@ -30,6 +30,8 @@ namespace TALVITOR.Tests
         private string dialogName;
         private Action<Form> fillDialog;
         private string message;
+        // 客户档案 and its twin 客户档案(简), which share the list jobs.
+        private static readonly Func<Form>[] CustomerLists = { () => new frmCustomer("2101"), () => new frmCustomerSmp("2102") };
 
         public CustomerScreenTests(SqlServerFixture server)
         {
@@ -139,7 +141,7 @@ namespace TALVITOR.Tests
             LoginInformation.LoginUserId = user;
             try
             {
-                foreach (Func<Form> open in new Func<Form>[] { () => new frmCustomer("2101"), () => new frmCustomerSmp("2102") })
+                foreach (Func<Form> open in CustomerLists)
                 {
                     using (Form f = open())
                     {
@@ -167,7 +169,7 @@ namespace TALVITOR.Tests
             LoginInformation.LoginUserId = DalDb.NewUser("c22", "x");
             try
             {
-                foreach (Func<Form> open in new Func<Form>[] { () => new frmCustomer("2101"), () => new frmCustomerSmp("2102") })
+                foreach (Func<Form> open in CustomerLists)
                 {
                     using (Form f = open())
                     {
@@ -195,7 +197,7 @@ namespace TALVITOR.Tests
             db.ExecuteNonQuery("insert into qrydict_detail (iqryid, iindex, cfldcode, ccaption, cqryfield, ctblcode) values (801, 7, 'ccussmpname', N'助记码', 'ccussmpname', 'CusExt')");
             try
             {
-                foreach (Func<Form> open in new Func<Form>[] { () => new frmCustomer("2101"), () => new frmCustomerSmp("2102") })
+                foreach (Func<Form> open in CustomerLists)
                 {
                     using (Form f = open())
                     {
