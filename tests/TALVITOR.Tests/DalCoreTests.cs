@@ -42,6 +42,29 @@ namespace TALVITOR.Tests
             new UserInfo().ChangePassword(id, password);
             return id;
         }
+
+        /// <summary>Logs in a new non-admin user whose customer data right holds only the one customer.</summary>
+        public static void LogInSeeingOnlyCustomer(string userCode, string cusCode)
+        {
+            int user = NewUser(userCode, "x");
+            TALVITOR.DAL.Sys.DataItemGrant grants = new TALVITOR.DAL.Sys.DataItemGrant();
+            grants.InsertUserDataGrant(user, "customer", cusCode, true, true);
+            grants.ChangeGrantItemControlFlag("customer", true);
+            // data rights are in use once a department grant type exists
+            grants.ExecuteNonQuery("INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, refcode) VALUES ('dept', '部门', 'Department')");
+            LoginInformation.IsAdmin = false;
+            LoginInformation.LoginUserId = user;
+        }
+
+        /// <summary>Undoes LogInSeeingOnlyCustomer: data rights off again and the administrator logged in.</summary>
+        public static void LogOutToAdmin()
+        {
+            TALVITOR.DAL.Sys.DataItemGrant grants = new TALVITOR.DAL.Sys.DataItemGrant();
+            grants.ChangeGrantItemControlFlag("customer", false);
+            grants.ExecuteNonQuery("DELETE FROM sys_datagranttype WHERE dmgranttypecode='dept'");
+            LoginInformation.IsAdmin = true;
+            LoginInformation.LoginUserId = 1;
+        }
     }
 
     /// <summary>

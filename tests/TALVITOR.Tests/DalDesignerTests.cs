@@ -74,14 +74,7 @@ namespace TALVITOR.Tests
                 + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, bselect) VALUES (921, 1, 'CusCode', 'CusCode', 1)"
                 + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, cgroupby, bvisible) VALUES (921, 2, 'customer', 'CusCode', 'DataGrand', 0)"
                 + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, cgroupby, cfilter0, cValue2) VALUES (921, 3, 'cusrow', 'CusCode', 'Row', '= ''01002''', '= ''01001''')");
-            int user = DalDb.NewUser("qr", "x");
-            TALVITOR.DAL.Sys.DataItemGrant grants = new TALVITOR.DAL.Sys.DataItemGrant();
-            grants.InsertUserDataGrant(user, "customer", "01001", true, true);
-            grants.ChangeGrantItemControlFlag("customer", true);
-            // data rights are in use once a department grant type exists
-            grants.ExecuteNonQuery("INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, refcode) VALUES ('dept', '部门', 'Department')");
-            LoginInformation.IsAdmin = false;
-            LoginInformation.LoginUserId = user;
+            DalDb.LogInSeeingOnlyCustomer("qr", "01001");
             try
             {
                 QueryApply qa = new QueryApply();
@@ -92,10 +85,7 @@ namespace TALVITOR.Tests
             }
             finally
             {
-                grants.ChangeGrantItemControlFlag("customer", false);
-                grants.ExecuteNonQuery("DELETE FROM sys_datagranttype WHERE dmgranttypecode='dept'");
-                LoginInformation.IsAdmin = true;
-                LoginInformation.LoginUserId = 1;
+                DalDb.LogOutToAdmin();
             }
         }
 

@@ -67,14 +67,7 @@ namespace TALVITOR.Tests
             DataRow scope = Item(design, id, 2, "customer");
             scope["cqryfield"] = "CusCode"; scope["cgroupby"] = "DataGrand"; scope["bvisible"] = false;
             design.UpdateQuery();
-            int user = DalDb.NewUser("q1", "x");
-            DataItemGrant grants = new DataItemGrant();
-            grants.InsertUserDataGrant(user, "customer", "01001", true, true);
-            grants.ChangeGrantItemControlFlag("customer", true);
-            // data rights are in use once a department grant type exists
-            grants.ExecuteNonQuery("INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, refcode) VALUES ('dept', '部门', 'Department')");
-            LoginInformation.IsAdmin = false;
-            LoginInformation.LoginUserId = user;
+            DalDb.LogInSeeingOnlyCustomer("q1", "01001");
             try
             {
                 using (Form f = FunHelper.BuildFormByCommand("3902", "客户", "TALVITOR.Win.Query.frmBaseQuery(customers,@subid)"))
@@ -89,10 +82,7 @@ namespace TALVITOR.Tests
             }
             finally
             {
-                grants.ChangeGrantItemControlFlag("customer", false);
-                grants.ExecuteNonQuery("DELETE FROM sys_datagranttype WHERE dmgranttypecode='dept'");
-                LoginInformation.IsAdmin = true;
-                LoginInformation.LoginUserId = 1;
+                DalDb.LogOutToAdmin();
             }
         }
 
