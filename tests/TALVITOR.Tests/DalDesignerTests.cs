@@ -264,7 +264,8 @@ namespace TALVITOR.Tests
         {
             _db.ExecuteNonQuery("INSERT INTO CL_sys_CLMsgTemplate (citemcode, iitemtype, csql, cmsgformat, Repeatable, AllRows) VALUES ('T1', 0, 'select TableName, TableNameCN from Sys_AllTables where IsVoucherClass=1', '表[TableName]:[TableNameCN]', 1, 1)"
                 + " INSERT INTO CL_sys_CLMsgTemplate (citemcode, iitemtype, ctablename, itriggertime, cmsgformat, citemname) VALUES ('T2', 1, 'Sys_Account', " + (int)DataActionEnum.Insert + ", '新账户[AccountName]', '账户')"
-                + " INSERT INTO t_user_msg_config (template_code, user_id, is_conditions) VALUES ('T2', 7, '')");
+                + " INSERT INTO t_user_msg_config (template_code, user_id, is_conditions) VALUES ('T2', 7, '')"
+                + " INSERT INTO t_user_msg_config (template_code, user_id, is_conditions) VALUES ('T2', 8, 'select 1 where ''{ItemCode}''=''Sys_Account''')");
             MessgeHelper mh = new MessgeHelper();
             Assert.True(mh.CreateMessage(mh.LoadMessageTemplate(0, 0).Rows[0], 5, ""));
             Assert.Equal(3, mh.LoadMyMessageList(5).Rows.Count);
@@ -273,10 +274,13 @@ namespace TALVITOR.Tests
             MessgeHelper trigger = new MessgeHelper(new BaseData().Connect, "Sys_Account");
             Assert.True(trigger.NeedAutoCreateMessage);
             DataTable acc = _db.ExecuteTable("SELECT * FROM Sys_Account WHERE 1=0");
-            DataRow a = acc.NewRow(); a["AccountCode"] = "A1"; a["AccountName"] = "甲";
+            acc.Columns.Add("ItemCode");
+            DataRow a = acc.NewRow(); a["AccountCode"] = "A1"; a["AccountName"] = "甲"; a["ItemCode"] = "Sys_Account";
             acc.Rows.Add(a);
             trigger.CreateTriggerMessage(acc);
             Assert.Equal("新账户甲", ScalarOf("SELECT description FROM CL_sys_CLMessage WHERE receiver='7'"));
+            // a receiver's condition takes the row's ItemCode (a table name) for {ItemCode}
+            Assert.Equal("新账户甲", ScalarOf("SELECT description FROM CL_sys_CLMessage WHERE receiver='8'"));
         }
 
         [Fact]

@@ -607,7 +607,7 @@ namespace TALVITOR.DAL.Msg
                         if (rowUpdate.Table.Columns.Contains(TbCLMsgSource.SPRIMARY_PRIMARYKEY))
                             contionSql = contionSql.Replace(TbCLMsgSource.TAG_PRIMARYKEY, TypeConvert.ToLng(rowUpdate[TbCLMsgSource.SPRIMARY_PRIMARYKEY, row]).ToString());
                         if (rowUpdate.Table.Columns.Contains(TbCLMsgSource.ITEMCODE))
-                            contionSql = contionSql.Replace(TbCLMsgSource.TAG_ITEMCODE, TypeConvert.ToLng(rowUpdate[TbCLMsgSource.ITEMCODE, row]).ToString());
+                            contionSql = contionSql.Replace(TbCLMsgSource.TAG_ITEMCODE, EscapeSql(TypeConvert.ToString(rowUpdate[TbCLMsgSource.ITEMCODE, row])));
 
                         //替换条件中的自定义字段
                         if (contionSql.IndexOf("[") != -1)
