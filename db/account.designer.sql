@@ -1675,7 +1675,7 @@ GO
 -- ---------------------------------------------------------------------------------------------
 -- Phone messages (Msg.PhoneMessage)
 -- ---------------------------------------------------------------------------------------------
--- Sql selects the receivers ({0} takes LastSendTime); MsgFormat may hold [column] marks.
+-- Sql selects the receivers (? takes LastSendTime); MsgFormat may hold [column] marks.
 CREATE TABLE tm_MsgTemplate (
     ID              int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     Name            nvarchar(100)   NOT NULL,

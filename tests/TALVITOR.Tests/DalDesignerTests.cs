@@ -325,6 +325,18 @@ namespace TALVITOR.Tests
             Assert.Null(ScalarOf("SELECT ID FROM tm_msg WHERE Phone='021-12345678'"));
         }
 
+        // A template's Sql takes its LastSendTime for ?.
+        [Fact]
+        public void PhoneMessage_TemplateSendsOnlyToRowsAfterItsLastValue()
+        {
+            _db.ExecuteNonQuery("INSERT INTO members (MemberID, MemberName, Phone) VALUES ('M1', 'a', '13600136001'), ('M2', 'b', '13600136002'), ('M3', 'c', '13600136003')");
+            PhoneMessage pm = new PhoneMessage();
+            pm.AddNewTemplate("新会员", "欢迎", "select MemberID, Phone from members where MemberID > '?'", "Phone", "MemberID", "00:00:00", "23:59:59", 0, false);
+            _db.ExecuteNonQuery("UPDATE tm_MsgTemplate SET LastSendTime='M1' WHERE Name='新会员'");
+            Assert.Equal(2, pm.CreateMessage());
+            _db.ExecuteNonQuery("DELETE FROM tm_msg WHERE Content='欢迎'");
+        }
+
         [Fact]
         public void PhoneMessage_AddsTemplates()
         {

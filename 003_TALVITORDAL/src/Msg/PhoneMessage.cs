@@ -195,11 +195,11 @@ namespace TALVITOR.DAL.Msg
             {
                 if (lastSendIsString)
                 {
-                    sql = string.Format(sql, SqlEscape(TypeConvert.ToString(rowTemplate["LastSendTime"])));
+                    sql = sql.Replace("?", SqlEscape(TypeConvert.ToString(rowTemplate["LastSendTime"])));
                 }
                 else
                 {
-                    sql = string.Format(sql, TypeConvert.ToLng(rowTemplate["LastSendTime"]));
+                    sql = sql.Replace("?", TypeConvert.ToLng(rowTemplate["LastSendTime"]).ToString());
                 }
             }
             bool batchsend = sql.IndexOf("[MemberGroup]", StringComparison.OrdinalIgnoreCase) != -1;
