@@ -325,7 +325,7 @@ namespace TALVITOR.Tests
             Assert.Null(ScalarOf("SELECT ID FROM tm_msg WHERE Phone='021-12345678'"));
         }
 
-        // A template's Sql takes its LastSendTime for ?.
+        // A template's Sql takes its LastSendTime for ?; the run keeps the largest ID it sent to.
         [Fact]
         public void PhoneMessage_TemplateSendsOnlyToRowsAfterItsLastValue()
         {
@@ -334,6 +334,7 @@ namespace TALVITOR.Tests
             pm.AddNewTemplate("新会员", "欢迎", "select MemberID, Phone from members where MemberID > '?'", "Phone", "MemberID", "00:00:00", "23:59:59", 0, false);
             _db.ExecuteNonQuery("UPDATE tm_MsgTemplate SET LastSendTime='M1' WHERE Name='新会员'");
             Assert.Equal(2, pm.CreateMessage());
+            Assert.Equal("M3", ScalarOf("SELECT LastSendTime FROM tm_MsgTemplate WHERE Name='新会员'"));
             _db.ExecuteNonQuery("DELETE FROM tm_msg WHERE Content='欢迎'");
         }
 

@@ -241,7 +241,7 @@ namespace TALVITOR.DAL.Msg
 
                 if (idFieldName.Length > 0)
                 {
-                    object lastValue = dt.Compute("min(" + idFieldName + ")", string.Empty);
+                    object lastValue = dt.Compute("max(" + idFieldName + ")", string.Empty);
                     if (lastValue != null)
                     {
                         if (lastSendIsString)
