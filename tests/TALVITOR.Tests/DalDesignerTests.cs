@@ -251,10 +251,14 @@ namespace TALVITOR.Tests
             _db.ExecuteNonQuery("INSERT INTO CL_EA_Order_Object (EAOID, EAOValue, EAOType, EAFID) VALUES ('PO', '采购订单', 'Voucher', 1)");
 
             EAFlow ea = new EAFlow("采购订单");
-            ea.InsertEAStream(1, 0, "PO001", "", "PO001", 10, 100, 0, "u0", "2024-01-02");
+            int easId = ea.InsertEAStream(1, 0, "PO001", "", "PO001", 10, 100, 0, "u0", "2024-01-02");
             Assert.Throws<Exception>(() => ea.CheckUserHadAuditGrant("PO001", "u2"));
             ea.CheckUserHadAuditGrant("PO001", "u1");
+            // the audit marks this document's newest message read, not the same user's message on another one
+            ea.CreateMessage(7, 1, "请审批", "", "PO002", "采购订单", easId + 1, "admin", false);
+            ea.CreateMessage(7, 1, "请审批", "", "PO001", "采购订单", easId, "admin", false);
             Assert.Equal("40318", ea.AuditEAStream("PO001", "PO001", "u1", "01", "ok", "2024-01-03"));
+            Assert.Equal("1,0", Convert.ToInt32(ScalarOf("SELECT isRead FROM tblEAFeedback WHERE ordercode='PO001'")) + "," + Convert.ToInt32(ScalarOf("SELECT isRead FROM tblEAFeedback WHERE ordercode='PO002'")));
             Assert.Equal("40326", ea.AuditEAStream("PO001", "PO001", "u2", "01", "ok", "2024-01-04"));
             Assert.Equal("40326", ea.GetEAStreamStatus("PO001"));
         }

@@ -891,11 +891,11 @@ namespace TALVITOR.DAL.EA
 
                 // Only the newest message for this document is re-signed and marked read. Older
                 // messages are left as they are.
-                feedbackID = TypeConvert.ToLng(ExecuteScalar("select max(ID) from tblEAFeedback where easID=" + easID));
+                feedbackID = TypeConvert.ToLng(ExecuteScalar("select max(FeedbackNo) from tblEAFeedback where easID=" + easID));
                 if (feedbackID > 0L)
                 {
-                    sbSql.Append(";update tblEAFeedback set maker='" + SqlText(TALVITOR.DBUtility.LoginInformation.LoginUserShowName) + "' where ID=" + feedbackID);
-                    sbSql.Append(";update tblEAFeedback set isRead=1 where ID=" + feedbackID);
+                    sbSql.Append(";update tblEAFeedback set maker='" + SqlText(TALVITOR.DBUtility.LoginInformation.LoginUserShowName) + "' where FeedbackNo=" + feedbackID);
+                    sbSql.Append(";update tblEAFeedback set isRead=1 where FeedbackNo=" + feedbackID);
                 }
                 ExecuteNonQuery(sbSql.ToString());
 
