@@ -88,6 +88,8 @@ namespace TALVITOR.DAL.BaseItem
             // Convert.ToString turns a null or DBNull number into an empty string. Null checks
             // below use the original object, not sn.
             sn = Convert.ToString(number);
+            // The whitelist holds one or more warehouse codes separated by ';', compared as a list.
+            string snList = "'" + EscapeSqlLiteral(sn).Replace(";", "','") + "'";
 
             #region StockInv
 
@@ -119,7 +121,7 @@ namespace TALVITOR.DAL.BaseItem
             // as "no dispatch warehouse filter".
             if (number != null && number != DBNull.Value)
             {
-                sb.Append(" and a.SendWarehouseCode ='" + EscapeSqlLiteral(sn) + "' ");
+                sb.Append(" and a.SendWarehouseCode in (" + snList + ") ");
             }
             // Starting stock is a row count (Count(1)), not a quantity sum. Every later deduction
             // counts rows the same way.
@@ -148,7 +150,7 @@ namespace TALVITOR.DAL.BaseItem
                 }
                 if (number != null && number != DBNull.Value)
                 {
-                    sb.Append(" and a.SendWarehouseCode ='" + EscapeSqlLiteral(sn) + "' ");
+                    sb.Append(" and a.SendWarehouseCode in (" + snList + ") ");
                 }
                 rNoCheckValue = JudgeHasNum(ExecuteScalar(sb.ToString()));
                 // Only a positive count is subtracted, so an empty or failed-to-parse result
@@ -178,7 +180,7 @@ namespace TALVITOR.DAL.BaseItem
                 }
                 if (number != null && number != DBNull.Value)
                 {
-                    sb.Append(" and a.SendWarehouseCode ='" + EscapeSqlLiteral(sn) + "' ");
+                    sb.Append(" and a.SendWarehouseCode in (" + snList + ") ");
                 }
                 rd1checkValue = JudgeHasNum(ExecuteScalar(sb.ToString()));
                 if (rd1checkValue > 0)
@@ -243,7 +245,7 @@ namespace TALVITOR.DAL.BaseItem
                 }
                 if (number != null && number != DBNull.Value)
                 {
-                    sb.Append(" and a.SendWarehouseCode ='" + EscapeSqlLiteral(sn) + "' ");
+                    sb.Append(" and a.SendWarehouseCode in (" + snList + ") ");
                 }
                 rReducedStockedNum += JudgeHasNum(ExecuteScalar(sb.ToString()));
             }
@@ -281,7 +283,7 @@ namespace TALVITOR.DAL.BaseItem
                 }
                 if (number != null && number != DBNull.Value)
                 {
-                    sb.Append(" and a.SendWarehouseCode ='" + EscapeSqlLiteral(sn) + "' ");
+                    sb.Append(" and a.SendWarehouseCode in (" + snList + ") ");
                 }
                 rReducedStockedNum += JudgeHasNum(ExecuteScalar(sb.ToString()));
             }
@@ -307,8 +309,8 @@ namespace TALVITOR.DAL.BaseItem
                     sb.Append(wl);
                 }
                 // Note the inverted comparison: these are rows whose dispatch warehouse is outside
-                // the given one.
-                sb.Append(" and a.SendWarehouseCode <>'" + EscapeSqlLiteral(sn) + "' ");
+                // the given ones.
+                sb.Append(" and a.SendWarehouseCode not in (" + snList + ") ");
                 rReducedStockedNum -= JudgeHasNum(ExecuteScalar(sb.ToString()));
 
                 if (date.Length > 0)
@@ -326,7 +328,7 @@ namespace TALVITOR.DAL.BaseItem
                     {
                         sb.Append(wl);
                     }
-                    sb.Append(" and a.SendWarehouseCode <>'" + EscapeSqlLiteral(sn) + "' ");
+                    sb.Append(" and a.SendWarehouseCode not in (" + snList + ") ");
                     rReducedStockedNum -= JudgeHasNum(ExecuteScalar(sb.ToString()));
                 }
 
@@ -345,7 +347,7 @@ namespace TALVITOR.DAL.BaseItem
                     {
                         sb.Append(wl);
                     }
-                    sb.Append(" and a.SendWarehouseCode <>'" + EscapeSqlLiteral(sn) + "' ");
+                    sb.Append(" and a.SendWarehouseCode not in (" + snList + ") ");
                     rReducedStockedNum -= JudgeHasNum(ExecuteScalar(sb.ToString()));
                 }
             }
