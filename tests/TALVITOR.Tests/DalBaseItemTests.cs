@@ -154,6 +154,27 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void InventoryHelper_FreeItemListsHoldTheColumnNamesNotTheCaptions()
+        {
+            Exec("insert into AA_FreeItemDefine(FreeColName,FreeColCaption,Orders) values('Free1','Colour',1)"
+                + ";insert into AA_FreeItemDefine(FreeColName,FreeColCaption,Orders) values('Free2','Size',2)");
+            foreach (string key in new string[] { "REF_InvFree_STOCKSQL", "InventoryFreeItems", "InvCostSql", "InvFreeValue" })
+            {
+                PubConstant.AppSettingCache.Remove(key);
+            }
+            InventoryHelper dal = new InventoryHelper();
+            InventoryInfo inv = Inv("I2");
+            dal.GetInventoryStock("", inv, null, "2024-06-01", false, false);
+            dal.GetInventoryStockOfWeight("", inv, null, 0, "2024-06-01");
+            dal.GetInventoryCost(ref inv, "", 1, "2024-06-01");
+            dal.GetInventoryCostForDeliveryOrder(ref inv, 0);
+            Assert.Equal("Free1,Free2", PubConstant.AppSettingCache["REF_InvFree_STOCKSQL"]);
+            Assert.Equal("Free1,Free2", PubConstant.AppSettingCache["InventoryFreeItems"]);
+            Assert.Equal("Free1,Free2", PubConstant.AppSettingCache["InvCostSql"]);
+            Assert.Equal("Free1|Free2", PubConstant.AppSettingCache["InvFreeValue"]);
+        }
+
+        [Fact]
         public void InventoryHelper_CostIsTheAverageOfTheStockElseTheLastPurchasePrice()
         {
             Exec("insert into Inventory(InvCode,InvName,INVPRICEZG) values('I3','Nut',2.5)"

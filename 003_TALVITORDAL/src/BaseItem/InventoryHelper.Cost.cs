@@ -47,7 +47,7 @@ namespace TALVITOR.DAL.BaseItem
                     {
                         Foreach_Flag = false;
                     }
-                    EXwhere = EXwhere + DtrEach[0].ToString();
+                    EXwhere = EXwhere + DtrEach["FreeColName"].ToString();
                 }
                 PubConstant.AppSettingCache["InvCostSql"] = EXwhere;
             }
@@ -115,7 +115,7 @@ namespace TALVITOR.DAL.BaseItem
                     {
                         Foreach_Flag = false;
                     }
-                    EXwhere = EXwhere + DtrEach[0].ToString();
+                    EXwhere = EXwhere + DtrEach["FreeColName"].ToString();
                 }
                 PubConstant.AppSettingCache["InvCostSql"] = EXwhere;
                 #endregion

@@ -92,7 +92,7 @@ namespace TALVITOR.DAL.BaseItem
                     foreach (DataRow dr in dt.Rows)
                     {
                         if (sb.Length > 0) sb.Append(",");
-                        sb.Append(dr[0].ToString());
+                        sb.Append(dr["FreeColName"].ToString());
                     }
                     freeSql = sb.ToString();
                 }

@@ -50,7 +50,7 @@ namespace TALVITOR.DAL.BaseItem
             }
             else
             {
-                // Builds a pipe-separated list from the first column of each row, with no trailing
+                // Builds a pipe-separated list from the FreeColName column of each row, with no trailing
                 // separator. For example, rows "A", "B" and "C" give "A|B|C".
                 DataTable dt = LoadInventoryFreeItems();
                 bool isFirst = true;
@@ -60,7 +60,7 @@ namespace TALVITOR.DAL.BaseItem
                         isFirst = false;
                     else
                         invFreeValue = invFreeValue + "|";
-                    invFreeValue = invFreeValue + row[0].ToString();
+                    invFreeValue = invFreeValue + row["FreeColName"].ToString();
                 }
 
                 // The result is cached even when the table has no rows. An empty string is then
@@ -223,7 +223,7 @@ namespace TALVITOR.DAL.BaseItem
                         isFirst = false;
                     else
                         invFreeValue = invFreeValue + "|";
-                    invFreeValue = invFreeValue + row[0].ToString();
+                    invFreeValue = invFreeValue + row["FreeColName"].ToString();
                 }
 
                 TALVITOR.DBUtility.PubConstant.AppSettingCache["InvFreeValue"] = invFreeValue;

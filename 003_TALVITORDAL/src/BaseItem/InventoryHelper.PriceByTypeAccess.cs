@@ -79,7 +79,7 @@ namespace TALVITOR.DAL.BaseItem
                         invFreeItems += FreeItemSeparator;
                     }
                     first = false;
-                    invFreeItems += dr[0].ToString();
+                    invFreeItems += dr["FreeColName"].ToString();
                 }
 
                 // The joined list is cached under InvFreeItemsKey, so later calls for any price
@@ -248,7 +248,7 @@ namespace TALVITOR.DAL.BaseItem
                         invFreeItems += FreeItemSeparator;
                     }
                     first = false;
-                    invFreeItems += dr[0].ToString();
+                    invFreeItems += dr["FreeColName"].ToString();
                 }
 
                 PubConstant.AppSettingCache[InvFreeItemsKey] = invFreeItems;

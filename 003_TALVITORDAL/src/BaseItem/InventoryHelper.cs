@@ -230,7 +230,7 @@ namespace TALVITOR.DAL.BaseItem
 						{
 							sb.Append(",");
 						}
-						sb.Append(dr[0].ToString());
+						sb.Append(dr["FreeColName"].ToString());
 					}
 					freeSql = sb.ToString();
 				}
