@@ -427,6 +427,32 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void DataItemIO_ImportOperationDataKeepsAStoredDocumentWhoseWriteFails()
+        {
+            DataItemIO dal = new DataItemIO();
+            dal.ExecuteNonQuery("create table op_m(code nvarchar(10) primary key, memo nvarchar(10))");
+            dal.ExecuteNonQuery("create table op_d(id int identity primary key, code nvarchar(10), qty int not null)");
+            dal.ExecuteNonQuery("insert into op_m(code,memo) values('D1','a');insert into op_m(code,memo) values('D2','a')");
+            dal.ExecuteNonQuery("insert into op_d(code,qty) values('D1',1);insert into op_d(code,qty) values('D2',1)");
+            DataSet ds = new DataSet();
+            DataTable m = ds.Tables.Add("op_m");
+            m.Columns.Add("code");
+            m.Columns.Add("memo");
+            m.Rows.Add("D1", "b");
+            m.Rows.Add("D2", "b");
+            DataTable d = ds.Tables.Add("op_d");
+            d.Columns.Add("id", typeof(int));
+            d.Columns.Add("code");
+            d.Columns.Add("qty", typeof(int));
+            d.Rows.Add(1, "D1", 2);
+            d.Rows.Add(2, "D2", null);
+            Assert.ThrowsAny<Exception>(() => dal.ImportOperationData(ds, "op_m", "op_d", true));
+            Assert.Equal(2, Convert.ToInt32(dal.ExecuteScalar("select qty from op_d where code='D1'")));
+            Assert.Equal(1, Convert.ToInt32(dal.ExecuteScalar("select qty from op_d where code='D2'")));
+            Assert.Equal("a", dal.ExecuteScalar("select memo from op_m where code='D2'"));
+        }
+
+        [Fact]
         public void DataItemIO_SavesTheExcelImportTemplate()
         {
             DataItemIO dal = new DataItemIO();

@@ -686,20 +686,34 @@ namespace TALVITOR.DAL.Sys
                     // The writes run in a fixed order: detail deletions first, then the main row,
                     // then the new details. The old details are gone before the main row changes,
                     // and the main row exists before new details that refer to it are added.
-                    deleteTal = newDetailTal.GetChanges(DataRowState.Deleted);
-                    if (deleteTal != null)
+                    // They run in one transaction per document, so a failure rolls back the
+                    // deleted details too and the stored document stays whole.
+                    BeginTran();
+                    try
                     {
-                        detailda.Update(deleteTal);
+                        RepaireDataAdapterTransaction(detailda);
+                        RepaireDataAdapterTransaction(mainda);
+                        deleteTal = newDetailTal.GetChanges(DataRowState.Deleted);
+                        if (deleteTal != null)
+                        {
+                            detailda.Update(deleteTal);
+                        }
+                        DataTable update = newMainTal.GetChanges();
+                        if (update != null)
+                        {
+                            mainda.Update(update);
+                        }
+                        DataTable add = newDetailTal.GetChanges(DataRowState.Added);
+                        if (add != null)
+                        {
+                            detailda.Update(add);
+                        }
+                        this.CommitTran();
                     }
-                    DataTable update = newMainTal.GetChanges();
-                    if (update != null)
+                    catch
                     {
-                        mainda.Update(update);
-                    }
-                    DataTable add = newDetailTal.GetChanges(DataRowState.Added);
-                    if (add != null)
-                    {
-                        detailda.Update(add);
+                        this.RollbackTran();
+                        throw;
                     }
                     // The message joins each written document's key with "、", prefixed by 新增单据 or
                     // 修改单据. Unchanged documents are not listed.
