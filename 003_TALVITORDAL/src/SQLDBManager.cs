@@ -136,7 +136,7 @@ namespace TALVITOR.DAL
                     if (rowsTarget.Length > 0)
                     {
 
-                        sbMove.Append(" , move '");
+                        sbMove.Append(" move '");
                         sbMove.Append(rows[0]["LogicalName"].ToString());
                         sbMove.Append("' to '");
                         sbMove.Append(rowsTarget[0]["LogicalName"].ToString().Trim());

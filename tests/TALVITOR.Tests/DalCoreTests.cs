@@ -184,6 +184,9 @@ namespace TALVITOR.Tests
             Assert.ThrowsAny<Exception>(() => mgr.CreateAndCopyDataDb("TALVITOR_T3", dir, "fgbssBase"));
             Assert.True(mgr.ExistDBName("TALVITOR_T3"));
             mgr.DeleteDatabase("TALVITOR_T3");
+            Assert.True(mgr.CreateAndCopyDataDb("TALVITOR_T4", dir, "fgbssBase"));
+            Assert.Equal("1.0", mgr.ExecuteScalar("select VALUE from TALVITOR_T4.dbo.USRGAIAPARAM where GRP_CODE='system' and ITEM_CODE='Version'"));
+            mgr.DeleteDatabase("TALVITOR_T4");
             Directory.Delete(dir, true);
         }
 
