@@ -257,7 +257,7 @@ namespace TALVITOR.DAL
                     if (rowsTarget.Length > 0)
                     {
 
-                        sbMove.Append(" , move '");
+                        sbMove.Append(" move '");
                         sbMove.Append(rows[0]["LogicalName"].ToString());
                         sbMove.Append("' to '");
                         sbMove.Append(rowsTarget[0]["LogicalName"].ToString().Trim());
@@ -287,7 +287,7 @@ namespace TALVITOR.DAL
                 // REPLACE is not blocked by them.
                 SqlConnection.ClearAllPools();//清空连接池
 
-                ExecuteNonQuery("restore database [" + SqlName(dbName) + "] from disk = '" + SqlText(restoreFullPath) + "' WITH REPLACE, FILE =" + fileId.ToString() + (sbMove.Length > 0 ? (" with  " + sbMove.ToString()) : ""), 300);
+                ExecuteNonQuery("restore database [" + SqlName(dbName) + "] from disk = '" + SqlText(restoreFullPath) + "' WITH REPLACE, FILE =" + fileId.ToString() + (sbMove.Length > 0 ? (" , " + sbMove.ToString()) : ""), 300);
             }
             catch
             {
