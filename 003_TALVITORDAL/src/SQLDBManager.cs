@@ -344,18 +344,19 @@ namespace TALVITOR.DAL
                 try
                 {
                     // When the companion file exists, both files are attached together. If that
-                    // fails, the companion file is deleted and only the primary file is attached.
+                    // fails, only the primary file is attached, and the companion file is deleted
+                    // once that attach has succeeded, so a failed attach leaves it on disk.
                     ExecuteNonQuery("EXEC master.dbo.sp_attach_db @dbname = '" + SqlText(dbName) +
                                           "',@filename ='" + SqlText(fullPath) + "',@filename ='" + SqlText(newPath) + "'");
 
                 }
                 catch
                 {
-                    File.Delete(newPath);
                     
                     ExecuteNonQuery("EXEC master.dbo.sp_attach_single_file_db @dbname = '" + SqlText(dbName) +
                       "',@filename ='" + SqlText(fullPath) + "'");
 
+                    File.Delete(newPath);
                 }
             }
             else

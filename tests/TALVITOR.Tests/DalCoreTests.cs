@@ -177,6 +177,9 @@ namespace TALVITOR.Tests
             acc.SetAccountStatus("T2", true);
             Assert.Equal(1, acc.LoadStopAccounts().Rows.Count);
             acc.DeleteAccountItem("T2");
+            File.WriteAllText(Path.Combine(dir, "TALVITOR_T2CopyAttach.mdf"), "x");
+            Assert.ThrowsAny<Exception>(() => mgr.AttachDatabase("TALVITOR_T2", Path.Combine(dir, "TALVITOR_T2.mdf")));
+            Assert.True(File.Exists(Path.Combine(dir, "TALVITOR_T2CopyAttach.mdf")));
             mgr.DeleteDatabase("TALVITOR_T2");
             Assert.False(mgr.ExistDBName("TALVITOR_T2"));
             Assert.Equal("001", acc.GetDefaultAccountCode());
