@@ -347,14 +347,14 @@ namespace TALVITOR.DAL
                     // fails, only the primary file is attached, and the companion file is deleted
                     // once that attach has succeeded, so a failed attach leaves it on disk.
                     ExecuteNonQuery("EXEC master.dbo.sp_attach_db @dbname = '" + SqlText(dbName) +
-                                          "',@filename ='" + SqlText(fullPath) + "',@filename ='" + SqlText(newPath) + "'");
+                                          "',@filename1 ='" + SqlText(fullPath) + "',@filename2 ='" + SqlText(newPath) + "'");
 
                 }
                 catch
                 {
                     
                     ExecuteNonQuery("EXEC master.dbo.sp_attach_single_file_db @dbname = '" + SqlText(dbName) +
-                      "',@filename ='" + SqlText(fullPath) + "'");
+                      "',@physname ='" + SqlText(fullPath) + "'");
 
                     File.Delete(newPath);
                 }
@@ -362,7 +362,7 @@ namespace TALVITOR.DAL
             else
             {
                 ExecuteNonQuery("EXEC master.dbo.sp_attach_single_file_db @dbname = '" + SqlText(dbName) +
-                      "',@filename ='" + SqlText(fullPath) + "'");
+                      "',@physname ='" + SqlText(fullPath) + "'");
             }
         }
 
