@@ -289,8 +289,9 @@ namespace SqlServerStandIn
                 case "sp_attach_single_file_db":
                     {
                         ProcArg db = Arg(args, 0, "dbname");
-                        ProcArg file = Arg(args, 1, "filename1", "physname", "filename");
-                        if (db == null || file == null) throw new TsqlException(201, "Procedure or function '" + name + "' expects parameter '@filename1', which was not supplied.");
+                        string fileParam = name.ToLowerInvariant() == "sp_attach_db" ? "filename1" : "physname";
+                        ProcArg file = Arg(args, 1, fileParam);
+                        if (db == null || file == null) throw new TsqlException(201, "Procedure or function '" + name + "' expects parameter '@" + fileParam + "', which was not supplied.");
                         AttachDatabase(SqlType.ValueToString(db.Value), SqlType.ValueToString(file.Value));
                         return 0;
                     }

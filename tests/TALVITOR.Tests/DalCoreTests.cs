@@ -180,6 +180,10 @@ namespace TALVITOR.Tests
             File.WriteAllText(Path.Combine(dir, "TALVITOR_T2CopyAttach.mdf"), "x");
             Assert.ThrowsAny<Exception>(() => mgr.AttachDatabase("TALVITOR_T2", Path.Combine(dir, "TALVITOR_T2.mdf")));
             Assert.True(File.Exists(Path.Combine(dir, "TALVITOR_T2CopyAttach.mdf")));
+            string mdf = Convert.ToString(mgr.ExecuteScalar("select filename from master.dbo.sysdatabases where name='TALVITOR_T2'"));
+            mgr.DetachDatabase("TALVITOR_T2");
+            mgr.AttachDatabase("TALVITOR_T2", mdf);
+            Assert.True(mgr.ExistDBName("TALVITOR_T2"));
             mgr.DeleteDatabase("TALVITOR_T2");
             Assert.False(mgr.ExistDBName("TALVITOR_T2"));
             Assert.Equal("001", acc.GetDefaultAccountCode());
