@@ -350,5 +350,32 @@ namespace TALVITOR.Tests
             design.LoadWorkFlow(id);
             Assert.Equal(0, design.TblItem.Rows.Count);
         }
+
+        // 流程设计: a picture label or menu button whose image was picked from a file (no library
+        // index) keeps the image's bytes in its row, also when its properties are set again.
+        [Fact]
+        public void DesignerWorkFlow_PictureFromAFileIsSavedWithItsBytes()
+        {
+            TALVITOR.DAL.Designer.WorkFlow design = new TALVITOR.DAL.Designer.WorkFlow(WorkFlowType.MY_DESKTOP);
+            int id = design.AddNewWorkFlow("图片标签", "", 1, 0, "", true);
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+            using (TALVITOR.Win.DesignerWorkFlow.frmDesignerWorkFlow f = new TALVITOR.Win.DesignerWorkFlow.frmDesignerWorkFlow(WorkFlowType.MY_DESKTOP, id))
+            {
+                Call(f, "LoadFlow");
+                answer.Tick += delegate
+                {
+                    Form p = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.Visible && o.Name.StartsWith("frmDesigner") && o.Name.EndsWith("Property"));
+                    if (p == null) return;
+                    Get<PictureEdit>(p, "picImage").Image = TALVITOR.Utility.TypeConvert.BytetoImage(png);
+                    Call(p, "btnEnter_Click", null, EventArgs.Empty);
+                };
+                Call(f, "CreateNewOtherItem");
+                Call(f, "dsgFlow_AfterSetItemProperty", Get<TALVITOR.Win.DesignerHost.DesignerPanel>(f, "dsgFlow").GetControl("label_1"), EventArgs.Empty);
+                Call(f, "CreateNewMenuItem", "1101", "客户档案");
+                Assert.True((bool)Call(f, "SaveFlow"));
+            }
+            design.LoadWorkFlow(id);
+            Assert.All(design.TblItem.Rows.Cast<DataRow>(), r => Assert.IsType<byte[]>(r["pimage"]));
+        }
     }
 }

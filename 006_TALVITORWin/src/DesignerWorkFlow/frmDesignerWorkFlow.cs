@@ -537,7 +537,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
             {
                 row["bresourceimage"] = false;
                 // An image index above zero refers to a stored image, so no bytes are kept inline.
-                // Otherwise the image itself goes into pimage.
+                // Otherwise the image's bytes go into pimage.
                 if (button.ImageIndexInDBResource > 0)
                 {
 
@@ -548,7 +548,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
                 else
                 {
                     row["iimgindex"] = 0;
-                    row["pimage"] = button.Image;
+                    row["pimage"] = TypeConvert.ImagetoByte(button.Image);
                 }
             }
             // The row is added before the control is created, so position events raised by the new
@@ -712,7 +712,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
                 else
                 {
                     row["iimgindex"] = 0;
-                    row["pimage"] = pcbPicture.Image;
+                    row["pimage"] = TypeConvert.ImagetoByte(pcbPicture.Image);
                 }
 
 
@@ -1351,7 +1351,7 @@ namespace TALVITOR.Win.DesignerWorkFlow
                     else
                     {
                         row["iimgindex"] = 0;
-                        row["pimage"] = pcbPicture.Image;
+                        row["pimage"] = TypeConvert.ImagetoByte(pcbPicture.Image);
                     }
                     row["iborder"] = ((CLPictureBox)ctrl).BorderStyle == DevExpress.XtraEditors.Controls.BorderStyles.Simple ? 1 : 0;
                 }
