@@ -286,7 +286,10 @@ namespace TALVITOR.Tests
                     Call(d, "btnEnter_Click", null, EventArgs.Empty);
                 });
                 Call(f, "BetachAdjsutmentPrice");
+                // a table with a date stamp column gets the stamp on the rows it saves
+                Rows(f).Columns.Add("ddate", typeof(DateTime));
                 Assert.True((bool)Call(f, "SaveItem"));
+                Assert.All(Rows(f).Select("CusCode='09001'"), r => Assert.IsType<DateTime>(r["ddate"]));
             }
             Assert.Equal("6.10,7.20", string.Join(",", db.ExecuteTable("select Price from CusInvPrice where CusCode='09001' order by InvCode")
                 .Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r[0]).ToString("0.00"))));

@@ -879,7 +879,7 @@ namespace TALVITOR.Win.BaseItem
                 {
                     // The stamp comes from the server clock, not the local PC clock.
                     string time = _dalBaseUpdate.ServerTime;
-                    foreach (DataRow dr in tableApend.Rows)
+                    foreach (DataRow dr in table.Select(null, null, DataViewRowState.Added | DataViewRowState.ModifiedCurrent))
                     {
                         dr[fieldAppendName] = DateTime.Parse(time);
                     }
