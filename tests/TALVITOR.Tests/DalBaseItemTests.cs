@@ -369,6 +369,17 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void POSHelper_LoadsTheActiveDeliverySchedulesOfShopsOnARoute()
+        {
+            Exec("insert into Route(routeCode,routeName) values('D1','East');insert into ShopInfo(ShopCode,ShopName,shiprouteid) values('D01','Dock',(select max(routeId) from Route))"
+                + ";insert into DeliverySchedule(ShopId,ScheduleDay,IsActive) select max(ShopId),2,'1' from ShopInfo;insert into DeliverySchedule(ShopId,ScheduleDay,IsActive) select max(ShopId),5,'0' from ShopInfo");
+            DataTable t = new POSHelper().LoadShopDeliverySchedule();
+            Assert.Equal(1, t.Rows.Count);
+            Assert.Equal("Dock", t.Rows[0]["ShopName"]);
+            Assert.Equal(2, Convert.ToInt32(t.Rows[0]["ScheduleDay"]));
+        }
+
+        [Fact]
         public void CustomerHelper_MergeMovesReceivablesAndBalanceLeavesOutTheOrder()
         {
             Exec("insert into Customer(CusCode,CusName,CreditLine) values('M1','Old',0);insert into Customer(CusCode,CusName,CreditLine) values('M2','New',1000)"

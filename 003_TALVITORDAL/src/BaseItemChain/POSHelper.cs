@@ -135,7 +135,7 @@ namespace TALVITOR.DAL.BaseItemChain
         public DataTable LoadShopDeliverySchedule()
         {
             return ExecuteTable("select ds.ScheduleDay,s.ShopName from DeliverySchedule ds,ShopInfo s"
-                + " where ds.ShopId=s.ShopId and ds.IsActive='0' and s.shiprouteid in (select routeid from route)");
+                + " where ds.ShopId=s.ShopId and ds.IsActive='" + CLDBConstant.ActiveFlag.Yes + "' and s.shiprouteid in (select routeid from route)");
         }
 
         public DataTable LoadForeignCurrency()
