@@ -380,6 +380,15 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void POSHelper_ListsTheActiveShopsOfARoute()
+        {
+            Exec("insert into ShopRoute(ShopId,routeCode) select ShopId,'R7' from ShopInfo where ShopCode='S01';update ShopInfo set routeCode='R7' where ShopCode='S01'");
+            DataTable t = new POSHelper().LoadShopListOfRoute("R7");
+            Assert.Equal(1, t.Rows.Count);
+            Assert.Equal(Scalar("select ShopId from ShopInfo where ShopCode='S01'"), t.Rows[0]["ShopId"]);
+        }
+
+        [Fact]
         public void CustomerHelper_MergeMovesReceivablesAndBalanceLeavesOutTheOrder()
         {
             Exec("insert into Customer(CusCode,CusName,CreditLine) values('M1','Old',0);insert into Customer(CusCode,CusName,CreditLine) values('M2','New',1000)"

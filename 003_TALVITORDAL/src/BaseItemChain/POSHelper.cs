@@ -123,8 +123,8 @@ namespace TALVITOR.DAL.BaseItemChain
         {
             // A non-empty routeCode joins through the shop-route table. The code is read with
             // Length, so it must not be null.
-            return ExecuteTable("Select " + BaseShopInfo.colShopId + " from " + BaseShopInfo.tableShopInfo
-                + (routeCode.Length > 0 ? " r," + BaseShopInfo.tableRShopRoute + " sr where r.routeCode='" + EscapeSqlText(routeCode) + "' and r." + BaseShopInfo.colShopId + "=sr." + BaseShopInfo.colShopId : "")
+            return ExecuteTable("Select r." + BaseShopInfo.colShopId + " from " + BaseShopInfo.tableShopInfo + " r"
+                + (routeCode.Length > 0 ? "," + BaseShopInfo.tableRShopRoute + " sr where r.routeCode='" + EscapeSqlText(routeCode) + "' and r." + BaseShopInfo.colShopId + "=sr." + BaseShopInfo.colShopId : "")
                 + (routeCode.Length > 0 ? " and " : " where ") + BaseShopInfo.colIsActive + "='" + CLDBConstant.ActiveFlag.Yes + "' order by " + BaseShopInfo.colShopCode);
         }
 
