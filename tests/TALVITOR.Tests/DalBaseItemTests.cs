@@ -348,6 +348,15 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void POSMenuItem_ListsEveryMenuUnderAFolderWithoutASubId()
+        {
+            Exec("insert into Web_POSMenuItem(MenuID,MenuName,MenuGrade) values('0101','Sale','01')");
+            DataTable t = new POSMenuItem().LoadMenuList("");
+            Assert.Equal(1, t.Select("MenuID='0101'").Length);
+            Assert.Equal(0, t.Select("MenuID='01'").Length);
+        }
+
+        [Fact]
         public void POSHotKeys_ChecksKeysNamesAndItemNames()
         {
             Exec("insert into POSHotKeys(KeyValue,FunctionName) values(112,'Pay');insert into InventoryInfo(invCode,invName) values('H1','Tea')");

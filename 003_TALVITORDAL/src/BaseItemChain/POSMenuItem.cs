@@ -274,7 +274,7 @@ namespace TALVITOR.DAL.BaseItemChain
         /// <returns></returns>
         public DataTable LoadMenuList(string subId)
         {
-            return ExecuteTable("SELECT 0 as IsVir,MenuID,MenuName,MenuPictureFile from Web_POSMenuItem WHERE MenuGrade in (" + (subId.Length == 0 ? "" : "SELECT MenuID FROM Web_POSMenuItem WHERE MenuGrade='" + SqlSafe(subId) + "'") + ") order by MenuID");
+            return ExecuteTable("SELECT 0 as IsVir,MenuID,MenuName,MenuPictureFile from Web_POSMenuItem WHERE MenuGrade in (" + (subId.Length == 0 ? "SELECT MenuID FROM Web_POSMenuItem" : "SELECT MenuID FROM Web_POSMenuItem WHERE MenuGrade='" + SqlSafe(subId) + "'") + ") order by MenuID");
         }
 
         /// <summary>
