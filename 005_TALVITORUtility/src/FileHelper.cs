@@ -67,9 +67,9 @@ namespace TALVITOR.Utility
             Uri u2 = new Uri(targetPath);
             Uri newUri = u1.MakeRelativeUri(u2);
             // MakeRelativeUri gives a URI-escaped relative path with forward slashes, for example
-            // "sub/a%20b.txt". The Replace only matters when the two paths share no common root
-            // and an absolute file URI comes back.
-            return newUri.ToString().Replace("file:///", "");
+            // "sub/a%20b.txt"; it is unescaped to "sub/a b.txt". The Replace only matters when the
+            // two paths share no common root and an absolute file URI comes back.
+            return Uri.UnescapeDataString(newUri.ToString()).Replace("file:///", "");
 
         }
 

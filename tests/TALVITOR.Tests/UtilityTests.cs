@@ -215,6 +215,12 @@ namespace TALVITOR.Tests
         }
 
         [Fact]
+        public void FileHelper_RelativePathIsNotUriEscaped()
+        {
+            Assert.Equal("../b c/价格 100%.txt", FileHelper.GetRelativePath("/tmp/a/x.txt", "/tmp/b c/价格 100%.txt"));
+        }
+
+        [Fact]
         public void ResolutionList_AddsOnlyNewResolutions()
         {
             ResolutionList list = new ResolutionList();
