@@ -273,10 +273,13 @@ namespace TALVITOR.Tests
         {
             db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09001', '001', 2, '', '2026-01-01', '2099-12-31', 1)");
             db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09001', '002', 2, '', '2026-01-01', '2099-12-31', 2)");
+            db.ExecuteNonQuery("insert into CusInvPrice (CusCode, InvCode, PriceType, InvUnit, SDate, EDate, Price) values ('09001', '003', 2, '', '2026-01-01', '2099-12-31', 3)");
             using (frmCustomerPrice f = new frmCustomerPrice("2105"))
             {
                 f.Show();
                 Get<CLRadioGroup>(f, "rbMode").SelectedIndex = 1;
+                // a row deleted before the adjustment is left out of it
+                Rows(f).Select("CusCode='09001' and InvCode='003'")[0].Delete();
                 OnDialog("frmBatchAdjustment", d =>
                 {
                     Get<CLButtonEdit>(d, "cmbBasePrice").SelectedIndex = 1;

@@ -1177,7 +1177,7 @@ namespace TALVITOR.Win.BaseItem
                 {
                     //调整所有的网格金额
                     decimal ncom;
-                    foreach (DataRow dr in dtable.Rows)
+                    foreach (DataRow dr in dtable.Select())
                     {
                         if (baseColumn.Length == 0)
                         {
