@@ -73,7 +73,10 @@ namespace TALVITOR.Tests
                 + " INSERT INTO qrydict (iQryId, cQueryName, cSub, cHjCaption, cPrimaryFactTable) VALUES (921, 'cusrows', '39', '客户', 'Customer')"
                 + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, bselect) VALUES (921, 1, 'CusCode', 'CusCode', 1)"
                 + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, cgroupby, bvisible) VALUES (921, 2, 'customer', 'CusCode', 'DataGrand', 0)"
-                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, cgroupby, cfilter0, cValue2) VALUES (921, 3, 'cusrow', 'CusCode', 'Row', '= ''01002''', '= ''01001''')");
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, cgroupby, cfilter0, cValue2) VALUES (921, 3, 'cusrow', 'CusCode', 'Row', '= ''01002''', '= ''01001''')"
+                // the money grant in use: selected columns with short field codes carry no price type
+                + " INSERT INTO qrydict_detail (iqryid, iindex, cfldcode, cqryfield, cgroupby, bvisible) VALUES (921, 4, '@MONEY', 'CusCode', 'DataGrand', 0)"
+                + " INSERT INTO sys_datagranttype (dmgranttypecode, dmgranttypename, dmisadminsetallow) VALUES ('@MONEY', '金额', 1)");
             DalDb.LogInSeeingOnlyCustomer("qr", "01001");
             try
             {

@@ -1150,9 +1150,9 @@ namespace TALVITOR.DAL.Designer
             foreach (DataRow r in drs)
             {
                 // The price-type number is read from the tenth character of the field code onward.
-                // Codes that are too short to have that part make Substring throw, and codes
-                // without a number there are skipped.
-                int w = TypeConvert.ToInt(r["cFldCode"].ToString().Substring(9), -1);
+                // Codes that are too short to have that part, or have no number there, are
+                // skipped.
+                int w = TypeConvert.ToInt(r["cFldCode"].ToString().PadRight(9).Substring(9), -1);
                 if (w < 0)
                 {
                     continue;
