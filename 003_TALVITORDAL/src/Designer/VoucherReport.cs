@@ -186,7 +186,7 @@ namespace TALVITOR.DAL.Designer
             // An empty string means no match.
             if ( row == null ) return "";
 
-            return row["TYPE"].ToString();
+            return row["CODE"].ToString();
         }
         /// <summary>
         /// ¼ÓÔØ±¨±í
