@@ -176,9 +176,10 @@ namespace TALVITOR.Tests
             Assert.Equal("采购单", loaded.TblMain.Rows[0]["RDNAME"]);
             Assert.Equal("单号", loaded.FindItemRow("F1")["ITEMNAME"]);
 
-            // the card's source items: category A1 holds item I1 on this card
+            // the card's source items: category A1 holds item I1 on this card, category A2 none
             _db.ExecuteNonQuery("INSERT INTO tblvoucherCard (Id, CardCode, ITEMTYPEPARENTID) VALUES (1, 'PO', 7)"
                 + " INSERT INTO tblItemType (Code, NAME, ParentId) VALUES ('A1', '颜色', 7)"
+                + " INSERT INTO tblItemType (Code, NAME, ParentId) VALUES ('A2', '尺码', 7)"
                 + " INSERT INTO tblItemTypeItem (CODE, NAME, ITEMTYPECODE, CardCodes) VALUES ('I1', '红', 'A1', 'PO')");
             loaded.LoadReport(id);
             Assert.Equal("I1", loaded.GetVoucherItemCode("A1", "红"));

@@ -214,7 +214,7 @@ namespace TALVITOR.DAL.Designer
                 {
                     // The items of the card's item types whose CardCodes list this card code.
                     int it_p_value = TypeConvert.ToInt(ExecuteScalar("select ITEMTYPEPARENTID from tblvoucherCard where cardcode='" + SqlText(_cardcode) + "'"));
-                    this._tblSourceVoucherItem = ExecuteTable("select b.CODE,b.NAME as TYPE, a.Code as ITEM, a.NAME as REMARK from (select * from tblItemType where ParentId=" + it_p_value.ToString() + ") a left join (select * from tblItemTypeItem where CardCodes like '%" + SqlText(_cardcode) + "%') b on a.CODE=b.ITEMTYPECODE");
+                    this._tblSourceVoucherItem = ExecuteTable("select b.CODE,b.NAME as TYPE, a.Code as ITEM, a.NAME as REMARK from (select * from tblItemType where ParentId=" + it_p_value.ToString() + ") a join (select * from tblItemTypeItem where CardCodes like '%" + SqlText(_cardcode) + "%') b on a.CODE=b.ITEMTYPECODE");
                     // The key is only added when the table has none yet. Two rows with the same
                     // ITEM and TYPE would make the assignment throw.
                     if (this._tblSourceVoucherItem.PrimaryKey.Length == 0)
