@@ -401,6 +401,16 @@ namespace TALVITOR.Tests
             Assert.Null(ScalarOf("SELECT FlowId FROM FlowMainType WHERE FlowId=" + id));
         }
 
+        // A copy made for the default user id (-1) is saved for no user, as a new flow is.
+        [Fact]
+        public void WorkFlow_CopyForTheDefaultUserIsListedForEveryDesigner()
+        {
+            WorkFlow wf = new WorkFlow(WorkFlowType.Normal);
+            int id = wf.AddNewWorkFlow("源流程", "", 1, -1, "", false);
+            int copy = wf.CopyAndAddNewWorkFlow(id, "复制流程", "", 2, -1, "", false);
+            Assert.Contains(copy, wf.LoadWorkFlowListForDesigner(2).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["iflowid"])));
+        }
+
         // Receivers saved as the template screen saves them reopen with its column names, and the
         // template's message reaches each of them once, however often it is made.
         [Fact]

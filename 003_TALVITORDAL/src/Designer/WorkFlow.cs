@@ -253,7 +253,7 @@ namespace TALVITOR.DAL.Designer
             //操作角色代码
             sb.Append(", RoleCode = " + (roleCode.Length == 0 ? "NULL" : ("'" + roleCode.Replace("'", "''") + "'")));
             //创建人
-            sb.Append(", UserId = " + (userId == 0 ? "NULL" : userId.ToString()));
+            sb.Append(", UserId = " + (userId > 0 ? userId.ToString() : "NULL"));
             //是否对其他人 可见/下载
             sb.Append(", IsPublic = " + (isPublic ? "1" : "0"));
             sb.Append(" ");
