@@ -46,7 +46,7 @@ namespace TALVITOR.DAL.Designer
 		public string BuildDataTableCodeOfUserType(int userType, ref string userTypeName)
 		{
             StringBuilder sb = new StringBuilder();
-            userTypeName = TypeConvert.ToString(ExecuteScalar("select name from sys.table_types where type_table_object_id=" + userType.ToString()));
+            userTypeName = TypeConvert.ToString(ExecuteScalar("select name from sys.table_types where user_type_id=" + userType.ToString()));
             // An empty name means no table type has this id. The empty result tells the caller to
             // skip the parameter.
             if (userTypeName.Length == 0)
@@ -55,7 +55,7 @@ namespace TALVITOR.DAL.Designer
             }
             DataTable dt = ExecuteTable(
                 @"select name, system_type_id, max_length, column_id from sys.columns
-							where object_id = " + userType.ToString() + " order by column_id");
+							where object_id = (select type_table_object_id from sys.table_types where user_type_id = " + userType.ToString() + ") order by column_id");
             sb.AppendLine("    TYPE_SCHEMA = '',");
             foreach (DataRow dr in dt.Rows)
             {
