@@ -874,12 +874,12 @@ namespace TALVITOR.Win.BaseItem
 
             if (fieldAppendName.Length > 0)
             {
-                DataTable tableApend = table.GetChanges(DataRowState.Added | DataRowState.Modified);
-                if (tableApend != null)
+                DataRow[] rowsApend = table.Select(null, null, DataViewRowState.Added | DataViewRowState.ModifiedCurrent);
+                if (rowsApend.Length > 0)
                 {
                     // The stamp comes from the server clock, not the local PC clock.
                     string time = _dalBaseUpdate.ServerTime;
-                    foreach (DataRow dr in table.Select(null, null, DataViewRowState.Added | DataViewRowState.ModifiedCurrent))
+                    foreach (DataRow dr in rowsApend)
                     {
                         dr[fieldAppendName] = DateTime.Parse(time);
                     }
