@@ -67,12 +67,16 @@ namespace TALVITOR.DAL
         /// <param name="isAppend">是否添加在原备份文件中</param>
         public void BackupDatabase(string dbName, string backupFullPath, bool isAppend)
         {
-            // With no path given, the primary data file path (fileid 1) is used as the backup
-            // target.
+            // With no path given, "<dbName>.bak" in the folder of the primary data file (fileid 1)
+            // is used as the backup target.
             if (backupFullPath.Length == 0)
             {
                 //注意：以为在关系型数据库中，L,F等好多都是关键字，最好每像类似的单词都加上中括号，这样就不会与数据库中的关键字冲突
                 backupFullPath = TALVITOR.Utility.TypeConvert.ToString(ExecuteScalar("select [filename] from [" + SqlName(dbName) + "].dbo.sysfiles where fileid = 1"));
+                if (backupFullPath.Length > 0)
+                {
+                    backupFullPath = Path.Combine(Path.GetDirectoryName(backupFullPath), dbName + ".bak");
+                }
             }
 
             // If no path could be found, no backup is made and no error is raised.

@@ -170,6 +170,8 @@ namespace TALVITOR.Tests
             string bak = Path.Combine(dir, "t2.bak");
             mgr.ExecuteNonQuery("insert into TALVITOR_T2.dbo.z_log(logdate,descript) values(getdate(),'before')");
             mgr.BackupDatabase("TALVITOR_T2", bak, false);
+            mgr.BackupDatabase("TALVITOR_T2", "", false);
+            Assert.True(File.Exists(Path.Combine(mgr.GetDBPath("TALVITOR_T2"), "TALVITOR_T2.bak")));
             mgr.ExecuteNonQuery("delete from TALVITOR_T2.dbo.z_log");
             Assert.Equal("TALVITOR_T2", mgr.GetRestoreFiles(bak).Rows[0]["DatabaseName"]);
             mgr.RestoreDatabase("TALVITOR_T2", bak);
