@@ -462,6 +462,8 @@ namespace TALVITOR.Tests
             Assert.Equal(2, Convert.ToInt32(dal.ExecuteScalar("select qty from op_d where code='D1'")));
             Assert.Equal(1, Convert.ToInt32(dal.ExecuteScalar("select qty from op_d where code='D2'")));
             Assert.Equal("a", dal.ExecuteScalar("select memo from op_m where code='D2'"));
+            ds.Tables.Remove("op_d");
+            Assert.Equal("", dal.ImportOperationData(ds, "op_m", "op_d", true));
         }
 
         [Fact]

@@ -493,12 +493,17 @@ namespace TALVITOR.DAL.Sys
             {
                 return string.Empty;
             }
-            // A missing or empty main table returns an empty message before any adapter is built.
+            // A missing or empty main table, or a missing detail table, returns an empty message
+            // before any adapter is built.
             if (mainTal.Rows.Count == 0)
             {
                 return string.Empty;
             }
             DataTable detailTal = dataSet.Tables[tblNameDetail];
+            if (detailTal == null)
+            {
+                return string.Empty;
+            }
             string strPKVal = string.Empty;
 
             #region 主表信息
