@@ -1701,7 +1701,7 @@ CREATE TABLE tm_MsgTemplate_Member (
 )
 GO
 
--- Messages waiting to be sent (inserted with and without a column list: keep these columns).
+-- Messages waiting to be sent.
 CREATE TABLE tm_msg (
     ID        int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     Phone     nvarchar(20)    NOT NULL,

@@ -312,6 +312,28 @@ namespace TALVITOR.Tests
             Assert.Equal(new[] { "13800138000:您好" }, sent);
             Assert.Null(ScalarOf("SELECT ID FROM tm_msg"));
             Assert.Equal("成功", ScalarOf("SELECT Status FROM tm_MsgTask_Log WHERE Phone='13800138000'"));
+
+            // a message whose send time is still ahead waits
+            pm.CreateMessage(DateTime.Now.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss"), "明天见", "13800138001");
+            pm.LoadMessageToWaitList();
+            Assert.False(pm.SendMessageFromWaitList());
+            Assert.Single(sent);
+            _db.ExecuteNonQuery("DELETE FROM tm_msg WHERE Phone='13800138001'");
+        }
+
+        // A group's Sql with more columns than the phone fills each member's message; tm_msg may
+        // also hold the ExecuteSqlWhenSend column.
+        [Fact]
+        public void PhoneMessage_GroupMessageIsQueuedForEachMember()
+        {
+            if (!_db.ExistCol("tm_msg", "ExecuteSqlWhenSend")) _db.ExecuteNonQuery("ALTER TABLE tm_msg ADD ExecuteSqlWhenSend nvarchar(1000) NULL");
+            _db.ExecuteNonQuery("INSERT INTO members (MemberID, MemberName, Phone) VALUES ('G1', '张三', '13500135001')");
+            PhoneMessage pm = new PhoneMessage();
+            pm.AddNewMemberTemplate("老会员", "select MemberName, Phone from members where MemberID = 'G1'", "Phone");
+            Assert.Equal(1, pm.BatchCreateGroupMemberMessage("老会员", "", "[MemberName]您好"));
+            Assert.Equal("张三您好", ScalarOf("SELECT Content FROM tm_msg WHERE Phone='13500135001'"));
+            Assert.Equal(1, pm.CreateMessage("", "再会", "13500135001"));
+            _db.ExecuteNonQuery("DELETE FROM tm_msg WHERE Phone='13500135001'");
         }
 
         [Fact]

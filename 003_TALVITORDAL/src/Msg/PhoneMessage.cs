@@ -331,7 +331,7 @@ namespace TALVITOR.DAL.Msg
         {
             if (CheckHadCreatedMessge(phone, msgText))
                 return 0;
-            return ExecuteNonQuery("insert into tm_msg values('"
+            return ExecuteNonQuery("insert into tm_msg (Phone,Content,SendTime) values('"
                 + SqlEscape(phone) + "','"
                 + SqlEscape(msgText) + "',"
                 + (senddate.Length == 0 ? "getdate()" :
@@ -506,6 +506,11 @@ and m.[group]='"+SqlEscape(personGroup)
                         break;
                     }
                     msgInfo = listMessageWait.Dequeue();
+                    // A message whose send time is still ahead stays in tm_msg for a later pass.
+                    if (msgInfo.hadSendTime)
+                    {
+                        continue;
+                    }
                     msgInfo.SendCount++;
                     if (SendMessage(msgInfo.MsgID, msgInfo.Phone, msgInfo.Content,msgInfo.ExecuteSqlWhenSend))
                     {
@@ -629,7 +634,7 @@ and m.[group]='"+SqlEscape(personGroup)
                         sendText = sendText.Replace("[" + col.ColumnName + "]"
                         , SqlEscape(TypeConvert.ToString(rowMessage[col])));
                     }
-                    ExecuteNonQuery("insert into [tm_MsgTask]([Phone],[Content],SendTime) values('"
+                    ExecuteNonQuery("insert into [tm_msg]([Phone],[Content],SendTime) values('"
                         + SqlEscape(TypeConvert.ToString(rowMessage[phoneFldName])) + "','" + sendText
                         + "'," + (senddate.Length == 0 ? "getdate()" :
                             "'" + SqlEscape(senddate) + "'") + ")");
