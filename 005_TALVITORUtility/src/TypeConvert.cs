@@ -29,8 +29,9 @@ namespace TALVITOR.Utility
                 return null;
             MemoryStream ms = new MemoryStream();
             // The image is re-encoded in the format it reports as its own rather than a chosen
-            // one.
-            image.Save(ms, image.RawFormat);
+            // one. A bitmap made in memory reports MemoryBmp, which has no encoder, so it is saved
+            // as PNG.
+            image.Save(ms, image.RawFormat.Guid == ImageFormat.MemoryBmp.Guid ? ImageFormat.Png : image.RawFormat);
             byte[] result = ms.ToArray();//读取内存流中的所有字节
 
             ms.Close(); // 关闭写入流，  
