@@ -71,12 +71,8 @@ namespace TALVITOR.DAL
             // is used as the backup target.
             if (backupFullPath.Length == 0)
             {
-                //注意：以为在关系型数据库中，L,F等好多都是关键字，最好每像类似的单词都加上中括号，这样就不会与数据库中的关键字冲突
-                backupFullPath = TALVITOR.Utility.TypeConvert.ToString(ExecuteScalar("select [filename] from [" + SqlName(dbName) + "].dbo.sysfiles where fileid = 1"));
-                if (backupFullPath.Length > 0)
-                {
-                    backupFullPath = Path.Combine(Path.GetDirectoryName(backupFullPath), dbName + ".bak");
-                }
+                string dbPath = GetDBPath(dbName);
+                backupFullPath = dbPath.Length == 0 ? "" : Path.Combine(dbPath, dbName + ".bak");
             }
 
             // If no path could be found, no backup is made and no error is raised.
